@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Data.SqlClient;
+
+
+namespace Dotnet.Admin
+{
+    public class UserImportData : AdmBase
+    {
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+        protected System.Web.UI.WebControls.HiddenField hf_tablename;
+        protected System.Web.UI.WebControls.Label lbl_title;
+        protected System.Web.UI.WebControls.FileUpload FileUpload1;
+        protected System.Web.UI.WebControls.CheckBox cb_del;
+        protected System.Web.UI.WebControls.Button Button1;
+        protected System.Web.UI.WebControls.Button Button2;
+
+
+        string title = "";//标题。。。。
+        string types = "";//判断是什么模块
+        string tablename = "";//表格名称
+
+        List<string[]> list = new List<string[]>();
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            types = Request.QueryString["types"];//url上的参数types
+
+            switch (types)
+            {
+                case "users":
+                    title = "导入用户数据";
+                    tablename = "users_users";
+                    list.Add(new string[] { "uid", "UID" });
+                    list.Add(new string[] { "username", "用户名" });
+                    list.Add(new string[] { "displayname", "显示名" });
+                    list.Add(new string[] { "StaffCode", "员工号" });
+                    list.Add(new string[] { "Tel", "电话" });
+                    list.Add(new string[] { "fax", "传真" });
+                    list.Add(new string[] { "email", "邮件" });
+                    list.Add(new string[] { "Title", "职务" });
+                    list.Add(new string[] { "Department", "部门" });
+                    list.Add(new string[] { "mobile", "私人手机" });
+                    list.Add(new string[] { "sex", "性别" });
+                    list.Add(new string[] { "Company", "公司组织" });
+                    list.Add(new string[] { "intro", "自我简介" });
+
+                    break;
+
+
+            }
+
+            hf_tablename.Value = tablename;//表格名称
+            lbl_title.Text = title;//页面标题 
+
+
+
+
+
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            if (!System.IO.Directory.Exists(Server.MapPath("~/temp")))
+            {
+                System.IO.Directory.CreateDirectory(Server.MapPath("~/temp"));
+            }
+
+
+            string sql = "";
+            string path = "";
+            if (FileUpload1.HasFile)
+            {
+                path = "../temp/" + Guid.NewGuid() + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+
+                FileUpload1.SaveAs(Server.MapPath(path));
+
+                if (cb_del.Checked)
+                {
+                    DBHelper.Instance.ExeNonquery(" truncate table  users_usersinroles; truncate table users_users ");
+
+                    sql = @"
+                        declare @uid int 
+                        declare @username nvarchar(50)  
+                        set @username='admin' 
+
+                        if(not exists(select * from users_users where username=@username))
+                            begin 
+                              insert into users_users(username,Password)values(@username,'CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C')
+                            end
+                        else
+                            begin
+                              update users_users set Password='CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C' where username=@username
+                            end
+
+
+                        select @uid=uid from users_users where username=@username
+
+                        if(not exists(select * from users_usersinroles where  uid=@uid and rolename='administrators'))
+                        begin
+                          insert into users_usersinroles(uid,rolename)values(@uid,'administrators')
+                        end
+                    ";
+                    DBHelper.Instance.ExeNonquery(sql);
+
+                }
+
+
+                DataTable dt = ExcelHelper.ExcelToTable(path);
+
+                SqlConnection con = new SqlConnection(Helper.GetCon());
+                SqlCommand cmd = new SqlCommand();
+                cmd.Connection = con;
+                cmd.CommandTimeout = 900;
+
+                con.Open();
+                string username = "";
+                string pwd = "";
+
+                foreach (DataRow dr in dt.Rows)
+                {
+                    username = dr["用户名"].ToString().Trim();
+                    pwd = dr["密码"].ToString().Trim();
+                    if (username != "")
+                    {
+
+                        if (pwd != "")
+                        {
+                            cmd.Parameters.AddWithValue("@password", Helper.Encrypt(pwd));
+
+                            cmd.CommandText = @"
+
+                if(not exists( select * from users_users where username=@username ))
+                begin  
+                   INSERT INTO users_users(username,displayname,staffcode,tel,fax,email,title,department,mobile, sex,company,intro,password)
+                   values(@username,@displayname,@staffcode,@tel,@fax,@email,@title,@department,@mobile,@sex,@company,@intro,@password) 
+                end
+ 
+                else
+                begin
+                  update users_users set displayname=@displayname, password=@password, staffcode=@staffcode,tel=@tel,fax=@fax, email=@email,title=@title, department=@department,mobile=@mobile, sex=@sex, company=@company, intro=@intro where username=@username
+                end
+  
+               ";
+
+
+                        }
+                        else
+                        {
+                            cmd.CommandText = @"
+
+                if(not exists( select * from users_users where username=@username ))
+                begin  
+                   INSERT INTO users_users(username,displayname,staffcode,tel,fax,email,title,department,mobile, sex,company,intro)
+                   values(@username,@displayname,@staffcode,@tel,@fax,@email,@title,@department,@mobile,@sex,@company,@intro) 
+                end
+ 
+                else
+                begin
+                  update users_users set displayname=@displayname, staffcode=@staffcode,tel=@tel,fax=@fax, email=@email,title=@title, department=@department,mobile=@mobile, sex=@sex, company=@company, intro=@intro where username=@username
+                end
+  
+               ";
+
+                        }
+
+
+                        cmd.Parameters.AddWithValue("@username", dr["用户名"]);
+                        cmd.Parameters.AddWithValue("@displayname", dr["显示名"]);
+                        cmd.Parameters.AddWithValue("@staffcode", dr["员工号"]);
+                        cmd.Parameters.AddWithValue("@tel", dr["电话"]);
+                        cmd.Parameters.AddWithValue("@fax", dr["传真"]);
+                        cmd.Parameters.AddWithValue("@email", dr["邮件"]);
+                        cmd.Parameters.AddWithValue("@title", dr["职务"]);
+                        cmd.Parameters.AddWithValue("@department", dr["部门"]);
+                        cmd.Parameters.AddWithValue("@mobile", dr["私人手机"]);
+                        cmd.Parameters.AddWithValue("@sex", dr["性别"]);
+                        cmd.Parameters.AddWithValue("@company", dr["公司组织"]);
+                        cmd.Parameters.AddWithValue("@intro", dr["自我简介"]);
+
+
+                        cmd.ExecuteNonQuery();
+                        cmd.Parameters.Clear();
+
+                    }
+                }
+                con.Close();
+
+                sql = " update users_users set password='CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C' where password is null ";
+
+                DBHelper.Instance.ExeNonquery(sql);
+
+
+                if (cb_del.Checked)
+                {
+                    Helper.Result(this, "导入清空了管理员管理员账户，系统将自动建立admin并重置其密码为123456");
+                }
+                else
+                {
+                    Helper.Result(this, "操作成功，如果新用户未设置密码，系统将统一重置为123456");
+                }
+
+
+
+            }
+        }
+
+        public void BuckCopy(string strTableName, DataTable dtData)
+        {
+            string connstr = Helper.GetCon("connectionString");
+
+            DataTable dt = new DataTable();
+            using (SqlBulkCopy bulkCopy = new SqlBulkCopy(connstr, SqlBulkCopyOptions.KeepIdentity))
+            {
+                bulkCopy.DestinationTableName = strTableName;
+                for (int i = 0; i < list.Count; i++)
+                {
+                    bulkCopy.ColumnMappings.Add(list[i][1], list[i][0]);
+                }
+                bulkCopy.WriteToServer(dtData);
+                bulkCopy.Close();
+            }
+
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+namespace exam.Admin.rpt
+{
+    public partial class rpt_paper : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string sql = "";
+            string t = Request["t"];
+            string sid = Request["sid"];
+            DataSet ds = new DataSet();
+            switch (t)
+            {
+                case "scorename": sql = @" select scorename as name , COUNT(*) value from exam_answer where activeid=5
+group by scorename  "; break;
+                default:
+                    return;
+            }
+            ds = DBHelper.Instance.ExeDataSet(sql);
+            Response.Write(JsonHelper.DateTableToJson(ds.Tables[0]));
+        }
+    }
+}
