@@ -86,7 +86,7 @@ namespace WelroVex
 
                 // The left layout puts the info cell first and the links after it. The other
                 // branch writes the links first and the info cell last.
-                if (pager.CustomInfoAlign == CustomInfoAlign.Left)
+                if (pager.CustomInfoAlign == Align.Left)
                 {
                     
                     LiteralControl intro;

@@ -45,7 +45,7 @@ namespace Exam
         protected System.Web.UI.WebControls.Label LabstuCount;
         protected System.Web.UI.WebControls.DropDownList DropYear;
         protected System.Web.UI.WebControls.DropDownList DropAcademy;
-        protected Wuqi.Webdiyer.AspNetPager pager;
+        protected WelroVex.AspNetPager pager;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -270,7 +270,7 @@ namespace Exam
             this.DataGrid1.PreRender+=new EventHandler(DataGrid1_PreRender);
             this.DataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_DeleteCommand);
             this.DataGrid1.SelectedIndexChanged += new EventHandler(DataGrid1_SelectedIndexChanged);
-            pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(pager_PageChanged);
+            pager.PageChanged += new WelroVex.PageChangedEventHandler(pager_PageChanged);
             this.Load += new System.EventHandler(this.Page_Load);
         }
         #endregion
@@ -475,7 +475,7 @@ namespace Exam
             }
         }
 
-        private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+        private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
         {
             // The pager's index must be set before rebinding, because BindCtrl3 receives the pager
             // and pages the list with it.

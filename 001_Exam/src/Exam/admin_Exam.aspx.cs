@@ -15,7 +15,7 @@ namespace Exam
 		
 		#region 私有变量
 		protected System.Web.UI.WebControls.Repeater rpt;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 		protected System.Web.UI.WebControls.DropDownList Subject_Id;
 		protected System.Web.UI.WebControls.Button btn_Exam_Add;
 		public Config conn = new Config();
@@ -111,7 +111,7 @@ namespace Exam
 		{ 
 			this.Subject_Id.SelectedIndexChanged+=new EventHandler(Subject_Id_SelectedIndexChanged);
 			this.btn_Exam_Add.Click +=new EventHandler(btn_Exam_Add_Click);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged_1);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged_1);
 			this.Load += new EventHandler(Page_Load);
 			
 		}
@@ -158,7 +158,7 @@ namespace Exam
 			Response.Redirect("admin_Exam_Add.aspx?Subject_Id=" + Subject_Id.SelectedValue) ;
 		}
 
-		private void pager_PageChanged_1(Object src,Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged_1(Object src,WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex=e.NewPageIndex;
 			BindRep();		

@@ -5,7 +5,7 @@ namespace Exam
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	//引入分页组件命名空间
-	using Wuqi.Webdiyer;
+	using WelroVex;
 	using Exam.Modules.DAL;
 	/// <summary>
 	/// admin_ExamPaper 的摘要说明。
@@ -13,7 +13,7 @@ namespace Exam
 	public class admin_ExamPaper : System.Web.UI.Page
 	{
 		protected System.Web.UI.WebControls.Repeater rpt;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 
 		public Config conn = new Config();		
 		protected DropDownList Subject_Id;
@@ -147,7 +147,7 @@ namespace Exam
 			this.Subject_Id.SelectedIndexChanged += new System.EventHandler(this.Subject_Id_SelectedIndexChanged);
 			this.DropQuestion.SelectedIndexChanged += new System.EventHandler(this.DropQuestion_SelectedIndexChanged);
 			this.ButAdd.Click += new System.EventHandler(this.ButAdd_Click);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged_1);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged_1);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -192,7 +192,7 @@ namespace Exam
 			Response.Redirect("admin_ExamPaper_FillAVacancy_Edit.aspx?Subject_Id=" + Subject_Id.SelectedItem.Value);
 		}
 
-		private void pager_PageChanged_1(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged_1(object src, WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex = e.NewPageIndex;
 			conn.BindCtrl("Question where Subject_id='" + Subject_Id.SelectedItem.Value +"' and Question.type_id='"+DropQuestion.SelectedValue+"'","Select Question.*,type.name from Question,type where Subject_id=" + Subject_Id.SelectedItem.Value +" and Question.type_id='"+DropQuestion.SelectedValue+"' and Question.type_id=type.type_id order by Question_id desc",rpt,pager);

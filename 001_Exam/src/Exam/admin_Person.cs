@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Exam.Modules.DAL;
-using Wuqi.Webdiyer;
+using WelroVex;
 namespace Exam
 {
     public class admin_Person : System.Web.UI.Page
@@ -13,7 +13,7 @@ namespace Exam
         Exam.Modules.DAL.DataExcalIn excel = new Exam.Modules.DAL.DataExcalIn();
         Exam.Modules.DAL.AdminExamDAL exDal = new Exam.Modules.DAL.AdminExamDAL();
         protected System.Web.UI.WebControls.Repeater rpt;
-        protected Wuqi.Webdiyer.AspNetPager pager;
+        protected WelroVex.AspNetPager pager;
         protected System.Web.UI.WebControls.DropDownList DropYear;
         protected System.Web.UI.WebControls.DropDownList DropSpe;
         protected System.Web.UI.WebControls.DropDownList DropClass;
@@ -211,7 +211,7 @@ namespace Exam
             this.DropClass.SelectedIndexChanged += new System.EventHandler(this.DropClass_SelectedIndexChanged);
             this.btn_Add.Click += new System.EventHandler(this.btn_Add_Click);
             this.btnIn.Click += new System.EventHandler(this.btnIn_Click);
-            this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+            this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }

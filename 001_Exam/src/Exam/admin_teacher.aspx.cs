@@ -15,7 +15,7 @@ namespace Exam
 		public Config conn=new Config();
 		protected System.Web.UI.WebControls.Button btn_Add;
 		protected System.Web.UI.WebControls.Repeater rpt;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 
 		public void Page_Load(object src, System.EventArgs e)
 		{
@@ -55,7 +55,7 @@ namespace Exam
 		private void InitializeComponent()
 		{    
 			this.btn_Add.Click += new System.EventHandler(this.btn_Add_Click);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -66,7 +66,7 @@ namespace Exam
 			Response.Redirect("admin_teacher_Edit.aspx");
 		}
 
-		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex =e.NewPageIndex;
 			conn.BindCtrl("Person where Limit_Id<>'3'","Select Person.*,Limit.name as Limitname from Person,Limit where Person.Limit_Id<>'3' and Person.Limit_id=Limit.Limit_id order by Person_id desc",rpt,pager);

@@ -29,13 +29,14 @@ namespace exam
         public MainWindow()
         {
             InitializeComponent();
-            DataContext = this;
             Globals.dataProvider = new JsonDataProvider();
             ClothesList = Globals.dataProvider.GetClothes();
             ClothesCategoriesList = Globals.dataProvider.GetClothesCategories().ToList();
             // Index 0 puts the show-all choice at the top. Its title is the exact string the
             // ClothesList getter compares against.
             ClothesCategoriesList.Insert(0, new ClothesCategory { Title = "Все категории" });
+            // Set after both lists are filled: neither setter notifies the bindings.
+            DataContext = this;
         }
 
         private void ExitButton_Click(object sender, RoutedEventArgs e)

@@ -25,7 +25,7 @@ namespace Exam.Modules.Sys
         protected System.Web.UI.WebControls.Button ButExam;
         protected System.Web.UI.WebControls.Label LabCount;
 
-        protected Wuqi.Webdiyer.AspNetPager pager;
+        protected WelroVex.AspNetPager pager;
         /// <summary>
         /// This runs on every request, postbacks included, so the fields and grid are reloaded from
         /// the database each time.
@@ -89,7 +89,7 @@ namespace Exam.Modules.Sys
 		{    
             this.DataGrid1.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.DataGrid1_PageIndexChanged);
             DataGrid1.PreRender += new EventHandler(DataGrid1_PreRender);
-           pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(pager_PageChanged);
+           pager.PageChanged += new WelroVex.PageChangedEventHandler(pager_PageChanged);
             this.Button1.Click += new System.EventHandler(this.Button1_Click);
             this.ButExam.Click += new System.EventHandler(this.ButExam_Click);
             this.Load += new System.EventHandler(this.Page_Load);
@@ -121,7 +121,7 @@ namespace Exam.Modules.Sys
             Response.Redirect("Admin_Exam_Edit.aspx?Exam_id=" + Idtxt.Text);
         }
 
-        private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+        private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
         {
             // The grid is rebound after Page_Load has already bound it once on this postback, so
             // the new page index takes effect in the second bind.

@@ -8,7 +8,7 @@ namespace Exam.Modules.Sys
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using Wuqi.Webdiyer;
+    using WelroVex;
 
     public class Admin_OnlineExam : Page
     {
@@ -26,7 +26,7 @@ namespace Exam.Modules.Sys
         protected System.Web.UI.WebControls.Label LabExamId;
         protected System.Web.UI.WebControls.Label LabPersonId;
         protected System.Web.UI.WebControls.Panel Panel1;
-        protected Wuqi.Webdiyer.AspNetPager pager;
+        protected WelroVex.AspNetPager pager;
         protected System.Web.UI.WebControls.Panel ExamPanel;
         protected System.Web.UI.WebControls.TextBox ExamId2;
         protected System.Web.UI.WebControls.RadioButtonList RedExamKey;

@@ -2,7 +2,7 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Wuqi.Webdiyer;
+using WelroVex;
 
 namespace Exam.Modules.Sys
 {
@@ -11,7 +11,7 @@ namespace Exam.Modules.Sys
 	/// </summary>
 	public class NowExam : System.Web.UI.Page
 	{
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 		protected System.Web.UI.WebControls.Repeater rpt;
 
 		Config conn = new Config();
@@ -35,7 +35,7 @@ namespace Exam.Modules.Sys
 		#endregion
 
 		#region 分页
-		private void pager_PageChanged_1(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged_1(object src, WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex=e.NewPageIndex;
 			Init_Data();

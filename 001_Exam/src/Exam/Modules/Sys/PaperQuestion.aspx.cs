@@ -37,13 +37,13 @@ namespace Exam.Modules.Sys
         protected System.Web.UI.WebControls.Label lblSumScore;
         protected System.Web.UI.WebControls.Label Label15;
         protected System.Web.UI.WebControls.DataGrid dsShowSel;
-        protected Wuqi.Webdiyer.AspNetPager ShowSelpager;
+        protected WelroVex.AspNetPager ShowSelpager;
         protected System.Web.UI.WebControls.Button btnExplorer;
         protected System.Web.UI.WebControls.Button btnsave;
         protected System.Web.UI.WebControls.Label LabQid;
         protected System.Web.UI.WebControls.Label Label2;
         protected System.Web.UI.WebControls.DataGrid dgSel;
-        protected Wuqi.Webdiyer.AspNetPager Selpager;
+        protected WelroVex.AspNetPager Selpager;
 
         protected int err = 0;
         PaperDAL pDAL = new PaperDAL();
@@ -143,12 +143,12 @@ namespace Exam.Modules.Sys
             this.ddlTypeID.SelectedIndexChanged += new System.EventHandler(this.ddlTypeID_SelectedIndexChanged);
             this.dsShowSel.PreRender += new System.EventHandler(this.dsShowSel_PreRender);
             this.dsShowSel.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dsShowSel_DeleteCommand);
-            this.ShowSelpager.PageChanged+=new Wuqi.Webdiyer.PageChangedEventHandler(this.ShowSelpager_PageChanged);
+            this.ShowSelpager.PageChanged+=new WelroVex.PageChangedEventHandler(this.ShowSelpager_PageChanged);
             this.btnExplorer.Click += new System.EventHandler(this.btnExplorer_Click);
             this.btnsave.Click += new System.EventHandler(this.btnsave_Click);
             this.dgSel.PreRender += new System.EventHandler(this.dgSel_PreRender);
             this.dgSel.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgSel_EditCommand);
-            this.Selpager.PageChanged+=new Wuqi.Webdiyer.PageChangedEventHandler(this.Selpager_PageChanged);
+            this.Selpager.PageChanged+=new WelroVex.PageChangedEventHandler(this.Selpager_PageChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -243,7 +243,7 @@ namespace Exam.Modules.Sys
         /// <param name="List">DataList集合</param>
         /// <param name="pager">要绑定分页的pager控件</param>
         /// <returns></returns>
-        private ArrayList pagerBind(ArrayList List,Wuqi.Webdiyer.AspNetPager pager)
+        private ArrayList pagerBind(ArrayList List,WelroVex.AspNetPager pager)
         {
             // RecordCount must be set before PageCount is read for the info text below.
             pager.RecordCount = List.Count;
@@ -727,7 +727,7 @@ namespace Exam.Modules.Sys
             ddlTypeID.DataBind();
         }
         //根据试题数绑定分页数量
-        private void ShowSelpager_PageChanged(Object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+        private void ShowSelpager_PageChanged(Object src, WelroVex.PageChangedEventArgs e)
         {
             // The pager index must be set before rebinding, because pagerBind reads
             // CurrentPageIndex to choose the slice.
@@ -737,7 +737,7 @@ namespace Exam.Modules.Sys
                 dsShowSelDataBind(lbltypeId.Text);
             }
         }
-        private void Selpager_PageChanged(Object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+        private void Selpager_PageChanged(Object src, WelroVex.PageChangedEventArgs e)
         {
             // The index is set first, for the same reason. The pool is rebound with count 0 for
             // the stored type.

@@ -42,7 +42,7 @@ namespace Exam.Modules.Sys
 		protected Label lblSelMoreType;
 		protected Label lblFillAVacancyType;
 		protected Label lblDiscussType;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 		protected Label isstu;
 		protected Button ButOut;
 	
@@ -198,7 +198,7 @@ namespace Exam.Modules.Sys
 			this.DataGrid1.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.DataGrid1_PageIndexChanged);
 			this.DataGrid1.PreRender += new System.EventHandler(this.DataGrid1_PreRender);
 			this.DataGrid1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_EditCommand);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.ddlTypeID.SelectedIndexChanged += new System.EventHandler(this.ddlTypeID_SelectedIndexChanged);
 			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 			this.dltsel.ItemDataBound += new System.Web.UI.WebControls.DataListItemEventHandler(this.dltsel_ItemDataBound);
@@ -320,7 +320,7 @@ namespace Exam.Modules.Sys
 			
 		}
 		//分页对List绑定
-		private ArrayList pagerBind(ArrayList List,Wuqi.Webdiyer.AspNetPager pager)
+		private ArrayList pagerBind(ArrayList List,WelroVex.AspNetPager pager)
 		{   
 			pager.RecordCount=List.Count;
 			int index;
@@ -603,7 +603,7 @@ namespace Exam.Modules.Sys
 			}
 		}
 
-		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex=e.NewPageIndex;
 			BindGrid();

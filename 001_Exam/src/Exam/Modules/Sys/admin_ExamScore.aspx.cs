@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
 using Exam.Modules.DAL;
-using Wuqi.Webdiyer; 
+using WelroVex; 
 namespace Exam.Modules.Sys
 {
 	/// <summary>
@@ -39,7 +39,7 @@ namespace Exam.Modules.Sys
 		protected System.Web.UI.WebControls.Button Button1;
 		protected System.Web.UI.WebControls.Button Button3;
 		protected System.Web.UI.HtmlControls.HtmlTableCell tbSearchPanel;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 
 		/// <summary>
 		/// On first load the search panel is hidden; any filter change reveals it through
@@ -172,7 +172,7 @@ namespace Exam.Modules.Sys
 			this.DropClass.SelectedIndexChanged += new System.EventHandler(this.DropClass_SelectedIndexChanged);
 			this.DataGrid1.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.DataGrid1_PageIndexChanged);
 			this.DataGrid1.PreRender += new System.EventHandler(this.DataGrid1_PreRender);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Button3.Click += new System.EventHandler(this.Button3_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
@@ -317,7 +317,7 @@ namespace Exam.Modules.Sys
 		}
 
 
-    private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+    private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
     {
       pager.CurrentPageIndex=e.NewPageIndex;
       BindGrid();

@@ -210,7 +210,7 @@ namespace Exam.Modules.Sys
 			this.Button1.Click += new EventHandler(this.Button1_Click);
 			this.DataGrid1.PreRender += new EventHandler(this.DataGrid1_PreRender);
 			this.DataGrid1.DeleteCommand += new DataGridCommandEventHandler(this.DataGrid1_DeleteCommand);
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.Load += new EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -408,13 +408,13 @@ namespace Exam.Modules.Sys
             }
         }
 
-        private void pager_PageChanged(Object src,Wuqi.Webdiyer.PageChangedEventArgs e)
+        private void pager_PageChanged(Object src,WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex=e.NewPageIndex;
             BindGrid();
 		}
 
-        protected Wuqi.Webdiyer.AspNetPager pager;
+        protected WelroVex.AspNetPager pager;
         protected DropDownList DropPaper;
         private void LinkButton1_Click(object sender, System.EventArgs e)
         {

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Exam.Modules.DAL;
-using Wuqi.Webdiyer;
+using WelroVex;
 
 
 
@@ -42,7 +42,7 @@ namespace Exam.Modules.Sys
 		protected System.Web.UI.WebControls.CompareValidator CompareValidator1;
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator2;
 		protected System.Web.UI.WebControls.TextBox txtPapertime;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 		protected System.Web.UI.WebControls.TextBox txtPaperName;
 		protected System.Web.UI.WebControls.Label error;
 
@@ -135,7 +135,7 @@ namespace Exam.Modules.Sys
             DataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_DeleteCommand);
             DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
             DataGrid1.SelectedIndexChanged += new System.EventHandler(this.DataGrid1_SelectedIndexChanged);
-            pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+            pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
             this.btn_Paper_Add.Click += new System.EventHandler(this.btn_Paper_Add_Click);
             this.Load += new System.EventHandler(this.Page_Load);
         }

@@ -15,7 +15,7 @@ namespace Exam.Modules.Sys
 	{
 		public Config conn=new Config();
 		protected System.Web.UI.WebControls.Repeater rpt;
-		protected Wuqi.Webdiyer.AspNetPager pager;
+		protected WelroVex.AspNetPager pager;
 		protected System.Web.UI.WebControls.Button btn_Add;
 		protected System.Web.UI.WebControls.Button ButRut;
 		protected System.Web.UI.WebControls.Label Label1;
@@ -67,7 +67,7 @@ namespace Exam.Modules.Sys
 		/// </summary>
 		private void InitializeComponent()
 		{    
-			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.btn_Add.Click += new System.EventHandler(this.btn_Add_Click);
 			this.ButRut.Click += new System.EventHandler(this.ButRut_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
@@ -80,7 +80,7 @@ namespace Exam.Modules.Sys
 			Response.Redirect("admin_Subject_Edit.aspx");
 		}
 
-		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+		private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
 		{
 			pager.CurrentPageIndex =e.NewPageIndex;
 			conn.BindCtrl("Subject","Select * from Subject order by Subject_id desc",rpt,pager);

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Microsoft.ApplicationBlocks.Data;
 
-using Wuqi.Webdiyer;
+using WelroVex;
 
 namespace Exam.Modules.Sys
 {
@@ -60,7 +60,7 @@ namespace Exam.Modules.Sys
 		/// 此方法的内容。
 		/// </summary>
         private void InitializeComponent() {
-            this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
+            this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
             this.Load += new System.EventHandler(this.Page_Load);
         }
 		#endregion
@@ -71,7 +71,7 @@ namespace Exam.Modules.Sys
           }
        
 
-          private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
+          private void pager_PageChanged(object src, WelroVex.PageChangedEventArgs e)
           {
               pager.CurrentPageIndex = e.NewPageIndex;
               conn.BindCtrl("Type", "Select * from Type order by type_Id desc", rpt, pager);

@@ -3,7 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Wuqi.Webdiyer;
+using WelroVex;
 using Exam.Modules.DAL;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace exam
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,17 @@
+namespace AuthTest
+{
+    /// <summary>Where the tests find the checkout and the running site.</summary>
+    public static class TestEnv
+    {
+        public static readonly string SiteUrl = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+
+        public static readonly string RepoRoot = FindRoot();
+
+        static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
+            return dir?.FullName ?? Directory.GetCurrentDirectory();
+        }
+    }
+}

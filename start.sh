@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Starts the stand-in SQL Server, fastcgi-mono-server4 and nginx; the site is at http://127.0.0.1:8080/.
+# Ctrl-C or `./start.sh stop` stops all three by their process ids. `./start.sh --background` returns once up.
+# RUN_DIR (pids, logs) and DATA_DIR (the databases) may be set; both default to .run/ here.
+set -euo pipefail
+cd "$(dirname "$0")"
+ROOT=$PWD
+RUN=${RUN_DIR:-$ROOT/.run}
+DATA=${DATA_DIR:-$RUN/data}
+PORT=${PORT:-8080}
+FCGI=${FCGI_PORT:-9000}
+
+stop() {
+  for p in nginx fastcgi sqlserver; do
+    if [ -f "$RUN/$p.pid" ]; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; rm -f "$RUN/$p.pid"; fi
+  done
+}
+if [ "${1:-}" = stop ]; then stop; exit 0; fi
+
+wait_port() { # port, name
+  for _ in $(seq 1 120); do (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0; sleep 0.5; done
+  echo "start.sh: $2 did not come up on port $1" >&2; stop; exit 1
+}
+
+mkdir -p "$RUN" "$DATA"
+stop
+
+# (the stand-in SQL Server joins here)
+
+MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/" \
+  /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+wait_port "$FCGI" fastcgi-mono-server4
+
+sed -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI@|$FCGI|g" nginx.conf > "$RUN/nginx.conf"
+nohup nginx -c "$RUN/nginx.conf" -e "$RUN/nginx-error.log" -g "daemon off; user root;" >"$RUN/nginx.out" 2>&1 &
+echo $! > "$RUN/nginx.pid"
+wait_port "$PORT" nginx
+
+echo "site: http://127.0.0.1:$PORT/Exam/Default.aspx"
+[ "${1:-}" = --background ] && exit 0
+trap 'stop; exit 0' INT TERM
+wait
