@@ -1,6 +1,6 @@
 namespace Exam.Modules.Sys
 {
-    using Exam.Modules.DAL;
+    using global::Exam.Modules.DAL;
     using System;
     using System.Web;
     using System.Web.Security;

@@ -5,7 +5,7 @@ namespace Exam.Modules.Sys
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using Exam.Modules.DAL;
+	using global::Exam.Modules.DAL;
 	/// <summary>
 	///Ctrl_AutoPaperQuestion 的摘要说明。
 	/// </summary>

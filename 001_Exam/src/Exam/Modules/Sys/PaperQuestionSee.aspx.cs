@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Drawing.Drawing2D;
-using Exam.Modules.DAL;
+using global::Exam.Modules.DAL;
 
 namespace Exam.Modules.Sys
 {
@@ -23,10 +23,10 @@ namespace Exam.Modules.Sys
         protected Label lblreturnurl;
         protected Label lblpageid;
 
-        Exam.Modules.DAL.PaperDAL pDAL = new Exam.Modules.DAL.PaperDAL();
-        Exam.Modules.DAL.PaperQuestionDAL pqDAL = new Exam.Modules.DAL.PaperQuestionDAL();
-        Exam.Modules.DAL.QuestionTypeDAL _QuestionTypeDAL = new Exam.Modules.DAL.QuestionTypeDAL();
-        Exam.Modules.DAL.StuScoreDAL _StuScoreDAL = new Exam.Modules.DAL.StuScoreDAL();
+        global::Exam.Modules.DAL.PaperDAL pDAL = new global::Exam.Modules.DAL.PaperDAL();
+        global::Exam.Modules.DAL.PaperQuestionDAL pqDAL = new global::Exam.Modules.DAL.PaperQuestionDAL();
+        global::Exam.Modules.DAL.QuestionTypeDAL _QuestionTypeDAL = new global::Exam.Modules.DAL.QuestionTypeDAL();
+        global::Exam.Modules.DAL.StuScoreDAL _StuScoreDAL = new global::Exam.Modules.DAL.StuScoreDAL();
         private void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -73,7 +73,7 @@ namespace Exam.Modules.Sys
         }
         private void dtlPaperQuestionBind()
         {
-            DataTable dt = _QuestionTypeDAL.GetQuestionType();
+            ArrayList dt = _QuestionTypeDAL.GetQuestionType();
             dtlPaperQuestion.DataSource = dt;
             dtlPaperQuestion.DataBind();
         }

@@ -46,12 +46,12 @@ namespace Exam.Modules.Sys
 		protected Label isstu;
 		protected Button ButOut;
 	
-		Exam.Modules.DAL.PaperQuestionDAL pqDAL=new Exam.Modules.DAL.PaperQuestionDAL();
-		Exam.Modules.DAL.AdminExamDAL exDal=new Exam.Modules.DAL.AdminExamDAL();
-		Exam.Modules.DAL.QuestionDAL _QuestionDAL=new Exam.Modules.DAL.QuestionDAL();
-		Exam.Modules.DAL.SubjectDAL sDAL=new Exam.Modules.DAL.SubjectDAL();
-		Exam.Modules.DAL.QuestionTypeDAL _QuestionTypeDAL=new Exam.Modules.DAL.QuestionTypeDAL();
-		Exam.Modules.DAL.StuScoreDAL ssDAL=new Exam.Modules.DAL.StuScoreDAL();
+		global::Exam.Modules.DAL.PaperQuestionDAL pqDAL=new global::Exam.Modules.DAL.PaperQuestionDAL();
+		global::Exam.Modules.DAL.AdminExamDAL exDal=new global::Exam.Modules.DAL.AdminExamDAL();
+		global::Exam.Modules.DAL.QuestionDAL _QuestionDAL=new global::Exam.Modules.DAL.QuestionDAL();
+		global::Exam.Modules.DAL.SubjectDAL sDAL=new global::Exam.Modules.DAL.SubjectDAL();
+		global::Exam.Modules.DAL.QuestionTypeDAL _QuestionTypeDAL=new global::Exam.Modules.DAL.QuestionTypeDAL();
+		global::Exam.Modules.DAL.StuScoreDAL ssDAL=new global::Exam.Modules.DAL.StuScoreDAL();
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
@@ -97,7 +97,7 @@ namespace Exam.Modules.Sys
 		private void BindGrid()
 		{
 
-			Exam.Modules.DAL.ExamScoreInfo StuExamScore=new Exam.Modules.DAL.ExamScoreInfo();
+			global::Exam.Modules.DAL.ExamScoreInfo StuExamScore=new global::Exam.Modules.DAL.ExamScoreInfo();
 			StuExamScore.Class=ddlClass.SelectedValue;
 			StuExamScore.year=ddlYear.SelectedValue;
 			StuExamScore.Speciality=ddlSpe.SelectedValue;
@@ -137,8 +137,8 @@ namespace Exam.Modules.Sys
 			ArrayList tpList=new ArrayList();
 		  for(int i=0;i<List.Count;i++)
 		  {
-			  Exam.Modules.DAL.QuestionType qt=new Exam.Modules.DAL.QuestionType();
-			  qt=(Exam.Modules.DAL.QuestionType)List[i];
+			  global::Exam.Modules.DAL.QuestionType qt=new global::Exam.Modules.DAL.QuestionType();
+			  qt=(global::Exam.Modules.DAL.QuestionType)List[i];
 			  if(qt.basictype=="单选类题型" || qt.basictype=="多选类题型" )
 			  {
 				  tpList.Add(qt);
@@ -423,9 +423,9 @@ namespace Exam.Modules.Sys
 				Label qid=(Label)Item.FindControl("lblQID2");
 				if (paperscore.Text.Trim()!="") 
 				{
-					Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+					global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 					qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-					Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+					global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 					stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 					stuScoreinfo.Score=paperscore.Text;
 					ssDAL.UpdatestuScoreInfoScore(stuScoreinfo);
@@ -440,9 +440,9 @@ namespace Exam.Modules.Sys
 				Label qid=(Label)Item.FindControl("lblQID3");
 				if (paperscore.Text.Trim()!="") 
 				{
-					Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+					global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 					qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-					Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+					global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 					stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 					stuScoreinfo.Score=paperscore.Text;
 					ssDAL.UpdatestuScoreInfoScore(stuScoreinfo);
@@ -464,9 +464,9 @@ namespace Exam.Modules.Sys
 			Label paperscore=(System.Web.UI.WebControls.Label)e.Item.FindControl("lblselS");
 			if(paperscore!=null)
 			{
-				Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+				global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 				qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-				Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+				global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 				stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 				if(stuScoreinfo.Score!=null && stuScoreinfo.Score.Trim()!="")
 				{
@@ -481,9 +481,9 @@ namespace Exam.Modules.Sys
 			Label Score=(System.Web.UI.WebControls.Label)e.Item.FindControl("SelMoreS");
 			if(Score!=null)
 			{
-				Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+				global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 				qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-				Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+				global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 				stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 				if(stuScoreinfo.Score!=null && stuScoreinfo.Score.Trim()!="")
 				{
@@ -497,9 +497,9 @@ namespace Exam.Modules.Sys
 			Label FillAVacancyA=(System.Web.UI.WebControls.Label)e.Item.FindControl("FillAVacancyA");
 			Label FVStuA=(System.Web.UI.WebControls.Label)e.Item.FindControl("FVStuA");
 			Label Score=(System.Web.UI.WebControls.Label)e.Item.FindControl("FillAVacancyS");
-			Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+			global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 			qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-			Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+			global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 			stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 			if(stuScoreinfo.Answer.Trim()!="")
 			{
@@ -515,9 +515,9 @@ namespace Exam.Modules.Sys
 		private void dltDiscuss_ItemDataBound(object sender, System.Web.UI.WebControls.DataListItemEventArgs e)
 		{ Label qid=(System.Web.UI.WebControls.Label)e.Item.FindControl("lblQID3");
 			Label Score=(System.Web.UI.WebControls.Label)e.Item.FindControl("DiscussS");
-			Exam.Modules.DAL.QuestionInfo qinfo=new Exam.Modules.DAL.QuestionInfo();
+			global::Exam.Modules.DAL.QuestionInfo qinfo=new global::Exam.Modules.DAL.QuestionInfo();
 			qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
-			Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new Exam.Modules.DAL.StuScoreInfo();
+			global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 			stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
 			if(stuScoreinfo.Score!=null && stuScoreinfo.Score.Trim()!="")
 			{

@@ -24,7 +24,7 @@ namespace Exam.Modules.Sys
 		protected System.Web.UI.WebControls.DropDownList DropTypeAdd;
 		protected System.Web.UI.WebControls.DropDownList DropTypeUpdate;
 		protected System.Web.UI.WebControls.TextBox txtUpdateType;		
-		private DAL.QuestionTypeDAL qtDal = new Exam.Modules.DAL.QuestionTypeDAL();
+		private DAL.QuestionTypeDAL qtDal = new global::Exam.Modules.DAL.QuestionTypeDAL();
 		protected System.Web.UI.WebControls.Button ButRut;
 		protected System.Web.UI.WebControls.Label Label1;
 		private string typeId
@@ -137,7 +137,7 @@ namespace Exam.Modules.Sys
 					Response.Write("<script>alert('该题型已存在!')</script>");
 					return;					
 				}
-				DAL.QuestionType QTInfo=new Exam.Modules.DAL.QuestionType();
+				DAL.QuestionType QTInfo=new global::Exam.Modules.DAL.QuestionType();
 				QTInfo.basictype=DropTypeAdd.SelectedValue;
 				QTInfo.type_name=this.txtTypeName.Text;		
 				this.qtDal.InsertType(QTInfo);
@@ -166,7 +166,7 @@ namespace Exam.Modules.Sys
 				}
 				
 				
-				DAL.QuestionType QTInfo=new Exam.Modules.DAL.QuestionType();
+				DAL.QuestionType QTInfo=new global::Exam.Modules.DAL.QuestionType();
 			    QTInfo.basictype=DropTypeUpdate.SelectedValue;
 				QTInfo.type_name=this.txtUpdateType.Text;		
 				QTInfo.type_id=typeId;
@@ -182,7 +182,7 @@ namespace Exam.Modules.Sys
 
 		private void DataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			DAL.QuestionDAL qdal=new Exam.Modules.DAL.QuestionDAL();
+			DAL.QuestionDAL qdal=new global::Exam.Modules.DAL.QuestionDAL();
 			string strv=e.Item.Cells[0].Text;
 			if(qdal.QuestionCountByType(strv))
 			{

@@ -12,7 +12,7 @@ namespace Exam.Modules.Sys
 	/// </summary>
 	public class admin_SeeQuestion : System.Web.UI.Page
 	{		
-		private DAL.QuestionDAL qtDal=new Exam.Modules.DAL.QuestionDAL();
+		private DAL.QuestionDAL qtDal=new global::Exam.Modules.DAL.QuestionDAL();
 		public string ShowContent="";		
 		public string ShowAnswer="";
 		protected System.Web.UI.WebControls.Label Label1;
@@ -28,7 +28,7 @@ namespace Exam.Modules.Sys
 			string strId=Request["Id"];
 			Label1.Text=Server.HtmlEncode(Request["typename"]);
 			string CorrectAnswer="";
-			Exam.Modules.DAL.QuestionInfo qInfo=qtDal.GetQuestionInfoById(strId);
+			global::Exam.Modules.DAL.QuestionInfo qInfo=qtDal.GetQuestionInfoById(strId);
 			string[] ArrSel={qInfo.SelA,qInfo.SelB,qInfo.SelC,qInfo.SelD,qInfo.SelE,qInfo.SelF,qInfo.SelG,qInfo.SelH,qInfo.SelI,qInfo.SelJ,qInfo.SelK,qInfo.SelO};
 							string[] ArrAns={qInfo.AnswerA,qInfo.AnswerB,qInfo.AnswerC,qInfo.AnswerD,qInfo.AnswerE,qInfo.AnswerF,qInfo.AnswerG,qInfo.AnswerH,qInfo.AnswerI,qInfo.AnswerJ,qInfo.AnswerK,qInfo.AnswerO};
 							string[] ArrSign={"A","B","C","D","E","F","G","H","I","J","K","O"};
