@@ -47,8 +47,8 @@ namespace Exam
                 //schedule mode: used for building schedules from exam/sln file
                 //example schedule timeLimit(in sec) maxepoch equal 150 and 200000 respectively
                 //                                    (no limitation on epoch)
-                //Exam example.exam example.sln schedule
-                //Exam example.exam example.sln schedule 150 200000
+                //Exam example schedule            (reads example.exam and example.sln)
+                //Exam example schedule 150 200000
                 if (sMode == "schedule")
                 {
                     // Conversion.Val reads a leading number and gives 0 for text with none;
