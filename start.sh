@@ -27,7 +27,7 @@ stop
 
 # (the stand-in SQL Server joins here)
 
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/" \
+MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/" \
   /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 wait_port "$FCGI" fastcgi-mono-server4

@@ -112,6 +112,18 @@ namespace AuthTest
             return Send(req);
         }
 
+        /// <summary>Posts the page's first form back as multipart/form-data: the fields it holds, the given ones,
+        /// and the given files (form field, file name, content).</summary>
+        public WebPage PostBackFiles(WebPage page, IDictionary<string, string> fields, params (string Field, string Name, byte[] Data)[] files)
+        {
+            var f = page.FormFields();
+            foreach (var kv in fields) f[kv.Key] = kv.Value;
+            var content = new MultipartFormDataContent();
+            foreach (var kv in f) content.Add(new StringContent(kv.Value), kv.Key);
+            foreach (var file in files) content.Add(new ByteArrayContent(file.Data), file.Field, file.Name);
+            return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = content });
+        }
+
         /// <summary>The name a control with the given server id has in the page's form.</summary>
         public static string Name(WebPage page, string id)
         {

@@ -799,19 +799,17 @@ namespace WelroVex
         /// <summary>
         /// 用于数据绑定的Text属性，用相对于控件的从".".分隔的优化的符号绑定到容器的属性。
         /// 这些可读/写属性决定获得编辑器中的Text。可以观看上文中默认值：""。
-        /// 备注: 在此版本中，当浏览器发送表单到服务器窗体内容可以透过不能达到控件的Text属性。
-        /// [1]使用 Ctrl_ID.Controls[0].Text 属性获得内容。
-        /// [2]当编辑器提交表单时，像 Response.Write() 一样立即获取内容。
         /// </summary>
         [Bindable(true), Category("外观"), Description("获得内容"), RefreshProperties(RefreshProperties.Repaint)]
         public string Text
         {
             get
             {
-                // Controls[0] must be the hidden TextBox, so reading Text needs
-                // CreateChildControls to have run first. The ViewState copy fills the TextBox only
-                // while the TextBox is empty, so a non-empty value such as posted content wins. A
-                // posted empty value is replaced by the last value assigned through this property.
+                // EnsureChildControls makes Controls[0] the hidden TextBox. The ViewState copy fills
+                // the TextBox only while it is empty, so a non-empty value such as posted content
+                // wins. A posted empty value is replaced by the last value assigned through this
+                // property.
+                EnsureChildControls();
                 if (ViewState["text"] != null && ((TextBox)Controls[0]).Text == "")
                     ((TextBox)Controls[0]).Text = ViewState["text"].ToString();
                 return ((TextBox)Controls[0]).Text;
@@ -1081,14 +1079,12 @@ namespace WelroVex
             // the frame background and #CDCDD3 for the border cell.
             HtmlOutput = HtmlOutput.Replace("{BackColor}", this.GetRGB(this.BackColor));
             HtmlOutput = HtmlOutput.Replace("{EditBorderColor}", this.GetRGB(this.EditBorderColor));
-            // {TextBox} becomes the element id that the script passes to getElementById. It is
-            // built from the part of the TextBox UniqueID before the first ':', then "_", then the
-            // TextBox ID. For a UniqueID of "Editor1:RichTextBox" the result is
-            // "Editor1_RichTextBox". When the UniqueID holds no ':', GetFirstStr returns it whole.
+            // {TextBox} becomes the element id that the script passes to getElementById: the
+            // TextBox's ClientID, e.g. "Editor1_RichTextBox".
             // The literal is added after the TextBox for two reasons. The TextBox stays at index
             // 0, which the Text property depends on. The hidden input is also rendered before the
             // inline script that reads it when the page loads.
-            LiteralControl c = new LiteralControl(HtmlOutput.Replace("{TextBox}", GetFirstStr(t_Ctl.UniqueID.ToString(), ":") + "_" + t_Ctl.ID.ToString()));
+            LiteralControl c = new LiteralControl(HtmlOutput.Replace("{TextBox}", t_Ctl.ClientID));
             this.Controls.Add(c);
         }
         protected override void Render(HtmlTextWriter output)

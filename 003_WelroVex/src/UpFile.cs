@@ -309,6 +309,7 @@ namespace WelroVex
 
             DropDownList ddl_View=new DropDownList();
             ddl_View.ID="ddl_View";
+            ddl_View.EnableViewState=false;
             this.Controls.Add(ddl_View);
 
             this.Controls.Add(new LiteralControl("&nbsp;&nbsp;"));
@@ -342,15 +343,13 @@ namespace WelroVex
                     string[] va_Text=this.Text.Split(',');
                     for(int jj=0;jj<va_Value.Length;jj++)
                     {
-                        ListItem li_View=new ListItem(va_Text[jj],va_Value[jj]);
+                        ListItem li_View=new ListItem(va_Text[jj].Replace(Http,""),va_Value[jj].Replace(Http,""));
                         ddl_View.Items.Add(li_View);
                     }
                     txt_View.Text=this.Text.Replace(Http,"");
                     btn_Del.Enabled=true;
-                    btn_Up.Enabled=false;
                 }
                 btn_Del.Enabled=true;
-                btn_Up.Enabled=false;
             }
             this.Controls.Add(new LiteralControl("</td></tr></table></td></tr><tr><td colSpan='2'><TABLE cellSpacing='0' cellPadding='0' width='100%' height='100%' border='0'><tr  height='28'><td  style='FILTER: dropshadow(color=#F2F8DA,offx=1,offy=1);' vAlign='center'><FONT face='宋体' size='2' color='#666666'>&nbsp;&nbsp;"));
 
@@ -610,6 +609,7 @@ namespace WelroVex
             str=str.Replace(":","");
             str=str.Replace("-","");
             str=str.Replace(" ","");
+            str=str.Replace("/","");
             System.Random rnd=new System.Random();
             str=str+rnd.Next(100000);
             return str;
