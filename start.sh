@@ -9,6 +9,7 @@ RUN=${RUN_DIR:-$ROOT/.run}
 DATA=${DATA_DIR:-$RUN/data}
 PORT=${PORT:-8080}
 FCGI=${FCGI_PORT:-9000}
+SQLSERVER=stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
 
 stop() {
   for p in nginx fastcgi sqlserver; do
@@ -25,7 +26,12 @@ wait_port() { # port, name
 mkdir -p "$RUN" "$DATA"
 stop
 
-# (the stand-in SQL Server joins here)
+command -v fastcgi-mono-server4 >/dev/null || ./install.sh
+[ -f 001_Exam/src/bin/Exam.Web.dll ] && [ -f "$SQLSERVER" ] || dotnet build Enterprise.sln -nologo -clp:"ErrorsOnly;Summary"
+
+nohup dotnet "$SQLSERVER" --port 1433 --data "$DATA" --schemas "$ROOT/001_Exam/src/App_Data" >"$RUN/sqlserver.log" 2>&1 &
+echo $! > "$RUN/sqlserver.pid"
+wait_port 1433 "the SQL Server stand-in"
 
 MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/" \
   /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &

@@ -91,10 +91,24 @@ namespace AuthTest
 
         public Browser()
         {
-            http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromSeconds(100) };
+            // Cookies may carry raw non-ASCII bytes (the sign-in stores the role's Chinese name): pass them through unchanged.
+            http = new HttpClient(new SocketsHttpHandler
+            {
+                CookieContainer = Cookies, AllowAutoRedirect = true,
+                RequestHeaderEncodingSelector = (_, _) => System.Text.Encoding.Latin1,
+                ResponseHeaderEncodingSelector = (_, _) => System.Text.Encoding.Latin1
+            }) { Timeout = TimeSpan.FromSeconds(100) };
         }
 
         public WebPage Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, Resolve(null, path)));
+
+        /// <summary>Follows a link of the page as a browser does: the address is resolved against the page, and the page
+        /// becomes the Referer of this and later requests.</summary>
+        public WebPage Follow(WebPage from, string href)
+        {
+            http.DefaultRequestHeaders.Referrer = from.Url;
+            return Send(new HttpRequestMessage(HttpMethod.Get, Resolve(from.Url, WebUtility.HtmlDecode(href))));
+        }
 
         /// <summary>Posts the page's first form back: the fields it holds, then the given ones (a button's name
         /// with its value presses it); eventTarget/eventArgument fill __EVENTTARGET/__EVENTARGUMENT.</summary>

@@ -1,0 +1,35 @@
+namespace AuthTest
+{
+    /// <summary>Steps through the exam system's pages that many tests share.</summary>
+    public static class ExamSite
+    {
+        public const string Logon = "/Exam/Modules/Sys/admin_Logon.aspx";
+        public const string Admin = "admin", AdminPwd = "admin888";
+
+        /// <summary>A name no earlier run has used.</summary>
+        public static string Unique(string prefix) => prefix + DateTime.Now.ToString("HHmmssfff") + Random.Shared.Next(100);
+
+        /// <summary>Signs in at the login page: picks the role (1 admin, 2 teacher, 3 student) as a user does
+        /// (the list posts back on change), then types the name and password and presses the login button.</summary>
+        public static WebPage SignIn(Browser b, string limit, string user, string pwd, string subjectId = null)
+        {
+            var page = b.Get(Logon);
+            var roles = page.SelectOptions("Limit_Id");
+            if ((roles.FirstOrDefault(o => o.Selected) ?? roles[0]).Value != limit)
+                page = b.PostBack(page, new Dictionary<string, string> { ["Limit_Id"] = limit }, "Limit_Id");
+            var f = new Dictionary<string, string> { ["User_Id"] = user, ["Pwd"] = pwd, ["btn_Save"] = "登录" };
+            if (subjectId != null) f["Subject_Id"] = subjectId;
+            return b.PostBack(page, f);
+        }
+
+        /// <summary>Registers a student at Person_Add.aspx and returns the page's answer.</summary>
+        public static WebPage Register(Browser b, string user, string pwd, string name = "张三")
+        {
+            var page = b.Get("/Exam/Modules/Sys/Person_Add.aspx");
+            return b.PostBack(page, new Dictionary<string, string>
+            {
+                ["Name"] = name, ["User_Id"] = user, ["Pwd"] = pwd, ["Age"] = "20", ["Speciality"] = "计算机", ["btn_Save"] = "注册"
+            });
+        }
+    }
+}
