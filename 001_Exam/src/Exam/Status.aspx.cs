@@ -32,7 +32,7 @@ namespace Exam
 			string id=Request["id"];
 			Label1.Text=id+"的个人信息";
 		
-			string sql0="select * from 考生 where id=@id and 审核='1'";
+			string sql0="select * from 导师 where id=@id and 审核='1'";
 			System.Data.SqlClient.SqlDataAdapter myCommand;
 			myCommand=new SqlDataAdapter(sql0,myConnection);
 			myCommand.SelectCommand.Parameters.AddWithValue("@id",id==null?"":id);
