@@ -91,12 +91,13 @@ namespace AuthTest
 
         public Browser()
         {
-            // Cookies may carry raw non-ASCII bytes (the sign-in stores the role's Chinese name): pass them through unchanged.
+            // Header text is UTF-8 as browsers read it: cookies (the sign-in stores the role's Chinese name) and redirect
+            // addresses (Response.Redirect on Mono does not escape them) carry raw UTF-8.
             http = new HttpClient(new SocketsHttpHandler
             {
                 CookieContainer = Cookies, AllowAutoRedirect = true,
-                RequestHeaderEncodingSelector = (_, _) => System.Text.Encoding.Latin1,
-                ResponseHeaderEncodingSelector = (_, _) => System.Text.Encoding.Latin1
+                RequestHeaderEncodingSelector = (_, _) => System.Text.Encoding.UTF8,
+                ResponseHeaderEncodingSelector = (_, _) => System.Text.Encoding.UTF8
             }) { Timeout = TimeSpan.FromSeconds(100) };
         }
 

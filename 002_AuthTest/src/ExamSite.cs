@@ -1,3 +1,6 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
 namespace AuthTest
 {
     /// <summary>Steps through the exam system's pages that many tests share.</summary>
@@ -31,5 +34,28 @@ namespace AuthTest
                 ["Name"] = name, ["User_Id"] = user, ["Pwd"] = pwd, ["Age"] = "20", ["Speciality"] = "计算机", ["btn_Save"] = "注册"
             });
         }
+
+        /// <summary>Form fields from name, value pairs.</summary>
+        public static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        /// <summary>The first table row that shows the text (and the other text, if given).</summary>
+        public static string Row(WebPage p, string text, string also = "")
+        {
+            var m = Regex.Matches(p.Html, @"<tr\b((?!</tr>).)*" + Regex.Escape(text) + @"((?!</tr>).)*</tr>", RegexOptions.Singleline).FirstOrDefault(r => r.Value.Contains(also));
+            Assert.IsNotNull(m, text + " not shown at " + p.Url);
+            return m.Value;
+        }
+
+        /// <summary>The control a grid row's link button with the given label posts back as.</summary>
+        public static string Cmd(WebPage p, string text, string label) =>
+            Regex.Match(Row(p, text, ">" + label + "<"), @"__doPostBack\(&#39;([^&]+)&#39;[^>]*>" + label + "<").Groups[1].Value;
+
+        /// <summary>The first link (or frame source) address that matches the pattern.</summary>
+        public static string Href(string html, string pattern) => WebUtility.HtmlDecode(Regex.Match(html, @"(?:href|src)=""(" + pattern + @"[^""]*)""").Groups[1].Value);
     }
 }

@@ -62,7 +62,7 @@ namespace Exam
 				{
 					string[] selValues=new string[]{"",""};
 					conn.Detail(new string[]{"Name","User_Id","Pwd","Age","Speciality","Introduction"},new Control[]{Name,User_Id,Pwd,Age,Speciality}, new string[]{"Sex","Limit_Id"},ref selValues,"Select * from Person where Person_id="+int.Parse(Request["id"].ToString()));
-					conn.SelCtrl(selValues[1],"Id","Name","Select * from Limit where Limit_id=3",Limit_Id);
+					conn.SelCtrl(selValues[1],"Limit_Id","Name","Select * from Limit where Limit_id=3",Limit_Id);
 					ClassDrop.SelectedValue=conn.GetClassId(Request["id"].ToString());
 					txtIntroduction.Text=Request["academy"];
 					if(Request["Year"]!=null)
@@ -96,7 +96,7 @@ namespace Exam
 				}
 				else
 				{
-					conn.BindCtrl("Id","Name","Select * from Limit where Limit_id=3",Limit_Id);
+					conn.BindCtrl("Limit_Id","Name","Select * from Limit where Limit_id=3",Limit_Id);
 					Speciality.Text=Request["Spec"];
 					YearDrop.SelectedValue=Request["Year"];
 					ClassDrop.SelectedValue=Request["class"];

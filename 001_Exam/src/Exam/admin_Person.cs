@@ -55,6 +55,8 @@ namespace Exam
                 {
                     DropClass.SelectedValue = Request["Class"];
                 }
+                //绑定专业信息
+                BindDropSpe();
                 //专业定位
                 if (Request["Spec"] != null)
                 {
@@ -67,8 +69,6 @@ namespace Exam
                         }
                     }
                 }
-                //绑定专业信息
-                BindDropSpe();
 
                 PageInitialize();
                 Init_Data();
@@ -220,7 +220,7 @@ namespace Exam
         private void btn_Add_Click(object sender, System.EventArgs e)
         {
             //传递班级参数,年级参数,班种参数到增加学生界面
-            Response.Redirect("admin_Person_Edit.aspx?Year=" + DropYear.SelectedItem.Text + "&Spec=" + DropSpe.SelectedItem.Text + "&class=" + DropClass.SelectedItem.Text + "&academy=" + DropInt.SelectedValue); 
+            Response.Redirect("admin_Person_Edit.aspx?Year=" + DropYear.SelectedValue + "&Spec=" + DropSpe.SelectedValue + "&class=" + DropClass.SelectedValue + "&academy=" + DropInt.SelectedValue); 
         }
 
         #region 翻页

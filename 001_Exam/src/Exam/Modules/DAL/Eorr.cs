@@ -8,7 +8,7 @@ namespace Exam.Modules.DAL
 	/// </summary>
 	public class Eorr
 	{
-		private const string  FILE_NAME="c:\\Examlog.txt";//	私有常量的定义:   导出的路径
+		private static readonly string FILE_NAME=Path.Combine(Path.GetTempPath(),"Examlog.txt");//	私有常量的定义:   导出的路径
 		public Eorr()
 		{
 		}

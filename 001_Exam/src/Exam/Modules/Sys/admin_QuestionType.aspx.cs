@@ -159,7 +159,7 @@ namespace Exam.Modules.Sys
 					Response.Write("<script>alert('题型不能为空!')</script>");
 					return;
 				}
-				if (!qtDal.TypeInspect(this.txtUpdateType.Text))
+				if (!qtDal.TypeInspect(this.txtUpdateType.Text) && this.txtUpdateType.Text!=qtDal.GetTypeNameById(typeId))
 				{
 					Response.Write("<script>alert('该题型已存在!')</script>");
 					return;					
