@@ -31,6 +31,7 @@ CREATE TABLE type (
     basictype nvarchar(2) NULL
 );
 
+-- ExamTest_Id defaults to '': no editor writes it, and the print view (ExamPaper) matches it with LIKE.
 CREATE TABLE Question (
     Question_Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     Type_Id int NULL,
@@ -45,7 +46,7 @@ CREATE TABLE Question (
     SelI nvarchar(1000) NULL, SelJ nvarchar(1000) NULL, SelK nvarchar(1000) NULL, SelO nvarchar(1000) NULL,
     Score int NULL,
     difficulty nvarchar(10) NULL,
-    ExamTest_Id nvarchar(50) NULL
+    ExamTest_Id nvarchar(50) NULL DEFAULT ''
 );
 
 CREATE TABLE Paper (

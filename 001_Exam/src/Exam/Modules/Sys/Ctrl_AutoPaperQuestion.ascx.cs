@@ -56,7 +56,8 @@ namespace Exam.Modules.Sys
 			  lblinfo.Text=(((QuestionType)(qDAL.GetQuestionType()[0])).type_name);
 
 			  lblQid.Text="1";
-			  btAchieve.Visible=false;
+			  btAchieve.Visible=qDAL.GetQuestionType().Count==1;//只有一个题型时第一步即最后一步
+			  btnNext.Visible=!btAchieve.Visible;
 			  }
 			  
 		}
@@ -105,14 +106,14 @@ namespace Exam.Modules.Sys
 				if( System.Convert.ToInt32((lbltypeid.Text))<((qDAL.GetQuestionType()).Count-1))
 				{
 				lbltypename.Text=(System.Convert.ToInt32(lbltypeid.Text)+1).ToString()+" 、 "+(((QuestionType)(qDAL.GetQuestionType()[System.Convert.ToInt32(lbltypeid.Text)])).type_name);
-				int i_next=System.Convert.ToInt32(lbltypeid.Text);
+				int i_next=System.Convert.ToInt32(lbltypeid.Text)+1;
 				lblNext.Text="第"+i_next+"步";
 				lblinfo.Text=(((QuestionType)(qDAL.GetQuestionType()[System.Convert.ToInt32(lbltypeid.Text)])).type_name);
 				}
 				else if(((qDAL.GetQuestionType()).Count-1)==System.Convert.ToInt32(lbltypeid.Text))//点击OnNext到了最后一个题型
 				{
-				lbltypename.Text=System.Convert.ToInt32(lbltypeid.Text)+" 、 "+(((QuestionType)(qDAL.GetQuestionType()[System.Convert.ToInt32(lbltypeid.Text)])).type_name);
-				int i_next=System.Convert.ToInt32(lbltypeid.Text);
+				lbltypename.Text=(System.Convert.ToInt32(lbltypeid.Text)+1)+" 、 "+(((QuestionType)(qDAL.GetQuestionType()[System.Convert.ToInt32(lbltypeid.Text)])).type_name);
+				int i_next=System.Convert.ToInt32(lbltypeid.Text)+1;
 				lblNext.Text="第"+i_next+"步";
 				lblinfo.Text=(((QuestionType)(qDAL.GetQuestionType()[System.Convert.ToInt32(lbltypeid.Text)])).type_name);
 				btnNext.Visible=false;

@@ -31,9 +31,9 @@ namespace Exam.Modules.Sys
         {
             if (!IsPostBack)
             {
-                if (Request.QueryString["name"] != null)
+                if (Request.QueryString["id"] != null)
                 {
-                    paperId.Text = Request.QueryString["name"].ToString().Trim();
+                    paperId.Text = Request.QueryString["id"].ToString().Trim();
                 }
                 PaperInfo pi = (PaperInfo)pDAL.GetPaperInfoByID(paperId.Text)[0];
                 lbl_Title.Text = pi.Paper_name;
