@@ -399,8 +399,7 @@ namespace Exam
         {
             try
             {
-                // Cell 0 of the grid must hold Person_Id, and this depends on the column order
-                // used by BindCtrl3.
+                // Cell 0 of the grid must hold the enrolment id (Examstu_id) that DelDate deletes by.
                 string person_id=e.Item.Cells[0].Text;
                 string exam_id = Request["Exam_Id"].ToString();
                 if (exDal.GetStuExamCount(exam_id) > 0)

@@ -12,7 +12,7 @@
   <li><a href="Modules/Sys/admin_Exam.aspx">考试安排</a></li>
   <li><a href="Modules/Sys/NowExam.aspx">正在进行的考试</a></li>
   <li><a href="Modules/Sys/Admin_OnlineExam.aspx">考试监控</a></li>
-  <li><a href="Modules/Sys/Read_Paper.aspx">阅卷</a></li>
+  <li><a href="Modules/Sys/Read_Exam.aspx">阅卷</a></li>
   <li><a href="Modules/Sys/admin_ExamScore.aspx">成绩管理</a></li>
   <li><a href="Modules/Sys/admin_Person.aspx">学生管理</a></li>
   <li><a href="Modules/Sys/admin_teacher.aspx">教师与管理员</a></li>

@@ -1117,7 +1117,7 @@ namespace Exam.Modules.DAL
             string Answer = "";
             // The join on type supplies basictype, which decides how the key is assembled. An
             // unknown QuestionId returns "".
-            string sqlAnswer = "select Answer,AnswerA,AnswerB,AnswerC,AnswerD,Question.Type_id,type.basictype from Question,type"
+            string sqlAnswer = "select Answer,AnswerA,AnswerB,AnswerC,AnswerD,AnswerE,AnswerF,AnswerG,AnswerH,AnswerI,AnswerJ,AnswerK,AnswerO,Question.Type_id,type.basictype from Question,type"
                 + " where Question_Id=@QuestionId and type.Type_id=Question.Type_id";
             SqlDataReader drAnswer = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],
                  CommandType.Text, sqlAnswer, Param("@QuestionId", QuestionId));
@@ -1131,7 +1131,7 @@ namespace Exam.Modules.DAL
                 {
                     string ans = "";
                     // For multiple choice, each option flagged "1" adds its letter in a, b, c, d
-                    // order. Example: A and C flagged gives "ac". No flags gives "".
+                    // ... k, o order. Example: A and C flagged gives "ac". No flags gives "".
                     if (drAnswer["AnswerA"].ToString() == "1")
                         ans = "a";
                     if (drAnswer["AnswerB"].ToString() == "1")
@@ -1140,6 +1140,9 @@ namespace Exam.Modules.DAL
                         ans += "c";
                     if (drAnswer["AnswerD"].ToString() == "1")
                         ans += "d";
+                    foreach (char c in "EFGHIJKO")
+                        if (drAnswer["Answer" + c].ToString() == "1")
+                            ans += char.ToLower(c);
                     Answer = ans;
                 }
                 else
@@ -1156,7 +1159,7 @@ namespace Exam.Modules.DAL
         public void DownLoadFile(string FileName, System.Web.UI.Page page)
         {
             //定义下载文件路径变量  
-            string fileUrl = System.Configuration.ConfigurationSettings.AppSettings["FileDownLoadPath"] + FileName;
+            string fileUrl = new Uri(page.Request.Url, page.ResolveUrl(System.Configuration.ConfigurationSettings.AppSettings["FileDownLoadPath"] + FileName)).AbsoluteUri;
 
             //定义远程请求对象，以确定物理文件是否存在于服务器端。  
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(fileUrl);

@@ -76,7 +76,7 @@ namespace Exam.Modules.DAL
 		private void btnExport_Click(object sender, System.EventArgs e)
 		{
 			string tempPath;
-			tempPath = ConfigurationSettings.AppSettings["FileupLoadPath"];
+			tempPath = Server.MapPath(ConfigurationSettings.AppSettings["FileupLoadPath"]);
 			DiskFileDestinationOptions myDiskFileDestinationOptions = new DiskFileDestinationOptions();
 			rep.ExportOptions.ExportDestinationType = ExportDestinationType.DiskFile;
 			switch (ddlFormat.SelectedItem.Text)

@@ -345,11 +345,11 @@ namespace Exam.Modules.Sys
             this.BindDropSub();
             if (base.Request["SubjectName"] != null)
             {
-                foreach (ListItem item in this.DropExam.Items)
+                foreach (ListItem item in this.Subject_Id.Items)
                 {
                     if (item.Text == base.Request["SubjectName"])
                     {
-                        item.Selected = true;
+                        this.Subject_Id.SelectedValue = item.Value;
                         break;
                     }
                 }

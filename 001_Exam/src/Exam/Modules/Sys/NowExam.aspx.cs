@@ -58,6 +58,7 @@ namespace Exam.Modules.Sys
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged_1);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

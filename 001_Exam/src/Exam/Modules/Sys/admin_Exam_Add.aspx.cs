@@ -358,7 +358,7 @@ namespace Exam.Modules.Sys
         {
             try
             {
-                // The first grid cell holds the student id of the row being deleted.
+                // The first grid cell holds the enrolment id (Examstu_id) of the row being deleted.
                 string sID = ((TableRow)e.Item).Cells[0].Text;
                 string Eid = ExamIdtxt.Text;
                 exDal.DelDate(sID, Eid);
