@@ -1,4 +1,5 @@
 // Stand-in for the Data Access Application Block's SqlHelper: the overloads the exam system's DAL calls, over SqlClient.
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -18,18 +19,24 @@ namespace Microsoft.ApplicationBlocks.Data
             return cmd;
         }
 
-        public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+        /// <summary>Runs the command on its own connection, opened for this call and closed after it.</summary>
+        private static T Run<T>(string connectionString, CommandType commandType, string commandText, SqlParameter[] commandParameters, Func<SqlCommand, T> run)
         {
             using (SqlConnection cn = new SqlConnection(connectionString))
             {
                 cn.Open();
                 using (SqlCommand cmd = Command(cn, null, commandType, commandText, commandParameters))
                 {
-                    int n = cmd.ExecuteNonQuery();
+                    T result = run(cmd);
                     cmd.Parameters.Clear();
-                    return n;
+                    return result;
                 }
             }
+        }
+
+        public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
+        {
+            return Run(connectionString, commandType, commandText, commandParameters, cmd => cmd.ExecuteNonQuery());
         }
 
         public static int ExecuteNonQuery(SqlTransaction transaction, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
@@ -44,16 +51,7 @@ namespace Microsoft.ApplicationBlocks.Data
 
         public static object ExecuteScalar(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
-            using (SqlConnection cn = new SqlConnection(connectionString))
-            {
-                cn.Open();
-                using (SqlCommand cmd = Command(cn, null, commandType, commandText, commandParameters))
-                {
-                    object o = cmd.ExecuteScalar();
-                    cmd.Parameters.Clear();
-                    return o;
-                }
-            }
+            return Run(connectionString, commandType, commandText, commandParameters, cmd => cmd.ExecuteScalar());
         }
 
         /// <summary>The reader closes its connection when it is closed.</summary>
@@ -77,18 +75,12 @@ namespace Microsoft.ApplicationBlocks.Data
 
         public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
-            using (SqlConnection cn = new SqlConnection(connectionString))
+            return Run(connectionString, commandType, commandText, commandParameters, cmd =>
             {
-                cn.Open();
-                using (SqlCommand cmd = Command(cn, null, commandType, commandText, commandParameters))
-                using (SqlDataAdapter da = new SqlDataAdapter(cmd))
-                {
-                    DataSet ds = new DataSet();
-                    da.Fill(ds);
-                    cmd.Parameters.Clear();
-                    return ds;
-                }
-            }
+                DataSet ds = new DataSet();
+                using (SqlDataAdapter da = new SqlDataAdapter(cmd)) da.Fill(ds);
+                return ds;
+            });
         }
     }
 }

@@ -59,6 +59,14 @@ namespace Exam
 			return o == null || o == DBNull.Value ? "" : o.ToString();
 		}
 
+		/// <summary>页面传来的编号；不是数字时为 0。</summary>
+		private static int Id(string s)
+		{
+			int id;
+			int.TryParse(s, out id);
+			return id;
+		}
+
 		private static int Count(string sql, params SqlParameter[] prams)
 		{
 			return Convert.ToInt32(SqlHelper.ExecuteScalar(ConnStr, CommandType.Text, sql, prams));
@@ -129,8 +137,7 @@ namespace Exam
 		/// <summary>某科目的考试，分页。</summary>
 		public void BindCtrl2(string subjectId, Repeater rpt, AspNetPager pager)
 		{
-			int id;
-			int.TryParse(subjectId, out id);
+			int id = Id(subjectId);
 			pager.RecordCount = Count("select count(*) from Exam where Subject_id=@Subject_id", new SqlParameter("@Subject_id", id));
 			BindPage("select Exam.*,Paper.Paper_name,Subject.name as Subject_name from Exam,Paper,Subject where Exam.Paper_id=Paper.Paper_id"
 				+ " and Exam.Subject_id=Subject.Subject_Id and Exam.Subject_id=@Subject_id order by Exam_id desc", rpt, pager, new SqlParameter("@Subject_id", id));
@@ -206,8 +213,7 @@ namespace Exam
 
 		private static string PersonField(string field, string personId)
 		{
-			int id;
-			int.TryParse(personId, out id);
+			int id = Id(personId);
 			return Scalar("select " + field + " from Person where Person_Id=@Person_Id", new SqlParameter("@Person_Id", id));
 		}
 
@@ -242,23 +248,20 @@ namespace Exam
 		/// <summary>学生还有未交卷的考试时为 true。</summary>
 		public bool GetExambyPersonId(string personId)
 		{
-			int id;
-			int.TryParse(personId, out id);
+			int id = Id(personId);
 			return Count("select count(*) from Examstu where Person_id=@Person_id and Exam_key=0", new SqlParameter("@Person_id", id)) > 0;
 		}
 
 		public void DelPerson(string personId)
 		{
-			int id;
-			int.TryParse(personId, out id);
-			SqlHelper.ExecuteNonQuery(ConnStr, CommandType.Text, "delete from Person where Person_Id=@Person_Id", new SqlParameter("@Person_Id", id));
+			int id = Id(personId);
+			RunProc("delete from Person where Person_Id=@Person_Id", new SqlParameter[] { new SqlParameter("@Person_Id", id) });
 		}
 
 		/// <summary>科目已被试题、试卷或考试使用时为 true（不能删除）。</summary>
 		public bool DelSubjectBySub_Id(string subjectId)
 		{
-			int id;
-			int.TryParse(subjectId, out id);
+			int id = Id(subjectId);
 			return Count("select (select count(*) from Question where Subject_Id=@id)+(select count(*) from Paper where Subject_id=@id)"
 				+ "+(select count(*) from Exam where Subject_id=@id)", new SqlParameter("@id", id)) > 0;
 		}
@@ -268,8 +271,7 @@ namespace Exam
 		/// <summary>用该试卷的考试的时间判断：0 正在进行，1 还没开始，2 已经结束。</summary>
 		public int LoginOpinion(string paperId)
 		{
-			int id;
-			int.TryParse(paperId, out id);
+			int id = Id(paperId);
 			SqlParameter[] p = { new SqlParameter("@Paper_id", id), new SqlParameter("@Now", DateTime.Now) };
 			if (Count("select count(*) from Exam where Paper_id=@Paper_id and @Now between Exam_start_time and Exam_End_time", p) > 0) return 0;
 			p = new SqlParameter[] { new SqlParameter("@Paper_id", id), new SqlParameter("@Now", DateTime.Now) };
@@ -279,21 +281,19 @@ namespace Exam
 		/// <summary>学生能否进入考试：未交卷且不在考试中时登记为在考，返回 true。</summary>
 		public bool GetExamKep(global::Exam.Modules.DAL.ExamstuInfo info)
 		{
-			int person, exam = info.Exam_id;
-			int.TryParse(info.Person_id, out person);
+			int person = Id(info.Person_id), exam = info.Exam_id;
 			if (Count("select count(*) from Examstu where Person_id=@p and Exam_id=@e and Exam_key=0", new SqlParameter("@p", person), new SqlParameter("@e", exam)) == 0
 				|| Count("select count(*) from Online where Person_id=@p", new SqlParameter("@p", person)) > 0)
 				return false;
-			SqlHelper.ExecuteNonQuery(ConnStr, CommandType.Text, "insert into Online(Person_id,Exam_id) values(@p,@e)", new SqlParameter("@p", person), new SqlParameter("@e", exam));
+			RunProc("insert into Online(Person_id,Exam_id) values(@p,@e)", new SqlParameter[] { new SqlParameter("@p", person), new SqlParameter("@e", exam) });
 			return true;
 		}
 
 		/// <summary>学生离开考试页面：删除在考登记。</summary>
 		public void DelOnline(string personId)
 		{
-			int id;
-			int.TryParse(personId, out id);
-			SqlHelper.ExecuteNonQuery(ConnStr, CommandType.Text, "delete from Online where Person_id=@p", new SqlParameter("@p", id));
+			int id = Id(personId);
+			RunProc("delete from Online where Person_id=@p", new SqlParameter[] { new SqlParameter("@p", id) });
 		}
 		#endregion
 	}
