@@ -25,6 +25,13 @@ namespace AuthTest
             return b.PostBack(page, f);
         }
 
+        /// <summary>The newer folders' sign-in and the password of its seeded accounts (manager, teacher, student1, student2).</summary>
+        public const string NewLogon = "/Worklog/login.aspx", NewPwd = "123456";
+
+        /// <summary>Signs in at /Worklog/login.aspx with the user name and password; returns the page it leads to.</summary>
+        public static WebPage NewSignIn(Browser b, string user, string pwd) =>
+            b.PostBack(b.Get(NewLogon), new Dictionary<string, string> { ["username"] = user, ["pwd"] = pwd, ["btn_login"] = "登录" });
+
         /// <summary>Registers a student at Person_Add.aspx and returns the page's answer.</summary>
         public static WebPage Register(Browser b, string user, string pwd, string name = "张三")
         {

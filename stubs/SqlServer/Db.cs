@@ -89,17 +89,50 @@ class Db : IDisposable
         return r;
     }
 
-    // Runs a T-SQL batch; stops at the first error (its Res carries the message).
+    // Runs a T-SQL batch; stops at the first error (its Res carries the message). Local variables live in prms;
+    // IF runs or skips the next statement or BEGIN ... END block, and the one after ELSE the other way.
     public List<Res> Run(string sql, Dictionary<string, Param> prms)
     {
-        var res = new List<Res>();
+        var res = new List<Res>(); prms ??= new();
         for (int idx = 0; ;)
         {
-            var stmts = Sql.Translate(sql, idx, Catalog(), n => prms != null && prms.TryGetValue(n, out var p) && p.Str);
-            foreach (var s in stmts) { if (cancel) return res; var r = Exec(s, prms); res.Add(r); if (r.Err != null) return res; }
+            var stmts = Sql.Translate(sql, idx, Catalog(), n => prms.TryGetValue(n, out var p) && p.Str);
+            for (int k = 0; k < stmts.Count; k++)
+            {
+                var s = stmts[k]; if (cancel) return res;
+                if (s.Kind is "block" or "end") continue;
+                if (s.Kind == "else") { k = Skip(stmts, k + 1) - 1; continue; }
+                var r = Exec(s, prms);
+                if (r.Err == null && s.Kind == "if")
+                {
+                    if (Convert.ToInt64(r.Rows[0][0]) != 0) continue;
+                    k = Skip(stmts, k + 1); if (k >= stmts.Count || stmts[k].Kind != "else") k--; continue;
+                }
+                if (r.Err == null && s.Vars != null)
+                {
+                    if (r.Rows.Count > 0)
+                        for (int i = 0; i < s.Vars.Count; i++)
+                        {
+                            object v = r.Rows.Count > 0 ? r.Rows[^1][i] : null;
+                            prms[s.Vars[i]] = new Param { V = v, Str = s.TextVars.Contains(s.Vars[i]) || v is string || prms.TryGetValue(s.Vars[i], out var old) && old.Str };
+                        }
+                    r = new Res();
+                }
+                res.Add(r); if (r.Err != null) return res;
+            }
             idx += stmts.Count;
             if (stmts.Count == 0 || !stmts[^1].Ddl) return res;
         }
+    }
+
+    // The index after the statement or BEGIN ... END block (or IF with its branches) that starts at k.
+    static int Skip(List<Stmt> st, int k)
+    {
+        if (k >= st.Count) return k;
+        if (st[k].Kind == "if") { k = Skip(st, k + 1); return k < st.Count && st[k].Kind == "else" ? Skip(st, k + 1) : k; }
+        if (st[k].Kind != "block") return k + 1;
+        for (int d = 0; k < st.Count; k++) if (st[k].Kind == "block") d++; else if (st[k].Kind == "end" && --d == 0) return k + 1;
+        return k;
     }
 
     public Res Exec(Stmt s, Dictionary<string, Param> prms)

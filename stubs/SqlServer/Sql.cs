@@ -15,7 +15,8 @@ class Col { public string Name, Decl; public bool Ident; }
 // One translated statement: SQLite text or a session command, plus what the engine needs to answer.
 class Stmt
 {
-    public string Kind = "sql", Sql, Error, Table; // Kind: sql, begin, commit, rollback, nocount+, nocount-, noop, error
+    public string Kind = "sql", Sql, Error, Table; // Kind: sql, begin, commit, rollback, nocount+, nocount-, noop, error, if, block, end, else
+    public List<string> Vars; public HashSet<string> TextVars = new(); // local variables the statement's one row is assigned to (DECLARE, SET, SELECT @v=)
     public byte Cmd; public bool Ddl;
     public List<string> Params = new();
     public HashSet<string> DateParams = new();
@@ -93,10 +94,13 @@ class Sql
     // Splits a batch into statements at ';' and at statement keywords (T-SQL needs no separators).
     public static List<List<Tok>> Split(List<Tok> ts)
     {
-        var all = new List<List<Tok>>(); var cur = new List<Tok>(); int depth = 0;
+        var all = new List<List<Tok>>(); var cur = new List<Tok>(); int depth = 0, cases = 0;
         foreach (var t in ts)
         {
             if (t.Is("(")) depth++; else if (t.Is(")")) depth--;
+            if (t.Is("case")) cases++;
+            else if (t.Is("end") && cases > 0) cases--;
+            else if (depth == 0 && (t.Is("end") || t.Is("else"))) { if (cur.Count > 0) all.Add(cur); all.Add(new() { t }); cur = new(); continue; }
             if (depth == 0 && t.Is(";")) { if (cur.Count > 0) all.Add(cur); cur = new(); continue; }
             if (depth == 0 && t.K == K.Word && cur.Count > 0 && Starts.Contains(t.T) && !Continues(cur, t)) { all.Add(cur); cur = new(); }
             if (depth == 0 && t.Is("go")) continue;
@@ -146,7 +150,12 @@ class Sql
         if (f.K != K.Word) { st.Kind = "error"; st.Error = $"Incorrect syntax near '{f.T}'."; return; }
         switch (w)
         {
-            case "select": st.Cmd = 0xC1; SelectCols(); Mark(); st.Sql = Tr(0, n); return;
+            case "select":
+                if (At(1).K == K.Var && At(2).Is("=")) { Assign(); return; }
+                st.Cmd = 0xC1; SelectCols(); Mark(); st.Sql = Tr(0, n); return;
+            case "declare": Declare(); return;
+            case "if": Mark(); st.Kind = "if"; st.Sql = "select case when " + Tr(1, n) + " then 1 else 0 end"; return;
+            case "end": case "else": st.Kind = w; return;
             case "insert": st.Cmd = 0xC3; Mark(); st.Sql = Insert(); return;
             case "update": st.Cmd = 0xC5; Mark(); st.Sql = Tr(0, n); return;
             case "delete":
@@ -165,15 +174,39 @@ class Sql
                 else st.Sql = Tr(0, n);
                 return;
             case "set":
-                if (At(1).K == K.Var) { st.Kind = "error"; st.Error = "Local variables are not supported by this server."; return; }
+                if (At(1).K == K.Var && At(2).Is("=")) { st.Vars = new() { At(1).T }; st.Sql = "select " + Tr(3, n); return; }
                 st.Kind = At(1).T.Equals("nocount", StringComparison.OrdinalIgnoreCase) ? (At(2).Is("on") ? "nocount+" : "nocount-") : "noop"; return;
-            case "begin": st.Kind = At(1).Is("tran") || At(1).Is("transaction") ? "begin" : "noop"; return;
+            case "begin": st.Kind = At(1).Is("tran") || At(1).Is("transaction") ? "begin" : At(1).K == K.Op && At(1).T == "" ? "block" : "noop"; return;
             case "commit": st.Kind = "commit"; return;
             case "rollback": st.Kind = "rollback"; return;
             case "save": case "use": case "print": st.Kind = "noop"; return;
             case "exec": case "execute": st.Kind = "error"; st.Error = $"Could not find stored procedure '{At(1).T}'."; return;
             default: st.Kind = "error"; st.Error = $"Statement '{f.T}' is not supported by this server."; return;
         }
+    }
+
+    // DECLARE @a type [= value], ...: one select of the initial values (null when none).
+    void Declare()
+    {
+        st.Vars = new(); var vals = new List<string>();
+        foreach (var (a, b) in Commas(1, ts.Count))
+        {
+            st.Vars.Add(ts[a].T); int eq = a + 1;
+            while (eq < b && !ts[eq].Is("=")) eq++;
+            if (IsText(TypeText(ts[a + 1].Is("as") ? a + 2 : a + 1, eq))) st.TextVars.Add(ts[a].T);
+            vals.Add(eq < b ? Tr(eq + 1, b) : "null");
+        }
+        st.Sql = "select " + string.Join(", ", vals);
+    }
+
+    // SELECT @a = expr, @b = expr FROM ...: the select without the targets; its last row is assigned.
+    void Assign()
+    {
+        st.Vars = new(); int e = 1, d = 0;
+        for (; e < ts.Count; e++) { if (ts[e].Is("(")) d++; else if (ts[e].Is(")")) d--; else if (d == 0 && (ts[e].Is("from") || ts[e].Is("where") || ts[e].Is("order"))) break; }
+        foreach (var (a, _) in Commas(1, e).AsEnumerable().Reverse())
+            if (ts[a].K == K.Var && ts[a + 1].Is("=")) { st.Vars.Insert(0, ts[a].T); ts.RemoveRange(a, 2); }
+        Mark(); st.Sql = Tr(0, ts.Count);
     }
 
     int Close(int i) { int d = 0; for (int j = i; j < ts.Count; j++) { if (ts[j].Is("(")) d++; else if (ts[j].Is(")") && --d == 0) return j; } throw new ArgumentException(); }

@@ -943,6 +943,14 @@ where exam_paper_tid.sid =" + _activeid +
         return ds1;
     }
 
+    /// <summary>
+    /// 答卷人的姓名、编号、部门
+    /// </summary>
+    public static DataSet GetScore(object answerID)
+    {
+        return DBHelper.Instance.ExeDataSet(" select truename, uid, dept from survery_answer where id=" + (answerID != null ? long.Parse(answerID.ToString()).ToString() : null));
+    }
+
     public static string GetScoreName(float myscore, float totalscore)
     {
         if (totalscore == 0)
@@ -978,6 +986,7 @@ public class Timu
     public string id;
     public string subject;
     public string typesname;
+    public string types;
     public string points;
     public string answer;
     public string myanswer;
