@@ -71,7 +71,7 @@ namespace Ixrivan.Exam {
             int j = 1;
             foreach(Answer answer in _answers) {
                 string css = "answerlistli";
-                if(_permutation == Permutation.Havial) {
+                if(_permutation == Permutation.Auto) {
                     if(answer.Title.Length > 20) {
                         css = "answerlistli1";
                     }
@@ -95,7 +95,7 @@ namespace Ixrivan.Exam {
             int j = 1;
             foreach(Answer answer in _answers) {
                 string css = "answerlistli";
-                if(_permutation == Permutation.Havial) {
+                if(_permutation == Permutation.Auto) {
                     if(answer.Title.Length > 20) {
                         css = "answerlistli1";
                     }
@@ -127,7 +127,7 @@ namespace Ixrivan.Exam {
                 html.AppendFormat("<span class='question_title'>{0}</span><ul class=\"answerlist\">", FormatHtmlString(_title));
                 foreach(Answer answer in _answers) {
                     string css = "answerlistli";
-                    if(_permutation == Permutation.Havial) {
+                    if(_permutation == Permutation.Auto) {
                         if(answer.Title.Length > 20) {
                             css = "answerlistli1";
                         }
@@ -146,7 +146,7 @@ namespace Ixrivan.Exam {
                 html.AppendFormat("<span class='question_title' style=\"color:red;\">{0}</span><ul class=\"answerlist\">", FormatHtmlString(_title));
                 foreach(Answer answer in _answers) {
                     string css = "answerlistli";
-                    if(_permutation == Permutation.Havial) {
+                    if(_permutation == Permutation.Auto) {
                         if(answer.Title.Length > 20) {
                             css = "answerlistli1";
                         }

@@ -98,7 +98,7 @@ namespace Ixrivan.Exam
 			foreach(Answer answer in _answers)
 			{
 				string answerli = "answerlistli";
-				if(_permutation == Permutation.HorizontalAuto)
+				if(_permutation == Permutation.Auto)
 				{
 					if(answer.Title.Length > 20)
 					{
@@ -134,7 +134,7 @@ namespace Ixrivan.Exam
 			foreach(Answer answer in _answers)
 			{
 				string answerli = "answerlistli";
-				if(_permutation == Permutation.HorizontalAuto)
+				if(_permutation == Permutation.Auto)
 				{
 					if(answer.Title.Length > 20)
 					{
@@ -167,7 +167,7 @@ namespace Ixrivan.Exam
 			int countBq = 0,countDa = 0;
 			foreach(Answer answer in _answers)
 			{
-				if(AnswerList.Contains(answer.ID.ToString()))
+				if(AnswerList.Contains(answer.ID.ToString()) && answer.IsAnswer)
 				{ countBq ++; }
 				if (answer.IsAnswer)
 				{countDa ++;}
@@ -178,7 +178,7 @@ namespace Ixrivan.Exam
 					foreach(Answer answer in _answers)
 					{
 						string answerli = "answerlistli";
-						if(_permutation == Permutation.HorizontalAuto)
+						if(_permutation == Permutation.Auto)
 						{
 							if(answer.Title.Length > 20)
 							{
@@ -204,7 +204,7 @@ namespace Ixrivan.Exam
 					foreach(Answer answer in _answers)
 					{
 						string answerli = "answerlistli";
-						if(_permutation == Permutation.HorizontalAuto)
+						if(_permutation == Permutation.Auto)
 						{
 							if(answer.Title.Length > 20)
 							{

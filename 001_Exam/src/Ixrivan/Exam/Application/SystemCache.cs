@@ -233,7 +233,7 @@ namespace Ixrivan.Exam.Application
 						if(paperItem1.IsRandom)
 						{
 							//随机试卷
-							if(paperItem1.QuestionString.IndexOf(';')!=-1)
+							if(paperItem1.QuestionString.IndexOf('#')!=-1)
 							{
 								foreach(string str in paperItem1.QuestionString.Split(';'))
 								{

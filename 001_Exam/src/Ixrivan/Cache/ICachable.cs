@@ -1,0 +1,9 @@
+namespace Ixrivan.Cache
+{
+	/// <summary>
+	/// An object that an ICache keeps.
+	/// </summary>
+	public interface ICachable
+	{
+	}
+}
