@@ -147,7 +147,7 @@ namespace AuthTest
             return m.Groups[1].Value + id;
         }
 
-        WebPage Send(HttpRequestMessage req)
+        public WebPage Send(HttpRequestMessage req)
         {
             var resp = http.Send(req);
             return new WebPage { Url = resp.RequestMessage.RequestUri, Status = resp.StatusCode, Html = resp.Content.ReadAsStringAsync().Result };

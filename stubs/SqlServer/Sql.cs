@@ -100,7 +100,7 @@ class Sql
             if (t.Is("(")) depth++; else if (t.Is(")")) depth--;
             if (t.Is("case")) cases++;
             else if (t.Is("end") && cases > 0) cases--;
-            else if (depth == 0 && (t.Is("end") || t.Is("else"))) { if (cur.Count > 0) all.Add(cur); all.Add(new() { t }); cur = new(); continue; }
+            else if (depth == 0 && cases == 0 && (t.Is("end") || t.Is("else"))) { if (cur.Count > 0) all.Add(cur); all.Add(new() { t }); cur = new(); continue; }
             if (depth == 0 && t.Is(";")) { if (cur.Count > 0) all.Add(cur); cur = new(); continue; }
             if (depth == 0 && t.K == K.Word && cur.Count > 0 && Starts.Contains(t.T) && !Continues(cur, t)) { all.Add(cur); cur = new(); }
             if (depth == 0 && t.Is("go")) continue;

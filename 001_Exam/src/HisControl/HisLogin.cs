@@ -1,0 +1,26 @@
+using System.Web;
+
+namespace HisControl
+{
+    /// <summary>The hospital screens' sign-in check: who has not signed in (no HospitalID in the session) goes to the sign-in page.</summary>
+    public static class HisLogin
+    {
+        public const string LoginPage = "~/Web/Login.aspx";
+
+        /// <summary>Sends a visitor without a session to the sign-in page (flag: "" for the screens, "1" for those a third party opens).</summary>
+        public static void ChkSession(string flag)
+        {
+            var context = HttpContext.Current;
+            if (context.Session == null || context.Session["HospitalID"] == null || context.Session["WorkerID"] == null)
+                context.Response.Redirect(LoginPage, true);
+        }
+
+        public static void SetHeaderNoCache()
+        {
+            var response = HttpContext.Current.Response;
+            response.Cache.SetCacheability(HttpCacheability.NoCache);
+            response.Cache.SetNoStore();
+            response.Expires = -1;
+        }
+    }
+}
