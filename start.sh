@@ -33,7 +33,7 @@ nohup dotnet "$SQLSERVER" --port 1433 --data "$DATA" --schemas "$ROOT/001_Exam/s
 echo $! > "$RUN/sqlserver.pid"
 wait_port 1433 "the SQL Server stand-in"
 
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/" \
+MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/",/Ixrivan:"$ROOT/001_Exam/IxrivanExample/" \
   /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
 wait_port "$FCGI" fastcgi-mono-server4

@@ -487,6 +487,7 @@ class Sql
             }
             if (IsFunc(i)) { i = Func(i, out var s); E(s); continue; }
             if (t.Is("clustered") || t.Is("nonclustered")) continue;
+            if (t.Is("collate") && i + 1 < b) { E(ts[++i].T.Contains("_CS_", StringComparison.OrdinalIgnoreCase) ? "collate binary" : "collate nocase"); continue; }
             if (t.Is("on") && ts[0].Is("create") && i + 1 < b && ts[i + 1].T.Equals("primary", StringComparison.OrdinalIgnoreCase)) { i++; continue; }
             switch (t.K)
             {
