@@ -66,10 +66,100 @@ namespace AuthTest
 
             // Single, multiple and true/false right, the fill-in left to the teacher: 2 + 4 + 2.
             string id = TakePaper(b, 1, (1, "B"), (2, "AC"), (3, "A"), (4, "9"));
-            Assert.AreEqual("8", Regex.Match(b.Get("/Exam/Exam/auto_score.aspx?id=" + id).Text, @"客观题得分：\s*(\S+)").Groups[1].Value);
+            Assert.AreEqual("8", Score(b, id));
             var done = b.Get("/Exam/Exam/examed.aspx");
             var view = b.Follow(done, ExamSite.Href(done.Html, "ViewPaper.aspx\\?activeid=1&amp;id=" + id));
             StringAssert.Matches(view.Text, new Regex(@"得分：\s*8\s*/ 总分：\s*10"));
+        }
+
+        static string Score(Browser b, string id) => Regex.Match(b.Get("/Exam/Exam/auto_score.aspx?id=" + id).Text, @"客观题得分：\s*(\S+)").Groups[1].Value;
+
+        [TestMethod]
+        public void ObjectiveScoring()
+        {
+            using var b = SignedIn("student2");
+            // Letters in any case; a right subset of a multiple choice earns half (multi_sub_answer_type 1); a wrong true/false nothing.
+            Assert.AreEqual("4", Score(b, TakePaper(b, 1, (1, "b"), (2, "a"), (3, "B"))));
+            // A wrong letter among the chosen ones earns nothing; an empty paper scores 0.
+            Assert.AreEqual("0", Score(b, TakePaper(b, 1, (2, "ABC"))));
+            Assert.AreEqual("0", Score(b, TakePaper(b, 1)));
+        }
+
+        [TestMethod]
+        public void AttemptLimit()
+        {
+            using var b = SignedIn("student1");
+            StringAssert.Contains(b.Get("/Exam/Exam/Waiting.aspx").Text, "数学考试");
+            TakePaper(b, 2, (1, "B"));
+            var again = b.Get("/Exam/Exam/Paper.aspx?activeid=2");
+            StringAssert.Contains(again.Html, "您已经考过此试卷");
+            Assert.AreEqual("", again.InputValue("hf_newid"));
+            Assert.IsFalse(b.Get("/Exam/Exam/Waiting.aspx").Text.Contains("数学考试"));
+        }
+
+        [TestMethod]
+        public void TeacherMarksScores()
+        {
+            using var s = SignedIn("student1");
+            string x = TakePaper(s, 1, (1, "B"), (2, "AC"), (3, "A")), y = TakePaper(s, 1, (1, "B"));
+            using var t = SignedIn("teacher");
+            const string list = "/Exam/Exam/score_list.aspx?activeid=1";
+            var page = t.Get(list);
+            StringAssert.Matches(page.Text, new Regex(@"试卷总分：\s*10\s"));
+            StringAssert.Contains(ExamSite.Row(page, "setScore(" + x + ","), "张三");
+
+            // A subjective score by hand (score_list and ajax/piyue), then the rest marked by their objective score.
+            Assert.AreEqual("优", t.Get("/Exam/Exam/score_list.aspx?t=setscore&id=" + x + "&totalscore=10&score1=8&score2=1").Html);
+            Assert.AreEqual("差", t.Get("/Exam/Exam/ajax/piyue.aspx?id=" + y + "&totalscore=10&score1=2&score2=3").Html);
+            string z = TakePaper(s, 1, (1, "B"), (2, "AC"));
+            t.Get("/Exam/Exam/score_list.aspx?t=autoscore&id=1&totalscore=10");
+            page = t.Get(list);
+            StringAssert.Matches(ExamSite.Row(page, "setScore(" + x + ","), new Regex(@"<td>9</td><td>优</td><td>teacher</td>"));
+            StringAssert.Matches(ExamSite.Row(page, "setScore(" + z + ","), new Regex(@"<td>6</td><td>中</td><td>teacher</td>"));
+
+            // The export is an .xlsx file (a zip); a deleted answer sheet leaves the list.
+            var xlsx = t.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "btn")] = "导出Excel" });
+            StringAssert.EndsWith(xlsx.Url.AbsolutePath, ".xlsx");
+            StringAssert.StartsWith(xlsx.Html, "PK");
+            t.Get("/Exam/Exam/score_list.aspx?t=del&id=" + y);
+            Assert.IsFalse(t.Get(list).Html.Contains("setScore(" + y + ","));
+        }
+
+        [TestMethod]
+        public void TeacherChoosesCandidates()
+        {
+            using var t = SignedIn("teacher");
+            var add = t.Get("/Exam/Exam/exam_users_add_std.aspx?sid=3");
+            add = t.PostBack(add, new Dictionary<string, string> { [Browser.Name(add, "txt_username")] = "李四", [Browser.Name(add, "btn_search")] = "查询" });
+            Assert.IsFalse(add.Text.Contains("张三"));
+            t.Follow(add, ExamSite.Href(ExamSite.Row(add, "李四"), "exam_users_add_std.aspx\\?t=add"));
+            t.Get("/Exam/Exam/ajax/addpaperuser.aspx?t=single&sid=3&uid=3");
+            t.Get("/Exam/Exam/ajax/addpaperuser.aspx?t=single&sid=3&uid=3");
+            var list = t.Get("/Exam/Exam/exam_users_by_sid.aspx?sid=3");
+            StringAssert.Matches(list.Text, new Regex(@"考生名单（\s*2\s*人）"));
+            using (var s = SignedIn("student2")) StringAssert.Contains(s.Get("/Exam/Exam/Waiting.aspx").Text, "数学补考");
+
+            t.Get("/Exam/Exam/exam_users_by_sid.aspx?t=del&uid=3&sid=3");
+            list = t.Get("/Exam/Exam/exam_users_by_sid.aspx?sid=3");
+            StringAssert.Matches(list.Text, new Regex(@"考生名单（\s*1\s*人）"));
+            Assert.IsFalse(list.Text.Contains("张三"));
+        }
+
+        [TestMethod]
+        public void TeacherQuestionPages()
+        {
+            using var t = SignedIn("teacher");
+            var page = t.Get("/Exam/Exam/Ques_Lists.aspx");
+            StringAssert.Matches(page.Text, new Regex(@"用户\s*\d+\s*人，试题\s*\d+\s*道"));
+            CollectionAssert.Contains(page.SelectOptions("ddl_qtype").Select(o => o.Value).ToList(), "判断题");
+            CollectionAssert.Contains(page.SelectOptions("ddl_source").Select(o => o.Value).ToList(), "历年真题");
+            page = t.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "ddl_qtype")] = "多选题" }, Browser.Name(page, "ddl_qtype"));
+            StringAssert.Contains(page.Text, "哪些是偶数");
+            Assert.IsFalse(page.Text.Contains("1+1=?"));
+            CollectionAssert.Contains(t.Get("/Exam/Exam/Ques_Edit.aspx?id=2").SelectOptions("ddl_coursename").Select(o => o.Text).ToList(), "数学");
+            StringAssert.Contains(t.Get("/Exam/Exam/Ques_Import.aspx").Text, "导入试题");
+            StringAssert.Contains(t.Get("/Exam/Exam/intro.aspx").Text, "考试说明");
+            StringAssert.Contains(t.Get("/Exam/Std/Default.aspx").Html, "Waiting.aspx");
         }
     }
 }
