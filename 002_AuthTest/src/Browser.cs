@@ -142,9 +142,20 @@ namespace AuthTest
         /// <summary>The name a control with the given server id has in the page's form.</summary>
         public static string Name(WebPage page, string id)
         {
-            var m = Regex.Match(page.Html, @"name=""([^""]*\$)?" + Regex.Escape(id) + @"""");
-            if (!m.Success) throw new AssertFailedException("no control " + id + " in " + page.Url);
-            return m.Groups[1].Value + id;
+            string name = Name(page.Html, id);
+            if (name == "") throw new AssertFailedException("no control " + id + " in " + page.Url);
+            return name;
+        }
+
+        /// <summary>The form name of the first control in the HTML (a page or a part of one) with the given server id; "" if none.</summary>
+        public static string Name(string html, string id) =>
+            Regex.Match(html, @"name=""((?:[^""]*\$)?" + Regex.Escape(id) + @")""").Groups[1].Value;
+
+        /// <summary>Ticks the check box with the given label as a browser does (its value is posted).</summary>
+        public static void Tick(IDictionary<string, string> fields, WebPage page, string label)
+        {
+            var m = Regex.Match(page.Html, @"name=""([^""]+)"" value=""([^""]*)"" />\s*<label for=""[^""]+"">[^<]*" + Regex.Escape(label) + "<");
+            fields[m.Groups[1].Value] = m.Groups[2].Value;
         }
 
         public WebPage Send(HttpRequestMessage req)

@@ -6,26 +6,16 @@ namespace AuthTest
 {
     /// <summary>Issue 7 through the pages: arranging exams, a student sitting one, marking it, the scores, monitoring.
     /// One subject, four question types (single, multiple, fill-in, essay), a paper with one question of each and
-    /// three students (s1, s2 in speciality A, s3 in B) are made once; exam E1 (s1 sits, s2 is absent) runs for
-    /// a short while so that it can be marked, E2 (s3 is in it) runs for an hour.</summary>
+    /// four students (s1, s2, s4 in speciality A, s3 in B) are made once; exam E1 (s1 sits, s4 hands in a blank sheet,
+    /// s2 is absent) runs for a short while so that it can be marked, E2 (s3 is in it) runs for an hour.</summary>
     [TestClass]
     public class ExamFlowTest
     {
         const string Sys = "/Exam/Modules/Sys/";
         static readonly string Stamp = ExamSite.Unique(""), Pwd = "pw" + Stamp, Academy = "院" + Stamp, SpecA = "甲" + Stamp, SpecB = "乙" + Stamp;
-        static readonly string[] Users = { "s1" + Stamp, "s2" + Stamp, "s3" + Stamp }, Kinds = { "单选", "多选", "填空", "论述" };
+        static readonly string[] Users = { "s1" + Stamp, "s2" + Stamp, "s3" + Stamp, "s4" + Stamp }, Kinds = { "单选", "多选", "填空", "论述" };
         static string Q(int k) => "题" + k + Stamp;
         static readonly Browser Staff = new Browser();
-
-        /// <summary>The form name of the control whose id ends with the given one (the first, if several).</summary>
-        static string N(WebPage p, string id) => Regex.Match(p.Html, @"name=""([^""]*" + Regex.Escape(id) + @")""").Groups[1].Value;
-
-        /// <summary>Ticks the check box with the given label as a browser does (its value is posted).</summary>
-        static void Tick(Dictionary<string, string> f, WebPage p, string label)
-        {
-            var m = Regex.Match(p.Html, @"name=""([^""]+)"" value=""([^""]*)"" />\s*<label for=""[^""]+"">[^<]*" + Regex.Escape(label) + "<");
-            f[m.Groups[1].Value] = m.Groups[2].Value;
-        }
 
         static DateTime Now(double minutes) => DateTime.Now.AddMinutes(minutes);
 
@@ -53,7 +43,7 @@ namespace AuthTest
             var qt = Open("admin_QuestionType.aspx");
             string[][] q = {
                 new[] { "SelA", "一", "SelB", "二", "SelC", "三", "SelD", "四", "Type_Id", "B", "txtScore", "2" },
-                new[] { "SelA", "甲", "SelB", "乙", "SelC", "丙", "SelD", "丁", "AnswerA", "on", "AnswerC", "on", "txtScore", "4" },
+                new[] { "SelA", "甲", "SelB", "乙", "SelD", "丁", "AnswerB", "on", "AnswerD", "on", "txtScore", "4" }, // C left empty
                 new[] { "Answer", "北京", "txtScore", "3" }, new[] { "Answer", "略", "txtScore", "10" } };
             for (int k = 0; k < 4; k++)
             {
@@ -74,9 +64,9 @@ namespace AuthTest
             }
             b.PostBack(pq, F("btnsave", "完成"));
             var add = b.PostBack(Open("admin_Person.aspx"), F("btn_Add", "添加学生"));
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 4; i++)
                 StringAssert.Contains(b.PostBack(add, F("Name", Users[i], "User_Id", Users[i], "Pwd", Pwd, "Sex", "1", "Age", "19", "txtIntroduction", Academy,
-                    "Speciality", i < 2 ? SpecA : SpecB, "YearDrop", "2024", "ClassDrop", "1", "btn_Save", "保存")).Html, "注册成功");
+                    "Speciality", i == 2 ? SpecB : SpecA, "YearDrop", "2024", "ClassDrop", "1", "btn_Save", "保存")).Html, "注册成功");
             return w;
         });
 
@@ -87,7 +77,7 @@ namespace AuthTest
             if (p.SelectOptions("DropSpe").First(o => o.Selected).Value == spec) p = b.PostBack(p, F("DropSpe", spec == SpecA ? SpecB : SpecA), "DropSpe");
             p = b.PostBack(b.PostBack(p, F("DropSpe", spec), "DropSpe"), F("DropClass", "1"), "DropClass");
             var f = F("ButInsert", "添加考生");
-            foreach (var u in users) Tick(f, p, u);
+            foreach (var u in users) Browser.Tick(f, p, u);
             return b.PostBack(p, f);
         }
 
@@ -115,40 +105,48 @@ namespace AuthTest
             return r;
         });
 
-        class Sitting { public string Exam; public DateTime End; public WebPage Frames, Head, Single, Back, Unanswered, Done, View1, View2, Again; }
+        class Sitting { public string Exam; public DateTime End; public WebPage Frames, Head, Single, Back, Changed, Unanswered, Done, View1, View2, Again; }
 
         /// <summary>E1, running for a short while: s1 sits the whole exam; s2 stays away.</summary>
         static readonly Lazy<Sitting> S = new(() =>
         {
             var t = W.Value.Types;
             var x = new Sitting { End = Now(0.5) };
-            x.Exam = NewExam("考一" + Stamp, Now(-1), x.End, SpecA, Users[0], Users[1]).Id;
+            x.Exam = NewExam("考一" + Stamp, Now(-1), x.End, SpecA, Users[0], Users[1], Users[3]).Id;
             var s = new Browser();
             x.Frames = ExamSite.SignIn(s, "3", Users[0], Pwd, W.Value.Subject);
             x.Head = s.Follow(x.Frames, Href(x.Frames.Html, "OnlineExam.aspx"));
             var p = s.Follow(x.Frames, Href(x.Frames.Html, "Exam.aspx"));
             // The header's type list posts the answer sheet with the next type: the answers shown are saved.
             x.Single = p = s.PostBack(p, F("TxtTypeid", t[0]));
-            p = s.PostBack(p, F(N(p, "rbtsel"), "B", "TxtTypeid", t[1]));
+            p = s.PostBack(p, F(Browser.Name(p, "rbtsel"), "C", "TxtTypeid", t[1]));
             var f = F("TxtTypeid", t[2]);
-            Tick(f, p, "甲"); Tick(f, p, "丙");
+            Browser.Tick(f, p, "乙"); Browser.Tick(f, p, "丁");
             p = s.PostBack(p, f);
-            p = s.PostBack(p, F(N(p, "txtFillAVacancy"), "北京", "TxtTypeid", t[0]));
+            // Back on the multiple choice (its option C is empty) the boxes ticked come back and are saved as shown.
+            p = s.PostBack(s.PostBack(p, F(Browser.Name(p, "txtFillAVacancy"), "北京", "TxtTypeid", t[1])), F("TxtTypeid", t[0]));
             x.Back = p;
+            x.Changed = p = s.PostBack(p, F(Browser.Name(p, "rbtsel"), "B", "btnSel", "保存答案"));
             s.PostBack(p, F("TxtTypeid", t[3]));
             string logout = Regex.Match(x.Head.Html, @"'(logout\.aspx\?[^']*)'").Groups[1].Value + t[3];
             x.Unanswered = s.Follow(x.Head, logout);
             p = s.PostBack(x.Unanswered, F("btnEsc", "返回"));
-            s.PostBack(p, F(N(p, "txtDiscuss"), "论述答案", "btnSel", "保存答案"));
+            s.PostBack(p, F(Browser.Name(p, "txtDiscuss"), "论述答案", "btnSel", "保存答案"));
             x.Done = s.PostBack(s.Follow(x.Head, logout), F("btnsave", "确定"));
             var view = s.Follow(x.Done, Regex.Match(x.Done.Html, @"href='(Read_Exam\.aspx[^']*)'").Groups[1].Value);
             x.View1 = s.PostBack(view, F("ddlTypeID", t[0]), "ddlTypeID");
             x.View2 = s.PostBack(x.View1, F("ddlTypeID", t[1]), "ddlTypeID");
             x.Again = SignIn(Users[0]);
+            // s4 opens the answer sheet and hands it in blank.
+            var s4 = new Browser();
+            var frames = ExamSite.SignIn(s4, "3", Users[3], Pwd, W.Value.Subject);
+            var head = s4.Follow(frames, Href(frames.Html, "OnlineExam.aspx"));
+            s4.Follow(frames, Href(frames.Html, "Exam.aspx"));
+            s4.PostBack(s4.Follow(head, Regex.Match(head.Html, @"'(logout\.aspx\?[^']*)'").Groups[1].Value + t[3]), F("btnsave", "确定"));
             return x;
         });
 
-        class Marking { public WebPage NotEnded, Absent, Single, Multi, Fill, Saved, Away; }
+        class Marking { public WebPage NotEnded, Absent, Single, Multi, Fill, Essay, Saved, Blank, Away; }
 
         /// <summary>Once E1 has ended the teacher marks s1's paper: choice questions score themselves, the others are typed.</summary>
         static readonly Lazy<Marking> M = new(() =>
@@ -170,8 +168,10 @@ namespace AuthTest
             m.Single = p = b.PostBack(p, F("ddlTypeID", t[0]), "ddlTypeID");
             m.Multi = p = b.PostBack(p, F("ddlTypeID", t[1]), "ddlTypeID");
             m.Fill = p = b.PostBack(p, F("ddlTypeID", t[2]), "ddlTypeID");
-            p = b.PostBack(p, F(N(p, "txtFillAVacancy"), "3", "ddlTypeID", t[3]), "ddlTypeID");
-            m.Saved = b.PostBack(p, F(N(p, "txtDiscuss"), "8", "btnSave", "保存成绩"));
+            m.Essay = p = b.PostBack(p, F(Browser.Name(p, "txtFillAVacancy"), "3", "ddlTypeID", t[3]), "ddlTypeID");
+            m.Saved = b.PostBack(p, F(Browser.Name(p, "txtDiscuss"), "8", "btnSave", "保存成绩"));
+            // The next student marked gets none of s1's typed scores.
+            m.Blank = b.PostBack(b.PostBack(m.Saved, null, Cmd(m.Saved, Users[3], "阅卷")), F("btnSave", "保存成绩"));
             return m;
         });
 
@@ -219,7 +219,8 @@ namespace AuthTest
             StringAssert.Contains(x.Head.Text, Users[0]);
             StringAssert.Contains(x.Single.Text, Q(0));
             // Back on the single choice, the answer given is still ticked.
-            StringAssert.Matches(x.Back.Html, new Regex(@"value=""B""\s+checked=""checked""|checked=""checked""\s+value=""B"""));
+            StringAssert.Matches(x.Back.Html, new Regex(@"value=""C""\s+checked=""checked""|checked=""checked""\s+value=""C"""));
+            StringAssert.Contains(x.Changed.Text, Q(0)); // changed to B and saved with the button
             StringAssert.Contains(x.Unanswered.Text, Kinds[3] + Stamp + "：   未做：1 题");
             Assert.IsFalse(x.Unanswered.Text.Contains(Kinds[0] + Stamp));
             // The objective scores: 2 for the single choice, 4 for the multiple choice.
@@ -239,7 +240,9 @@ namespace AuthTest
             StringAssert.Contains(m.Single.Text, "(2分) 得分： 2");
             StringAssert.Contains(m.Multi.Text, "(4分) 得分： 4");
             StringAssert.Contains(m.Fill.Text, "考生答案： 北京");
+            StringAssert.Contains(m.Essay.Text, "考生答案： 论述答案");
             StringAssert.Contains(Row(m.Saved, Users[0]), ">17");
+            StringAssert.Contains(Row(m.Blank, Users[3]), ">0.0<");
         }
 
         [TestMethod]
@@ -253,8 +256,8 @@ namespace AuthTest
             StringAssert.Contains(Row(p, Users[0]), ">17");
             Row(p, Users[1]);
             var stat = b.PostBack(p, F("Button1", "统计"));
-            Assert.AreEqual("2", stat.InputValue("txtStuCount"));
-            Assert.AreEqual("1", stat.InputValue("txtNoPassCount"));
+            Assert.AreEqual("3", stat.InputValue("txtStuCount"));
+            Assert.AreEqual("2", stat.InputValue("txtNoPassCount"));
             var rep = b.PostBack(p, F("Button3", "报表"));
             StringAssert.Contains(Row(rep, Users[0]), ">17");
             var file = b.PostBack(rep, F("ddlFormat", "MS Excel (XLS)", "btnExport", "导出"));

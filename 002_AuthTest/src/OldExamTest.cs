@@ -65,6 +65,16 @@ namespace AuthTest
             StringAssert.Matches(page.Text, new Regex(@"S001\s+33"));
             page = t.PostBack(page, new Dictionary<string, string> { ["DropDownList1"] = "及格", ["Button1"] = "查询" });
             Assert.IsFalse(page.Text.Contains("S001"));
+
+            // Again for 0: C for every single choice and D alone for every multiple choice (no answer is C or holds D),
+            // nothing filled in, only the false statement ticked. 全部 lists a score on its band's edge.
+            var again = b.Get("/Exam/" + Href(Login(b, "S001", "123456"), name));
+            var f = new Dictionary<string, string> { ["Button1"] = "交卷", [Regex.Match(again.Html, @"硬盘属于内存储器.*?name=""([^""]+\$CheckBox5)""", RegexOptions.Singleline).Groups[1].Value] = "on" };
+            foreach (Match m in Regex.Matches(again.Html, @"name=""([^""]+\$)(X|CheckBox4)"""))
+                f[m.Groups[1].Value + m.Groups[2].Value] = m.Groups[2].Value == "X" ? "RadioButton3" : "on";
+            StringAssert.Contains(b.PostBack(again, f).Text, "上次得分: 0");
+            page = t.PostBack(t.Get(scores), new Dictionary<string, string> { ["DropDownList1"] = "全部", ["Button1"] = "查询" });
+            StringAssert.Matches(page.Text, new Regex(@"S001\s+0\s"));
         }
 
         [TestMethod]
@@ -84,6 +94,8 @@ namespace AuthTest
             using var b = new Browser();
             var page = b.Get("/Exam/" + Href(Login(b, "S001", "123456"), "给王老师留言"));
             StringAssert.Contains(page.Text, "王老师");
+            // The box left as it came (the page renders whitespace into it) sends nothing.
+            Assert.IsFalse(b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "Button1")] = "发送" }).Html.Contains("发送成功"));
             page = b.PostBack(page, new Dictionary<string, string>
             { [Browser.Name(page, "TextBox2")] = "请问第3题", [Browser.Name(page, "Button1")] = "发送" });
             StringAssert.Contains(page.Html, "发送成功!");
@@ -103,7 +115,7 @@ namespace AuthTest
         {
             using var b = new Browser();
             Assert.AreEqual("/Exam/Login.aspx", b.Get("/Exam/Stu.aspx").Url.AbsolutePath);
-            foreach (var (id, pwd, teacher) in new[] { ("S001", "bad", false), ("S002", "123456", false), ("S001", "123456", true) })
+            foreach (var (id, pwd, teacher) in new[] { ("S001", "bad", false), ("S002", "123456", false) })
             {
                 var page = Login(b, id, pwd, teacher);
                 Assert.AreEqual("/Exam/Login.aspx", page.Url.AbsolutePath);

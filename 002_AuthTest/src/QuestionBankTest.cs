@@ -9,9 +9,6 @@ namespace AuthTest
     public class QuestionBankTest
     {
 
-        /// <summary>The form name of the row's input whose id ends with the given one.</summary>
-        static string Input(string row, string id) => Regex.Match(row, @"name=""([^""]*" + id + @")""").Groups[1].Value;
-
         /// <summary>Signs in from a new browser and makes, through their pages, a subject and one question type
         /// of each basic kind (single, multiple, blank, essay); then opens the question bank from the staff home.</summary>
         static (Browser B, WebPage Bank, string Subject, string[] Types) Setup(string tag)
@@ -43,9 +40,9 @@ namespace AuthTest
             StringAssert.Contains(b.PostBack(bank, F("Subject_Id", "点击这里添加科目选项.."), "Subject_Id").Url.PathAndQuery, "admin_Subject.aspx?ButType=1");
             StringAssert.Contains(b.PostBack(bank, F("DropQuestion", "添加题型.."), "DropQuestion").Url.PathAndQuery, "admin_QuestionType.aspx?ButType=1");
 
-            var list = Add(b, bank, s, t[0], F("Content", "单" + tag, "SelA", "一", "SelB", "二", "SelC", "三", "SelD", "四", "Type_Id", "C", "txtScore", "5"));
+            var list = Add(b, bank, s, t[0], F("Content", "单" + tag, "SelA", "一", "SelB", "二", "SelC", "三", "Type_Id", "C", "txtScore", "5"));
             StringAssert.Contains(list.Url.PathAndQuery, "admin_ExamPaper.aspx?Subject_Id=" + s + "&TypeId=" + t[0]);
-            // Edit: the stored answer is preselected; the new text and answer show in the question view.
+            // Edit (three options): the stored answer is preselected; the new text and answer show in the question view.
             var ed = b.Follow(list, Href(Row(list, "单" + tag), "admin_ExamPaper_Single_Select_Edit"));
             Assert.AreEqual("C", ed.SelectOptions("Type_Id").Single(o => o.Selected).Value);
             StringAssert.Contains(b.PostBack(ed, F("Content", "单改" + tag, "Type_Id", "B", "btn_Save", "保存")).Html, "returnValue='1'");
@@ -65,7 +62,7 @@ namespace AuthTest
             // The print view lists the subject's questions under their basic kinds.
             var print = b.Follow(list, Href(list.Html, "ExamPaper.aspx")).Text;
             StringAssert.Matches(print, new Regex("单选题.*单改" + tag + ".*多选题.*多" + tag + ".*填空题.*填" + tag + ".*问答题.*问" + tag, RegexOptions.Singleline));
-            StringAssert.Contains(b.Get("/Exam/Modules/Sys/htmleditor.aspx").Html, "<textarea name=\"FreeTextBox1\"");
+            StringAssert.Contains(b.PostBack(b.Get("/Exam/Modules/Sys/htmleditor.aspx"), F("Button2", "关闭")).Html, "<script>window.close();</script>");
             // Delete through Del.aspx.
             list = b.Follow(list, Href(Row(list, "问" + tag), "Del.aspx"));
             Assert.IsFalse(list.Html.Contains("问" + tag));
@@ -84,7 +81,7 @@ namespace AuthTest
             string id = Regex.Match(pq.Url.Query, @"\bid=(\d+)").Groups[1].Value;
             // Pick the question from the pool of its type with a score of its own.
             pq = b.PostBack(pq, F("ddlTypeID", t[0]), "ddlTypeID");
-            var f = F(Input(Row(pq, "单" + tag), "txtScore"), "7");
+            var f = F(Browser.Name(Row(pq, "单" + tag), "txtScore"), "7");
             pq = b.PostBack(pq, f, Cmd(pq, "单" + tag, "添加"));
             StringAssert.Contains(pq.Html, "id=\"lblQCount\">1<");
             StringAssert.Contains(Row(pq, "单" + tag), ">7<");
@@ -99,7 +96,7 @@ namespace AuthTest
             Assert.AreEqual("/Exam/Modules/Sys/admin_Paper.aspx", b.PostBack(view, F("Button1", "返回")).Url.AbsolutePath);
             // Change the paper's score for the question; back on the list, its page is kept.
             var edit = b.PostBack(list, null, Cmd(list, name, "编辑试题"));
-            edit = b.PostBack(edit, F(Input(edit.Html, "txtscore"), "9", "btnSave", "保存"));
+            edit = b.PostBack(edit, F(Browser.Name(edit.Html, "txtscore"), "9", "btnSave", "保存"));
             StringAssert.Contains(edit.Html, "id=\"lblScore\">9<");
             list = b.PostBack(edit, F("Button1", "返回"));
             StringAssert.Contains(list.Url.Query, "pageid=1");
@@ -125,9 +122,9 @@ namespace AuthTest
             for (int i = 1; ; i++)
             {
                 StringAssert.Contains(p.Text, "第" + i + "步");
-                string button = Input(p.Html, "btnNext");
-                var f = F(button == "" ? Input(p.Html, "btAchieve") : button, "x");
-                if (Regex.IsMatch(p.Html, "lbltypename\">[^<]*型2" + tag)) { f[Input(p.Html, "txtCount")] = "1"; f[Input(p.Html, "txtScore")] = "6"; }
+                string button = Browser.Name(p.Html, "btnNext");
+                var f = F(button == "" ? Browser.Name(p.Html, "btAchieve") : button, "x");
+                if (Regex.IsMatch(p.Html, "lbltypename\">[^<]*型2" + tag)) { f[Browser.Name(p.Html, "txtCount")] = "1"; f[Browser.Name(p.Html, "txtScore")] = "6"; }
                 p = b.PostBack(p, f);
                 if (button == "") break;
             }

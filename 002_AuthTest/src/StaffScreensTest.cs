@@ -39,9 +39,10 @@ namespace AuthTest
             var page = b.PostBack(Open(b, "admin_QuestionType.aspx"), F("btuAddType", "添加题型"));
             page = b.PostBack(page, F("txtTypeName", name, "DropTypeAdd", "3", "btn_Save", "保存"));
             StringAssert.Contains(Row(page, name), "填空类题型");
-            // Changing only the basic kind keeps the name.
+            // Editing shows the name and kind; changing only the basic kind keeps the name.
             page = b.PostBack(page, null, Cmd(page, name, "修改"));
             Assert.AreEqual(name, page.InputValue("txtUpdateType"));
+            Assert.AreEqual("3", page.SelectOptions("DropTypeUpdate").Single(o => o.Selected).Value);
             page = b.PostBack(page, F("DropTypeUpdate", "4", "Button2", "保存"));
             StringAssert.Contains(Row(page, name), "文字类题型");
 
@@ -150,8 +151,9 @@ namespace AuthTest
             string day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd ");
             p = b.PostBack(p, F("txtExamName", "考" + tag, "txtStartTime", day + "08:00:00", "txtEndTime", day + "10:00:00", "btn_Save", "下一步"));
             p = b.PostBack(b.PostBack(b.PostBack(p, F("DropAcademy", academy), "DropAcademy"), F("DropSpe", academy), "DropSpe"), F("DropClass", "2"), "DropClass");
-            var box = Regex.Match(p.Html, @"name=""([^""]+)"" value=""([^""]*)"" />\s*<label[^>]*>" + user);
-            Row(b.PostBack(p, F(box.Groups[1].Value, box.Groups[2].Value, "ButInsert", "添加考生")), user);
+            var f = F("ButInsert", "添加考生");
+            Browser.Tick(f, p, user);
+            Row(b.PostBack(p, f), user);
             list = Academy(b, list, academy, academy);
             StringAssert.Contains(b.Follow(list, Link(list, user, "Del")).Html, "该学生还有未完成的考试,现在不能删除");
         }

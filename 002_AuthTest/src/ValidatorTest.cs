@@ -70,15 +70,6 @@ FRONTLOAD, 1, 3, 5
             int.Parse(Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Last().Groups[1].Value);
 
         [TestMethod]
-        public void PlainPrintsDistanceAndCost()
-        {
-            string o = Run(name);
-            Assert.AreEqual(8, Figure(o, "Distance to feasibility"));   // 2+2+1+1+0+1+1, see Violations
-            Assert.AreEqual(76, Figure(o, "Soft cost"));                // 21+5+4+10+5+6+25
-            Assert.IsFalse(o.Contains("Student clashes"));
-        }
-
-        [TestMethod]
         public void ViolationsBreaksDown()
         {
             string o = Run(name, "violations");
@@ -98,6 +89,7 @@ FRONTLOAD, 1, 3, 5
             Assert.AreEqual(5, Figure(o, "Front load"));           // e4 in p2
             Assert.AreEqual(6, Figure(o, "Room penalty"));         // e2, e3, e4 in r1: 3 x 2
             Assert.AreEqual(25, Figure(o, "Period penalty"));      // e2 p1: 5; e3, e4 p2: 10+10
+            Assert.IsFalse(Run(name).Contains("Student clashes")); // plain mode: the totals alone
         }
 
         [TestMethod]

@@ -92,7 +92,7 @@ namespace AuthTest
             using var b = new Browser();
             var page = Upload(b, b.Get(Example), "big.txt", new string('x', 1001));
             Assert.AreEqual("请上传小于1000字节文件!", Span(page, "upload_lbl_Msg"));
-            page = Upload(b, page, "tool.exe", "MZ");
+            page = Upload(b, page, "note.tx", "x");
             Assert.AreEqual("请上传txt类型的文件!", Span(page, "upload_lbl_Msg"));
             Assert.AreEqual("", Span(page, "uploadValue"));
             Assert.AreEqual(0, Listed(page).Count);

@@ -391,7 +391,7 @@ namespace WelroVex
                 if(Type!="")
                 {
                     string strExt=GetLastStr(fil_Up.PostedFile.FileName,".").ToLower();
-                    if(Type.IndexOf(strExt)==-1)
+                    if(Array.IndexOf(Type.Split(','),strExt)==-1)
                     {
                         lbl_Msg.Text="请上传"+Type+"类型的文件!";
                         return;

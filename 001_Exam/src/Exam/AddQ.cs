@@ -215,7 +215,7 @@ namespace Exam
 				String Tn;
 				string SqlS;
 				SqlCommand MyComm;
-				Tn=dtNow.Year.ToString()+dtNow.DayOfYear.ToString()+dtNow.Hour+dtNow.Minute+dtNow.Second;
+				Tn=dtNow.Year.ToString()+dtNow.DayOfYear.ToString("000")+dtNow.ToString("HHmmss");
 
 				//创建试卷表记录
 				myConnection.Open();

@@ -110,7 +110,7 @@ namespace Exam
 			}
 
 			else
-				if(((TextBox)e.Item.FindControl("TextBox2")).Text!="")
+				if(((TextBox)e.Item.FindControl("TextBox2")).Text.Trim()!="")
 			{
 				String	getContent=((TextBox)e.Item.FindControl("TextBox2")).Text;
 				

@@ -92,7 +92,7 @@ namespace Exam
 			 default:break;
 			}
              
-			 string sql0="select * from [Mark"+(""+Session["Id"]).Replace("]","]]")+"] where Mark>'"+bb+"'";
+			 string sql0="select * from [Mark"+(""+Session["Id"]).Replace("]","]]")+"] where Mark>='"+bb+"'";
 			System.Data.SqlClient.SqlDataAdapter myCommand;
 			myCommand=new SqlDataAdapter(sql0,myConnection);
 			System.Data.DataSet myDataSet=new DataSet();

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Exam.Modules.Sys.Exam" %>
+<%@ Page Language="C#" AutoEventWireup="false" EnableEventValidation="false" Inherits="Exam.Modules.Sys.Exam" %>
 <html>
 <head><title>答题</title></head>
 <body>

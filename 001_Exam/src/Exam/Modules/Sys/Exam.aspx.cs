@@ -415,51 +415,51 @@ namespace Exam.Modules.Sys
                     string answer = ssi.Answer.Substring(i, 1);
                     if (answer == "A")
                     {
-                        SelMore.Items[0].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "B")
                     {
-                        SelMore.Items[1].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "C")
                     {
-                        SelMore.Items[2].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "D")
                     {
-                        SelMore.Items[3].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "E")
                     {
-                        SelMore.Items[4].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "F")
                     {
-                        SelMore.Items[5].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "G")
                     {
-                        SelMore.Items[6].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "H")
                     {
-                        SelMore.Items[7].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "I")
                     {
-                        SelMore.Items[8].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "J")
                     {
-                        SelMore.Items[9].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "K")
                     {
-                        SelMore.Items[10].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                     if (answer == "O")
                     {
-                        SelMore.Items[11].Selected = true;
+                        SelMore.Items.FindByValue(answer).Selected = true;
                     }
                 }
             }

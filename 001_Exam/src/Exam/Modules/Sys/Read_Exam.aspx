@@ -49,13 +49,14 @@
 <asp:DataList ID="dltFillAVacancy" runat="server"><ItemTemplate>
   <%# Eval("Question_No") %>. <%# Eval("Content") %> (<%# Eval("Question_score") %>分)<br />
   答案：<asp:Label ID="FillAVacancyA" runat="server" /> 考生答案：<asp:Label ID="FVStuA" runat="server" />
-  得分：<asp:Label ID="FillAVacancyS" runat="server" /> 评分：<asp:TextBox ID="txtFillAVacancy" runat="server" Columns="4" />
+  得分：<asp:Label ID="FillAVacancyS" runat="server" /> 评分：<asp:TextBox ID="txtFillAVacancy" runat="server" Columns="4" EnableViewState="false" />
   <asp:Label ID="lblQID2" runat="server" Visible="false" Text='<%# Eval("PaperQuestion_id") %>' />
 </ItemTemplate></asp:DataList></asp:Panel>
 <asp:Panel ID="PlDiscuss" runat="server"><h4><asp:Label ID="lblDiscussType" runat="server" /></h4>
 <asp:DataList ID="dltDiscuss" runat="server"><ItemTemplate>
   <%# Eval("Question_No") %>. <%# Eval("Content") %> (<%# Eval("Question_score") %>分)<br />
-  得分：<asp:Label ID="DiscussS" runat="server" /> 评分：<asp:TextBox ID="txtDiscuss" runat="server" Columns="4" />
+  答案：<asp:Label ID="DiscussA" runat="server" /> 考生答案：<asp:Label ID="DisStuA" runat="server" />
+  得分：<asp:Label ID="DiscussS" runat="server" /> 评分：<asp:TextBox ID="txtDiscuss" runat="server" Columns="4" EnableViewState="false" />
   <asp:Label ID="lblQID3" runat="server" Visible="false" Text='<%# Eval("PaperQuestion_id") %>' />
 </ItemTemplate></asp:DataList></asp:Panel>
 <asp:Button ID="btnSave" runat="server" Text="保存成绩" />

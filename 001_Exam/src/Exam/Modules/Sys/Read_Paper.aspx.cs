@@ -519,6 +519,11 @@ namespace Exam.Modules.Sys
 			qinfo=pqDAL.GetPaperQuestionInfoByPQid(qid.Text);
 			global::Exam.Modules.DAL.StuScoreInfo stuScoreinfo=new global::Exam.Modules.DAL.StuScoreInfo();
 			stuScoreinfo=ssDAL.GetstuScoreInfoID(Person_Id.Text,ExamID.Text,qinfo.Question_Id.ToString());
+			if(stuScoreinfo.Answer.Trim()!="")
+			{
+				((Label)e.Item.FindControl("DiscussA")).Text=qinfo.Answer;
+				((Label)e.Item.FindControl("DisStuA")).Text=stuScoreinfo.Answer;
+			}
 			if(stuScoreinfo.Score!=null && stuScoreinfo.Score.Trim()!="")
 			{
 				Score.Text=stuScoreinfo.Score;

@@ -127,6 +127,7 @@ namespace Exam.Modules.Sys {
 				{
 					if( li.Value == count.ToString() )
 					{
+						DropSel.ClearSelection();
 						li.Selected = true;
 						break;
 					}

@@ -107,6 +107,7 @@ namespace Exam.Modules.Sys
 			this.PanelUpdate.Visible=true;
 			typeId=(DataGrid1.SelectedItem.Cells[0].Text);
 			this.txtUpdateType.Text=(DataGrid1.SelectedItem.Cells[1].Text);							
+			this.DropTypeUpdate.SelectedValue=qtDal.GetQtBasictype(typeId);
 		}		
 
 		private void btn_Return_Click(object sender, System.EventArgs e)
