@@ -225,3 +225,56 @@ INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (1, 
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (1, 4, 'student2', N'李四', N'教务处');
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (2, 3, 'student1', N'张三', N'教务处');
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (2, 4, 'student2', N'李四', N'教务处');
+
+-- User administration and the small apps (issue 15).
+-- A password-reset code (display) sent to a user; it holds for a day.
+CREATE TABLE users_getpwd (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    uid int NOT NULL,
+    display int NOT NULL,
+    adddate datetime NOT NULL DEFAULT getdate()
+);
+
+-- The category tree of the question bank: path is the ids from the root, each followed by ','; types names the tree.
+CREATE TABLE category (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    catname nvarchar(100) NOT NULL,
+    parentid int NOT NULL DEFAULT 0,
+    path nvarchar(100) NOT NULL DEFAULT '',
+    types nvarchar(50) NULL,
+    orderid int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE math_question_cat (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    mathid int NOT NULL,
+    catid int NOT NULL
+);
+
+CREATE VIEW v_qust_lists AS SELECT * FROM math_question_lists;
+
+-- A course's own questions and options, and the papers of a course.
+CREATE TABLE paper_subjects (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    subject nvarchar(max) NULL,
+    types nvarchar(50) NULL,
+    typesname nvarchar(50) NULL,
+    col int NOT NULL DEFAULT 1,
+    issingleRow int NOT NULL DEFAULT 0,
+    answer nvarchar(max) NULL,
+    coursename nvarchar(100) NULL,
+    analyse nvarchar(max) NULL
+);
+
+CREATE TABLE paper_options (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    item nvarchar(500) NULL,
+    subjectid int NOT NULL,
+    alpha nvarchar(5) NULL
+);
+
+CREATE TABLE course_paper (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    cid int NOT NULL,
+    pid int NOT NULL
+);

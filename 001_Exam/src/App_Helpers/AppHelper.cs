@@ -18,6 +18,11 @@ public class AppHelper
     /// <summary>Saves the upload under uploads/yyyy-MM/ and returns its rooted virtual path.</summary>
     public static string SaveFile(FileUpload f)
     {
+        return SaveFile(f.PostedFile);
+    }
+
+    public static string SaveFile(HttpPostedFile f)
+    {
         string dir = GetAppPath() + "uploads/" + DateTime.Today.ToString("yyyy-MM") + "/";
         Directory.CreateDirectory(HttpContext.Current.Server.MapPath(dir));
         string path = dir + Guid.NewGuid().ToString() + Path.GetExtension(f.FileName).ToLower();

@@ -32,4 +32,28 @@ public class ExcelHelper
         using (FileStream fs = File.Create(HttpContext.Current.Server.MapPath(path)))
             book.Write(fs);
     }
+
+    /// <summary>The first sheet of the file at the path (relative to the current page, or virtual): its first row
+    /// names the columns, the other rows are the rows, every value as text.</summary>
+    public static DataTable ExcelToTable(string path)
+    {
+        IWorkbook book;
+        using (FileStream fs = File.OpenRead(HttpContext.Current.Server.MapPath(path)))
+            book = WorkbookFactory.Create(fs);
+        ISheet sheet = book.GetSheetAt(0);
+        DataTable dt = new DataTable(sheet.SheetName);
+        IRow head = sheet.GetRow(sheet.FirstRowNum);
+        if (head == null) return dt;
+        DataFormatter format = new DataFormatter();
+        for (int c = 0; c < head.LastCellNum; c++) dt.Columns.Add(format.FormatCellValue(head.GetCell(c)));
+        for (int r = sheet.FirstRowNum + 1; r <= sheet.LastRowNum; r++)
+        {
+            IRow row = sheet.GetRow(r);
+            if (row == null) continue;
+            DataRow dr = dt.NewRow();
+            for (int c = 0; c < dt.Columns.Count; c++) dr[c] = format.FormatCellValue(row.GetCell(c));
+            dt.Rows.Add(dr);
+        }
+        return dt;
+    }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
@@ -98,5 +99,20 @@ public class Helper
     public static string GetFullUrl(string relUrl)
     {
         return HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Authority) + AppHelper.GetAppPath() + relUrl;
+    }
+
+    /// <summary>Sends an HTML mail through the SMTP server and sender that web.config's system.net/mailSettings name.</summary>
+    public static void Sendmail(string to, string subject, string htmlBody)
+    {
+        using (MailMessage m = new MailMessage())
+        using (SmtpClient smtp = new SmtpClient())
+        {
+            m.To.Add(to);
+            m.Subject = subject;
+            m.Body = htmlBody;
+            m.IsBodyHtml = true;
+            m.SubjectEncoding = m.BodyEncoding = Encoding.UTF8;
+            smtp.Send(m);
+        }
     }
 }

@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Web.Mail;
 
-namespace Math.Api
+namespace math.Api
 {
     public partial class Del : System.Web.UI.Page
     {

@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-namespace Math.math
+namespace math.math
 {
     public partial class Help : System.Web.UI.Page
     {

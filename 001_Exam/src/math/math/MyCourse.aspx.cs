@@ -7,7 +7,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-namespace Math.math
+namespace math.math
 {
     public partial class MyCourse : System.Web.UI.Page
     {

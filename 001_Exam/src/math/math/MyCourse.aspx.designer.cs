@@ -1,4 +1,4 @@
-namespace Math.math
+namespace math.math
 {
     public partial class MyCourse
     {
