@@ -17,8 +17,25 @@ namespace AdminBLL.Lab
 
         public static bool CheckBillFlag(string LisNo, string HospitalID) { throw new NotImplementedException(); }
         public static DataTable GetApplySaveFlag(string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_DeptDoctor(string DeptID, string HospitalID) { throw new NotImplementedException(); }
-        public static bool IsUsePrepay(string ReciptTypeNo, string PatientID, string ReciptDocNo, string HospitalID) { throw new NotImplementedException(); }
-        public static bool IsHaveTempRecord(string ReciptTypeNo, string ReciptDocNo, string HospitalID) { throw new NotImplementedException(); }
+
+        /// <summary>The workers of a department (WorkerID, Name).</summary>
+        public static DataTable Get_DeptDoctor(string DeptID, string HospitalID)
+        {
+            return CBase.myDataTable("select WorkerID, Name from G_B_Worker where DeptIDServe = @p0 and HospitalID = @p1 order by WorkerID", DeptID, HospitalID);
+        }
+
+        /// <summary>Was the outpatient recipe ("1", recipe number) charged to the patient's prepay?</summary>
+        public static bool IsUsePrepay(string ReciptTypeNo, string PatientID, string ReciptDocNo, string HospitalID)
+        {
+            return ReciptTypeNo == "1" && Convert.ToInt32(CBase.GetScalar("select count(*) from Outp_PreBill where RecipeNo = @p0 and PatientID = @p1 and HospitalID = @p2"
+                + " and ChargeFlag = 1", (int)global::BLL.Exam.Exam_base.Num(ReciptDocNo), PatientID, HospitalID)) > 0;
+        }
+
+        /// <summary>Does the outpatient recipe still wait at the cashier (a pre-bill not yet paid)?</summary>
+        public static bool IsHaveTempRecord(string ReciptTypeNo, string ReciptDocNo, string HospitalID)
+        {
+            return ReciptTypeNo == "1" && Convert.ToInt32(CBase.GetScalar("select count(*) from Outp_PreBill where RecipeNo = @p0 and HospitalID = @p1 and ChargeFlag = 0",
+                (int)global::BLL.Exam.Exam_base.Num(ReciptDocNo), HospitalID)) > 0;
+        }
     }
 }

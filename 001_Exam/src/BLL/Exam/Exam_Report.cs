@@ -1,6 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Web.Script.Serialization;
 using DAL;
 
 namespace BLL.Exam
@@ -161,20 +165,213 @@ namespace BLL.Exam
 
         #region 检查报告与对照（检查报告、对照的页面用）
 
-        public static DataTable GetExamApplyInfo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetAffirmExamApplyInfo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetExamItemIndo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetExamReportInfo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetBillItemInfo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetExamApplyList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetExamReportList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetReportStatus(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetReportInfo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static string GetExamApplyReciptNo(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static bool Affirm(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static bool ApplySave(string AllData) { throw new NotImplementedException(); }
-        public static bool NotApplySave(string AllData) { throw new NotImplementedException(); }
-        public static bool DeleteReport(string ExamNo, string PatientID, string AdmissionID, string BillFlag, string ApplySaveFlag, string ReportSaveFlag, string HospitalID, string SendHospital, string WorkerID) { throw new NotImplementedException(); }
+        const string ApplyInfoColumns = "a.ExamNo, a.PatientID, a.VisitNo, a.Name, a.Sex, a.DateOfBirth, a.FeeType, a.ExamClass, a.ExamSubClass, a.PerformDept, "
+            + "(select DeptName from G_B_Dept where DeptID = a.PerformDept and HospitalID = a.HospitalID) PerformDeptName, a.ReqDept, "
+            + "(select DeptName from G_B_Dept where DeptID = a.ReqDept and HospitalID = a.HospitalID) ReqDeptName, a.ReqDoctor, convert(varchar(19), a.ReqDate, 120) ReqDate,"
+            + " a.ExamDevice, convert(varchar(19), a.ExamDate, 120) ExamDate, convert(varchar(19), a.ReportDate, 120) ReportDate, a.AdmissionID, a.BillFlag, a.Cost, a.Fee,"
+            + " a.Technician1, a.Technician2, a.Reporter1, a.Reporter2, a.PatientSource, a.OrganizationName, a.ExamPosition, convert(varchar(19), a.SpecimenDate, 120) SpecimenDate,"
+            + " a.ClinicSYMP, a.PHYSSIGN, a.RELEVANTLis, a.ClinicDiag, a.RELEVANTDiag, a.ReqMemo, a.ResultFlag, a.BedNo";
+
+        /// <summary>The request as the report screens show it (one row).</summary>
+        public static DataTable GetExamApplyInfo(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select " + ApplyInfoColumns + " from Exam_Apply a where a.ExamNo = @p0 and a.HospitalID = @p1", ExamNo, HospitalID);
+        }
+
+        /// <summary>The request to sign, with the names of its technicians and reporters.</summary>
+        public static DataTable GetAffirmExamApplyInfo(string ExamNo, string HospitalID)
+        {
+            var dt = GetExamApplyInfo(ExamNo, HospitalID);
+            foreach (DataRow r in dt.Rows)
+                foreach (var c in new[] { "Technician1", "Technician2", "Reporter1", "Reporter2" }) r[c] = GetWorkNameByWorkID(r[c].ToString(), HospitalID);
+            return dt;
+        }
+
+        public static DataTable GetExamItemIndo(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamItemNo, ExamPriceCode, ExamItem, Cost cost, Fee fee from Exam_Item where ExamNo = @p0 and HospitalID = @p1 order by ExamItemNo", ExamNo, HospitalID);
+        }
+
+        public static DataTable GetExamReportInfo(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamParameter, ExamImpression, ExamDescription, ExamAdvice, ExamReport, Memo, AbnormalFlag from Exam_Report"
+                + " where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
+        }
+
+        public static DataTable GetBillItemInfo(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Cost, Fee, PerformDept, Amount from Exam_Bill_Item"
+                + " where ExamNo = @p0 and HospitalID = @p1 order by ExamItemNo, FeeItemNo", ExamNo, HospitalID);
+        }
+
+        const string ListColumns = "a.ExamNo 检查号, a.PatientID 病人ID, a.Name 姓名, a.Sex 性别, a.ExamClass 检查类别, a.ExamSubClass 检查子类别,"
+            + " convert(varchar(19), a.ReqDate, 120) 申请日期, (select DeptName from G_B_Dept where DeptID = a.ReqDept and HospitalID = a.HospitalID) 申请科室, "
+            + Exam_base.StatusText + " 状态, a.AdmissionID, a.BillFlag, a.ResultFlag";
+
+        /// <summary>Requests by the WHERE clause the screen builds (" where a.HospitalID=... and ..."), to write their reports.</summary>
+        public static DataTable GetExamApplyList(string where)
+        {
+            return CBase.myDataTable("select " + ListColumns + " from Exam_Apply a " + where + " order by a.ReqDate desc");
+        }
+
+        /// <summary>Requests with their reports by the WHERE clause the report list is given (" where a.HospitalID=... and ...").</summary>
+        public static DataTable GetExamReportList(string where)
+        {
+            return CBase.myDataTable("select " + ListColumns + ", convert(varchar(19), a.ReportDate, 120) 报告日期, "
+                + "(select Name from G_B_Worker where WorkerID = a.Reporter1 and HospitalID = a.HospitalID) 报告医生, r.ExamImpression 检查印象"
+                + " from Exam_Apply a inner join Exam_Report r on r.ExamNo = a.ExamNo and r.HospitalID = a.HospitalID " + where + " order by a.ReportDate desc");
+        }
+
+        public static DataTable GetReportStatus(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select a.ResultFlag, r.ExamImpression from Exam_Apply a inner join Exam_Report r on r.ExamNo = a.ExamNo and r.HospitalID = a.HospitalID"
+                + " where a.ExamNo = @p0 and a.HospitalID = @p1", ExamNo, HospitalID);
+        }
+
+        /// <summary>The signed report to print (dataset 检查报告表), with its own report's path (报告路径) when it has one.</summary>
+        public static DataTable GetReportInfo(string ExamNo, string HospitalID)
+        {
+            return CBase.myDataTable("select a.ExamNo 检查号, a.PatientID 病人ID, a.Name 姓名, a.Sex 性别, a.DateOfBirth 出生日期, a.ExamClass 检查类别, a.ExamSubClass 检查子类别,"
+                + " (select DeptName from G_B_Dept where DeptID = a.ReqDept and HospitalID = a.HospitalID) 申请科室, a.BedNo 床号, a.ExamDevice 检查设备,"
+                + " convert(varchar(19), a.ExamDate, 120) 检查日期, convert(varchar(19), a.ReportDate, 120) 报告日期,"
+                + " (select Name from G_B_Worker where WorkerID = a.Reporter1 and HospitalID = a.HospitalID) 报告医生,"
+                + " (select Name from G_B_Worker where WorkerID = a.Reporter2 and HospitalID = a.HospitalID) 审核医生, r.ExamParameter 检查参数,"
+                + " r.ExamDescription 检查所见, r.ExamImpression 检查印象, r.ExamAdvice 建议, r.Memo 备注, isnull(r.ReportPath, '') 报告路径,"
+                + " (select HospitalName from G_B_hospital where HospitalID = a.HospitalID) 医院名称"
+                + " from Exam_Apply a inner join Exam_Report r on r.ExamNo = a.ExamNo and r.HospitalID = a.HospitalID"
+                + " where a.ExamNo = @p0 and a.HospitalID = @p1 and a.ResultFlag in (7, 8)", ExamNo, HospitalID);
+        }
+
+        /// <summary>How the request is billed: "1|RecipeNo" for an outpatient's recipe, "2|OrderNo" for an inpatient's order.</summary>
+        public static string GetExamApplyReciptNo(string ExamNo, string HospitalID)
+        {
+            var dt = CBase.myDataTable("select AdmissionID, RecipeNo, OrderNo from Exam_Apply where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
+            if (dt.Rows.Count == 0) return "|";
+            var r = dt.Rows[0];
+            return r["AdmissionID"].ToString() == "0" ? "1|" + r["RecipeNo"] : "2|" + r["OrderNo"];
+        }
+
+        /// <summary>Signs (issues) a written report: status 已发报告. False when the request has no written report.</summary>
+        public static bool Affirm(string ExamNo, string HospitalID)
+        {
+            return CBase.ExecuteSql("update Exam_Apply set ResultFlag = 7, ReportDate = isnull(ReportDate, getdate()) where ExamNo = @p0 and HospitalID = @p1 and ResultFlag in (5, 6)",
+                ExamNo, HospitalID) > 0;
+        }
+
+        /// <summary>Saves the report of a confirmed request (status 已写报告): the data the report screen sends as a JSON object
+        /// (the request's columns, ApplyInfo: the ten '@' parts of the clinical details, the report's columns). A signed report is
+        /// not changed (false).</summary>
+        public static bool ApplySave(string AllData)
+        {
+            var d = Data(AllData);
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("update Exam_Apply set ExamDevice = @p2, ExamDate = @p3, ReportDate = @p4, Technician1 = @p5, Technician2 = @p6, Reporter1 = @p7, Reporter2 = @p8,"
+                    + " PatientSource = @p9, OrganizationName = @p10, ExamPosition = @p11, SpecimenDate = @p12, ClinicSYMP = @p13, PHYSSIGN = @p14, RELEVANTLis = @p15,"
+                    + " ClinicDiag = @p16, RELEVANTDiag = @p17, ReqMemo = @p18, ResultFlag = 6 where ExamNo = @p0 and HospitalID = @p1 and ResultFlag in (4, 5, 6)",
+                    ApplyArgs(d, d["ExamNo"], d["HospitalID"], d["ExamDevice"], Exam_base.Date(d["ExamDate"]), Exam_base.Date(d["ReportDate"]),
+                        d["Technician1"], d["Technician2"], d["Reporter1"], d["Reporter2"])) == 0) return false;
+                SaveReport(db, d);
+                db.Commit();
+            }
+            return true;
+        }
+
+        /// <summary>Saves the report of a walk-in patient: a new request (status 已写报告) with its items, fee items and report,
+        /// from the same JSON object as ApplySave plus Items ([ExamItemNo, ExamPriceCode, ExamItem, Cost, Fee]) and BillItems
+        /// ([ExamItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Cost, Fee, PerformDept, Amount]).</summary>
+        public static bool NotApplySave(string AllData)
+        {
+            var d = Data(AllData);
+            var items = List(AllData, "Items");
+            if (items.Count == 0 || d["ExamNo"] == "") return false;
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (Convert.ToInt32(db.Scalar("select count(*) from Exam_Apply where ExamNo = @p0 and HospitalID = @p1", d["ExamNo"], d["HospitalID"])) > 0) return false;
+                db.Execute("insert into Exam_Apply (ExamNo, HospitalID, PatientID, VisitNo, Name, Sex, DateOfBirth, FeeType, ExamClass, ExamSubClass, PerformDept, ReqDept,"
+                    + " ReqDoctor, ReqDate, ExamDevice, ExamDate, ReportDate, Technician1, Technician2, Reporter1, Reporter2, Cost, Fee, BillFlag, AdmissionID, BedNo, Operator, ResultFlag)"
+                    + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21, @p22, @p23, @p24, @p25, @p26, 6)",
+                    d["ExamNo"], d["HospitalID"], d["PatientID"], d["VisitNo"], d["Name"], d["Sex"], d["DateOfBirth"], d["FeeType"], d["ExamClass"], d["ExamSubClass"],
+                    d["PerformDept"], d["ReqDept"], d["ReqDoctor"], Exam_base.Date(d["ReqDate"]), d["ExamDevice"], Exam_base.Date(d["ExamDate"]), Exam_base.Date(d["ReportDate"]),
+                    d["Technician1"], d["Technician2"], d["Reporter1"], d["Reporter2"], Exam_base.Num(d["Cost"]), Exam_base.Num(d["Fee"]), d["BillFlag"] == "1" ? 1 : 0,
+                    d["AdmissionID"] == "" ? "0" : d["AdmissionID"], d["BedNo"], d["WorkerID"]);
+                db.Execute("update Exam_Apply set PatientSource = @p2, OrganizationName = @p3, ExamPosition = @p4, SpecimenDate = @p5, ClinicSYMP = @p6, PHYSSIGN = @p7,"
+                    + " RELEVANTLis = @p8, ClinicDiag = @p9, RELEVANTDiag = @p10, ReqMemo = @p11 where ExamNo = @p0 and HospitalID = @p1", ApplyArgs(d, d["ExamNo"], d["HospitalID"]));
+                foreach (var it in items)
+                    db.Execute("insert into Exam_Item (ExamNo, ExamItemNo, ExamPriceCode, ExamItem, Cost, Fee, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                        d["ExamNo"], (int)Exam_base.Num(it[0]), it[1], it[2], Exam_base.Num(it[3]), Exam_base.Num(it[4]), d["HospitalID"]);
+                foreach (var b in List(AllData, "BillItems"))
+                {
+                    decimal amount = b[10] == "" ? 1 : Exam_base.Num(b[10]);
+                    db.Execute("insert into Exam_Bill_Item (ExamNo, ExamItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Cost, Fee, PerformDept, Amount, Price, HospitalID)"
+                        + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13)", d["ExamNo"], (int)Exam_base.Num(b[0]), (int)Exam_base.Num(b[1]),
+                        b[2], b[3], b[4], b[5], b[6], Exam_base.Num(b[7]), Exam_base.Num(b[8]), b[9], amount, amount == 0 ? 0 : Exam_base.Num(b[7]) / amount, d["HospitalID"]);
+                }
+                SaveReport(db, d);
+                db.Commit();
+            }
+            return true;
+        }
+
+        static void SaveReport(CBase db, Dictionary<string, string> d)
+        {
+            db.Execute("delete from Exam_Report where ExamNo = @p0 and HospitalID = @p1", d["ExamNo"], d["HospitalID"]);
+            db.Execute("insert into Exam_Report (ExamNo, ExamParameter, ExamImpression, ExamDescription, ExamAdvice, ExamReport, Memo, AbnormalFlag, HospitalID)"
+                + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", d["ExamNo"], d["ExamParameter"], d["ExamImpression"], d["ExamDescription"], d["ExamAdvice"],
+                d["ExamReport"], d["Memo"], d["AbnormalFlag"], d["HospitalID"]);
+        }
+
+        /// <summary>The given values followed by the ten clinical details of ApplyInfo (病人来源@送检医院@检查部位@送检日期@临床症状@体征@相关检查@临床诊断@相关诊断@病史摘要).</summary>
+        static object[] ApplyArgs(Dictionary<string, string> d, params object[] first)
+        {
+            var a = (d["ApplyInfo"] + "@@@@@@@@@").Split('@');
+            return first.Concat(new object[] { a[0] == "" ? DBNull.Value : (object)(int)Exam_base.Num(a[0]), a[1], a[2], Exam_base.Date(a[3]), a[4], a[5], a[6], a[7], a[8], a[9] }).ToArray();
+        }
+
+        static Dictionary<string, string> Data(string json)
+        {
+            var d = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var kv in new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(json))
+                if (!(kv.Value is ArrayList)) d[kv.Key] = kv.Value == null ? "" : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+            foreach (var k in new[] { "ExamNo", "HospitalID", "PatientID", "VisitNo", "Name", "Sex", "DateOfBirth", "FeeType", "ExamClass", "ExamSubClass", "PerformDept",
+                "ReqDept", "ReqDoctor", "ReqDate", "ExamDevice", "ExamDate", "ReportDate", "Technician1", "Technician2", "Reporter1", "Reporter2", "Cost", "Fee", "BillFlag",
+                "AdmissionID", "BedNo", "WorkerID", "ApplyInfo", "ExamParameter", "ExamImpression", "ExamDescription", "ExamAdvice", "ExamReport", "Memo", "AbnormalFlag" })
+                if (!d.ContainsKey(k)) d[k] = "";
+            return d;
+        }
+
+        static List<string[]> List(string json, string key)
+        {
+            object v;
+            var rows = new List<string[]>();
+            if (!new JavaScriptSerializer().Deserialize<Dictionary<string, object>>(json).TryGetValue(key, out v) || !(v is ArrayList)) return rows;
+            foreach (ArrayList r in (ArrayList)v)
+            {
+                var a = new string[11];
+                for (int i = 0; i < a.Length; i++) a[i] = i < r.Count && r[i] != null ? Convert.ToString(r[i], CultureInfo.InvariantCulture) : "";
+                rows.Add(a);
+            }
+            return rows;
+        }
+
+        /// <summary>Deletes a written report that is not signed: the report is emptied and the request goes back to 已确认.
+        /// A signed report (已发报告 or printed) is not deleted (false).</summary>
+        public static bool DeleteReport(string ExamNo, string PatientID, string AdmissionID, string BillFlag, string ApplySaveFlag, string ReportSaveFlag, string HospitalID, string SendHospital, string WorkerID)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("update Exam_Apply set ResultFlag = 4, ReportDate = null, Reporter1 = null, Reporter2 = null, Operator = @p2"
+                    + " where ExamNo = @p0 and HospitalID = @p1 and ResultFlag in (5, 6)", ExamNo, HospitalID, WorkerID) == 0) return false;
+                db.Execute("update Exam_Report set ExamParameter = null, ExamImpression = null, ExamDescription = null, ExamAdvice = null, ExamReport = null, Memo = null,"
+                    + " AbnormalFlag = null where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
+
         public static bool BilingualDept(string HospitalID) { throw new NotImplementedException(); }
         public static bool BilingualExamItem(string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
         public static bool BilingualExamLisClass(string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }

@@ -377,7 +377,8 @@ namespace BLL.Exam
         /// <summary>The valid price items (alias a) of clinic items (alias b) with their amounts, unit prices and invoice classes.</summary>
         public static DataTable GetPriceInfo(ArrayList where)
         {
-            return CBase.myDataTable("select b.ClinicCode, a.PriceClass, (select ClassName from G_B_Price_Class c where c.ClassCode = a.PriceClass and c.HospitalID = a.HospitalID) PriceClassName,"
+            return CBase.myDataTable("select b.ClinicCode, (select ClinicName from Clinic_Item c where c.ClinicCode = b.ClinicCode and c.ClinicClass = b.ClinicClass"
+                + " and c.HospitalID = b.HospitalID) ClinicName, a.PriceClass, (select ClassName from G_B_Price_Class c where c.ClassCode = a.PriceClass and c.HospitalID = a.HospitalID) PriceClassName,"
                 + " a.PriceCode, a.PriceName, a.PriceSpec, a.Unit, a.Price, b.Amount, a.Price * b.Amount Cost, a.OutpInvoiceClass"
                 + " from G_B_Price a inner join Clinic_Item_VS_Price b on b.PriceClass = a.PriceClass and b.PriceCode = a.PriceCode and b.PriceSpec = a.PriceSpec"
                 + " and b.Unit = a.Unit and b.HospitalID = a.HospitalID" + CBase.Where(where) + " order by a.PriceClass, a.PriceCode");

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Report_Print" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <title>检查报告打印</title>
+</head>
+<body>
+<form id="form1" runat="server">
+    <rsweb:ReportViewer ID="ReportViewer1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,123 @@
+using System.Text.Json;
+using System.Text.RegularExpressions;
+
+namespace AuthTest
+{
+    /// <summary>Hospital exam reports: writing one for a walk-in patient and for a request, changing, signing, printing and
+    /// deleting it.</summary>
+    [TestClass]
+    public class HisReportTest
+    {
+        const string Record = "Web.Exam.Exam_Report_Record", Schedule = "Web.Exam.Exam_Report_Schedule";
+
+        /// <summary>Writes a walk-in patient's CT report on the report page; returns its exam number.</summary>
+        static string WalkIn(Browser b, string impression)
+        {
+            var page = b.Get(HisSite.Exam + "Exam_Report_Record.aspx");
+            string examNo = page.InputValue("txt_ExamNo");
+            Assert.AreEqual("NotApply", page.InputValue("hid_Flag"));
+            var data = new Dictionary<string, object>
+            {
+                ["ExamNo"] = examNo, ["HospitalID"] = "1001", ["PatientID"] = "P0001", ["Name"] = "张门诊", ["Sex"] = "男", ["DateOfBirth"] = "1980-05-01",
+                ["FeeType"] = "自费", ["ExamClass"] = "CT", ["ExamSubClass"] = "头部", ["PerformDept"] = "0401", ["ReqDept"] = "0101", ["ReqDoctor"] = "D001",
+                ["ReqDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["ExamDevice"] = "CT一号机", ["ExamDate"] = "2026-01-05 10:00:00", ["Technician1"] = "T001",
+                ["Reporter1"] = "T001", ["Cost"] = "190", ["Fee"] = "190", ["WorkerID"] = "T001", ["ApplyInfo"] = "1@@0@@头痛三天@@@偏头痛@@",
+                ["ExamDescription"] = "脑实质未见异常密度影。", ["ExamImpression"] = impression,
+                ["Items"] = new[] { new object[] { 1, "CT01", "头颅CT平扫", 190, 190 } },
+                ["BillItems"] = new[] { new object[] { 1, 1, "D", "P-CT01", "CT平扫", "", "次", 150, 150, "0401", 1 }, new object[] { 1, 2, "I", "P-FILM", "胶片", "14x17", "张", 40, 40, "0401", 2 } },
+            };
+            Assert.IsTrue(HisSite.Ajax(b, Record, "NotApplySave", new { strAllData = JsonSerializer.Serialize(data) }).GetBoolean());
+            return examNo;
+        }
+
+        static WebPage List(Browser b, string examNo) =>
+            b.Get(HisSite.Exam + "Exam_Report_Schedule.aspx?Condition=" + Uri.EscapeDataString(" where a.HospitalID='1001' and a.ExamNo='" + examNo + "'"));
+
+        static bool Delete(Browser b, string examNo) =>
+            HisSite.Ajax(b, Schedule, "DeleteReport", new Dictionary<string, string> { ["ExamNo"] = examNo, ["PatientID"] = "P0001", ["AdmissionID"] = "0",
+                ["strBillFlag"] = "0", ["ApplySaveFlag"] = "1", ["ReportSaveFlag"] = "1", ["strHospitalID"] = "1001", ["strSendHospital"] = "第一人民医院", ["strWorkerID"] = "T001" }).GetBoolean();
+
+        /// <summary>A text area's text (a browser drops the newline that opens it).</summary>
+        static string Field(WebPage page, string name) => page.FormFields()[name].TrimStart('\r', '\n');
+
+        [TestMethod]
+        public void WalkInReport()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            string examNo = WalkIn(b, "颅脑CT平扫未见异常");
+            // The report list of the report screen shows it, written by the technician.
+            var list = List(b, examNo);
+            StringAssert.Contains(list.Text, "颅脑CT平扫未见异常");
+            StringAssert.Contains(list.Text, "已写报告");
+            StringAssert.Contains(list.Text, "李技师");
+            Assert.IsTrue(b.Get(HisSite.Exam + "Exam_Report_Dispose.aspx").Html.Contains("Exam_Report_Schedule.aspx?Condition="));
+            // Its change dialog reads it back with its items, fees and clinical details.
+            var modify = b.Get(HisSite.Exam + "ModifyDialog.aspx?ExamNo=" + examNo);
+            Assert.AreEqual("颅脑CT平扫未见异常", Field(modify, "txt_ExamImpression"));
+            StringAssert.Contains(modify.Text, "头颅CT平扫");
+            StringAssert.Contains(modify.Text, "胶片");
+            Assert.AreEqual("1@@0@@头痛三天@@@偏头痛@@", modify.InputValue("hid_ApplyInfo"));
+            // The same number can't be saved twice.
+            Assert.IsFalse(HisSite.Ajax(b, Record, "NotApplySave", new { strAllData = JsonSerializer.Serialize(new { ExamNo = examNo, HospitalID = "1001", Items = new[] { new object[] { 1, "CT01", "x", 1, 1 } } }) }).GetBoolean());
+        }
+
+        [TestMethod]
+        public void ReportForRequestSignPrintDelete()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            string examNo = WalkIn(b, "初稿");
+            // Deleting an unsigned report sends the request back to 已确认: it waits for a report again.
+            Assert.IsTrue(Delete(b, examNo));
+            Assert.IsFalse(List(b, examNo).Text.Contains("初稿"));
+            var select = b.Get(HisSite.Exam + "Exam_Report_SelectApplyRecord.aspx");
+            StringAssert.Contains(Regex.Match(select.Html, "<tr[^>]*>(?:(?!</tr>).)*" + examNo + ".*?</tr>", RegexOptions.Singleline).Value, "已确认");
+            // The report page opens the request; its report is saved through ApplySave.
+            var record = b.Get(HisSite.Exam + "Exam_Report_Record.aspx?ExamNo=" + examNo);
+            Assert.AreEqual("Apply", record.InputValue("hid_Flag"));
+            Assert.AreEqual("张门诊", record.InputValue("txt_PatientName"));
+            Assert.AreEqual("", Field(record, "txt_ExamImpression"));
+            var data = new { ExamNo = examNo, HospitalID = "1001", ExamDevice = "CT一号机", ExamDate = "2026-01-05 10:00:00", ReportDate = "2026-01-05 11:00:00",
+                Technician1 = "T001", Reporter1 = "T001", Reporter2 = "T001", ApplyInfo = "1@@0@@头痛@@@偏头痛@@", ExamImpression = "左侧基底节区腔隙性梗塞", AbnormalFlag = "1" };
+            Assert.IsTrue(HisSite.Ajax(b, Record, "ApplySave", new { strAllData = JsonSerializer.Serialize(data) }).GetBoolean());
+            Assert.IsFalse(HisSite.Ajax(b, Record, "GetReportStatus", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
+            // An unsigned report does not print.
+            StringAssert.Contains(b.Get(HisSite.Exam + "Exam_Report_Print.aspx?ExamNo=" + examNo + "&HospitalID=1001").Html, "没有打印数据的信息");
+            // Signing: the dialog shows the report read-only, then Affirm issues it.
+            var affirm = b.Get(HisSite.Exam + "Exam_Report_AffirmDialog.aspx?ExamNo=" + examNo);
+            Assert.AreEqual("左侧基底节区腔隙性梗塞", Field(affirm, "txt_ExamImpression"));
+            Assert.AreEqual("李技师", affirm.InputValue("txt_Reporter1"));
+            Assert.IsTrue(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
+            Assert.IsFalse(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
+            Assert.IsTrue(HisSite.Ajax(b, Record, "GetReportStatus", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
+            StringAssert.Contains(List(b, examNo).Text, "已发报告");
+            // The signed report prints its rows; it can be neither changed nor deleted.
+            var print = b.Get(HisSite.Exam + "Exam_Report_Print.aspx?ExamNo=" + examNo + "&HospitalID=1001");
+            StringAssert.Contains(print.Text, "左侧基底节区腔隙性梗塞");
+            StringAssert.Contains(print.Text, "张门诊");
+            Assert.IsFalse(HisSite.Ajax(b, Record, "ApplySave", new { strAllData = JsonSerializer.Serialize(data) }).GetBoolean());
+            Assert.IsFalse(Delete(b, examNo));
+            StringAssert.Contains(List(b, examNo).Text, "左侧基底节区腔隙性梗塞");
+        }
+
+        [TestMethod]
+        public void DoctorModeAndClinicalDetails()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Doctor);
+            string examNo = WalkIn(b, "双肺纹理增粗");
+            // In a doctor's mode the change dialog is read-only.
+            var modify = b.Get(HisSite.Exam + "ModifyDialog.aspx?Mode=DOCT&ExamNo=" + examNo);
+            Assert.AreEqual("医生模式", modify.InputValue("hid_Temp"));
+            StringAssert.Matches(modify.Html, new Regex(@"<textarea[^>]*readonly[^>]*txt_ExamImpression|<textarea[^>]*txt_ExamImpression[^>]*readonly"));
+            StringAssert.Contains(Regex.Match(modify.Html, @"<select[^>]*ddl_Reporter1[^>]*>").Value, "aspNetDisabled");
+            // The clinical details dialog shows the request's details, read-only for a request.
+            var dialog = b.Get(HisSite.Exam + "Exam_apply.aspx?Flag=Apply&ApplyInfo=" + Uri.EscapeDataString(modify.InputValue("hid_ApplyInfo")));
+            Assert.AreEqual("头痛三天", Field(dialog, "txt_ClinicSYMP"));
+            Assert.AreEqual("偏头痛", Field(dialog, "txt_ClinicDiag"));
+            Assert.AreEqual("1", dialog.SelectOptions("ddl_PatientSource").Single(o => o.Selected).Value);
+            StringAssert.Matches(dialog.Html, new Regex(@"<textarea[^>]*readonly[^>]*txt_ClinicSYMP|<textarea[^>]*txt_ClinicSYMP[^>]*readonly"));
+        }
+    }
+}
