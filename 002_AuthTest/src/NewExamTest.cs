@@ -20,9 +20,11 @@ namespace AuthTest
             b.PostBack(new WebPage { Url = new Uri(new Uri(TestEnv.SiteUrl), path), Html = "" }, fields);
 
         // Opens the paper as the student (a new attempt) and hands in the answers (question id, answer); returns the attempt's id.
-        static string TakePaper(Browser b, int paper, params (int Q, string A)[] answers)
+        static string TakePaper(Browser b, int paper, params (int Q, string A)[] answers) => TakePaper(b, "/Exam/Exam/Paper.aspx", paper, answers);
+
+        static string TakePaper(Browser b, string at, int paper, params (int Q, string A)[] answers)
         {
-            var page = b.Get("/Exam/Exam/Paper.aspx?activeid=" + paper);
+            var page = b.Get(at + "?activeid=" + paper);
             string id = page.InputValue("hf_newid");
             var f = new Dictionary<string, string> { ["id"] = id };
             foreach (var (q, a) in answers) f["q" + q] = a;
@@ -160,6 +162,61 @@ namespace AuthTest
             StringAssert.Contains(t.Get("/Exam/Exam/Ques_Import.aspx").Text, "导入试题");
             StringAssert.Contains(t.Get("/Exam/Exam/intro.aspx").Text, "考试说明");
             StringAssert.Contains(t.Get("/Exam/Std/Default.aspx").Html, "Waiting.aspx");
+        }
+
+        [TestMethod]
+        public void MobilePages()
+        {
+            using var b = SignedIn("student1");
+            var home = b.Get("/Exam/m/default.aspx");
+            var wait = b.Follow(home, "Wait.aspx");
+            StringAssert.Contains(ExamSite.Row(wait, "数学测验"), "paper.aspx?activeid=1");
+            string id = TakePaper(b, "/Exam/m/paper.aspx", 1, (1, "B"), (3, "B"));
+            StringAssert.Contains(b.Get("/Exam/m/auto_score.aspx").Text, "交卷成功");
+            StringAssert.Contains(ExamSite.Row(b.Follow(home, "examed_list.aspx"), "ViewPaper.aspx?activeid=1&amp;id=" + id), "2分");
+            StringAssert.Contains(b.Follow(home, "intro.aspx").Text, "考试说明");
+
+            // The survey-style paper 2 may be opened once.
+            Assert.AreNotEqual("", b.Get("/Exam/m/Paper.2.aspx?activeid=2").InputValue("hf_newid"));
+            var again = b.Get("/Exam/m/Paper.2.aspx?activeid=2");
+            StringAssert.Contains(again.Html, "您已经考过此试卷");
+            Assert.AreEqual("", again.InputValue("hf_newid"));
+        }
+
+        [TestMethod]
+        public void MobileChangesPassword()
+        {
+            using var b = SignedIn("student2");
+            WebPage Change(string pwd)
+            {
+                var page = b.Get("/Exam/m/MyProfile.aspx");
+                Assert.AreEqual("student2", page.InputValue("username"));
+                return b.PostBack(page, new Dictionary<string, string> { ["pwd"] = pwd, ["txt_submits"] = "保存" });
+            }
+            StringAssert.Contains(Change("abc123").Html, "修改成功");
+            using (var n = new Browser()) Assert.AreEqual("/Worklog/login.aspx", ExamSite.NewSignIn(n, "student2", Pwd).Url.AbsolutePath);
+            using (var n = new Browser()) Assert.AreEqual("/Exam/Exam/default.aspx", ExamSite.NewSignIn(n, "student2", "abc123").Url.AbsolutePath);
+            Change(Pwd);
+        }
+
+        [TestMethod]
+        public void SurveyStyleExam()
+        {
+            using var b = SignedIn("student1");
+            var page = b.Get("/Exam/my/Doing.aspx?activeid=1");
+            Assert.AreEqual("张三", page.InputValue("truename"));
+            string id = page.InputValue("hf_newid");
+            // Single and true/false right, one of the two even numbers (half of 4), the fill-in for the teacher.
+            var done = b.PostBack(page, new Dictionary<string, string> { ["ctrl1"] = "B", ["ctrl2$2"] = "C", ["ctrl3"] = "A", ["ctrl4"] = "9", ["mobile"] = "13800000000", ["Button1"] = "交卷" });
+            Assert.AreEqual("/Exam/my/auto_setscore.aspx", done.Url.AbsolutePath);
+            StringAssert.Matches(done.Text, new Regex(@"客观题得分：\s*6\s"));
+
+            var sheet = b.Get("/Exam/Exam/view_score.aspx?activeid=1&id=" + id);
+            StringAssert.Matches(sheet.Text, new Regex(@"姓名\s+张三"));
+            StringAssert.Contains(sheet.Text, "我的答案：C");
+            StringAssert.Contains(sheet.Text, "参考答案：AC");
+            b.Get("/Exam/Exam/ajax/update_score2.aspx?aid=" + id + "&score2=2");
+            StringAssert.Matches(b.Get("/Exam/Exam/ViewPaper.aspx?activeid=1&id=" + id).Text, new Regex(@"得分：\s*8\s"));
         }
     }
 }

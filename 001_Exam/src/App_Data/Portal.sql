@@ -108,7 +108,7 @@ CREATE TABLE exam_paper_users (
     dept nvarchar(200) NULL
 );
 
--- One attempt at a paper; answer is <questions><question><qid/><qanswer/></question>...</questions> once handed in.
+-- One attempt at a paper (on Exam/Exam/Paper.aspx, m/paper.aspx or the survey-style my/Doing.aspx); answer is <questions><question><qid/><qanswer/></question>...</questions> once handed in.
 CREATE TABLE exam_answer (
     id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     activeid int NOT NULL,
@@ -118,6 +118,8 @@ CREATE TABLE exam_answer (
     dept nvarchar(200) NULL,
     office nvarchar(100) NULL,
     papername nvarchar(200) NULL,
+    staffcode nvarchar(50) NULL,
+    mobile nvarchar(50) NULL,
     adddate datetime NULL,
     enddate datetime NULL,
     answer nvarchar(max) NULL,
@@ -225,6 +227,23 @@ INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (1, 
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (1, 4, 'student2', N'李四', N'教务处');
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (2, 3, 'student1', N'张三', N'教务处');
 INSERT INTO exam_paper_users (sid, uid, username, displayname, dept) VALUES (2, 4, 'student2', N'李四', N'教务处');
+
+-- The survey-style form of paper 1 (my/Doing.aspx): its questions carry the ids of paper 1's questions, which score it.
+INSERT INTO survery_defineactive (title, uid, username, during, ispublish, times) VALUES (N'数学测验', 2, 'teacher', 60, 1, 0);
+INSERT INTO survery_defineactive (title, uid, username, during, ispublish, times) VALUES (N'数学问卷', 2, 'teacher', 30, 1, 1);
+INSERT INTO survery_subjects (id, activeid, subject, types, typesname, col, points, answer) VALUES (0, 1, N'一、客观题', 'Label', '', 1, 0, '');
+INSERT INTO survery_subjects (id, activeid, subject, types, typesname, col, points, answer) VALUES (1, 1, N'1+1=?', 'RadioButtonList', N'单选题', 4, 2, 'B');
+INSERT INTO survery_subjects (id, activeid, subject, types, typesname, col, points, answer) VALUES (2, 1, N'哪些是偶数？', 'CheckBoxList', N'多选题', 4, 4, 'AC');
+INSERT INTO survery_subjects (id, activeid, subject, types, typesname, col, points, answer) VALUES (3, 1, N'0是自然数。', 'RadioButtonList', N'判断题', 2, 2, 'A');
+INSERT INTO survery_subjects (id, activeid, subject, types, typesname, col, points, answer) VALUES (4, 1, N'3的平方是【BlankAare】。', 'TextBox', N'填空题', 1, 2, '9');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (1, 1, '1', 'A');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (1, 1, '2', 'B');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (1, 1, '3', 'C');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (2, 1, '2', 'A');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (2, 1, '3', 'B');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (2, 1, '4', 'C');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (3, 1, N'对', 'A');
+INSERT INTO survery_options (id, activeid, item, alpha) VALUES (3, 1, N'错', 'B');
 
 -- User administration and the small apps (issue 15).
 -- A password-reset code (display) sent to a user; it holds for a day.

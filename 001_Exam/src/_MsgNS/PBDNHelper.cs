@@ -948,7 +948,7 @@ where exam_paper_tid.sid =" + _activeid +
     /// </summary>
     public static DataSet GetScore(object answerID)
     {
-        return DBHelper.Instance.ExeDataSet(" select truename, uid, dept from survery_answer where id=" + (answerID != null ? long.Parse(answerID.ToString()).ToString() : null));
+        return DBHelper.Instance.ExeDataSet(" select username as truename, uid, dept from exam_answer where id=" + (answerID != null ? long.Parse(answerID.ToString()).ToString() : null));
     }
 
     public static string GetScoreName(float myscore, float totalscore)

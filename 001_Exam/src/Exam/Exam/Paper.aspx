@@ -15,6 +15,6 @@
         <div id="questions"></div>
         <button type="button" onclick="submitPaper()">交卷</button>
     </form>
-    <script>startPaper("<%= apppath %>", "<%= activeid %>", "<%= newid %>", "<%= during %>");</script>
+    <script>startPaper("<%= apppath %>", "<%= activeid %>", "<%= newid %>", "<%= during %>", "auto_score.aspx?id=<%= newid %>");</script>
 </body>
 </html>

@@ -19,7 +19,7 @@ namespace exam.exam
             {
                 float score = ScoreHelper.SetScore(activeid);
 
-                DBHelper.Instance.ExeNonquery("update survery_answer set score1=" + score + " where id=" + activeid);
+                DBHelper.Instance.ExeNonquery("update exam_answer set score1=" + score + " where id=" + activeid);
                 lbl_score.Text = score.ToString("#");
             }
 

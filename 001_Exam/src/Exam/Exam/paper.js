@@ -1,6 +1,6 @@
 // Shows a paper's questions (m/ajax/question.aspx) in #questions, counts down to the deadline and hands the answers in
-// (q<question id> = the chosen letters or the typed text) to ajax/save_answer.aspx, then shows the objective score.
-function startPaper(apppath, activeid, newid, during) {
+// (q<question id> = the chosen letters or the typed text) to ajax/save_answer.aspx, then goes to the done page.
+function startPaper(apppath, activeid, newid, during, done) {
     var box = document.getElementById("questions"), chosen = { "单选题": "radio", "判断题": "radio", "多选题": "checkbox" };
     fetch(apppath + "Exam/m/ajax/question.aspx?activeid=" + activeid).then(function (r) { return r.json(); }).then(function (list) {
         list.forEach(function (q, i) {
@@ -26,7 +26,7 @@ function startPaper(apppath, activeid, newid, during) {
         var data = new URLSearchParams({ id: newid });
         box.querySelectorAll("input").forEach(function (i) { if ((i.type != "radio" && i.type != "checkbox") || i.checked) data.append(i.name, i.value); });
         fetch(apppath + "Exam/Exam/ajax/save_answer.aspx", { method: "POST", body: data }).then(function () {
-            location.href = apppath + "Exam/Exam/auto_score.aspx?id=" + newid;
+            location.href = done;
         });
     };
 }

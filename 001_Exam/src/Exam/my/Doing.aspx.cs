@@ -23,7 +23,7 @@ namespace exam.my
         {
             if (!Page.IsPostBack)
             {
-                string sql = "select * from exam_paper_users where sid=" + activeid + " and uid=" + ProfileHelper.GetStaffCode;
+                string sql = "select * from exam_paper_users where sid=" + activeid + " and uid=" + ProfileHelper.GetStaffId;
 
                 DataTable dt1 = DBHelper.Instance.ExeDataSet(sql).Tables[0];
                 if (dt1.Rows.Count > 0)
@@ -105,7 +105,7 @@ namespace exam.my
             if (times > 0)
             {
 
-                int cur = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from survery_answer where uid=" + ProfileHelper.GetStaffCode + " and activeid=" + activeid).ToString());
+                int cur = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from exam_answer where uid=" + ProfileHelper.GetStaffId + " and activeid=" + activeid).ToString());
                 if (cur > times && israndam == false)
                 {
                     Button1.Enabled = false;
@@ -117,7 +117,7 @@ namespace exam.my
             }
             if (!Page.IsPostBack)
             {
-                hf_newid.Value = (DBHelper.Instance.ExeScalar(" insert into survery_answer (activeid, uid, staffcode) values (" + activeid + ",'" + ProfileHelper.GetStaffId + "',   '" + ProfileHelper.GetStaffCode + "' ); select SCOPE_IDENTITY() ")).ToString();
+                hf_newid.Value = (DBHelper.Instance.ExeScalar(" insert into exam_answer (activeid, uid, staffcode) values (" + activeid + ",'" + ProfileHelper.GetStaffId + "',   '" + ProfileHelper.GetStaffCode + "' ); select SCOPE_IDENTITY() ")).ToString();
             }
 
             string _sql = " select  distinct      id,  col,    types,       subject , points from  survery_subjects where activeid=" + activeid + " order by id asc ";
@@ -371,7 +371,7 @@ namespace exam.my
             System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(Helper.GetCon());
 
             cmd.Connection = cn;
-            cmd.CommandText = "update  survery_answer set uid=@uid,username=@username,dept=@dept,mobile=@mobile,answer=@questions where id=@id";
+            cmd.CommandText = "update  exam_answer set uid=@uid,username=@username,dept=@dept,mobile=@mobile,answer=@questions where id=@id";
             cmd.Parameters.AddWithValue("id", hf_newid.Value);
             cmd.Parameters.AddWithValue("activeid", int.Parse(activeid));
             cmd.Parameters.AddWithValue("username", truename.Text);

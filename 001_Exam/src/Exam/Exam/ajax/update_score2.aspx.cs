@@ -12,7 +12,7 @@ namespace exam.exam.ajax
 
             int aid = int.Parse( Request["aid"]);
             float score2 = float.Parse(Request["score2"]);
-            string SQL = " update survery_answer set score2=" +score2+" where id=" + aid;
+            string SQL = " update exam_answer set score2=" +score2+" where id=" + aid;
             DBHelper.Instance.ExeNonquery(SQL);
            
 
