@@ -1,4 +1,3 @@
-using System.Net.Http.Json;
 using System.Text.Json;
 using static AuthTest.ExamSite;
 
@@ -19,7 +18,7 @@ namespace AuthTest
         /// the browser's session; returns the answer's value (a DataTable comes as {Columns, Rows: [{column: value}]}).</summary>
         public static JsonElement Ajax(Browser b, string type, string method, object args)
         {
-            var req = new HttpRequestMessage(HttpMethod.Post, TestEnv.SiteUrl + "/ajaxpro/" + type + ",Exam.Web.ashx") { Content = JsonContent.Create(args) };
+            var req = new HttpRequestMessage(HttpMethod.Post, TestEnv.SiteUrl + "/ajaxpro/" + type + ",Exam.Web.ashx") { Content = new StringContent(JsonSerializer.Serialize(args), System.Text.Encoding.UTF8, "application/json") };
             req.Headers.Add("X-AjaxPro-Method", method);
             var answer = JsonDocument.Parse(b.Send(req).Html).RootElement;
             if (answer.TryGetProperty("error", out var error)) Assert.Fail(type + "." + method + ": " + error);

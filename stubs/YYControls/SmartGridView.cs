@@ -1,5 +1,5 @@
 // Stand-in for the YYControls SmartGridView: a GridView whose data rows post back a RowCommand named "DoubleClick"
-// (CommandArgument = the row's index) when the row is double-clicked.
+// (CommandArgument = the row's index) when the row is double-clicked, unless the page gave the row its own ondblclick.
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -10,7 +10,7 @@ namespace YYControls
         protected override void Render(HtmlTextWriter writer)
         {
             foreach (GridViewRow row in Rows)
-                if (row.RowType == DataControlRowType.DataRow)
+                if (row.RowType == DataControlRowType.DataRow && row.Attributes["ondblclick"] == null)
                     row.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, "DoubleClick$" + row.RowIndex, true);
             base.Render(writer);
         }

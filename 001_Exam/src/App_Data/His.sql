@@ -311,8 +311,9 @@ CREATE TABLE G_B_Lis_Specimen_Place (PlaceID varchar(20) NOT NULL, PlaceName nva
 CREATE TABLE G_B_Lis_Specimen (SpecimenCode varchar(20) NOT NULL, SpecimenName nvarchar(50) NOT NULL, HospitalID varchar(20) NOT NULL);
 CREATE TABLE G_B_Lis_Item (ItemID varchar(20) NOT NULL, ItemName nvarchar(100) NOT NULL, HospitalID varchar(20) NOT NULL);
 
--- Seed: one hospital, a clinic and the radiology department, a doctor and a technician who sign in, two patients
--- (an outpatient with a visit, an inpatient in a bed), two exam classes with items and prices.
+-- Seed: one hospital, a clinic and the radiology department, a doctor and two technicians who sign in (one without the
+-- rights to change and delete requests), two patients (an outpatient with a visit and a prepay, an inpatient in a bed),
+-- two exam classes with items and prices. 门诊收费舍入原则: the decimals a fee keeps.
 INSERT INTO G_B_hospital (HospitalID, HospitalName, ExamFlag) VALUES ('1001', N'第一人民医院', 1);
 INSERT INTO G_B_Dept (DeptID, DeptName, ClinicFlag, OutInFlag, HospitalID) VALUES ('0101', N'内科', 1, 3, '1001');
 INSERT INTO G_B_Dept (DeptID, DeptName, ClinicFlag, OutInFlag, HospitalID) VALUES ('0401', N'放射科', 4, 3, '1001');
@@ -324,6 +325,12 @@ INSERT INTO G_B_Account (AccountID, Password, WorkerID, DeptID, HospitalID) VALU
 INSERT INTO G_B_Account_Rights (AccountID, SysName, Rights, HospitalID) VALUES ('tech', 'Exam', N',申请处理,申请修改,申请删除,', '1001');
 INSERT INTO G_B_Account_Rights (AccountID, SysName, Rights, HospitalID) VALUES ('doctor', 'Exam', N',申请处理,', '1001');
 INSERT INTO G_B_Parameter (ParamKind, ParamName, pvalue, HospitalID) VALUES ('+', N'检查检验申请单是否打印', '1', '1001');
+INSERT INTO G_B_Parameter (ParamKind, ParamName, pvalue, HospitalID) VALUES ('oBill', N'门诊收费舍入原则', '2', '1001');
+INSERT INTO G_B_Parameter (ParamKind, ParamName, pvalue, HospitalID) VALUES ('+', N'门诊使用预交金扣款', '1', '1001');
+INSERT INTO G_B_Worker (WorkerID, Name, DeptIDServe, job, HospitalID) VALUES ('T002', N'张技师', '0401', 'js', '1001');
+INSERT INTO G_B_Account (AccountID, Password, WorkerID, DeptID, HospitalID) VALUES ('tech2', '123456', 'T002', '0401', '1001');
+INSERT INTO G_B_Account_Rights (AccountID, SysName, Rights, HospitalID) VALUES ('tech2', 'Exam', N',申请处理,', '1001');
+INSERT INTO Pat_Prepay (PatientID, AdmissionID, Balance, HospitalID) VALUES ('P0001', '0', 1000.00, '1001');
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamNo', '10010113', '1001');
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('VisitNo', 'V1001', '1001');
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamLisPatID', 'E1001', '1001');
@@ -356,6 +363,12 @@ INSERT INTO Pat_Master_Index (PatientID, Name, Sex, Birthday, FeeType, HospitalI
 INSERT INTO Pat_Master_Index (PatientID, Name, Sex, Birthday, FeeType, HospitalID) VALUES ('P0002', N'赵住院', N'女', '1975-09-12', N'医保', '1001');
 INSERT INTO Outp_Visit (VisitNo, PatientID, VisitDate, DeptID, DoctorID, DiagDesc, HospitalID) VALUES ('V0001', 'P0001', '2026-01-05', '0101', 'D001', N'头痛', '1001');
 INSERT INTO Pat_In_Hospital (PatientID, AdmissionID, Dept, RoomBedNo, AdmissionDate, DiagnsisDesc, dischargeflag, HospitalID) VALUES ('P0002', '1', '0101', '12', '2026-01-03', N'肺炎', 0, '1001');
+-- A request of the inpatient whose order the ward has already executed: it can no longer be deleted.
+INSERT INTO Exam_Apply (ExamNo, HospitalID, PatientID, AdmissionID, OrderNo, OrderSubNo, Name, Sex, DateOfBirth, FeeType, ExamClass, ExamSubClass, PerformDept,
+    PatientSource, ReqDate, ReqDept, ReqDoctor, Cost, Fee, ResultFlag, BillFlag, ApplyFlag, ApplyHospitalID)
+    VALUES ('10010113202601050001', '1001', 'P0002', '1', '1', '1', N'赵住院', N'女', '1975-09-12', N'医保', N'超声', N'腹部', '0401', 2, '2026-01-05 09:00:00', '0101', 'D001', 120.00, 108.00, 1, 0, '0', '1001');
+INSERT INTO Inp_Orders (PatientID, AdmissionID, OrderNo, OrderSubNo, OrderClass, OrderText, StartDateTime, OrderDept, OrderDoctor, OrderStatus, HospitalID)
+    VALUES ('P0002', '1', 1, 1, 'D', N'腹部彩超', '2026-01-05 09:00:00', '0101', 'D001', '4', '1001');
 INSERT INTO G_B_PrintModel (PrtType, PrtName, PrtPath, DefaultFlag, HospitalID) VALUES ('13', N'检查申请单', 'PrintModel/ExamApply.xml', 1, '1001');
 INSERT INTO G_B_PrintModel (PrtType, PrtName, PrtPath, HospitalID) VALUES ('13', N'检查条码', 'PrintModel/ExamApplyBarCode.xml', '1001');
 INSERT INTO ExamLis_Interface_Hospital (HospitalID, HospitalName, HospitalIDPacs, HospitalIDList) VALUES ('1001', N'第一人民医院', N'第一人民医院', N'第一人民医院');

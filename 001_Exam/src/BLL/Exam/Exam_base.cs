@@ -77,11 +77,11 @@ namespace BLL.Exam
                     + " ExamDevice, Cost, Fee, PatientID, ExamPatientID, AdmissionID, VisitNo, OrderNo, OrderSubNo, DoseOnceQty, ApplyFlag, IssuedFlag, RecipeNo,"
                     + " ResultFlag, BillFlag, ApplySaveFlag, ApplyHospitalID, Operator)"
                     + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21,"
-                    + " @p22, @p23, @p24, @p25, @p26, @p27, @p28, @p29, @p30, @p31, @p32, @p33, @p34, @p35, 0, @p36, @p1, @p37)",
+                    + " @p22, @p23, @p24, @p25, @p26, @p27, @p28, @p29, @p30, @p31, @p32, @p33, @p34, 1, 0, @p35, @p1, @p36)",
                     ExamNo, HospitalID, F(f, 1), F(f, 2), F(f, 3), F(f, 4), F(f, 5), F(f, 6), F(f, 7), F(f, 8), F(f, 9),
                     F(f, 10), F(f, 11).Replace('$', ','), F(f, 12), F(f, 13), (int)Num(F(f, 14)), F(f, 15), Date(F(f, 16)), F(f, 17), F(f, 18), F(f, 19), Date(F(f, 20)),
                     F(f, 21), Num(F(f, 22)), Num(F(f, 23)), patientID, F(f, 25), admissionID, visitNo, orderNo, orderNo == "0" || orderNo == "" ? "0" : "1",
-                    F(f, 29), F(f, 30), F(f, 31), F(f, 32), F(f, 30) == "0" ? 0 : 1, ApplySaveFlag, WorkerID);
+                    F(f, 29), F(f, 30), F(f, 31), F(f, 32), ApplySaveFlag, WorkerID);
                 foreach (var it in items)
                     db.Execute("insert into Exam_Item (ExamNo, ExamItemNo, ExamPriceCode, ExamItem, Cost, Fee, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
                         ExamNo, (int)Num(F(it, 0)), F(it, 1), F(it, 2), Num(F(it, 3)), Num(F(it, 4)), HospitalID);

@@ -6,7 +6,7 @@
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">
         function refreshList() { $id('<%= btn_Refresh.ClientID %>').click(); }
-        function editApply(examNo, status) { openDialog('Exam_Application.aspx?Flag=2&ExamNo=' + encodeURIComponent(examNo) + '&ResultStatus=' + encodeURIComponent(status) + '&Mode=' + encodeURIComponent($id('<%= hidMode.ClientID %>').value), refreshList); }
+        function editApply(examNo, status, admissionID) { openDialog('Exam_Application.aspx?Flag=2&ExamNo=' + encodeURIComponent(examNo) + '&ResultStatus=' + encodeURIComponent(status) + '&AdmissionID=' + encodeURIComponent(admissionID) + '&Mode=' + encodeURIComponent($id('<%= hidMode.ClientID %>').value), refreshList); }
         function confirmApply(examNo) { openDialog('Exam_Apply_Manage_Confirm.aspx?ExamNo=' + encodeURIComponent(examNo), refreshList); }
         function printApply(examNo) { openDialog('Exam_Apply_Print.aspx?ExamNo=' + encodeURIComponent(examNo) + '&HospitalID=' + encodeURIComponent($id('<%= hidHospitalID.ClientID %>').value)); }
         function feeApply(examNo) { openDialog('Exam_Apply_Manage_Fee.aspx?ExamNo=' + encodeURIComponent(examNo)); }
@@ -51,7 +51,7 @@
         OnRowDataBound="gvInfo_RowDataBound" OnDataBound="gvInfo_DataBound" OnPageIndexChanging="gvInfo_PageIndexChanging">
         <Columns>
             <asp:TemplateField HeaderText="修改"><ItemTemplate><img id="btnEdit" runat="server" src="../Image/Gridbutton/dot_6.gif" alt="修改" style="cursor:pointer"
-                onclick='<%# "editApply(\"" + Eval("检查申请号") + "\", \"" + Eval("状态") + "\")" %>' /></ItemTemplate></asp:TemplateField>
+                onclick='<%# "editApply(\"" + Eval("检查申请号") + "\", \"" + Eval("状态") + "\", \"" + Eval("住院ID") + "\")" %>' /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="删除"><ItemTemplate><asp:HiddenField ID="Hidden_FeeFlag" runat="server" Value='<%# Eval("预交金余额") %>' /><asp:ImageButton ID="btnDele" runat="server"
                 CommandName="cmdDel" ImageUrl="../Image/Gridbutton/delete.gif" AlternateText="删除" OnClientClick="return confirm('确定删除该申请吗？');" /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="确认"><ItemTemplate><img id="btnConfirm" runat="server" src="../Image/Gridbutton/dot_6.gif" alt="确认" style="cursor:pointer"
