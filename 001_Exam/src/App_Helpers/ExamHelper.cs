@@ -1,5 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
+using System.Web;
 
 /// <summary>
 /// A student's exams: the published papers still open to them, and the ones they handed in.
@@ -16,6 +17,14 @@ public class ExamHelper
     public static DataSet GetExamed(int uid)
     {
         return DataSet("select id, activeid, papername, adddate, score1, score2, score1+score2 as score, scorename, ispy from exam_answer where uid=@uid and answer is not null order by id desc", uid);
+    }
+
+    /// <summary>Keeps the paper's questions, in their order, in the cache under exam_&lt;sid&gt; after the paper changed.</summary>
+    public static void SaveExam(int sid)
+    {
+        DataSet ds = DBHelper.Instance.ExeDataSet("select exam_paper_tid.id, exam_paper_tid.tid, exam_paper_tid.points, math_question_lists.* from exam_paper_tid inner join math_question_lists on math_question_lists.id=exam_paper_tid.tid where exam_paper_tid.sid=@sid order by exam_paper_tid.orderid",
+            new SqlParameter[] { new SqlParameter("@sid", sid) });
+        HttpRuntime.Cache.Insert("exam_" + sid, ds);
     }
 
     static DataSet DataSet(string sql, int uid)

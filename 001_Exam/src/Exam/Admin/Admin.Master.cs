@@ -27,7 +27,7 @@ namespace exam.admin
 
         public string GetCss(string url)
         {
-            url = apppath + "admin/" + url;
+            url = apppath + "exam/admin/" + url;
             if (Request.CurrentExecutionFilePath.StartsWith(url, StringComparison.OrdinalIgnoreCase)) //支持忽略大小写
                 return "layui-this";
             else
