@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -15,6 +16,18 @@ public class DBHelper
         return cmd;
     }
 
+    // Runs the command on its own connection; the parameters are freed for reuse afterwards.
+    T Run<T>(string sql, SqlParameter[] ps, Func<SqlCommand, T> run)
+    {
+        using (SqlCommand cmd = Command(sql, ps))
+        using (cmd.Connection)
+        {
+            T r = run(cmd);
+            cmd.Parameters.Clear();
+            return r;
+        }
+    }
+
     public DataSet ExeDataSet(string sql)
     {
         return ExeDataSet(sql, null);
@@ -22,14 +35,7 @@ public class DBHelper
 
     public DataSet ExeDataSet(string sql, SqlParameter[] ps)
     {
-        DataSet ds = new DataSet();
-        using (SqlCommand cmd = Command(sql, ps))
-        using (cmd.Connection)
-        {
-            new SqlDataAdapter(cmd).Fill(ds);
-            cmd.Parameters.Clear();
-        }
-        return ds;
+        return Run(sql, ps, cmd => { DataSet ds = new DataSet(); new SqlDataAdapter(cmd).Fill(ds); return ds; });
     }
 
     /// <summary>The first column of the first row as text; null when there is no row.</summary>
@@ -40,14 +46,7 @@ public class DBHelper
 
     public string ExeScalar(string sql, SqlParameter[] ps)
     {
-        using (SqlCommand cmd = Command(sql, ps))
-        using (cmd.Connection)
-        {
-            cmd.Connection.Open();
-            object o = cmd.ExecuteScalar();
-            cmd.Parameters.Clear();
-            return o == null ? null : o.ToString();
-        }
+        return Run(sql, ps, cmd => { cmd.Connection.Open(); object o = cmd.ExecuteScalar(); return o == null ? null : o.ToString(); });
     }
 
     public int ExeNonquery(string sql)
@@ -57,14 +56,7 @@ public class DBHelper
 
     public int ExeNonquery(string sql, SqlParameter[] ps)
     {
-        using (SqlCommand cmd = Command(sql, ps))
-        using (cmd.Connection)
-        {
-            cmd.Connection.Open();
-            int n = cmd.ExecuteNonQuery();
-            cmd.Parameters.Clear();
-            return n;
-        }
+        return Run(sql, ps, cmd => { cmd.Connection.Open(); return cmd.ExecuteNonQuery(); });
     }
 
     /// <summary>A reader whose Close also closes its connection.</summary>
