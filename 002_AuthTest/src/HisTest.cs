@@ -136,7 +136,9 @@ namespace AuthTest
             page = tech.Get(edit);
             Assert.AreEqual("复查", page.InputValue("txtReqMemo"));
             // The fee dialog of its item reads the saved fee items back (the inpatient's fee type pays 9/10).
-            StringAssert.Contains(Row(tech.Get(HisSite.Exam + "Exam_Apply_Fee.aspx?Flag=2&ExamNo=" + no + "&ExamItemNo=1"), "彩色多普勒超声"), "108.00");
+            var fees = tech.Get(HisSite.Exam + "Exam_Apply_Fee.aspx?Flag=2&ExamNo=" + no + "&ExamItemNo=1&DeptID=0401&PerformDeptName=" + Uri.EscapeDataString("放射科"));
+            StringAssert.Contains(Row(fees, "彩色多普勒超声"), "108.00");
+            Assert.AreEqual("放射科", fees.InputValue("hidPerformDeptName"));
 
             var confirm = tech.Get(HisSite.Exam + "Exam_Apply_Manage_Confirm.aspx?ExamNo=" + no);
             Assert.AreEqual("赵住院", confirm.InputValue("txtName"));
@@ -171,6 +173,22 @@ namespace AuthTest
             list = Press(doc, Find(doc, seeded, "iDOCT"), seeded, "btnDele");
             StringAssert.Contains(list.Html, "该申请对应的医嘱已经执行，不能删除！");
             Row(list, seeded);
+        }
+
+        [TestMethod]
+        public void ListPages()
+        {
+            using var doc = SignedIn(HisSite.Doctor);
+            // With the seeded one, the inpatient has two requests at least.
+            Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01");
+            using var tech = SignedIn(HisSite.Tech);
+            tech.Cookies.Add(new Uri(TestEnv.SiteUrl), new System.Net.Cookie("examlabpages", "1"));
+            var list = tech.PostBack(tech.Get(Manage), F("txtPatientID", "P0002", "txtReqDateStart", "", "txtReqDateEnd", ""), "btnSearch");
+            var shown = Regex.Matches(list.Html, @"<td>(\d{20,})</td>");
+            Assert.AreEqual(1, shown.Count);
+            var next = Regex.Matches(tech.PostBack(list, null, "gvInfo", "Page$2").Html, @"<td>(\d{20,})</td>");
+            Assert.AreEqual(1, next.Count);
+            Assert.AreNotEqual(shown[0].Groups[1].Value, next[0].Groups[1].Value);
         }
 
         [TestMethod]

@@ -58,7 +58,7 @@
     var rows = [], editing = -1, digits = parseInt($id('h_System_Money').value) || 2, dept = $id('ddlPerformDept');
     function num(s) { var n = parseFloat(s); return isNaN(n) ? 0 : n; }
     function round(n) { return n.toFixed(digits); }
-    function deptName() { return dept.selectedIndex >= 0 ? dept.options[dept.selectedIndex].text : ''; }
+    function deptName() { return $id('hidPerformDeptName').value || (dept.selectedIndex >= 0 ? dept.options[dept.selectedIndex].text : ''); }
     function load() {
         var t = $id('billRows').rows;
         for (var i = 0; i < t.length; i++) {

@@ -78,7 +78,7 @@ namespace Web.Exam
             if (Request.QueryString["PerformDeptName"] != null)
             {
                 PerformDeptName = Request.QueryString["PerformDeptName"].ToString();
-                hidPerformDeptName.Value = DeptID;
+                hidPerformDeptName.Value = PerformDeptName;
             }
             if (Request.QueryString["DeptID"] != null)
             {
