@@ -119,5 +119,37 @@ namespace AuthTest
             Assert.AreEqual("1", dialog.SelectOptions("ddl_PatientSource").Single(o => o.Selected).Value);
             StringAssert.Matches(dialog.Html, new Regex(@"<textarea[^>]*readonly[^>]*txt_ClinicSYMP|<textarea[^>]*txt_ClinicSYMP[^>]*readonly"));
         }
+    
+
+        [TestMethod]
+        public void ReportTextTemplates()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            const string Top = "Web.Exam.Exam_Report_Templet", Bottom = "Web.Exam.Exam_Report_Templet_Bottom";
+            // The classes offered are those the user's department performs.
+            CollectionAssert.AreEqual(new[] { "请选择", "CT", "超声" }, b.Get(HisSite.Exam + "Exam_Report_Templet.aspx").SelectOptions("DDL_ExamClass").Select(o => o.Text).ToArray());
+            string name = ExamSite.Unique("颅脑");
+            var args = new Dictionary<string, string> { ["examClass"] = "CT", ["examSubClass"] = "头部", ["reportSection"] = "检查印象", ["templetName"] = name,
+                ["templetDescription"] = "颅脑CT平扫未见明显异常。", ["templetCode"] = "01", ["phoneticCode"] = "LN", ["wangCode"] = "EY", ["hospitalID"] = "1001" };
+            Assert.IsTrue(HisSite.Ajax(b, Top, "Insert_Exam_Report_Templet", args).GetBoolean());
+            Assert.IsFalse(HisSite.Ajax(b, Top, "Insert_Exam_Report_Templet", args).GetBoolean());
+            var bottom = b.Get(HisSite.Exam + "Exam_Report_Templet_Bottom.aspx");
+            StringAssert.Contains(bottom.Text, "颅脑CT平扫未见明显异常。");
+            // Finding by the condition the top frame builds.
+            var found = b.PostBack(bottom, new Dictionary<string, string> { ["Hidden_StrCon"] = " and templetName like '%" + name + "%'", ["Btn_Search"] = "查找" });
+            StringAssert.Contains(found.Text, name);
+            Assert.IsFalse(b.PostBack(bottom, new Dictionary<string, string> { ["Hidden_StrCon"] = " and templetName = 'none'", ["Btn_Search"] = "查找" }).Text.Contains(name));
+            // Changing it, then deleting it.
+            var changed = new Dictionary<string, string>(args) { ["templetDescription"] = "颅脑CT平扫：脑实质密度均匀。", ["oldExamClass"] = "CT", ["oldExamSubClass"] = "头部",
+                ["olderReportSection"] = "检查印象", ["olderTempletName"] = name };
+            Assert.IsTrue(HisSite.Ajax(b, Top, "Update_Exam_Report_Templet", changed).GetBoolean());
+            var row = HisSite.Ajax(b, Bottom, "Get_Exam_Report_Templet", new Dictionary<string, string> { ["examClass"] = "CT", ["examSubClass"] = "头部",
+                ["reportSection"] = "检查印象", ["templetName"] = name, ["hospitalID"] = "1001" }).GetProperty("Rows")[0];
+            Assert.AreEqual("颅脑CT平扫：脑实质密度均匀。", row.GetProperty("templetDescription").GetString());
+            Assert.IsTrue(HisSite.Ajax(b, Bottom, "Delete_Exam_Report_Templet", new Dictionary<string, string> { ["examClass"] = "CT", ["examSubClass"] = "头部",
+                ["reportSection"] = "检查印象", ["templetName"] = name, ["hospitalID"] = "1001" }).GetBoolean());
+            Assert.IsFalse(b.Get(HisSite.Exam + "Exam_Report_Templet_Bottom.aspx").Text.Contains(name));
+        }
     }
 }
