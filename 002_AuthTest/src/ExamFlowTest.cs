@@ -171,7 +171,8 @@ namespace AuthTest
             m.Essay = p = b.PostBack(p, F(Browser.Name(p, "txtFillAVacancy"), "3", "ddlTypeID", t[3]), "ddlTypeID");
             m.Saved = b.PostBack(p, F(Browser.Name(p, "txtDiscuss"), "8", "btnSave", "保存成绩"));
             // The next student marked gets none of s1's typed scores.
-            m.Blank = b.PostBack(b.PostBack(m.Saved, null, Cmd(m.Saved, Users[3], "阅卷")), F("btnSave", "保存成绩"));
+            p = b.PostBack(b.PostBack(m.Saved, null, Cmd(m.Saved, Users[3], "阅卷")), F("ddlTypeID", t[0]), "ddlTypeID");
+            m.Blank = b.PostBack(p, F("btnSave", "保存成绩"));
             return m;
         });
 

@@ -9,18 +9,15 @@ namespace AuthTest
     public class QuestionBankTest
     {
 
-        /// <summary>Signs in from a new browser and makes, through their pages, a subject and one question type
-        /// of each basic kind (single, multiple, blank, essay); then opens the question bank from the staff home.</summary>
+        /// <summary>Signs in from a new browser and makes a subject through its page; then opens the question bank from the
+        /// staff home, whose type list starts with the four basic types (single, multiple, blank, essay) the database holds.</summary>
         static (Browser B, WebPage Bank, string Subject, string[] Types) Setup(string tag)
         {
             var b = new Browser();
             var home = ExamSite.SignIn(b, "1", ExamSite.Admin, ExamSite.AdminPwd);
             b.PostBack(b.PostBack(b.Follow(home, "Modules/Sys/admin_Subject.aspx"), F("btn_Add", "添加科目")), F("Name", "科" + tag, "btn_Save", "保存"));
-            var qt = b.Follow(home, "Modules/Sys/admin_QuestionType.aspx");
-            for (int k = 1; k <= 4; k++)
-                b.PostBack(b.PostBack(qt, F("btuAddType", "添加题型")), F("txtTypeName", "型" + k + tag, "DropTypeAdd", k.ToString(), "btn_Save", "保存"));
             var bank = b.Follow(home, "Modules/Sys/admin_ExamPaper.aspx");
-            var types = Enumerable.Range(1, 4).Select(k => bank.SelectOptions("DropQuestion").Single(o => o.Text == "型" + k + tag).Value).ToArray();
+            var types = new[] { "单选题", "多选题", "填空题", "问答题" }.Select(k => bank.SelectOptions("DropQuestion").Single(o => o.Text == k).Value).ToArray();
             return (b, bank, bank.SelectOptions("Subject_Id").Single(o => o.Text == "科" + tag).Value, types);
         }
 
@@ -118,13 +115,13 @@ namespace AuthTest
             Add(b, bank, s, t[1], F("Content", "多" + tag, "SelA", "甲", "SelB", "乙", "SelC", "丙", "SelD", "丁", "AnswerB", "on", "txtScore", "4"));
             var p = b.PostBack(b.PostBack(b.Follow(b.Get("/Exam/Index.aspx"), "Modules/Sys/admin_Paper.aspx"), F("btn_Paper_Add", "添加试卷")),
                 F("txtPaperName", name, "txtPapertime", "30", "ddlSubject", s, "txtFounder", "王", "rbPaperQuestion", "0", "btnAdd", "下一步"));
-            // One step per question type: one question of our multiple-choice type at 6 points, none of the others.
+            // One step per question type: one question of the multiple-choice type at 6 points, none of the others.
             for (int i = 1; ; i++)
             {
                 StringAssert.Contains(p.Text, "第" + i + "步");
                 string button = Browser.Name(p.Html, "btnNext");
                 var f = F(button == "" ? Browser.Name(p.Html, "btAchieve") : button, "x");
-                if (Regex.IsMatch(p.Html, "lbltypename\">[^<]*型2" + tag)) { f[Browser.Name(p.Html, "txtCount")] = "1"; f[Browser.Name(p.Html, "txtScore")] = "6"; }
+                if (Regex.IsMatch(p.Html, "lbltypename\">[^<]*多选题<")) { f[Browser.Name(p.Html, "txtCount")] = "1"; f[Browser.Name(p.Html, "txtScore")] = "6"; }
                 p = b.PostBack(p, f);
                 if (button == "") break;
             }

@@ -1,5 +1,4 @@
-// Stand-in for the FreeTextBox HTML editor control: a plain text area that posts its HTML back as Text.
-using System.Collections.Specialized;
+// Stand-in for the FreeTextBox HTML editor control: a plain text area that the editor page's script reads.
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -7,15 +6,9 @@ namespace FreeTextBoxControls
 {
     public enum AutoConfigure { Default, Advanced }
 
-    public class FreeTextBox : WebControl, IPostBackDataHandler
+    public class FreeTextBox : WebControl
     {
         public FreeTextBox() : base(HtmlTextWriterTag.Textarea) { }
-
-        public string Text
-        {
-            get { return (string)ViewState["Text"] ?? ""; }
-            set { ViewState["Text"] = value; }
-        }
 
         /// <summary>Which toolbars the editor shows; this stand-in shows none.</summary>
         public AutoConfigure AutoConfigure
@@ -31,20 +24,5 @@ namespace FreeTextBoxControls
             writer.AddAttribute(HtmlTextWriterAttribute.Cols, "80");
             base.AddAttributesToRender(writer);
         }
-
-        protected override void RenderContents(HtmlTextWriter writer)
-        {
-            writer.WriteEncodedText(Text);
-        }
-
-        public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
-        {
-            string posted = postCollection[postDataKey];
-            if (posted == null || posted == Text) return false;
-            Text = posted;
-            return true;
-        }
-
-        public void RaisePostDataChangedEvent() { }
     }
 }

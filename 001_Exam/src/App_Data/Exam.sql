@@ -106,6 +106,9 @@ INSERT INTO Limit (Limit_Id, Name) VALUES (3, N'学生');
 
 INSERT INTO Person (name, User_Id, Pwd, Sex, Limit_Id) VALUES (N'管理员', N'admin', N'admin888', N'1', 1);
 
+-- The four basic question types get ids 1-4: the print view (ExamPaper) and the manual paper page (PaperQuestion) name them by id.
+INSERT INTO type (name, basictype) VALUES (N'单选题', N'1'), (N'多选题', N'2'), (N'填空题', N'3'), (N'问答题', N'4');
+
 -- Gen-0 (the oldest pages: Login.aspx, Tech/Stu, AddQ, Question, SelfTest, Status, TechQ, WebForm2). 审核 '1' = approved.
 -- Column 3 of 考生 is the name (Status reads it by position); Tech.aspx takes 导师名/课程一 from 姓名/课程一.
 CREATE TABLE 考生 (id nvarchar(20) NOT NULL PRIMARY KEY, 密码 nvarchar(20) NULL, 审核 nvarchar(1) NULL, 姓名 nvarchar(20) NULL, 专业 nvarchar(20) NULL);

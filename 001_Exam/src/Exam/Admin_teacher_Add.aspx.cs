@@ -70,7 +70,7 @@ namespace Exam {
                         ""};
                 this.conn.Detail(column_Txt, ctrl_txt, column_Combox, ref drp_sel, ("Select * from Person where Person_id=" + Convert.ToInt32(this.Request["id"]).ToString()));
                 this.conn.BindCtrl("0,1", "女,男", this.Sex);
-                this.conn.SelCtrl(drp_sel[0], this.Sex);
+                this.conn.SelCtrl(column_Combox[0], this.Sex);
                 this.conn.SelCtrl(drp_sel[1], "Limit_Id", "Name", "Select * from Limit where Limit_Id<>3", this.Limit_Id);
             }
             else {

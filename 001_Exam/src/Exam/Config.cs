@@ -182,7 +182,7 @@ namespace Exam
 			item.Selected = true;
 		}
 
-		/// <summary>把查询首行的列 cols[i] 填进控件 ctrls[i]，列 keyCols[j] 的值放进 keyVals[j]。</summary>
+		/// <summary>把查询首行的列 cols[i] 填进控件 ctrls[i]，列 keyCols[j] 的值放进 keyVals[j]，也写回 keyCols[j]。</summary>
 		public void Detail(string[] cols, Control[] ctrls, string[] keyCols, ref string[] keyVals, string sql)
 		{
 			DataTable t = Table(sql);
@@ -195,7 +195,7 @@ namespace Exam
 			}
 			if (keyVals == null || keyVals.Length < keyCols.Length) keyVals = new string[keyCols.Length];
 			for (int j = 0; j < keyCols.Length; j++)
-				keyVals[j] = row[keyCols[j]].ToString();
+				keyCols[j] = keyVals[j] = row[keyCols[j]].ToString();
 		}
 
 		public void Detail(string[] cols, Control[] ctrls, string sql)

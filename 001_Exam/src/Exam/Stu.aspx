@@ -1,23 +1,5 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Exam.Stu" %>
 <%@ Import Namespace="System.Data" %>
-<script runat="server">
-// The student's home: checks the sign-in cookies, shows the last score, links to the papers, the self test and the teachers' pages.
-DataTable Rows(string sql, string p)
-{
-    var a = new System.Data.SqlClient.SqlDataAdapter(sql, "server=localhost;uid=sa;pwd=;database=Exam");
-    a.SelectCommand.Parameters.AddWithValue("@p", p);
-    var t = new DataTable(); a.Fill(t); return t;
-}
-DataTable Papers, Teachers; DataRow Me;
-void Page_Load(object s, EventArgs e)
-{
-    string nm = Request.Cookies["Nm"]?.Value;
-    if (!new Exam.UserCK("考生", nm, Request.Cookies["Pwd"]?.Value).LogCK()) Response.Redirect("Login.aspx");
-    Me = Rows("select * from 考生 where id=@p", nm).Rows[0];
-    Papers = Rows("select 试卷ID,试卷名 from 考卷表", "");
-    Teachers = Rows("select id,姓名 from 导师 where 审核='1'", "");
-}
-</script>
 <html>
 <head><title>考生</title></head>
 <body>

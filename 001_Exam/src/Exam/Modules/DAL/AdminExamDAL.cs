@@ -1159,7 +1159,7 @@ namespace Exam.Modules.DAL
         public void DownLoadFile(string FileName, System.Web.UI.Page page)
         {
             //定义下载文件路径变量  
-            string fileUrl = new Uri(page.Request.Url, page.ResolveUrl(System.Configuration.ConfigurationSettings.AppSettings["FileDownLoadPath"] + FileName)).AbsoluteUri;
+            string fileUrl = System.Configuration.ConfigurationSettings.AppSettings["FileDownLoadPath"] + FileName;
 
             //定义远程请求对象，以确定物理文件是否存在于服务器端。  
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(fileUrl);

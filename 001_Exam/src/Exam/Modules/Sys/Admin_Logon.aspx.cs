@@ -108,7 +108,6 @@ namespace Exam.Modules.Sys
                                     base.Response.Redirect("StuExam_Score.aspx?Person_id=" + personId + "&Show=" + showstate);
                                 }
                             }
-                            else base.Response.Redirect("StuExam_Score.aspx?Person_id=" + personId + "&Show=" + showstate);
                         }
                     }
                 }

@@ -56,8 +56,7 @@ namespace Exam.Modules.Sys
 			  lblinfo.Text=(((QuestionType)(qDAL.GetQuestionType()[0])).type_name);
 
 			  lblQid.Text="1";
-			  btAchieve.Visible=qDAL.GetQuestionType().Count==1;//只有一个题型时第一步即最后一步
-			  btnNext.Visible=!btAchieve.Visible;
+			  btAchieve.Visible=false;
 			  }
 			  
 		}

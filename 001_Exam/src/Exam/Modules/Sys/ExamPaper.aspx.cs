@@ -40,10 +40,10 @@ namespace Exam.Modules.Sys
         {
             string subjectId = SafeNumber(Request["Subject_Id"]);
             string examTestId = Request["ExamTest_Id"].ToString().Replace("'", "''");
-            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id in (select type_id from type where basictype='1') and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt1);
-            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id in (select type_id from type where basictype='2') and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt2);
-            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id in (select type_id from type where basictype='3') and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt3);
-            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id in (select type_id from type where basictype='4') and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt4);
+            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=1 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt1);
+            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=2 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt2);
+            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=3 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt3);
+            conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=4 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt4);
         }
 
         private string SafeNumber(string value)

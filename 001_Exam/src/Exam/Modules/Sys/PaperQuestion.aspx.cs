@@ -83,17 +83,17 @@ namespace Exam.Modules.Sys
                     PlAutoPaper.Visible = false;
                     PlManualPaper.Visible = true;
                     PlManualSel.Visible = true;
-                    ddlTypeIDBind();
-                    string Count = ddlTypeID.SelectedValue;
+                    string Count = "1";
                     // The paper's current questions must be in Session["PQList"] before
                     // dsSelDataBind runs, because ErgodArrayListByList reads that list to leave
                     // them out of the pool.
                     Session["PQList"]=pqDAL.GetPaperQuestionInfoByPaperId(pqDAL.InputText(paperId.Text));
                     // The first argument is the question type and the second is the count, so this
-                    // binds the pool for the first type in the list with a count of 0.
+                    // binds the pool for type "1" with a count of 0.
                     dsSelDataBind(Count, "0");
                     dsShowSelDataBind(Count);
                     Label1.Text = "手动组卷";
+                    ddlTypeIDBind();                    
                     // This must run after ddlTypeIDBind so that SelectedValue and SelectedItem are
                     // the first bound type and not empty.
                     lbltypeId.Text = ddlTypeID.SelectedValue;

@@ -56,7 +56,7 @@ namespace Exam.Modules.Sys
 				int.TryParse(Request["id"].ToString(),out id);
 				conn.Detail(txtFld,ctrls,dropFld,ref chkboxFld,"Select * from Person where Person_Id="+id.ToString());
 				conn.BindCtrl("0,1","女,男",Sex);
-				conn.SelCtrl(chkboxFld[0],Sex);
+				conn.SelCtrl(dropFld[0],Sex);
 			}
 			else conn.BindCtrl("0,1","女,男",Sex);
 		}
