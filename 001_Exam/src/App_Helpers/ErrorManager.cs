@@ -8,7 +8,7 @@ public class ErrorManager
     {
         var response = HttpContext.Current.Response;
         response.Clear();
-        response.Write("<html><head><title>错误</title></head><body><h3>操作失败（" + errorId + "）</h3><p id=\"errorMessage\">"
+        response.Write("<html><head><meta charset=\"utf-8\" /><title>错误</title></head><body><h3>操作失败（" + errorId + "）</h3><p id=\"errorMessage\">"
             + HttpUtility.HtmlEncode(message) + "</p><a href=\"javascript:history.back()\">返回</a></body></html>");
         response.End();
     }

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Login" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>医院信息系统登录</title></head>
+<head runat="server"><meta charset="utf-8" /><title>医院信息系统登录</title></head>
 <body>
     <form id="form1" runat="server">
         <h3>医院信息系统登录</h3>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Apply_Manage_Confirm" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>检查申请确认</title>
     <script type="text/javascript" src="Exam.js"></script>
 </head>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Apply_Manage_Fee" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>检查申请费用</title></head>
+<head runat="server"><meta charset="utf-8" /><title>检查申请费用</title></head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Apply_Print" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><title>检查申请单打印</title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>检查申请单打印</title></head>
 <body>
 <form id="frmPrint" runat="server">
     <%-- The request printout: the print template and the request as XML go to the browser's ActiveX print control, which is

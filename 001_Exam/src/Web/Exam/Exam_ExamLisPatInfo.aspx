@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_ExamLisPatInfo" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>病人详细信息</title>
 </head>
 <body>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Apply_Main_PatInHos" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>选择床位</title>
     <script type="text/javascript" src="Exam.js"></script>
 </head>
