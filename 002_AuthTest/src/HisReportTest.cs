@@ -151,5 +151,44 @@ namespace AuthTest
                 ["reportSection"] = "检查印象", ["templetName"] = name, ["hospitalID"] = "1001" }).GetBoolean());
             Assert.IsFalse(b.Get(HisSite.Exam + "Exam_Report_Templet_Bottom.aspx").Text.Contains(name));
         }
+    
+
+        [TestMethod]
+        public void RequestTemplates()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            const string Templet = "Web.Exam.Exam_Templet", List = "Web.Exam.Exam_Templet_List";
+            string name = ExamSite.Unique("头颅平扫");
+            Assert.AreEqual("放射科", b.Get(HisSite.Exam + "Exam_Templet.aspx").InputValue("txtPerformDept"));
+            Dictionary<string, string> Save(string flag, string bills) => new() { ["Flag"] = flag, ["TempletName"] = name, ["ExamClass"] = "CT",
+                ["Templet_Apply"] = "头部,,0401,平扫，加急,CT一号机", ["Templet_Item"] = "1,CT01,头颅CT平扫,190.00,190.00|", ["Templet_Bill_Item"] = bills };
+            const string Bills = "1,1,D,P-CT01,CT平扫,,次,150.00,150.00,0401,放射科,1|1,2,I,P-FILM,胶片,14x17,张,40.00,40.00,0401,放射科,2|";
+            Assert.IsTrue(HisSite.Ajax(b, Templet, "SaveData", Save("1", "1,1,D,P-CT01,CT平扫,,次,150.00,150.00,0401,放射科,1|")).GetBoolean());
+            // A new template may not take a name in use; saving over it replaces it.
+            Assert.IsFalse(HisSite.Ajax(b, Templet, "SaveData", Save("1", Bills)).GetBoolean());
+            Assert.IsTrue(HisSite.Ajax(b, Templet, "SaveData", Save("2", Bills)).GetBoolean());
+            // The list shows it with its cost, the sum of its fee items; its items and fee items read back.
+            var list = b.Get(HisSite.Exam + "Exam_Templet_List.aspx?Type=2&TempletName=" + Uri.EscapeDataString(name));
+            string row = ExamSite.Row(list, name);
+            StringAssert.Contains(row, "190.00");
+            StringAssert.Contains(row, "放射科");
+            var args = new Dictionary<string, string> { ["TempletName"] = name, ["ExamClass"] = "CT" };
+            Assert.AreEqual(190m, HisSite.Ajax(b, List, "Get_SumCost", new Dictionary<string, string>(args) { ["ExamItemNo"] = "" }).GetProperty("Rows")[0].GetProperty("SumCost").GetDecimal());
+            Assert.AreEqual("头颅CT平扫", HisSite.Ajax(b, List, "Get_Templet_Item", args).GetProperty("Rows")[0].GetProperty("ExamItem").GetString());
+            Assert.AreEqual(2, HisSite.Ajax(b, List, "Get_Templet_Bill_Item", args).GetProperty("Rows").GetArrayLength());
+            StringAssert.Contains(b.Get("/Exam/Exam_Templet_Bill.aspx?ExamClass=CT&TempletName=" + Uri.EscapeDataString(name)).Text, "胶片");
+            // Choosing templates: the ones asked for come checked.
+            var sel = b.Get("/Exam/Exam_TempletSel.aspx?Templet=" + Uri.EscapeDataString("CT,头部|"));
+            StringAssert.Contains(ExamSite.Row(sel, name), "checked");
+            // Opening a request with it: the request page reads its items.
+            var items = HisSite.Ajax(b, "Web.Exam.Exam_Application", "GetTempInfo", new Dictionary<string, string>(args) { ["strHospitalID"] = "1001" });
+            Assert.AreEqual("CT01", items.GetProperty("Rows")[0].GetProperty("ExamPriceCode").GetString());
+            // Deleting it from the list.
+            string button = Regex.Match(row, @"name=""([^""]*btnDel)""").Groups[1].Value;
+            list = b.PostBack(list, ExamSite.F(button + ".x", "1", button + ".y", "1"));
+            Assert.IsFalse(list.Html.Contains(name));
+            Assert.AreEqual(0, HisSite.Ajax(b, List, "Get_Templet_Item", args).GetProperty("Rows").GetArrayLength());
+        }
     }
 }

@@ -293,6 +293,18 @@ CREATE TABLE Exam_Templet_Apply (
     DoctorID varchar(20) NULL, HospitalID varchar(20) NOT NULL
 );
 
+-- The items and fee items of a request template (layouts of the request's items and fee items).
+CREATE TABLE Exam_Templet_Item (
+    TempletName nvarchar(50) NOT NULL, ExamClass nvarchar(30) NOT NULL, ExamItemNo int NOT NULL, ExamPriceCode varchar(20) NULL, ExamItem nvarchar(100) NULL,
+    Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, HospitalID varchar(20) NOT NULL
+);
+
+CREATE TABLE Exam_Templet_Bill_Item (
+    TempletName nvarchar(50) NOT NULL, ExamClass nvarchar(30) NOT NULL, ExamItemNo int NOT NULL, FeeItemNo int NOT NULL, PriceClass varchar(2) NULL,
+    PriceCode varchar(20) NULL, PriceName nvarchar(100) NULL, PriceSpec nvarchar(50) NULL, Unit nvarchar(20) NULL, Amount decimal(10,2) NOT NULL DEFAULT 1,
+    Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, PerformDept varchar(20) NULL, HospitalID varchar(20) NOT NULL
+);
+
 CREATE TABLE Exam_Report_Templet (
     examClass nvarchar(30) NOT NULL, examSubClass nvarchar(30) NULL, reportSection nvarchar(30) NULL, templetName nvarchar(50) NOT NULL,
     templetDescription nvarchar(4000) NULL, templetCode varchar(20) NULL, phoneticCode varchar(20) NULL, wangCode varchar(20) NULL,

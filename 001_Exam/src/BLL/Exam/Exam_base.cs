@@ -428,14 +428,89 @@ namespace BLL.Exam
         public static bool UpdateBillAffirmFlag(string PatientID, string AdmissionID, string ItemNo, string HospitalID, string Flag, string Operator) { throw new NotImplementedException(); }
         public static DataTable GetExamLisBillInfo(ArrayList where) { throw new NotImplementedException(); }
         public static DataTable GetExamLisBillDetailInfo(ArrayList where) { throw new NotImplementedException(); }
-        public static bool ExamTemplet_Add(string Flag, string TempletName, string ExamClass, string HospitalID, string Templet_Apply, string Templet_Item, string Templet_Bill_Item, string DeptID, string DoctorID) { throw new NotImplementedException(); }
-        public static bool DeleteTem(string TempletName, string ExamItem, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_ExamTempletApply(ArrayList where) { throw new NotImplementedException(); }
-        public static DataTable Get_Templet_Item(string TempletName, string ExamClass, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_Templet_Bill_Item(string TempletName, string ExamClass, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_Templet_Bill_Item(ArrayList where) { throw new NotImplementedException(); }
-        public static DataTable Get_SumCost(string TempletName, string ExamClass, string HospitalID, string ExamItemNo) { throw new NotImplementedException(); }
-        public static DataTable GetExamItemJsonByExamClass(string ExamClass, string HospitalID) { throw new NotImplementedException(); }
+        /// <summary>Saves a request template (Flag "1" a new one, refused when the name is taken in the class; else replaces it):
+        /// Templet_Apply "ExamSubClass,ExamPosition,PerformDept,ReqMemo,ExamDevice", the items and fee items in the layouts of
+        /// the request's ("no,code,name,cost,fee|" and "no,feeNo,class,code,name,spec,unit,cost,fee,deptID,deptName,amount|").</summary>
+        public static bool ExamTemplet_Add(string Flag, string TempletName, string ExamClass, string HospitalID, string Templet_Apply, string Templet_Item,
+            string Templet_Bill_Item, string DeptID, string DoctorID)
+        {
+            var items = Records(Templet_Item);
+            if (string.IsNullOrEmpty(TempletName) || items.Count == 0) return false;
+            var a = (Templet_Apply ?? "").Split(',');
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                bool exists = Convert.ToInt32(db.Scalar("select count(*) from Exam_Templet_Apply where TempletName = @p0 and ExamClass = @p1 and HospitalID = @p2",
+                    TempletName, ExamClass, HospitalID)) > 0;
+                if (exists && Flag == "1") return false;
+                foreach (var t in new[] { "Exam_Templet_Apply", "Exam_Templet_Item", "Exam_Templet_Bill_Item" })
+                    db.Execute("delete from " + t + " where TempletName = @p0 and ExamClass = @p1 and HospitalID = @p2", TempletName, ExamClass, HospitalID);
+                db.Execute("insert into Exam_Templet_Apply (TempletName, ExamClass, ExamSubClass, ExamPosition, PerformDept, ReqMemo, ExamDevice, DeptID, DoctorID, HospitalID)"
+                    + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)", TempletName, ExamClass, F(a, 0).Replace('$', ','), F(a, 1), F(a, 2), F(a, 3), F(a, 4),
+                    DeptID, DoctorID, HospitalID);
+                foreach (var it in items)
+                    db.Execute("insert into Exam_Templet_Item (TempletName, ExamClass, ExamItemNo, ExamPriceCode, ExamItem, Cost, Fee, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
+                        TempletName, ExamClass, (int)Num(F(it, 0)), F(it, 1), F(it, 2), Num(F(it, 3)), Num(F(it, 4)), HospitalID);
+                int feeNo = 0;
+                foreach (var b in Records(Templet_Bill_Item))
+                    db.Execute("insert into Exam_Templet_Bill_Item (TempletName, ExamClass, ExamItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Cost, Fee,"
+                        + " PerformDept, Amount, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13)", TempletName, ExamClass,
+                        (int)Num(F(b, 0)), F(b, 1) == "" ? ++feeNo : (int)Num(F(b, 1)), F(b, 2), F(b, 3), F(b, 4), F(b, 5), F(b, 6), Num(F(b, 7)), Num(F(b, 8)), F(b, 9),
+                        F(b, 11) == "" ? 1 : Num(F(b, 11)), HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
+        /// <summary>Deletes the request template of that name in the exam class, with its items and fee items.</summary>
+        public static bool DeleteTem(string TempletName, string ExamItem, string HospitalID)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("delete from Exam_Templet_Apply where TempletName = @p0 and ExamClass = @p1 and HospitalID = @p2", TempletName, ExamItem, HospitalID) == 0) return false;
+                foreach (var t in new[] { "Exam_Templet_Item", "Exam_Templet_Bill_Item" })
+                    db.Execute("delete from " + t + " where TempletName = @p0 and ExamClass = @p1 and HospitalID = @p2", TempletName, ExamItem, HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
+        /// <summary>Request templates (alias a) with their perform department's name and their cost.</summary>
+        public static DataTable Get_ExamTempletApply(ArrayList where)
+        {
+            return CBase.myDataTable("select a.TempletName, a.ExamClass, a.ExamSubClass, a.ExamPosition, a.PerformDept, " + DeptName("a.PerformDept") + " PerformDeptName,"
+                + " a.ReqMemo, a.ExamDevice, isnull((select sum(b.Cost) from Exam_Templet_Bill_Item b where b.TempletName = a.TempletName and b.ExamClass = a.ExamClass"
+                + " and b.HospitalID = a.HospitalID), 0) Cost from Exam_Templet_Apply a" + CBase.Where(where) + " order by a.ExamClass, a.TempletName");
+        }
+        public static DataTable Get_Templet_Item(string TempletName, string ExamClass, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamItemNo, ExamPriceCode, ExamItem, Cost, Fee from Exam_Templet_Item where TempletName = @p0 and ExamClass = @p1 and HospitalID = @p2"
+                + " order by ExamItemNo", TempletName, ExamClass, HospitalID);
+        }
+        public static DataTable Get_Templet_Bill_Item(string TempletName, string ExamClass, string HospitalID)
+        {
+            var where = new ArrayList { "a.TempletName = @p0", "a.ExamClass = @p1", "a.HospitalID = @p2" };
+            return CBase.myDataTable(TempletBillSql + CBase.Where(where) + " order by a.ExamItemNo, a.FeeItemNo", TempletName, ExamClass, HospitalID);
+        }
+
+        const string TempletBillSql = "select a.ExamItemNo, a.FeeItemNo, a.PriceClass, a.PriceCode, a.PriceName, a.PriceSpec, a.Unit, a.Cost, a.Fee,"
+            + " a.PerformDept, (select DeptName from G_B_Dept where DeptID = a.PerformDept and HospitalID = a.HospitalID) PerformDeptName, a.Amount from Exam_Templet_Bill_Item a";
+        /// <summary>The fee items of a request template (alias a; TempletName and ExamClass may be named without it).</summary>
+        public static DataTable Get_Templet_Bill_Item(ArrayList where)
+        {
+            return CBase.myDataTable(TempletBillSql + CBase.Where(where) + " order by a.ExamItemNo, a.FeeItemNo");
+        }
+        /// <summary>The template's cost (SumCost, Fee): the sum of its fee items, of one item when ExamItemNo is given.</summary>
+        public static DataTable Get_SumCost(string TempletName, string ExamClass, string HospitalID, string ExamItemNo)
+        {
+            return CBase.myDataTable("select isnull(sum(Cost), 0) SumCost, isnull(sum(Fee), 0) Fee from Exam_Templet_Bill_Item where TempletName = @p0 and ExamClass = @p1"
+                + " and HospitalID = @p2" + (string.IsNullOrEmpty(ExamItemNo) ? "" : " and ExamItemNo = @p3"), TempletName, ExamClass, HospitalID, (int)Num(ExamItemNo));
+        }
+        /// <summary>The request templates of an exam class, for the request screen's template tree.</summary>
+        public static DataTable GetExamItemJsonByExamClass(string ExamClass, string HospitalID)
+        {
+            return CBase.myDataTable("select TempletName, ExamSubClass, ExamPosition, PerformDept, ReqMemo, ExamDevice from Exam_Templet_Apply where ExamClass = @p0"
+                + " and HospitalID = @p1 order by TempletName", ExamClass, HospitalID);
+        }
 
         #endregion
     }

@@ -48,7 +48,8 @@
     <ajaxToolkit:AutoCompleteExtender ID="acName" runat="server" TargetControlID="txtExamPriceCode" />
     <ajaxToolkit:AutoCompleteExtender ID="act_Diagnose" runat="server" TargetControlID="txt_Diagnose" />
     <p><asp:Label ID="Label25" runat="server" Text="检查项目代码" /> <asp:TextBox ID="txtExamPriceCode" runat="server" Width="100" />
-        <input type="button" value="添加项目" onclick="addItem()" /></p>
+        <input type="button" value="添加项目" onclick="addItem()" />
+        <input type="button" value="模板" onclick="openDialog('Exam_Templet_List.aspx?Type=2&ExamClass=' + encodeURIComponent($id('hidExamClass').value))" /></p>
     <table id="tblItem" border="1">
         <thead><tr><th>检查项目</th><th>费用</th><th>应收费用</th><th>删除</th></tr></thead>
         <tbody id="itemRows"><%= ItemInfo %></tbody>
@@ -155,6 +156,12 @@
         });
         it.cost = money(it.cost); it.fee = money(it.fee); items.push(it);
         $id('txtExamPriceCode').value = ''; render();
+    }
+    // A request template chosen in the template list: its class and its items at today's prices.
+    function useTemplet(name, cls) {
+        $id('ddlExamClass').value = cls; classChanged();
+        P.GetTempInfo(name, cls, hosp).value.Rows.forEach(function (r) { $id('txtExamPriceCode').value = r.ExamPriceCode; addItem(); });
+        $id('hidTemplet').value = name;
     }
     function eventRow() { var e = window.event; return (e.target || e.srcElement).closest('tr'); }
     function deleteRow() {
