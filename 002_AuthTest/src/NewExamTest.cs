@@ -16,11 +16,11 @@ namespace AuthTest
         }
 
         // A form post that is not a postback (what the pages' scripts send).
-        static WebPage Post(Browser b, string path, Dictionary<string, string> fields) =>
+        internal static WebPage Post(Browser b, string path, Dictionary<string, string> fields) =>
             b.PostBack(new WebPage { Url = new Uri(new Uri(TestEnv.SiteUrl), path), Html = "" }, fields);
 
         // Opens the paper as the student (a new attempt) and hands in the answers (question id, answer); returns the attempt's id.
-        static string TakePaper(Browser b, int paper, params (int Q, string A)[] answers) => TakePaper(b, "/Exam/Exam/Paper.aspx", paper, answers);
+        internal static string TakePaper(Browser b, int paper, params (int Q, string A)[] answers) => TakePaper(b, "/Exam/Exam/Paper.aspx", paper, answers);
 
         static string TakePaper(Browser b, string at, int paper, params (int Q, string A)[] answers)
         {

@@ -26,14 +26,14 @@ class Stmt
 class Sql
 {
     static readonly HashSet<string> Kw = new(StringComparer.OrdinalIgnoreCase) {
-        "add","all","alter","and","any","as","asc","begin","between","by","case","check","clustered","collate","commit","constraint",
+        "add","all","alter","and","any","as","asc","backup","begin","between","by","case","check","clustered","collate","commit","constraint",
         "create","cross","declare","default","delete","desc","distinct","drop","else","end","escape","except","exec","execute","exists",
         "foreign","from","full","go","group","having","identity","if","in","index","inner","insert","intersect","into","is","join","key",
         "left","like","nonclustered","not","null","of","on","or","order","outer","over","percent","primary","print","proc","procedure",
         "references","return","right","rollback","save","select","set","some","table","then","ties","top","tran","transaction","truncate",
         "union","unique","update","use","values","view","when","where","with","work" };
     static readonly HashSet<string> Starts = new(StringComparer.OrdinalIgnoreCase) {
-        "select","insert","update","delete","create","drop","alter","truncate","set","declare","begin","commit","rollback","save","use","print","exec","execute","if" };
+        "select","insert","update","delete","create","drop","alter","truncate","set","declare","begin","commit","rollback","save","use","print","backup","exec","execute","if" };
     static readonly string[] Cmp = { "=", "<>", "!=", "<", ">", "<=", ">=", "!<", "!>" };
 
     public static List<Tok> Lex(string s)
@@ -180,6 +180,8 @@ class Sql
             case "commit": st.Kind = "commit"; return;
             case "rollback": st.Kind = "rollback"; return;
             case "save": case "use": case "print": st.Kind = "noop"; return;
+            case "backup": // BACKUP DATABASE name TO DISK = 'file': a copy of the connection's database file
+                st.Sql = "vacuum into " + Tr(n - 1, n); return;
             case "exec": case "execute": st.Kind = "error"; st.Error = $"Could not find stored procedure '{At(1).T}'."; return;
             default: st.Kind = "error"; st.Error = $"Statement '{f.T}' is not supported by this server."; return;
         }

@@ -282,7 +282,9 @@ CREATE TABLE paper_subjects (
     issingleRow int NOT NULL DEFAULT 0,
     answer nvarchar(max) NULL,
     coursename nvarchar(100) NULL,
-    analyse nvarchar(max) NULL
+    analyse nvarchar(max) NULL,
+    points float NOT NULL DEFAULT 0,
+    source nvarchar(100) NULL
 );
 
 CREATE TABLE paper_options (
@@ -297,3 +299,25 @@ CREATE TABLE course_paper (
     cid int NOT NULL,
     pid int NOT NULL
 );
+
+-- Exam/tech and Exam/Admin (issue 14): the questions Admin/detail shows, two question categories, a survey to fill and
+-- an answer to it.
+CREATE TABLE exam_question_lists (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    question nvarchar(max) NULL,
+    answer nvarchar(max) NULL,
+    analyse nvarchar(max) NULL,
+    typesname nvarchar(50) NULL,
+    col nvarchar(50) NULL,
+    opta nvarchar(500) NULL,
+    optb nvarchar(500) NULL,
+    optc nvarchar(500) NULL,
+    optd nvarchar(500) NULL,
+    opte nvarchar(500) NULL,
+    optf nvarchar(500) NULL
+);
+INSERT INTO exam_question_lists (question, answer, analyse, typesname, col, opta, optb) VALUES (N'2是质数。', 'A', N'2只有1和它本身两个因数。', N'判断题', '2', N'对', N'错');
+INSERT INTO category (catname) VALUES (N'代数');
+INSERT INTO category (catname) VALUES (N'几何');
+INSERT INTO survery_defineactive (title, uid, username) VALUES (N'满意度问卷', 2, 'teacher');
+INSERT INTO survery_answer (activeid, uid, staffcode, username, truename, dept, score1) SELECT id, 3, 'S001', 'student1', N'张三', N'教务处', 5 FROM survery_defineactive WHERE title = N'满意度问卷';

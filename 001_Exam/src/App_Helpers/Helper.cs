@@ -46,7 +46,7 @@ public class Helper
     public static void UpdateWebconfig(string key, string value)
     {
         string path = HttpContext.Current.Server.MapPath("~/web.config");
-        XmlDocument doc = new XmlDocument();
+        XmlDocument doc = new XmlDocument { PreserveWhitespace = true };
         doc.Load(path);
         XmlElement settings = (XmlElement)doc.SelectSingleNode("/configuration/appSettings");
         XmlElement add = (XmlElement)settings.SelectSingleNode("add[@key=" + (key.Contains("'") ? "\"" + key + "\"" : "'" + key + "'") + "]");
@@ -57,7 +57,8 @@ public class Helper
             settings.AppendChild(add);
         }
         add.SetAttribute("value", value);
-        doc.Save(path);
+        using (System.IO.StreamWriter w = new System.IO.StreamWriter(path, false, new UTF8Encoding(false)))
+            doc.Save(w);
     }
 
     /// <summary>The result of the query, kept in the cache under the key for ten minutes.</summary>

@@ -16,12 +16,12 @@ namespace exam.Admin.rpt
             DataSet ds = new DataSet();
             switch (t)
             {
-                case "scorename": sql = @" select scorename as name , COUNT(*) value from exam_answer where activeid=5
+                case "scorename": sql = @" select scorename as name , COUNT(*) value from exam_answer where activeid=@sid
 group by scorename  "; break;
                 default:
                     return;
             }
-            ds = DBHelper.Instance.ExeDataSet(sql);
+            ds = DBHelper.Instance.ExeDataSet(sql, new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@sid", sid) });
             Response.Write(JsonHelper.DateTableToJson(ds.Tables[0]));
         }
     }
