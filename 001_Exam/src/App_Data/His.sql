@@ -384,3 +384,11 @@ INSERT INTO Inp_Orders (PatientID, AdmissionID, OrderNo, OrderSubNo, OrderClass,
 INSERT INTO G_B_PrintModel (PrtType, PrtName, PrtPath, DefaultFlag, HospitalID) VALUES ('13', N'检查申请单', 'PrintModel/ExamApply.xml', 1, '1001');
 INSERT INTO G_B_PrintModel (PrtType, PrtName, PrtPath, HospitalID) VALUES ('13', N'检查条码', 'PrintModel/ExamApplyBarCode.xml', '1001');
 INSERT INTO ExamLis_Interface_Hospital (HospitalID, HospitalName, HospitalIDPacs, HospitalIDList) VALUES ('1001', N'第一人民医院', N'第一人民医院', N'第一人民医院');
+
+-- The LIS's dictionaries (specimen places, specimens, lab items) and a lab class with a lab clinic item, mapped by the
+-- mapping screens.
+INSERT INTO G_B_ExamLis_Class (ExamClass, ExamLisFlag, SerialNo, DeptCode, BillFlag, HospitalID) VALUES (N'生化', '1', 3, '0401', '0', '1001');
+INSERT INTO Clinic_Item (ClinicCode, ClinicName, ClinicClass, ExamClass, HospitalID) VALUES ('LB01', N'肝功能', 'E', N'生化', '1001');
+INSERT INTO G_B_Lis_Specimen_Place (PlaceID, PlaceName, HospitalID) VALUES ('01', N'静脉', '1001');
+INSERT INTO G_B_Lis_Specimen (SpecimenCode, SpecimenName, HospitalID) VALUES ('S01', N'血清', '1001');
+INSERT INTO G_B_Lis_Item (ItemID, ItemName, HospitalID) VALUES ('ALT', N'谷丙转氨酶', '1001');

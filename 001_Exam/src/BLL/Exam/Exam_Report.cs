@@ -372,42 +372,254 @@ namespace BLL.Exam
             return true;
         }
 
-        public static bool BilingualDept(string HospitalID) { throw new NotImplementedException(); }
-        public static bool BilingualExamItem(string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool BilingualExamLisClass(string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool BilingualHospital(string HospitalID) { throw new NotImplementedException(); }
-        public static bool BilingualSpecimenPlace(string HospitalID) { throw new NotImplementedException(); }
-        public static bool BilingualWorker(string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualDept(string DeptID, string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualExamItem(string ClinicCode, string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualExamLisClass(string ExamClass, string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualHospital(string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualSpecimenPlace(string PlaceName, string PlaceNameLis, string HospitalID) { throw new NotImplementedException(); }
-        public static bool DelBilingualWorker(string WorkerID, string HospitalID) { throw new NotImplementedException(); }
-        public static int IsExistBilingualDept(string DeptID, string HospitalID) { throw new NotImplementedException(); }
-        public static int IsExistBilingualExamItem(string ClinicCode, string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static int IsExistBilingualExamLisClass(string ExamClass, string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static int IsExistBilingualHospital(string HospitalID) { throw new NotImplementedException(); }
-        public static int IsExistBilingualSpecimenPlace(string PlaceName, string PlaceNameLis, string HospitalID) { throw new NotImplementedException(); }
-        public static bool IsExistBilingualWorker_New(string WorkerID, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable IsExit_ExamItem(string ClinicClass, string HospitalID) { throw new NotImplementedException(); }
-        public static bool SaveBilingualDept(string DeptID, string DeptIDPacs, string DeptIDList, string Flag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool SaveBilingualExamItem(string ClinicCode, string ClinicName, string ExamLisFlag, string ItemIDLis, string ItemNameLis, string HospitalID, string Flag) { throw new NotImplementedException(); }
-        public static bool SaveBilingualExamLisClassList(string ExamClass, string ExamLisFlag, string Modality, string Flag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool SaveBilingualHospitalID(string HospitalID, string HospitalName, string HospitalIDPacs, string HospitalIDList, string Flag) { throw new NotImplementedException(); }
-        public static bool SaveBilingualSpecimenPlace(string PlaceID, string PlaceName, string OldPlaceNameLis, string PlaceNameLis, string Flag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool SaveBilingualWorker(string WorkerID, string WorkerName, string NamePacs, string NameLis, string Flag, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetInterfaceDeptList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetInterfaceExamItemList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetInterfaceExamLisClassList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetInterfaceHospitalList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetInterfaceWorkerList(string where) { throw new NotImplementedException(); }
-        public static DataTable GetSpecimenPlaceTable(string where) { throw new NotImplementedException(); }
-        public static DataTable GetPlaceName(string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetPlaceNameTable(string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetHospitalList(string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetExamLisClass(string ExamLisFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static string GetExamLisFlag(string ExamClass, string HospitalID) { throw new NotImplementedException(); }
+        #endregion
+
+        #region 对照（HIS与PACS/LIS的对照页面用）
+
+        const string Insert = "Insert";
+
+        /// <summary>The hospital (HospitalID, HospitalName).</summary>
+        public static DataTable GetHospitalList(string HospitalID)
+        {
+            return CBase.myDataTable("select HospitalID, HospitalName from G_B_hospital where HospitalID = @p0", HospitalID);
+        }
+
+        /// <summary>The mapping of the hospital (alias a): HospitalID, HospitalName, HospitalIDPacs, HospitalIDList.</summary>
+        public static DataTable GetInterfaceHospitalList(string where)
+        {
+            return CBase.myDataTable("select a.HospitalID, a.HospitalName, a.HospitalIDPacs, a.HospitalIDList from ExamLis_Interface_Hospital a " + where);
+        }
+
+        /// <summary>Saves the hospital's mapping: Flag "Insert" adds it, any other changes it.</summary>
+        public static bool SaveBilingualHospitalID(string HospitalID, string HospitalName, string HospitalIDPacs, string HospitalIDList, string Flag)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_Hospital (HospitalID, HospitalName, HospitalIDPacs, HospitalIDList) values (@p0, @p1, @p2, @p3)", HospitalID, HospitalName, HospitalIDPacs, HospitalIDList)
+                : CBase.ExecuteSql("update ExamLis_Interface_Hospital set HospitalName = @p1, HospitalIDPacs = @p2, HospitalIDList = @p3 where HospitalID = @p0", HospitalID, HospitalName, HospitalIDPacs, HospitalIDList)) > 0;
+        }
+
+        public static bool DelBilingualHospital(string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_Hospital where HospitalID = @p0", HospitalID) > 0;
+        }
+
+        public static int IsExistBilingualHospital(string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_Hospital where HospitalID = @p0", HospitalID));
+        }
+
+        /// <summary>Maps the hospital to its own name in the PACS and the LIS.</summary>
+        public static bool BilingualHospital(string HospitalID)
+        {
+            return Rebuild("delete from ExamLis_Interface_Hospital where HospitalID = @p0",
+                "insert into ExamLis_Interface_Hospital (HospitalID, HospitalName, HospitalIDPacs, HospitalIDList) select HospitalID, HospitalName, HospitalName, HospitalName from G_B_hospital where HospitalID = @p0", HospitalID);
+        }
+
+        /// <summary>Replaces a mapping with the automatic one in one transaction.</summary>
+        static bool Rebuild(string delete, string insert, params object[] args)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                db.Execute(delete, args);
+                db.Execute(insert, args);
+                db.Commit();
+            }
+            return true;
+        }
+
+        /// <summary>The departments' mapping (alias a): DeptID, DeptName, DeptIDPacs, DeptIDList.</summary>
+        public static DataTable GetInterfaceDeptList(string where)
+        {
+            return CBase.myDataTable("select a.DeptID, " + Exam_base.DeptName("a.DeptID") + " DeptName, a.DeptIDPacs, a.DeptIDList from ExamLis_Interface_Dept a " + where + " order by a.DeptID");
+        }
+
+        public static bool SaveBilingualDept(string DeptID, string DeptIDPacs, string DeptIDList, string Flag, string HospitalID)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_Dept (DeptID, DeptIDPacs, DeptIDList, HospitalID) values (@p0, @p1, @p2, @p3)", DeptID, DeptIDPacs, DeptIDList, HospitalID)
+                : CBase.ExecuteSql("update ExamLis_Interface_Dept set DeptIDPacs = @p1, DeptIDList = @p2 where DeptID = @p0 and HospitalID = @p3", DeptID, DeptIDPacs, DeptIDList, HospitalID)) > 0;
+        }
+
+        public static bool DelBilingualDept(string DeptID, string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_Dept where DeptID = @p0 and HospitalID = @p1", DeptID, HospitalID) > 0;
+        }
+
+        public static int IsExistBilingualDept(string DeptID, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_Dept where DeptID = @p0 and HospitalID = @p1", DeptID, HospitalID));
+        }
+
+        /// <summary>Maps every department to its name.</summary>
+        public static bool BilingualDept(string HospitalID)
+        {
+            return Rebuild("delete from ExamLis_Interface_Dept where HospitalID = @p0",
+                "insert into ExamLis_Interface_Dept (DeptID, DeptIDPacs, DeptIDList, HospitalID) select DeptID, DeptName, DeptName, HospitalID from G_B_Dept where HospitalID = @p0", HospitalID);
+        }
+
+        /// <summary>The workers' mapping (alias a): WorkerID, Name, NamePacs, NameLis.</summary>
+        public static DataTable GetInterfaceWorkerList(string where)
+        {
+            return CBase.myDataTable("select a.WorkerID, a.Name, a.NamePacs, a.NameLis from ExamLis_Interface_Worker a " + where + " order by a.WorkerID");
+        }
+
+        public static bool SaveBilingualWorker(string WorkerID, string WorkerName, string NamePacs, string NameLis, string Flag, string HospitalID)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_Worker (WorkerID, Name, NamePacs, NameLis, HospitalID) values (@p0, @p1, @p2, @p3, @p4)", WorkerID, WorkerName, NamePacs, NameLis, HospitalID)
+                : CBase.ExecuteSql("update ExamLis_Interface_Worker set Name = @p1, NamePacs = @p2, NameLis = @p3 where WorkerID = @p0 and HospitalID = @p4", WorkerID, WorkerName, NamePacs, NameLis, HospitalID)) > 0;
+        }
+
+        public static bool DelBilingualWorker(string WorkerID, string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_Worker where WorkerID = @p0 and HospitalID = @p1", WorkerID, HospitalID) > 0;
+        }
+
+        /// <summary>Is the worker mapped already?</summary>
+        public static bool IsExistBilingualWorker_New(string WorkerID, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_Worker where WorkerID = @p0 and HospitalID = @p1", WorkerID, HospitalID)) > 0;
+        }
+
+        /// <summary>Maps every worker to his name.</summary>
+        public static bool BilingualWorker(string HospitalID)
+        {
+            return Rebuild("delete from ExamLis_Interface_Worker where HospitalID = @p0",
+                "insert into ExamLis_Interface_Worker (WorkerID, Name, NamePacs, NameLis, HospitalID) select WorkerID, Name, Name, Name, HospitalID from G_B_Worker where HospitalID = @p0", HospitalID);
+        }
+
+        /// <summary>The exam ('0') or lab ('1') classes (ExamClass).</summary>
+        public static DataTable GetExamLisClass(string ExamLisFlag, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamClass from G_B_ExamLis_Class where ExamLisFlag = @p0 and HospitalID = @p1 order by SerialNo", ExamLisFlag, HospitalID);
+        }
+
+        /// <summary>Whether a class is an exam ("0") or a lab ("1") class ("" for an unknown class).</summary>
+        public static string GetExamLisFlag(string ExamClass, string HospitalID)
+        {
+            object v = CBase.GetScalar("select ExamLisFlag from G_B_ExamLis_Class where ExamClass = @p0 and HospitalID = @p1", ExamClass, HospitalID);
+            return v == null ? "" : v.ToString();
+        }
+
+        /// <summary>The classes' mapping (alias a): ExamClass, ExamLisFlag, Modality, Flag.</summary>
+        public static DataTable GetInterfaceExamLisClassList(string where)
+        {
+            return CBase.myDataTable("select a.ExamClass, a.ExamLisFlag, a.Modality, a.Flag from ExamLis_Interface_Class a " + where + " order by a.ExamClass");
+        }
+
+        public static bool SaveBilingualExamLisClassList(string ExamClass, string ExamLisFlag, string Modality, string Flag, string HospitalID)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_Class (ExamClass, ExamLisFlag, Modality, HospitalID) values (@p0, @p1, @p2, @p3)", ExamClass, ExamLisFlag, Modality, HospitalID)
+                : CBase.ExecuteSql("update ExamLis_Interface_Class set Modality = @p2 where ExamClass = @p0 and ExamLisFlag = @p1 and HospitalID = @p3", ExamClass, ExamLisFlag, Modality, HospitalID)) > 0;
+        }
+
+        public static bool DelBilingualExamLisClass(string ExamClass, string ExamLisFlag, string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_Class where ExamClass = @p0 and ExamLisFlag = @p1 and HospitalID = @p2", ExamClass, ExamLisFlag, HospitalID) > 0;
+        }
+
+        public static int IsExistBilingualExamLisClass(string ExamClass, string ExamLisFlag, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_Class where ExamClass = @p0 and ExamLisFlag = @p1 and HospitalID = @p2", ExamClass, ExamLisFlag, HospitalID));
+        }
+
+        /// <summary>Maps every class of the kind to its own name as the modality.</summary>
+        public static bool BilingualExamLisClass(string ExamLisFlag, string HospitalID)
+        {
+            return Rebuild("delete from ExamLis_Interface_Class where ExamLisFlag = @p0 and HospitalID = @p1",
+                "insert into ExamLis_Interface_Class (ExamClass, ExamLisFlag, Modality, HospitalID) select ExamClass, ExamLisFlag, ExamClass, HospitalID from G_B_ExamLis_Class where ExamLisFlag = @p0 and HospitalID = @p1", ExamLisFlag, HospitalID);
+        }
+
+        /// <summary>The items' mapping (alias a): ItemID, ItemName, ItemIDLis, ItemNameLis, ExamLisFlag.</summary>
+        public static DataTable GetInterfaceExamItemList(string where)
+        {
+            return CBase.myDataTable("select a.ItemID, a.ItemName, a.ItemIDLis, a.ItemNameLis, a.ExamLisFlag from ExamLis_Interface_ExamItem a " + where + " order by a.ItemID");
+        }
+
+        public static bool SaveBilingualExamItem(string ClinicCode, string ClinicName, string ExamLisFlag, string ItemIDLis, string ItemNameLis, string HospitalID, string Flag)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_ExamItem (ItemID, ItemName, ExamLisFlag, ItemIDLis, ItemNameLis, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5)", ClinicCode, ClinicName, ExamLisFlag, ItemIDLis, ItemNameLis, HospitalID)
+                : CBase.ExecuteSql("update ExamLis_Interface_ExamItem set ItemName = @p1, ItemIDLis = @p3, ItemNameLis = @p4 where ItemID = @p0 and ExamLisFlag = @p2 and HospitalID = @p5", ClinicCode, ClinicName, ExamLisFlag, ItemIDLis, ItemNameLis, HospitalID)) > 0;
+        }
+
+        public static bool DelBilingualExamItem(string ClinicCode, string ExamLisFlag, string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_ExamItem where ItemID = @p0 and ExamLisFlag = @p1 and HospitalID = @p2", ClinicCode, ExamLisFlag, HospitalID) > 0;
+        }
+
+        public static int IsExistBilingualExamItem(string ClinicCode, string ExamLisFlag, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_ExamItem where ItemID = @p0 and ExamLisFlag = @p1 and HospitalID = @p2", ClinicCode, ExamLisFlag, HospitalID));
+        }
+
+        /// <summary>The clinic items of the class whose name another item of the class has too (ClinicCode).</summary>
+        public static DataTable IsExit_ExamItem(string ClinicClass, string HospitalID)
+        {
+            return CBase.myDataTable("select ClinicCode from Clinic_Item where ClinicClass = @p0 and HospitalID = @p1 and ClinicName in"
+                + " (select ClinicName from Clinic_Item where ClinicClass = @p0 and HospitalID = @p1 group by ClinicName having count(*) > 1) order by ClinicCode", ClinicClass, HospitalID);
+        }
+
+        /// <summary>Maps the lab items and then the lab clinic items ('E') not among them to themselves.</summary>
+        public static bool BilingualExamItem(string ExamLisFlag, string HospitalID)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                db.Execute("delete from ExamLis_Interface_ExamItem where ExamLisFlag = @p0 and HospitalID = @p1", ExamLisFlag, HospitalID);
+                db.Execute("insert into ExamLis_Interface_ExamItem (ItemID, ItemName, ExamLisFlag, ItemIDLis, ItemNameLis, HospitalID)"
+                    + " select ItemID, ItemName, @p0, ItemID, ItemName, HospitalID from G_B_Lis_Item where HospitalID = @p1", ExamLisFlag, HospitalID);
+                db.Execute("insert into ExamLis_Interface_ExamItem (ItemID, ItemName, ExamLisFlag, ItemIDLis, ItemNameLis, HospitalID)"
+                    + " select ClinicCode, ClinicName, @p0, ClinicCode, ClinicName, HospitalID from Clinic_Item where ClinicClass = 'E' and HospitalID = @p1"
+                    + " and ClinicCode not in (select ItemID from ExamLis_Interface_ExamItem where ExamLisFlag = @p0 and HospitalID = @p1)", ExamLisFlag, HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
+
+        /// <summary>The specimen places of the LIS (PlaceID, PlaceName).</summary>
+        public static DataTable GetPlaceName(string HospitalID)
+        {
+            return CBase.myDataTable("select PlaceID, PlaceName from G_B_Lis_Specimen_Place where HospitalID = @p0 order by PlaceID", HospitalID);
+        }
+
+        /// <summary>The specimen places' mapping: PlaceID, PlaceName, PlaceNameLis.</summary>
+        public static DataTable GetPlaceNameTable(string HospitalID)
+        {
+            return GetSpecimenPlaceTable(" where a.HospitalID = '" + HospitalID.Replace("'", "''") + "'");
+        }
+
+        public static DataTable GetSpecimenPlaceTable(string where)
+        {
+            return CBase.myDataTable("select a.PlaceID, a.PlaceName, a.PlaceNameLis from ExamLis_Interface_SpecimenPlace a " + where + " order by a.PlaceID");
+        }
+
+        /// <summary>Saves a place's mapping: Flag "Insert" adds it, any other changes the mapping to OldPlaceNameLis.</summary>
+        public static bool SaveBilingualSpecimenPlace(string PlaceID, string PlaceName, string OldPlaceNameLis, string PlaceNameLis, string Flag, string HospitalID)
+        {
+            return (Flag == Insert
+                ? CBase.ExecuteSql("insert into ExamLis_Interface_SpecimenPlace (PlaceID, PlaceName, PlaceNameLis, HospitalID) values (@p0, @p1, @p2, @p3)", PlaceID, PlaceName, PlaceNameLis, HospitalID)
+                : CBase.ExecuteSql("update ExamLis_Interface_SpecimenPlace set PlaceID = @p0, PlaceNameLis = @p2 where PlaceName = @p1 and PlaceNameLis = @p4 and HospitalID = @p3", PlaceID, PlaceName, PlaceNameLis, HospitalID, OldPlaceNameLis)) > 0;
+        }
+
+        public static bool DelBilingualSpecimenPlace(string PlaceName, string PlaceNameLis, string HospitalID)
+        {
+            return CBase.ExecuteSql("delete from ExamLis_Interface_SpecimenPlace where PlaceName = @p0 and PlaceNameLis = @p1 and HospitalID = @p2", PlaceName, PlaceNameLis, HospitalID) > 0;
+        }
+
+        public static int IsExistBilingualSpecimenPlace(string PlaceName, string PlaceNameLis, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from ExamLis_Interface_SpecimenPlace where PlaceName = @p0 and PlaceNameLis = @p1 and HospitalID = @p2", PlaceName, PlaceNameLis, HospitalID));
+        }
+
+        /// <summary>Maps every specimen place to its name.</summary>
+        public static bool BilingualSpecimenPlace(string HospitalID)
+        {
+            return Rebuild("delete from ExamLis_Interface_SpecimenPlace where HospitalID = @p0",
+                "insert into ExamLis_Interface_SpecimenPlace (PlaceID, PlaceName, PlaceNameLis, HospitalID) select PlaceID, PlaceName, PlaceName, HospitalID from G_B_Lis_Specimen_Place where HospitalID = @p0", HospitalID);
+        }
 
         #endregion
     }

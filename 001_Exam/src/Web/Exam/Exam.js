@@ -7,3 +7,17 @@ function openDialog(url, onClose) {
 }
 if (!window.showModalDialog) window.showModalDialog = function (url) { return openDialog(url); };
 function $id(id) { return document.getElementById(id); }
+// The row of the table that the clicked element (the current event's target) stands in.
+function eventRow() { var e = window.event.target || window.event.srcElement; while (e && e.tagName != 'TR') e = e.parentNode; return e; }
+// Hides the PACS (source LAB) or the LIS (source EXAM) fields of a mapping page, marked by the classes "pacs" and "lis".
+function hideColumns(source) {
+    var hide = source == 'LAB' ? 'pacs' : source == 'EXAM' ? 'lis' : '', l = hide ? document.getElementsByClassName(hide) : [];
+    for (var i = 0; i < l.length; i++) l[i].style.display = 'none';
+}
+// Posts the fields to a handler and returns its text answer.
+function postHandler(url, fields) {
+    var x = new XMLHttpRequest(), a = [];
+    for (var k in fields) a.push(encodeURIComponent(k) + '=' + encodeURIComponent(fields[k]));
+    x.open('POST', url, false); x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded'); x.send(a.join('&'));
+    return x.responseText;
+}

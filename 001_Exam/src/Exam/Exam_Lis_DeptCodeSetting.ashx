@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Exam.Exam_Lis_DeptCodeSetting" %>
