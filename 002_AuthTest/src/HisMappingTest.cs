@@ -16,6 +16,10 @@ namespace AuthTest
         /// <summary>The page's text with each run of white space as one space: a table row reads "cell cell cell".</summary>
         static string Cells(WebPage page) => System.Text.RegularExpressions.Regex.Replace(page.Text, @"\s+", " ");
 
+        /// <summary>A hidden field's value whose text holds a '>' (which ends the tag for WebPage.InputValue).</summary>
+        static string Hidden(WebPage page, string id) =>
+            System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(page.Html, "id=\"" + id + "\" name=\"" + id + "\" value=\"([^\"]*)\"").Groups[1].Value);
+
         [TestMethod]
         public void HospitalMapping()
         {
@@ -116,6 +120,85 @@ namespace AuthTest
             var items = Cells(b.Get(HisSite.Exam + "ExamItem.aspx"));
             StringAssert.Contains(items, "ALT 谷丙转氨酶 ALT 谷丙转氨酶");
             StringAssert.Contains(items, "LB01 肝功能 LB01 肝功能");
+        }
+
+        [TestMethod]
+        public void FeeConfirmation()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            StringAssert.Contains(b.Get(HisSite.Exam + "ExamLis_FeeAffirm_Index.aspx").Html, "费用确认");
+            var left = b.Get(HisSite.Exam + "ExamLis_FeeAffirm_Left.aspx?OrderDept=0101&BillDate_Start=2026-01-01&BillDate_End=2026-01-31&PatientID=&AdmissionID=&PatientName=赵");
+            StringAssert.Contains(Cells(left), "P0002 1 赵住院 12 2");
+            string right = System.Text.RegularExpressions.Regex.Match(left.Html, @"href='(ExamLis_FeeAffirm_Right\.aspx\?Data=[^']*)'").Groups[1].Value;
+            var page = b.Follow(left, right);
+            StringAssert.Contains(Cells(page), "CT平扫 次");
+            StringAssert.Contains(Cells(page), "未确认");
+            // The radiology department confirms the CT item: the list shows it confirmed by the technician, the patient one item left.
+            var item = F("PatientID", "P0002", "AdmissionID", "1", "ItemNo", "1", "HospitalID", "1001", "Flag", "1", "Operator", "T001");
+            Assert.IsTrue(HisSite.Ajax(b, Web + "ExamLis_FeeAffirm_Right", "UpdateBillAffirmFlag", item).GetBoolean());
+            StringAssert.Contains(Cells(b.Follow(left, right)), "已确认");
+            StringAssert.Contains(Cells(b.Follow(left, right)), "李技师");
+            item["Flag"] = "0";
+            Assert.IsTrue(HisSite.Ajax(b, Web + "ExamLis_FeeAffirm_Right", "UpdateBillAffirmFlag", item).GetBoolean());
+            Assert.IsFalse(Cells(b.Follow(left, right)).Contains("已确认"));
+            // The clinic does not perform these items: its list is empty.
+            using var d = new Browser();
+            HisSite.SignIn(d, HisSite.Doctor);
+            Assert.IsFalse(d.Get(HisSite.Exam + "ExamLis_FeeAffirm_Left.aspx?OrderDept=&BillDate_Start=2026-01-01&BillDate_End=2026-01-31&PatientID=&AdmissionID=&PatientName=").Html.Contains("P0002"));
+        }
+
+        [TestMethod]
+        public void OutpatientFeeQueryAndExport()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            var page = b.Get("/Exam/ExamLis_Outp_FeeQuery.aspx");
+            page = b.PostBack(page, F("txt_BillDate_Start", "2026-01-01", "txt_BillDate_End", "2026-01-31"), "lb_Search");
+            var text = Cells(page);
+            StringAssert.Contains(text, "V0001 B0001 张门诊 男 陈收费 检查费 CT平扫");
+            StringAssert.Contains(text, "胶片 14x17 张");
+            // Only the items the radiology department performs, with their totals.
+            Assert.IsFalse(text.Contains("彩色多普勒超声"));
+            StringAssert.Contains(text, "总数量： 3 应收总计： 190 实收总计： 190");
+            // The export writes the list as tab-separated GB2312 text and answers the file's address.
+            string file = Handler(b, "/Exam/Exam_Disponse.ashx", "Flag", "1", "Url", page.InputValue("hid_Url"), "Sql", Hidden(page, "hid_Sql"), "TableName", "门诊费用查询");
+            Assert.AreEqual("../QueryExcel/门诊费用查询.xls", file);
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            using var http = new HttpClient();
+            var lines = System.Text.Encoding.GetEncoding("GB2312").GetString(http.GetByteArrayAsync(TestEnv.SiteUrl + "/QueryExcel/门诊费用查询.xls").Result).Split("\r\n");
+            StringAssert.StartsWith(lines[0], "就诊号\t收费标识\t姓名\t性别\t收费员");
+            StringAssert.StartsWith(lines[1], "V0001\tB0001\t张门诊\t男\t陈收费\t检查费\tCT平扫");
+        }
+
+        [TestMethod]
+        public void PerformDepartments()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            StringAssert.Contains(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Index.aspx").Html, "执行科室设置");
+            StringAssert.Contains(b.Get("/Exam/Exam_Lis_PerformDept_Select.aspx").Html, "value='0101' title='内科'");
+            string Set(string act, string cls, string depts) => Handler(b, "/Exam/Exam_Lis_DeptCodeSetting.ashx",
+                "ExamClass", cls, "ExamLisFlag", "0", "DeptCode", depts, "HospitalID", "1001", "ActMothed", act);
+            Assert.AreEqual("设置成功！", Set("Update", "超声", "0401,0101"));
+            StringAssert.Contains(Cells(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Add.aspx")), "超声 检查 2 0 内科,放射科");
+            Assert.AreEqual("删除成功！", Set("Delete", "超声", ""));
+            StringAssert.Contains(Cells(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Add.aspx")), "超声 检查 2 0 1 1");
+            Assert.AreEqual("设置失败！", Set("Update", "无此类别", "0401"));
+            Assert.AreEqual("设置成功！", Set("Update", "超声", "0401"));
+            StringAssert.Contains(Cells(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Add.aspx")), "超声 检查 2 0 放射科");
+        }
+
+        [TestMethod]
+        public void CardPrepayAndTemplateTree()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            const string handler = "/Exam/Exam_Disponse.ashx";
+            Assert.AreEqual("P0001", Handler(b, handler, "Flag", "2", "CardNo", "C0001", "HospitalID", "1001"));
+            Assert.AreEqual("", Handler(b, handler, "Flag", "2", "CardNo", "C9999", "HospitalID", "1001"));
+            Assert.AreEqual("0", Handler(b, handler, "Flag", "5", "PatientID", "P0002", "AdmissionID", "1", "HospitalID", "1001"));
+            StringAssert.StartsWith(Handler(b, handler, "Flag", "6", "HospitalID", "1001"), "[{'id':'0','text':'CT','state':'closed','attributes':{'Type':'ExamClass'}");
         }
     }
 }

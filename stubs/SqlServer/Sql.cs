@@ -152,7 +152,7 @@ class Sql
         {
             case "select":
                 if (At(1).K == K.Var && At(2).Is("=")) { Assign(); return; }
-                st.Cmd = 0xC1; SelectCols(); Mark(); st.Sql = Tr(0, n); return;
+                st.Cmd = 0xC1; AliasEq(); SelectCols(); Mark(); st.Sql = Tr(0, n); return;
             case "declare": Declare(); return;
             case "if": Mark(); st.Kind = "if"; st.Sql = "select case when " + Tr(1, n) + " then 1 else 0 end"; return;
             case "end": case "else": st.Kind = w; return;
@@ -209,6 +209,16 @@ class Sql
         foreach (var (a, _) in Commas(1, e).AsEnumerable().Reverse())
             if (ts[a].K == K.Var && ts[a + 1].Is("=")) { st.Vars.Insert(0, ts[a].T); ts.RemoveRange(a, 2); }
         Mark(); st.Sql = Tr(0, ts.Count);
+    }
+
+    // SELECT alias = expr, ...: T-SQL's other form of "expr as alias" in the select list.
+    void AliasEq()
+    {
+        int e = 1, d = 0;
+        for (; e < ts.Count; e++) { if (ts[e].Is("(")) d++; else if (ts[e].Is(")")) d--; else if (d == 0 && (ts[e].Is("from") || ts[e].Is("into") || ts[e].Is("union") || ts[e].Is("where") || ts[e].Is("order") || ts[e].Is("group"))) break; }
+        foreach (var (a, b) in Commas(1, e).AsEnumerable().Reverse())
+            if (b - a > 2 && ts[a].K == K.Name && ts[a].Parts.Length == 1 && ts[a + 1].Is("="))
+            { ts.Insert(b, new Tok { K = K.Word, T = "as" }); ts.Insert(b + 1, ts[a]); ts.RemoveRange(a, 2); }
     }
 
     int Close(int i) { int d = 0; for (int j = i; j < ts.Count; j++) { if (ts[j].Is("(")) d++; else if (ts[j].Is(")") && --d == 0) return j; } throw new ArgumentException(); }

@@ -392,3 +392,47 @@ INSERT INTO Clinic_Item (ClinicCode, ClinicName, ClinicClass, ExamClass, Hospita
 INSERT INTO G_B_Lis_Specimen_Place (PlaceID, PlaceName, HospitalID) VALUES ('01', N'静脉', '1001');
 INSERT INTO G_B_Lis_Specimen (SpecimenCode, SpecimenName, HospitalID) VALUES ('S01', N'血清', '1001');
 INSERT INTO G_B_Lis_Item (ItemID, ItemName, HospitalID) VALUES ('ALT', N'谷丙转氨酶', '1001');
+
+-- Inpatient bill items, charged to an admission and confirmed (AffirmFlag 1) by the department that performs them.
+CREATE TABLE Inp_Bill_Detail (
+    PatientID varchar(20) NOT NULL, AdmissionID varchar(10) NOT NULL, ItemNo int NOT NULL, BillDate datetime NOT NULL,
+    OrderDept varchar(20) NULL, OrderDoctor varchar(20) NULL, PerformDept varchar(20) NULL, PriceClass varchar(2) NULL,
+    PriceCode varchar(20) NULL, PriceName nvarchar(100) NULL, PriceSpec nvarchar(50) NULL, Unit nvarchar(20) NULL,
+    Price decimal(12,2) NOT NULL DEFAULT 0, Amount decimal(10,2) NOT NULL DEFAULT 1, Cost decimal(12,2) NOT NULL DEFAULT 0,
+    Fee decimal(12,2) NOT NULL DEFAULT 0, AffirmFlag int NOT NULL DEFAULT 0, AffirmOperator varchar(20) NULL, AffirmDate datetime NULL,
+    HospitalID varchar(20) NOT NULL
+);
+INSERT INTO Inp_Bill_Detail (PatientID, AdmissionID, ItemNo, BillDate, OrderDept, OrderDoctor, PerformDept, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost, Fee, HospitalID)
+    VALUES ('P0002', '1', 1, '2026-01-04 09:30', '0101', 'D001', '0401', 'D', 'P-CT01', N'CT平扫', '', N'次', 150.00, 1, 150.00, 135.00, '1001');
+INSERT INTO Inp_Bill_Detail (PatientID, AdmissionID, ItemNo, BillDate, OrderDept, OrderDoctor, PerformDept, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost, Fee, HospitalID)
+    VALUES ('P0002', '1', 2, '2026-01-04 09:30', '0101', 'D001', '0401', 'I', 'P-FILM', N'胶片', '14x17', N'张', 20.00, 2, 40.00, 36.00, '1001');
+
+-- Outpatient bills of the cashier: a bill (oBillID) per payment, its invoice, its recipes and their price items
+-- (PerformDept: the department that performs the item). A cashier and one paid visit of the outpatient.
+CREATE TABLE obill_master (
+    oBillID varchar(30) NOT NULL, PatientID varchar(20) NULL, Name nvarchar(50) NULL, Sex nvarchar(4) NULL,
+    OperatorNo varchar(20) NULL, FeeDate datetime NOT NULL, HospitalID varchar(20) NOT NULL
+);
+CREATE TABLE obill_invoice (oBillID varchar(30) NOT NULL, InvoiceNo varchar(30) NOT NULL, HospitalID varchar(20) NOT NULL);
+CREATE TABLE obill_recipe_master (
+    oBillID varchar(30) NOT NULL, VisitNo varchar(30) NOT NULL, RecipeNo varchar(10) NOT NULL, InvoiceNo varchar(30) NULL,
+    OrderDept varchar(20) NULL, OrderDoctor varchar(20) NULL, HospitalID varchar(20) NOT NULL
+);
+CREATE TABLE obill_recipe_detail (
+    oBillID varchar(30) NOT NULL, VisitNo varchar(30) NOT NULL, RecipeNo varchar(10) NOT NULL, PerformDept varchar(20) NULL,
+    PriceClass varchar(2) NULL, PriceCode varchar(20) NULL, PriceName nvarchar(100) NULL, PriceSpec nvarchar(50) NULL, Unit nvarchar(20) NULL,
+    price decimal(12,2) NOT NULL DEFAULT 0, Amount decimal(10,2) NOT NULL DEFAULT 1, ItemSet decimal(10,2) NOT NULL DEFAULT 1,
+    Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, HospitalID varchar(20) NOT NULL
+);
+INSERT INTO G_B_Worker (WorkerID, Name, DeptIDServe, job, HospitalID) VALUES ('C001', N'陈收费', '0101', 'sf', '1001');
+INSERT INTO obill_master (oBillID, PatientID, Name, Sex, OperatorNo, FeeDate, HospitalID) VALUES ('B0001', 'P0001', N'张门诊', N'男', 'C001', '2026-01-05 10:20', '1001');
+INSERT INTO obill_invoice (oBillID, InvoiceNo, HospitalID) VALUES ('B0001', 'F0001', '1001');
+INSERT INTO obill_recipe_master (oBillID, VisitNo, RecipeNo, InvoiceNo, OrderDept, OrderDoctor, HospitalID) VALUES ('B0001', 'V0001', '1', 'F0001', '0101', 'D001', '1001');
+INSERT INTO obill_recipe_detail (oBillID, VisitNo, RecipeNo, PerformDept, PriceClass, PriceCode, PriceName, PriceSpec, Unit, price, Amount, ItemSet, Cost, Fee, HospitalID)
+    VALUES ('B0001', 'V0001', '1', '0401', 'D', 'P-CT01', N'CT平扫', '', N'次', 150.00, 1, 1, 150.00, 150.00, '1001');
+INSERT INTO obill_recipe_detail (oBillID, VisitNo, RecipeNo, PerformDept, PriceClass, PriceCode, PriceName, PriceSpec, Unit, price, Amount, ItemSet, Cost, Fee, HospitalID)
+    VALUES ('B0001', 'V0001', '1', '0401', 'I', 'P-FILM', N'胶片', '14x17', N'张', 20.00, 2, 1, 40.00, 40.00, '1001');
+INSERT INTO obill_recipe_detail (oBillID, VisitNo, RecipeNo, PerformDept, PriceClass, PriceCode, PriceName, PriceSpec, Unit, price, Amount, ItemSet, Cost, Fee, HospitalID)
+    VALUES ('B0001', 'V0001', '1', '0101', 'D', 'P-US01', N'彩色多普勒超声', '', N'次', 120.00, 1, 1, 120.00, 120.00, '1001');
+-- A card of the outpatient.
+INSERT INTO Card_Master_Info (CardNo, PatientID, CardFlag, HospitalID) VALUES ('C0001', 'P0001', 0, '1001');

@@ -70,10 +70,39 @@ namespace BLL.Exam
             return CBase.ExecuteSql("delete from Exam_Report_Templet where " + string.Join(" and ", where)) > 0;
         }
 
-        public static bool Update_Exam_Lis_Class_DeptCode(string HospitalID, string ExamClass, string ExamLisFlag, string DeptCode) { throw new NotImplementedException(); }
-        public static bool Delete_Exam_Lis_Class_DeptCode(string HospitalID, string ExamClass, string ExamLisFlag) { throw new NotImplementedException(); }
-        public static DataTable Get_G_B_ExamLis_Class_Info(string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetDate_Clinic_PerformDept(ArrayList where) { throw new NotImplementedException(); }
-        public static DataTable Get_G_B_Dept_Info(string HospitalID) { throw new NotImplementedException(); }
+        #region 执行科室设置
+
+        /// <summary>The exam and lab classes with their settings; column 9 is the perform departments (DeptCode, comma separated).</summary>
+        public static DataTable Get_G_B_ExamLis_Class_Info(string HospitalID)
+        {
+            return CBase.myDataTable("select ExamClass, ExamLisFlag, case ExamLisFlag when '1' then '检验' else '检查' end 类型, SerialNo, BillFlag, ApplySaveFlag, ReportSaveFlag,"
+                + " DeptCode from G_B_ExamLis_Class where HospitalID = @p0 order by ExamLisFlag, SerialNo", HospitalID);
+        }
+
+        /// <summary>The departments (DeptID, DeptName) matching the predicates.</summary>
+        public static DataTable GetDate_Clinic_PerformDept(ArrayList where)
+        {
+            return CBase.myDataTable("select DeptID, DeptName from G_B_Dept" + CBase.Where(where) + " order by DeptID");
+        }
+
+        /// <summary>The hospital's departments (DeptID, DeptName) to choose perform departments from.</summary>
+        public static DataTable Get_G_B_Dept_Info(string HospitalID)
+        {
+            return CBase.myDataTable("select DeptID, DeptName from G_B_Dept where HospitalID = @p0 order by DeptID", HospitalID);
+        }
+
+        /// <summary>Sets the perform departments (comma separated) of a class.</summary>
+        public static bool Update_Exam_Lis_Class_DeptCode(string HospitalID, string ExamClass, string ExamLisFlag, string DeptCode)
+        {
+            return CBase.ExecuteSql("update G_B_ExamLis_Class set DeptCode = @p3 where HospitalID = @p0 and ExamClass = @p1 and ExamLisFlag = @p2", HospitalID, ExamClass, ExamLisFlag, DeptCode) > 0;
+        }
+
+        /// <summary>Clears the perform departments of a class.</summary>
+        public static bool Delete_Exam_Lis_Class_DeptCode(string HospitalID, string ExamClass, string ExamLisFlag)
+        {
+            return CBase.ExecuteSql("update G_B_ExamLis_Class set DeptCode = '' where HospitalID = @p0 and ExamClass = @p1 and ExamLisFlag = @p2", HospitalID, ExamClass, ExamLisFlag) > 0;
+        }
+
+        #endregion
     }
 }

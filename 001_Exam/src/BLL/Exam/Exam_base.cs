@@ -424,10 +424,6 @@ namespace BLL.Exam
         public static int GetExamItemCount(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
         public static string GetPriceList(string FeeType, string PriceClass, string PriceCode, string PriceSpec, string PriceUnit, string Amount, string EntrFlag, string HospitalID) { throw new NotImplementedException(); }
         public static bool SaveExamAddFee(string FeeType, string EntrFlag, string ExamNo, bool BillFlag, string ReqDeptID, string ReqDoctor, string MasterInfo, string DetailInfo, float Fee, float Cost, string HospitalID) { throw new NotImplementedException(); }
-        public static bool Exam_ConfirmCancel(string ExamNo, string PatientID, string AdmissionID, string WorkerID, string HospitalID, string HospitalIDPacs, string ModalityBillFlag, bool BillFlag, string VisitNo, string RecipeNo) { throw new NotImplementedException(); }
-        public static bool UpdateBillAffirmFlag(string PatientID, string AdmissionID, string ItemNo, string HospitalID, string Flag, string Operator) { throw new NotImplementedException(); }
-        public static DataTable GetExamLisBillInfo(ArrayList where) { throw new NotImplementedException(); }
-        public static DataTable GetExamLisBillDetailInfo(ArrayList where) { throw new NotImplementedException(); }
         /// <summary>Saves a request template (Flag "1" a new one, refused when the name is taken in the class; else replaces it):
         /// Templet_Apply "ExamSubClass,ExamPosition,PerformDept,ReqMemo,ExamDevice", the items and fee items in the layouts of
         /// the request's ("no,code,name,cost,fee|" and "no,feeNo,class,code,name,spec,unit,cost,fee,deptID,deptName,amount|").</summary>
@@ -510,6 +506,70 @@ namespace BLL.Exam
         {
             return CBase.myDataTable("select TempletName, ExamSubClass, ExamPosition, PerformDept, ReqMemo, ExamDevice from Exam_Templet_Apply where ExamClass = @p0"
                 + " and HospitalID = @p1 order by TempletName", ExamClass, HospitalID);
+        }
+
+        #endregion
+
+        #region 费用确认（执行科室确认住院计费）
+
+        /// <summary>Patients (alias b) with bill items (alias a) matching the predicates, one row per admission: PatientID,
+        /// AdmissionID, 姓名, 床号, 项目数, 费用, 未确认.</summary>
+        public static DataTable GetExamLisBillInfo(ArrayList where)
+        {
+            return CBase.myDataTable("select a.PatientID, a.AdmissionID, b.Name 姓名, (select max(i.RoomBedNo) from Pat_In_Hospital i where i.PatientID = a.PatientID"
+                + " and i.AdmissionID = a.AdmissionID and i.HospitalID = a.HospitalID) 床号, count(*) 项目数, sum(a.Cost) 费用, sum(case when a.AffirmFlag = 1 then 0 else 1 end) 未确认"
+                + " from Inp_Bill_Detail a inner join Pat_Master_Index b on b.PatientID = a.PatientID and b.HospitalID = a.HospitalID" + CBase.Where(where)
+                + " group by a.PatientID, a.AdmissionID, b.Name, a.HospitalID order by a.PatientID");
+        }
+
+        /// <summary>The bill items (alias a) matching the predicates; column 8 is the state (已确认/未确认), column 15 the item's number.</summary>
+        public static DataTable GetExamLisBillDetailInfo(ArrayList where)
+        {
+            return CBase.myDataTable("select convert(varchar(16), a.BillDate, 120) 计费日期, (select ClassName from G_B_Price_Class c where c.ClassCode = a.PriceClass"
+                + " and c.HospitalID = a.HospitalID) 项目类别, a.PriceCode 项目代码, a.PriceName 项目名称, a.PriceSpec 规格, a.Unit 单位, a.Amount 数量,"
+                + " case when a.AffirmFlag = 1 then '已确认' else '未确认' end 状态, a.Price 单价, a.Cost 费用, a.Fee 应收费用, " + DeptName("a.OrderDept") + " 开单科室, "
+                + WorkerName("a.OrderDoctor") + " 开单医生, " + WorkerName("a.AffirmOperator") + " 确认人, a.ItemNo"
+                + " from Inp_Bill_Detail a" + CBase.Where(where) + " order by a.ItemNo");
+        }
+
+        /// <summary>Confirms (Flag "1") or takes back the confirmation (Flag "0") of an admission's bill item.</summary>
+        public static bool UpdateBillAffirmFlag(string PatientID, string AdmissionID, string ItemNo, string HospitalID, string Flag, string Operator)
+        {
+            return CBase.ExecuteSql("update Inp_Bill_Detail set AffirmFlag = @p4, AffirmOperator = @p5, AffirmDate = getdate()"
+                + " where PatientID = @p0 and AdmissionID = @p1 and ItemNo = @p2 and HospitalID = @p3",
+                PatientID, AdmissionID, (int)Num(ItemNo), HospitalID, Flag == "1" ? 1 : 0, Operator) > 0;
+        }
+
+        #endregion
+
+        #region 取消确认（Exam_Disponse.ashx）
+
+        /// <summary>Takes back a request's confirmation: status 申请 again, its order not executed, and when it was billed the
+        /// bill taken back (what the prepay paid goes back to it). Only a confirmed request (4 to 8) can be taken back.</summary>
+        public static bool Exam_ConfirmCancel(string ExamNo, string PatientID, string AdmissionID, string WorkerID, string HospitalID, string HospitalIDPacs,
+            string ModalityBillFlag, bool BillFlag, string VisitNo, string RecipeNo)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("update Exam_Apply set ResultFlag = 1, ExamDate = null, Technician1 = null, Technician2 = null, Operator = @p2"
+                    + " where ExamNo = @p0 and HospitalID = @p1 and ResultFlag >= 4 and ResultFlag <> 9", ExamNo, HospitalID, WorkerID) == 0) return false;
+                var order = db.Query("select OrderNo from Exam_Apply where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
+                db.Execute("update Inp_Orders set OrderStatus = '2' where PatientID = @p0 and AdmissionID = @p1 and OrderNo = @p2 and HospitalID = @p3",
+                    PatientID, AdmissionID, (int)Num(order.Rows[0]["OrderNo"].ToString()), HospitalID);
+                if (BillFlag)
+                {
+                    db.Execute("update Exam_Apply set BillFlag = 0 where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
+                    object charged = db.Scalar("select sum(Cost) from Outp_PreBill where ExamNo = @p0 and HospitalID = @p1 and ChargeFlag = 1", ExamNo, HospitalID);
+                    if (charged != null)
+                    {
+                        db.Execute("update Pat_Prepay set Balance = Balance + @p0 where PatientID = @p1 and AdmissionID = @p2 and HospitalID = @p3", Convert.ToDecimal(charged), PatientID, AdmissionID, HospitalID);
+                        db.Execute("update Outp_PreBill set ChargeFlag = 0 where ExamNo = @p0 and HospitalID = @p1 and ChargeFlag = 1", ExamNo, HospitalID);
+                    }
+                }
+                db.Commit();
+            }
+            return true;
         }
 
         #endregion
