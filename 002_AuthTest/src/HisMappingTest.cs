@@ -200,5 +200,17 @@ namespace AuthTest
             Assert.AreEqual("0", Handler(b, handler, "Flag", "5", "PatientID", "P0002", "AdmissionID", "1", "HospitalID", "1001"));
             StringAssert.StartsWith(Handler(b, handler, "Flag", "6", "HospitalID", "1001"), "[{'id':'0','text':'CT','state':'closed','attributes':{'Type':'ExamClass'}");
         }
+
+        [TestMethod]
+        public void CancelConfirmation()
+        {
+            using var b = new Browser();
+            HisSite.SignIn(b, HisSite.Tech);
+            string examNo = HisReportTest.WalkIn(b, "取消确认用");
+            const string handler = "/Exam/Exam_Disponse.ashx";
+            Assert.AreEqual("取消确认成功！", Handler(b, handler, "Flag", "3", "ExamNo", examNo, "HospitalID", "1001"));
+            // The request is a request again: its confirmation is not taken back twice.
+            Assert.AreEqual("该检查申请状态是:申请，不需要取消确认！", Handler(b, handler, "Flag", "3", "ExamNo", examNo, "HospitalID", "1001"));
+        }
     }
 }

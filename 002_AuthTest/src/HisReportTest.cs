@@ -11,7 +11,7 @@ namespace AuthTest
         const string Record = "Web.Exam.Exam_Report_Record", Schedule = "Web.Exam.Exam_Report_Schedule";
 
         /// <summary>Writes a walk-in patient's CT report on the report page; returns its exam number.</summary>
-        static string WalkIn(Browser b, string impression)
+        internal static string WalkIn(Browser b, string impression)
         {
             var page = b.Get(HisSite.Exam + "Exam_Report_Record.aspx");
             string examNo = page.InputValue("txt_ExamNo");
