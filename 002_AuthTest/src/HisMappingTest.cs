@@ -211,6 +211,9 @@ namespace AuthTest
             Assert.AreEqual("取消确认成功！", Handler(b, handler, "Flag", "3", "ExamNo", examNo, "HospitalID", "1001"));
             // The request is a request again: its confirmation is not taken back twice.
             Assert.AreEqual("该检查申请状态是:申请，不需要取消确认！", Handler(b, handler, "Flag", "3", "ExamNo", examNo, "HospitalID", "1001"));
+            // The same for the seeded lab request the LIS confirmed.
+            Assert.AreEqual("取消确认成功！", Handler(b, handler, "Flag", "4", "LabNo", "L0001", "HospitalID", "1001"));
+            Assert.AreEqual("该检验申请状态是:申请，不需要取消确认！", Handler(b, handler, "Flag", "4", "LabNo", "L0001", "HospitalID", "1001"));
         }
     }
 }

@@ -436,3 +436,28 @@ INSERT INTO obill_recipe_detail (oBillID, VisitNo, RecipeNo, PerformDept, PriceC
     VALUES ('B0001', 'V0001', '1', '0101', 'D', 'P-US01', N'彩色多普勒超声', '', N'次', 120.00, 1, 1, 120.00, 120.00, '1001');
 -- A card of the outpatient.
 INSERT INTO Card_Master_Info (CardNo, PatientID, CardFlag, HospitalID) VALUES ('C0001', 'P0001', 0, '1001');
+
+-- Lab requests, made by the LIS module's request screen (not part of this program), and their fee items (TestNo: the
+-- test the item belongs to). ResultFlag and BillFlag as for exam requests; Modality: the lab class. Where lab requests
+-- and results go: the parameter 检验数据保存去向 (1 the LIS, 3 also the second-party system). A confirmed lab request.
+CREATE TABLE Lab_Apply (
+    LisNo varchar(30) NOT NULL, HospitalID varchar(20) NOT NULL, PatientID varchar(20) NULL, AdmissionID varchar(10) NOT NULL DEFAULT '0',
+    VisitNo varchar(30) NULL, RecipeNo varchar(10) NULL, OrderNo varchar(10) NULL, OrderSubNo varchar(10) NULL, BedNo varchar(20) NULL,
+    Name nvarchar(50) NULL, Sex nvarchar(4) NULL, DateOfBirth varchar(30) NULL, FeeType nvarchar(20) NULL, Modality nvarchar(30) NULL,
+    AppDept varchar(20) NULL, Doctor varchar(20) NULL, AppDate datetime NULL, PerformDept varchar(20) NULL, PatientSource int NULL,
+    Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, ResultFlag int NOT NULL DEFAULT 1, BillFlag int NOT NULL DEFAULT 0,
+    ConfirmDate datetime NULL, Operator varchar(20) NULL,
+    PRIMARY KEY (LisNo, HospitalID)
+);
+CREATE TABLE Lab_Bill_Item (
+    LisNo varchar(30) NOT NULL, TestNo int NOT NULL, ItemNo int NOT NULL, FeeItemNo int NOT NULL, PriceClass varchar(2) NULL, PriceCode varchar(20) NULL,
+    PriceName nvarchar(100) NULL, PriceSpec nvarchar(50) NULL, Unit nvarchar(20) NULL, Price decimal(12,2) NOT NULL DEFAULT 0,
+    Amount decimal(10,2) NOT NULL DEFAULT 1, Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, PerformDept varchar(20) NULL,
+    HospitalID varchar(20) NOT NULL
+);
+INSERT INTO G_B_Parameter (ParamKind, ParamName, pvalue, HospitalID) VALUES ('LAB', N'检验数据保存去向', '1', '1001');
+INSERT INTO G_B_Price (PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, OutpInvoiceClass, StartDate, HospitalID) VALUES ('E', 'P-LB01', N'肝功能检测', '', N'项', 60.00, '08', '2000-01-01', '1001');
+INSERT INTO Lab_Apply (LisNo, HospitalID, PatientID, AdmissionID, VisitNo, RecipeNo, OrderNo, OrderSubNo, Name, Sex, DateOfBirth, FeeType, Modality, AppDept, Doctor, AppDate, PerformDept, PatientSource, Cost, Fee, ResultFlag, BillFlag, ConfirmDate)
+    VALUES ('L0001', '1001', 'P0001', '0', 'V0001', '2', '0', '0', N'张门诊', N'男', '1980-05-01', N'自费', N'生化', '0101', 'D001', '2026-01-05 09:00', '0401', 1, 60.00, 60.00, 4, 1, '2026-01-05 09:30');
+INSERT INTO Lab_Bill_Item (LisNo, TestNo, ItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost, Fee, PerformDept, HospitalID)
+    VALUES ('L0001', 1, 1, 1, 'E', 'P-LB01', N'肝功能检测', '', N'项', 60.00, 1, 60.00, 60.00, '0401', '1001');

@@ -233,7 +233,7 @@ namespace Exam
                     }
                     else
                     {
-                        context.Response.Write("该检盐申请状态是:" + tblLis.Rows[0]["状态"].ToString().Trim() + "，不需要取消确认！");
+                        context.Response.Write("该检验申请状态是:" + tblLis.Rows[0]["状态"].ToString().Trim() + "，不需要取消确认！");
                     }
 
                 }

@@ -41,9 +41,48 @@ namespace AdminBLL.Lab
             return CBase.myDataTable("select a.PatientID, a.AdmissionID, a.OrderNo, a.OrderSubNo, a.OrderText, a.OrderStatus from Inp_Orders a" + CBase.Where(where));
         }
 
-        public static string GetItemBillFlag(string Modality, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_LisBillItem(ArrayList where) { throw new NotImplementedException(); }
         public static bool LAB_Save(string LisNo, string ExeTime, string FromWay, string PatientID, string AdmissionID, string OperName, string WorkerID, string HospitalID, string SendHospital, string TestInfo, string BillFlag, string DeptID, string PatientSource) { throw new NotImplementedException(); }
-        public static bool Lab_ConfirmCancel(string LabNo, string PatientID, string AdmissionID, string WorkerID, string HospitalID, string HospitalIDList, string ModalityBillFlag, bool BillFlag, string VisitNo, string RecipeNo) { throw new NotImplementedException(); }
+
+        #region 检验申请的取消确认（Exam_Disponse.ashx）
+
+        /// <summary>How a lab class is billed ("0" by items, "1" by the class); "nnn" when the class has no setting.</summary>
+        public static string GetItemBillFlag(string Modality, string HospitalID)
+        {
+            object v = CBase.GetScalar("select BillFlag from G_B_ExamLis_Class where ExamClass = @p0 and ExamLisFlag = '1' and HospitalID = @p1", Modality, HospitalID);
+            return v == null || v.ToString().Trim() == "" ? "nnn" : v.ToString().Trim();
+        }
+
+        /// <summary>One row per fee item of the lab request (alias a), the request's details repeated on each.</summary>
+        public static DataTable Get_LisBillItem(ArrayList where)
+        {
+            return CBase.myDataTable("select a.Name PatName, a.Sex, a.DateOfBirth, a.FeeType, a.PatientID, a.AdmissionID 住院ID, a.VisitNo 就诊号, a.BedNo 床号, a.Modality,"
+                + " a.BillFlag, a.RecipeNo, a.AppDept 申请科室, " + global::BLL.Exam.Exam_base.DeptName("a.AppDept") + " 申请科室名称, a.Doctor 申请医生, "
+                + global::BLL.Exam.Exam_base.WorkerName("a.Doctor") + " 申请医生姓名, convert(varchar(19), a.AppDate, 120) 申请日期, a.Fee, a.Cost, a.PatientSource,"
+                + " a.OrderNo, a.OrderSubNo, a.OrderNo 医嘱号, a.OrderSubNo 医嘱子号, a.ResultFlag, " + global::BLL.Exam.Exam_base.StatusText + " 状态,"
+                + " b.TestNo 检验目的序号, b.ItemNo 项目序号, b.FeeItemNo 费用项目序号, b.PriceClass 项目类别, (select ClassName from G_B_Price_Class c where c.ClassCode = b.PriceClass"
+                + " and c.HospitalID = b.HospitalID) 项目类别名称, b.PriceCode 项目代码, b.PriceName 项目名称, b.PriceSpec 项目规格, b.Unit 单位, b.Cost 费用, b.Fee 应收费用,"
+                + " b.PerformDept 执行科室, " + global::BLL.Exam.Exam_base.DeptName("b.PerformDept") + " 执行科室名称, b.Amount 数量"
+                + " from Lab_Apply a inner join Lab_Bill_Item b on b.LisNo = a.LisNo and b.HospitalID = a.HospitalID" + CBase.Where(where) + " order by b.TestNo, b.ItemNo, b.FeeItemNo");
+        }
+
+        /// <summary>Takes back a lab request's confirmation: status 申请 again, its order not executed, its bill taken back.
+        /// Only a confirmed request (4 to 8) can be taken back.</summary>
+        public static bool Lab_ConfirmCancel(string LabNo, string PatientID, string AdmissionID, string WorkerID, string HospitalID, string HospitalIDList,
+            string ModalityBillFlag, bool BillFlag, string VisitNo, string RecipeNo)
+        {
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("update Lab_Apply set ResultFlag = 1, ConfirmDate = null, BillFlag = 0, Operator = @p2 where LisNo = @p0 and HospitalID = @p1"
+                    + " and ResultFlag >= 4 and ResultFlag <> 9", LabNo, HospitalID, WorkerID) == 0) return false;
+                var order = db.Query("select OrderNo from Lab_Apply where LisNo = @p0 and HospitalID = @p1", LabNo, HospitalID);
+                db.Execute("update Inp_Orders set OrderStatus = '2' where PatientID = @p0 and AdmissionID = @p1 and OrderNo = @p2 and HospitalID = @p3",
+                    PatientID, AdmissionID, (int)global::BLL.Exam.Exam_base.Num(order.Rows[0]["OrderNo"].ToString()), HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
+
+        #endregion
     }
 }

@@ -16,7 +16,11 @@ namespace AdminBLL.Lab
         }
 
         public static bool CheckBillFlag(string LisNo, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable GetApplySaveFlag(string HospitalID) { throw new NotImplementedException(); }
+        /// <summary>Where lab requests and results go (one row, pvalue: "1" the LIS of the mapped hospital, "3" also the second-party system).</summary>
+        public static DataTable GetApplySaveFlag(string HospitalID)
+        {
+            return CBase.myDataTable("select pvalue from G_B_Parameter where ParamKind = 'LAB' and ParamName = N'检验数据保存去向' and HospitalID = @p0", HospitalID);
+        }
 
         /// <summary>The workers of a department (WorkerID, Name).</summary>
         public static DataTable Get_DeptDoctor(string DeptID, string HospitalID)
