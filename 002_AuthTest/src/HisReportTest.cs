@@ -190,5 +190,68 @@ namespace AuthTest
             Assert.IsFalse(list.Html.Contains(name));
             Assert.AreEqual(0, HisSite.Ajax(b, List, "Get_Templet_Item", args).GetProperty("Rows").GetArrayLength());
         }
+    
+
+        static string Confirm(Browser b, string query) => b.Get(HisSite.Exam + "ExamLab_ThreeParty_Confirm.aspx?" + query).Html.Trim();
+
+        [TestMethod]
+        public void ThirdPartyConfirmation()
+        {
+            using var doc = new Browser();
+            using var tech = new Browser();
+            using var nurse = new Browser();
+            HisSite.SignIn(doc, HisSite.Doctor);
+            HisSite.SignIn(tech, HisSite.Tech);
+            HisSite.SignIn(nurse, "nurse");
+            var (_, no) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01");
+            // Without the right of the system (or without a request) the third party is refused.
+            Assert.AreEqual("没有权限!", Confirm(nurse, "Interface=EXAM&CheckID=" + no));
+            Assert.AreEqual("参数错误！", Confirm(tech, "Interface=EXAM"));
+            Assert.AreEqual("该申请没有检查项目！", Confirm(tech, "Interface=EXAM&CheckID=none"));
+            // Confirmed: the request waits for its report.
+            Assert.AreEqual("确认成功！", Confirm(tech, "Interface=EXAM&CheckID=" + no));
+            StringAssert.Contains(ExamSite.Row(tech.Get(HisSite.Exam + "Exam_Report_SelectApplyRecord.aspx"), no), "已确认");
+            Assert.AreNotEqual("确认成功！", Confirm(tech, "Interface=EXAM&CheckID=" + no));
+            // As a dialog the message shows in the page.
+            var (_, no2) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "超声", "腹部", "US01");
+            var dialog = tech.Get(HisSite.Exam + "ExamLab_ThreeParty_Confirm.aspx?OpenType=DIALOG&Interface=EXAM&CheckID=" + no2);
+            StringAssert.Contains(Regex.Match(dialog.Html, @"<span id=""lblMsg"">[^<]*").Value, "确认成功！");
+            StringAssert.Contains(dialog.Html, "window.returnValue='1'");
+            // Lab requests: the right is the lab system's.
+            Assert.AreEqual("没有权限!", Confirm(doc, "Interface=LAB&CheckID=L0002"));
+            Assert.AreEqual("确认成功！", Confirm(tech, "Interface=LAB&CheckID=L0002"));
+            Assert.AreNotEqual("确认成功！", Confirm(tech, "Interface=LAB&CheckID=L0002"));
+        }
+
+        [TestMethod]
+        public void AddedFees()
+        {
+            using var doc = new Browser();
+            using var tech = new Browser();
+            using var nurse = new Browser();
+            HisSite.SignIn(doc, HisSite.Doctor);
+            HisSite.SignIn(tech, HisSite.Tech);
+            HisSite.SignIn(nurse, "nurse");
+            var (_, no) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01");
+            StringAssert.Contains(nurse.Get(HisSite.Exam + "Exam_ThirdParty_AddFee.aspx?CheckID=" + no).Html, "没有权限！");
+            var page = tech.Get(HisSite.Exam + "Exam_ThirdParty_AddFee.aspx?CheckID=" + no);
+            Assert.AreEqual("赵住院", page.InputValue("txtName"));
+            StringAssert.Contains(page.Text, "胶片");
+            string cost = page.InputValue("txtAllCost"), fee = page.InputValue("txtAllFee");
+            int films = Regex.Matches(page.Html, "胶片").Count;
+            // The price list of the material class at the patient's fee type (医保: 9/10).
+            var list = JsonDocument.Parse(HisSite.Ajax(tech, "Web.Exam.Exam_ThirdParty_AddFee", "GetPriceList", new Dictionary<string, string> { ["FeeType"] = "医保",
+                ["PriceClass"] = "I", ["PriceCode"] = "胶片", ["PriceSpec"] = "", ["PriceUnit"] = "", ["Amount"] = "1", ["HospitalID"] = "1001", ["EntrFlag"] = "0" }).GetString()).RootElement;
+            Assert.AreEqual(1, list.GetArrayLength());
+            Assert.AreEqual(18m, decimal.Parse(list[0].GetProperty("Fee").GetString(), System.Globalization.CultureInfo.InvariantCulture));
+            var save = new Dictionary<string, object> { ["ExamNo"] = no, ["ReqDeptID"] = "0101", ["ReqDoctor"] = "D001",
+                ["MasterInfo"] = no + ",P0002,医保,0,1,,1001,T001", ["DetailInfo"] = "I,P-FILM,胶片,14x17,张,1,20,20,18,0401", ["Fee"] = 18, ["Cost"] = 20 };
+            Assert.IsTrue(HisSite.Ajax(tech, "Web.Exam.Exam_ThirdParty_AddFee", "SaveFee", save).GetBoolean());
+            // The request's page shows the added fee and the new totals.
+            page = tech.Get(HisSite.Exam + "Exam_ThirdParty_AddFee.aspx?CheckID=" + no);
+            Assert.AreEqual(decimal.Parse(cost) + 20, decimal.Parse(page.InputValue("txtAllCost")));
+            Assert.AreEqual(decimal.Parse(fee) + 18, decimal.Parse(page.InputValue("txtAllFee")));
+            Assert.AreEqual(films + 1, Regex.Matches(page.Html, "胶片").Count);
+        }
     }
 }

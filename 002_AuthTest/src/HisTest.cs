@@ -35,7 +35,7 @@ namespace AuthTest
 
         /// <summary>Opens the request page, adds the exam item of the class as its script does and saves; returns the answer
         /// and the new request's number (from the printout it opens).</summary>
-        static (WebPage Page, string ExamNo) Apply(Browser b, string query, string examClass, string subClass, string itemCode, params string[] more)
+        internal static (WebPage Page, string ExamNo) Apply(Browser b, string query, string examClass, string subClass, string itemCode, params string[] more)
         {
             var page = b.Get(HisSite.Exam + "Exam_Application.aspx?" + query);
             var (items, bills) = Items(b, page, itemCode);

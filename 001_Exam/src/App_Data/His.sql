@@ -461,3 +461,12 @@ INSERT INTO Lab_Apply (LisNo, HospitalID, PatientID, AdmissionID, VisitNo, Recip
     VALUES ('L0001', '1001', 'P0001', '0', 'V0001', '2', '0', '0', N'张门诊', N'男', '1980-05-01', N'自费', N'生化', '0101', 'D001', '2026-01-05 09:00', '0401', 1, 60.00, 60.00, 4, 1, '2026-01-05 09:30');
 INSERT INTO Lab_Bill_Item (LisNo, TestNo, ItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost, Fee, PerformDept, HospitalID)
     VALUES ('L0001', 1, 1, 1, 'E', 'P-LB01', N'肝功能检测', '', N'项', 60.00, 1, 60.00, 60.00, '0401', '1001');
+-- A lab request waiting to be confirmed (third-party confirmation); the technician confirms lab requests too; a nurse
+-- who signs in without any request rights.
+INSERT INTO Lab_Apply (LisNo, HospitalID, PatientID, AdmissionID, VisitNo, RecipeNo, OrderNo, OrderSubNo, Name, Sex, DateOfBirth, FeeType, Modality, AppDept, Doctor, AppDate, PerformDept, PatientSource, Cost, Fee)
+    VALUES ('L0002', '1001', 'P0001', '0', 'V0001', '3', '0', '0', N'张门诊', N'男', '1980-05-01', N'自费', N'生化', '0101', 'D001', '2026-01-05 09:00', '0401', 1, 60.00, 60.00);
+INSERT INTO Lab_Bill_Item (LisNo, TestNo, ItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost, Fee, PerformDept, HospitalID)
+    VALUES ('L0002', 1, 1, 1, 'E', 'P-LB01', N'肝功能检测', '', N'项', 60.00, 1, 60.00, 60.00, '0401', '1001');
+INSERT INTO G_B_Account_Rights (AccountID, SysName, Rights, HospitalID) VALUES ('tech', 'Lab', N',申请处理,', '1001');
+INSERT INTO G_B_Worker (WorkerID, Name, DeptIDServe, job, HospitalID) VALUES ('N001', N'周护士', '0101', 'hs', '1001');
+INSERT INTO G_B_Account (AccountID, Password, WorkerID, DeptID, HospitalID) VALUES ('nurse', '123456', 'N001', '0101', '1001');

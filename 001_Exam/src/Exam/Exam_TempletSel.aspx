@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Exam.Exam_TempletSel" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>选择检查模板</title>
     <script type="text/javascript">
         // Hands the checked templates back as "class,subclass|" (the list it was opened with checks them again).

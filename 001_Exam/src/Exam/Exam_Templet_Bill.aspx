@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Exam.Exam_Templet_Bill" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>检查模板费用</title>
 </head>
 <body>

@@ -41,7 +41,35 @@ namespace AdminBLL.Lab
             return CBase.myDataTable("select a.PatientID, a.AdmissionID, a.OrderNo, a.OrderSubNo, a.OrderText, a.OrderStatus from Inp_Orders a" + CBase.Where(where));
         }
 
-        public static bool LAB_Save(string LisNo, string ExeTime, string FromWay, string PatientID, string AdmissionID, string OperName, string WorkerID, string HospitalID, string SendHospital, string TestInfo, string BillFlag, string DeptID, string PatientSource) { throw new NotImplementedException(); }
+        /// <summary>Confirms a lab request (status 已确认); the record "master@items|" bills it when the master's bill flag is "1"
+        /// (charged to the prepay with YES). False when it was confirmed before.</summary>
+        public static bool LAB_Save(string LisNo, string ExeTime, string FromWay, string PatientID, string AdmissionID, string OperName, string WorkerID, string HospitalID, string SendHospital, string TestInfo, string BillFlag, string DeptID, string PatientSource)
+        {
+            if (string.IsNullOrEmpty(TestInfo) || TestInfo.IndexOf('@') < 0) return false;
+            var m = TestInfo.Substring(0, TestInfo.IndexOf('@')).Split(',');
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                if (db.Execute("update Lab_Apply set ResultFlag = 4, ConfirmDate = @p2, Operator = @p3 where LisNo = @p0 and HospitalID = @p1 and ResultFlag < 4",
+                    LisNo, HospitalID, global::BLL.Exam.Exam_base.Date(ExeTime), WorkerID) == 0) return false;
+                var order = db.Query("select OrderNo from Lab_Apply where LisNo = @p0 and HospitalID = @p1", LisNo, HospitalID);
+                db.Execute("update Inp_Orders set OrderStatus = '4' where PatientID = @p0 and AdmissionID = @p1 and OrderNo = @p2 and HospitalID = @p3",
+                    PatientID, AdmissionID, (int)global::BLL.Exam.Exam_base.Num(order.Rows[0]["OrderNo"].ToString()), HospitalID);
+                if (m.Length > 13 && m[1] == "1")
+                {
+                    db.Execute("update Lab_Apply set BillFlag = 1 where LisNo = @p0 and HospitalID = @p1", LisNo, HospitalID);
+                    if (m[13] == "YES")
+                    {
+                        decimal total = 0;
+                        foreach (var it in global::BLL.Exam.Exam_base.Records(TestInfo.Substring(TestInfo.IndexOf('@') + 1)))
+                            total += global::BLL.Exam.Exam_base.Num(it.Length > 8 ? it[8] : "");
+                        db.Execute("update Pat_Prepay set Balance = Balance - @p0 where PatientID = @p1 and AdmissionID = @p2 and HospitalID = @p3", total, PatientID, AdmissionID, HospitalID);
+                    }
+                }
+                db.Commit();
+            }
+            return true;
+        }
 
         #region 检验申请的取消确认（Exam_Disponse.ashx）
 

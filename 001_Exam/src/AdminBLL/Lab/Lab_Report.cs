@@ -15,7 +15,12 @@ namespace AdminBLL.Lab
                 + " and OutpInvoiceClass is not null", PriceClass, PriceCode, PriceSpec, Unit, HospitalID);
         }
 
-        public static bool CheckBillFlag(string LisNo, string HospitalID) { throw new NotImplementedException(); }
+        /// <summary>Has the lab request been billed?</summary>
+        public static bool CheckBillFlag(string LisNo, string HospitalID)
+        {
+            object v = CBase.GetScalar("select BillFlag from Lab_Apply where LisNo = @p0 and HospitalID = @p1", LisNo, HospitalID);
+            return v != null && Convert.ToInt32(v) == 1;
+        }
         /// <summary>Where lab requests and results go (one row, pvalue: "1" the LIS of the mapped hospital, "3" also the second-party system).</summary>
         public static DataTable GetApplySaveFlag(string HospitalID)
         {

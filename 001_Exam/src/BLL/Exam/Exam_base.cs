@@ -421,9 +421,67 @@ namespace BLL.Exam
         public static DataTable Get_CP_ExamByItemID(string ItemID, string HospitalID) { throw new NotImplementedException(); }
         public static DataTable Get_ExamItemByItemID(string ItemID, string HospitalID) { throw new NotImplementedException(); }
         public static string GetHisAccount(string intAccount, string HospitalID) { throw new NotImplementedException(); }
-        public static int GetExamItemCount(string ExamNo, string HospitalID) { throw new NotImplementedException(); }
-        public static string GetPriceList(string FeeType, string PriceClass, string PriceCode, string PriceSpec, string PriceUnit, string Amount, string EntrFlag, string HospitalID) { throw new NotImplementedException(); }
-        public static bool SaveExamAddFee(string FeeType, string EntrFlag, string ExamNo, bool BillFlag, string ReqDeptID, string ReqDoctor, string MasterInfo, string DetailInfo, float Fee, float Cost, string HospitalID) { throw new NotImplementedException(); }
+        /// <summary>How many exam items the request has (the number of its last item).</summary>
+        public static int GetExamItemCount(string ExamNo, string HospitalID)
+        {
+            return Convert.ToInt32(CBase.GetScalar("select count(*) from Exam_Item where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID));
+        }
+        /// <summary>The valid price items of the class whose code or name holds PriceCode (and of the spec and unit when given), as a
+        /// JSON array: PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, Amount, Cost (price × amount) and Fee (the cost at the
+        /// fee type's proportion).</summary>
+        public static string GetPriceList(string FeeType, string PriceClass, string PriceCode, string PriceSpec, string PriceUnit, string Amount, string EntrFlag, string HospitalID)
+        {
+            decimal amount = Num(Amount) == 0 ? 1 : Num(Amount), ratio = 1;
+            var ft = CBase.myDataTable("select PriceNumerator, PriceDenominator from G_B_Fee_Type where FeeType = @p0 and HospitalID = @p1", FeeType, HospitalID);
+            if (ft.Rows.Count > 0 && Convert.ToDecimal(ft.Rows[0]["PriceDenominator"]) != 0)
+                ratio = Convert.ToDecimal(ft.Rows[0]["PriceNumerator"]) / Convert.ToDecimal(ft.Rows[0]["PriceDenominator"]);
+            var dt = CBase.myDataTable("select PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price, @p5 Amount, Price * @p5 Cost, Price * @p5 * @p6 Fee from G_B_Price"
+                + " where PriceClass = @p0 and HospitalID = @p1 and (PriceCode like @p2 or PriceName like @p2) and (@p3 = '' or PriceSpec = @p3) and (@p4 = '' or Unit = @p4)"
+                + " and StartDate <= getdate() and (StopDate is null or StopDate > getdate()) order by PriceCode",
+                PriceClass, HospitalID, "%" + PriceCode + "%", PriceSpec ?? "", PriceUnit ?? "", amount, ratio);
+            return DataTable2Json(dt);
+        }
+        /// <summary>Adds fee items to a request (not cancelled) under its last exam item: DetailInfo ",itemNo,seq,PriceClass,PriceCode,
+        /// PriceName,PriceSpec,Unit,Amount,Price,Cost,Fee,PerformDept|" per item; MasterInfo "ExamNo,PatientID,FeeType,EntrFlag,AdmissionID,
+        /// VisitNo,HospitalID,OperatorID,YES|NO,OrderNo,OrderSubNo@". The request's and the item's cost and fee grow by them; a billed
+        /// request bills them too, charged to the prepay with YES.</summary>
+        public static bool SaveExamAddFee(string FeeType, string EntrFlag, string ExamNo, bool BillFlag, string ReqDeptID, string ReqDoctor, string MasterInfo, string DetailInfo, float Fee, float Cost, string HospitalID)
+        {
+            var details = Records(DetailInfo).Where(d => F(d, 3) != "").ToList();
+            var m = (MasterInfo ?? "").TrimEnd('@').Split(',');
+            if (details.Count == 0) return false;
+            using (var db = new CBase())
+            {
+                db.BeginTransaction();
+                var apply = db.Query("select PatientID, AdmissionID, VisitNo, RecipeNo from Exam_Apply where ExamNo = @p0 and HospitalID = @p1 and ResultFlag <> 9", ExamNo, HospitalID);
+                if (apply.Rows.Count == 0) return false;
+                var a = apply.Rows[0];
+                decimal cost = 0, fee = 0;
+                foreach (var d in details)
+                {
+                    int itemNo = (int)Num(F(d, 0));
+                    int feeNo = Convert.ToInt32(db.Scalar("select isnull(max(FeeItemNo), 0) from Exam_Bill_Item where ExamNo = @p0 and ExamItemNo = @p1 and HospitalID = @p2",
+                        ExamNo, itemNo, HospitalID)) + 1;
+                    db.Execute("insert into Exam_Bill_Item (ExamNo, ExamItemNo, FeeItemNo, PriceClass, PriceCode, PriceName, PriceSpec, Unit, Amount, Price, Cost, Fee, PerformDept, HospitalID)"
+                        + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13)", ExamNo, itemNo, feeNo, F(d, 2), F(d, 3), F(d, 4), F(d, 5), F(d, 6),
+                        Num(F(d, 7)), Num(F(d, 8)), Num(F(d, 9)), Num(F(d, 10)), F(d, 11), HospitalID);
+                    db.Execute("update Exam_Item set Cost = Cost + @p2, Fee = Fee + @p3 where ExamNo = @p0 and HospitalID = @p1 and ExamItemNo = @p4", ExamNo, HospitalID,
+                        Num(F(d, 9)), Num(F(d, 10)), itemNo);
+                    if (BillFlag && a["AdmissionID"].ToString() == "0")
+                        db.Execute("insert into Outp_PreBill (VisitNo, RecipeNo, ExamNo, PatientID, OrderDept, OrderDoctor, ItemSortNo, FeeItemNo, PriceClass, PriceCode, PriceName,"
+                            + " PriceSpec, Unit, Cost, Fee, PerformDept, ChargeFlag, Operator, HospitalID) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12,"
+                            + " @p13, @p14, @p15, @p16, @p17, @p18)", a["VisitNo"].ToString(), (int)Num(a["RecipeNo"].ToString()), ExamNo, a["PatientID"].ToString(), ReqDeptID,
+                            ReqDoctor, itemNo, feeNo, F(d, 2), F(d, 3), F(d, 4), F(d, 5), F(d, 6), Num(F(d, 9)), Num(F(d, 10)), F(d, 11), F(m, 8) == "YES" ? 1 : 0, F(m, 7), HospitalID);
+                    cost += Num(F(d, 9)); fee += Num(F(d, 10));
+                }
+                db.Execute("update Exam_Apply set Cost = Cost + @p2, Fee = Fee + @p3 where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID, cost, fee);
+                if (BillFlag && F(m, 8) == "YES")
+                    db.Execute("update Pat_Prepay set Balance = Balance - @p0 where PatientID = @p1 and AdmissionID = @p2 and HospitalID = @p3", cost, a["PatientID"].ToString(),
+                        a["AdmissionID"].ToString(), HospitalID);
+                db.Commit();
+            }
+            return true;
+        }
         /// <summary>Saves a request template (Flag "1" a new one, refused when the name is taken in the class; else replaces it):
         /// Templet_Apply "ExamSubClass,ExamPosition,PerformDept,ReqMemo,ExamDevice", the items and fee items in the layouts of
         /// the request's ("no,code,name,cost,fee|" and "no,feeNo,class,code,name,spec,unit,cost,fee,deptID,deptName,amount|").</summary>

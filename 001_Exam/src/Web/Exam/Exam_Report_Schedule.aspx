@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Report_Schedule" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>检查报告列表</title>
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Report_SelectApplyRecord" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>选择检查申请</title>
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">

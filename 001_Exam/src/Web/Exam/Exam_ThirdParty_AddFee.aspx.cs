@@ -211,7 +211,7 @@ namespace Web.Exam
             string Balance = "NO";
             if (EntrFlag == "0" && FeeType != "")
             {
-                double IBalance = BLL.Admin.CommonManage.GetFeeTypeLeft(FeeType, EntrFlag, HospitalID);
+                double IBalance = BLL.Admin.CommonManage.GetFeeTypeLeft(masterarry[1], masterarry[4], HospitalID);
                 if (IBalance - Fee > 0)
                 {
                     Balance = "YES";
