@@ -280,7 +280,7 @@ namespace AuthTest
             page = b.PostBackFiles(page, new Dictionary<string, string> { [Browser.Name(page, "Button1")] = "导入" },
                 (Browser.Name(page, "FileUpload1"), "q.docx", Docx("【单选题】" + q1, "A. 2", "B. 3", "C. 4", "答案：B", "解析：1+2=3", "【判断题】" + q2, "A.对", "B.错", "答案：A")));
             StringAssert.Contains(page.Text, "导入成功");
-            var bank = b.Get("/Exam/Exam/Ques_Lists.aspx");
+            var bank = b.Follow(page, Regex.Match(page.Html, @"href=([^ >]+)>查看导入的题库").Groups[1].Value);
             StringAssert.Matches(Row(bank, q1), new Regex(@"单选题</td><td>" + Regex.Escape(q1) + @"</td><td>B</td>"));
             StringAssert.Matches(Row(bank, q2), new Regex(@"判断题</td><td>" + Regex.Escape(q2) + @"</td><td>A</td>"));
         }
