@@ -119,7 +119,6 @@ namespace AuthTest
             Assert.AreEqual("1", dialog.SelectOptions("ddl_PatientSource").Single(o => o.Selected).Value);
             StringAssert.Matches(dialog.Html, new Regex(@"<textarea[^>]*readonly[^>]*txt_ClinicSYMP|<textarea[^>]*txt_ClinicSYMP[^>]*readonly"));
         }
-    
 
         [TestMethod]
         public void ReportTextTemplates()
@@ -151,7 +150,6 @@ namespace AuthTest
                 ["reportSection"] = "检查印象", ["templetName"] = name, ["hospitalID"] = "1001" }).GetBoolean());
             Assert.IsFalse(b.Get(HisSite.Exam + "Exam_Report_Templet_Bottom.aspx").Text.Contains(name));
         }
-    
 
         [TestMethod]
         public void RequestTemplates()
@@ -190,20 +188,24 @@ namespace AuthTest
             Assert.IsFalse(list.Html.Contains(name));
             Assert.AreEqual(0, HisSite.Ajax(b, List, "Get_Templet_Item", args).GetProperty("Rows").GetArrayLength());
         }
-    
+
+        /// <summary>Signs the doctor, the technician and the nurse (no request rights) in; the doctor requests a CT for the
+        /// inpatient. Returns the request's number.</summary>
+        static string Staff(Browser doc, Browser tech, Browser nurse)
+        {
+            HisSite.SignIn(doc, HisSite.Doctor);
+            HisSite.SignIn(tech, HisSite.Tech);
+            HisSite.SignIn(nurse, "nurse");
+            return HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01").ExamNo;
+        }
 
         static string Confirm(Browser b, string query) => b.Get(HisSite.Exam + "ExamLab_ThreeParty_Confirm.aspx?" + query).Html.Trim();
 
         [TestMethod]
         public void ThirdPartyConfirmation()
         {
-            using var doc = new Browser();
-            using var tech = new Browser();
-            using var nurse = new Browser();
-            HisSite.SignIn(doc, HisSite.Doctor);
-            HisSite.SignIn(tech, HisSite.Tech);
-            HisSite.SignIn(nurse, "nurse");
-            var (_, no) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01");
+            using Browser doc = new(), tech = new(), nurse = new();
+            string no = Staff(doc, tech, nurse);
             // Without the right of the system (or without a request) the third party is refused.
             Assert.AreEqual("没有权限!", Confirm(nurse, "Interface=EXAM&CheckID=" + no));
             Assert.AreEqual("参数错误！", Confirm(tech, "Interface=EXAM"));
@@ -211,6 +213,9 @@ namespace AuthTest
             // Confirmed: the request waits for its report.
             Assert.AreEqual("确认成功！", Confirm(tech, "Interface=EXAM&CheckID=" + no));
             StringAssert.Contains(ExamSite.Row(tech.Get(HisSite.Exam + "Exam_Report_SelectApplyRecord.aspx"), no), "已确认");
+            var record = tech.Get(HisSite.Exam + "Exam_Report_Record.aspx?ExamNo=" + no);
+            Assert.AreEqual("Apply", record.InputValue("hid_Flag"));
+            Assert.AreEqual("赵住院", record.InputValue("txt_PatientName"));
             Assert.AreNotEqual("确认成功！", Confirm(tech, "Interface=EXAM&CheckID=" + no));
             // As a dialog the message shows in the page.
             var (_, no2) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "超声", "腹部", "US01");
@@ -226,13 +231,8 @@ namespace AuthTest
         [TestMethod]
         public void AddedFees()
         {
-            using var doc = new Browser();
-            using var tech = new Browser();
-            using var nurse = new Browser();
-            HisSite.SignIn(doc, HisSite.Doctor);
-            HisSite.SignIn(tech, HisSite.Tech);
-            HisSite.SignIn(nurse, "nurse");
-            var (_, no) = HisTest.Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "CT", "头部", "CT01");
+            using Browser doc = new(), tech = new(), nurse = new();
+            string no = Staff(doc, tech, nurse);
             StringAssert.Contains(nurse.Get(HisSite.Exam + "Exam_ThirdParty_AddFee.aspx?CheckID=" + no).Html, "没有权限！");
             var page = tech.Get(HisSite.Exam + "Exam_ThirdParty_AddFee.aspx?CheckID=" + no);
             Assert.AreEqual("赵住院", page.InputValue("txtName"));
