@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
-# Installs what the program needs to build and run: Mono, its FastCGI server and nginx (idempotent).
+# Installs what the program needs to build and run: Mono, its FastCGI server, nginx and slapd (idempotent).
 set -euo pipefail
 need=()
-for p in mono-complete mono-fastcgi-server4 nginx-light; do
+for p in mono-complete mono-fastcgi-server4 nginx-light slapd ldap-utils; do
   dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the stand-in SQL Server, fastcgi-mono-server4 and nginx; the site is at http://127.0.0.1:8080/.
-# Ctrl-C or `./start.sh stop` stops all three by their process ids. `./start.sh --background` returns once up.
+# Also the WeChat Work/DingTalk stand-in (stubs/OrgApi, port 9100) and slapd (ldap/, port 10389).
+# Ctrl-C or `./start.sh stop` stops them all by their process ids. `./start.sh --background` returns once up.
 # RUN_DIR (pids, logs) and DATA_DIR (the databases) may be set; both default to .run/ here.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -10,9 +11,10 @@ DATA=${DATA_DIR:-$RUN/data}
 PORT=${PORT:-8080}
 FCGI=${FCGI_PORT:-9000}
 SQLSERVER=stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
+ORGAPI=stubs/OrgApi/bin/Debug/net10.0/OrgApi.dll
 
 stop() {
-  for p in nginx fastcgi sqlserver; do
+  for p in nginx fastcgi sqlserver orgapi slapd; do
     if [ -f "$RUN/$p.pid" ]; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; rm -f "$RUN/$p.pid"; fi
   done
 }
@@ -26,12 +28,23 @@ wait_port() { # port, name
 mkdir -p "$RUN" "$DATA"
 stop
 
-command -v fastcgi-mono-server4 >/dev/null || ./install.sh
-[ -f 001_Exam/src/bin/Exam.Web.dll ] && [ -f "$SQLSERVER" ] || dotnet build Enterprise.sln -nologo -clp:"ErrorsOnly;Summary"
+command -v fastcgi-mono-server4 >/dev/null && command -v slapd >/dev/null || ./install.sh
+[ -f 001_Exam/src/bin/Exam.Web.dll ] && [ -f "$SQLSERVER" ] && [ -f "$ORGAPI" ] || dotnet build Enterprise.sln -nologo -clp:"ErrorsOnly;Summary"
 
 nohup dotnet "$SQLSERVER" --port 1433 --data "$DATA" --schemas "$ROOT/001_Exam/src/App_Data" >"$RUN/sqlserver.log" 2>&1 &
 echo $! > "$RUN/sqlserver.pid"
 wait_port 1433 "the SQL Server stand-in"
+
+nohup dotnet "$ORGAPI" --port 9100 --org "$ROOT/stubs/OrgApi/org.json" >"$RUN/orgapi.log" 2>&1 &
+echo $! > "$RUN/orgapi.pid"
+wait_port 9100 "the WeChat Work and DingTalk stand-in"
+
+rm -rf "$RUN/ldap"; mkdir -p "$RUN/ldap/data"
+sed -e "s|@RUN@|$RUN|g" ldap/slapd.conf > "$RUN/ldap/slapd.conf"
+slapadd -f "$RUN/ldap/slapd.conf" -l ldap/directory.ldif >"$RUN/slapd.log" 2>&1
+nohup slapd -d 0 -f "$RUN/ldap/slapd.conf" -h ldap://127.0.0.1:10389/ >>"$RUN/slapd.log" 2>&1 &
+echo $! > "$RUN/slapd.pid"
+wait_port 10389 slapd
 
 MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/",/Ixrivan:"$ROOT/001_Exam/IxrivanExample/" \
   /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &

@@ -321,3 +321,8 @@ INSERT INTO category (catname) VALUES (N'代数');
 INSERT INTO category (catname) VALUES (N'几何');
 INSERT INTO survery_defineactive (title, uid, username) VALUES (N'满意度问卷', 2, 'teacher');
 INSERT INTO survery_answer (activeid, uid, staffcode, username, truename, dept, score1) SELECT id, 3, 'S001', 'student1', N'张三', N'教务处', 5 FROM survery_defineactive WHERE title = N'满意度问卷';
+
+-- Contacts sync: the WeChat Work departments and users, the DingTalk departments.
+CREATE TABLE qywx_dept (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, deptid int NOT NULL, deptname nvarchar(200) NULL, parentid int NULL, orderid int NULL, fullpath nvarchar(500) NULL);
+CREATE TABLE qywx_users (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, username nvarchar(50) NOT NULL, displayname nvarchar(100) NULL, title nvarchar(100) NULL, deptid nvarchar(50) NULL, mobile nvarchar(50) NULL, email nvarchar(100) NULL, tel nvarchar(50) NULL);
+CREATE TABLE dd_dept (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, deptid int NOT NULL, deptname nvarchar(200) NULL, parentid int NULL, orderid int NULL, fullpath nvarchar(500) NULL);

@@ -96,6 +96,14 @@ public class Helper
         return row == null ? null : row["value"];
     }
 
+    /// <summary>Sets the values of the keys in the settings file read by ReadConfigXml and writes it back.</summary>
+    public static void UpdateConfigValue(string virtualPath, DataTable dt, string[] keys, string[] values)
+    {
+        for (int i = 0; i < keys.Length; i++)
+            dt.Rows.Find(keys[i])["value"] = values[i];
+        dt.DataSet.WriteXml(HttpContext.Current.Server.MapPath(virtualPath));
+    }
+
     /// <summary>The absolute address of a path relative to the application's root.</summary>
     public static string GetFullUrl(string relUrl)
     {

@@ -74,6 +74,7 @@ namespace admin.admin
             con.Open();
             foreach (Dd.DdUserdetail user in users)
             {
+                array2.Add(user.userid);
                 string deptname = "";
                 string fullpath = "";
                 DataRow[] rows = ddDeptDs.Tables[0].Select("deptid=" + user.dept_id_list[0]);

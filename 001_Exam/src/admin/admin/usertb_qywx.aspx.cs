@@ -108,6 +108,7 @@ namespace admin.admin
             con.Open();
             foreach (QywxUserdetail user in users)
             {
+                array2.Add(user.userid);
                 string deptname = "";
                 string fullpath = "";
                 DataRow[] rows = ddDeptDs.Tables[0].Select("deptid=" + user.main_department);
