@@ -69,7 +69,13 @@ namespace AuthTest
             try { test(); }
             finally
             {
-                foreach (var kv in saved) if (!File.ReadAllBytes(kv.Key).SequenceEqual(kv.Value)) File.WriteAllBytes(kv.Key, kv.Value);
+                // The site restarts when web.config changes, and a restarted site has forgotten the sign-ins: wait for that.
+                using var signedIn = new Browser();
+                NewSignIn(signedIn, "student1", NewPwd);
+                bool config = false;
+                foreach (var kv in saved)
+                    if (!File.ReadAllBytes(kv.Key).SequenceEqual(kv.Value)) { File.WriteAllBytes(kv.Key, kv.Value); config |= kv.Key.EndsWith("web.config"); }
+                for (int i = 0; config && i < 60 && signedIn.Get("/Exam/Exam/default.aspx").Text.Contains("欢迎，student1"); i++) Thread.Sleep(500);
                 Run(Qywx + "?from=exe");
             }
         }
