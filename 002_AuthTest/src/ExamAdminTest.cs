@@ -41,7 +41,9 @@ namespace AuthTest
             StringAssert.Contains(page.Html, "class=\"copyright\"");
 
             using var anon = new Browser();
-            Assert.AreEqual("/Exam/login.aspx", anon.Get("/Exam/Admin/Default.aspx").Url.AbsolutePath);
+            var signIn = anon.Get("/Exam/Admin/Default.aspx");
+            Assert.AreEqual("/Exam/login.aspx", signIn.Url.AbsolutePath);
+            Assert.AreEqual(HttpStatusCode.OK, signIn.Status);
         }
 
         // A page once the site answers it again (writing web.config restarts the application).
