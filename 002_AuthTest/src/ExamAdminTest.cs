@@ -72,6 +72,9 @@ namespace AuthTest
                 StringAssert.Contains(Settled(b, "/Exam/tech/Pop_question.aspx?activeid=1", p => p.Html.Contains("竞赛题")).SelectOptions("ddl_source").Last().Text, "竞赛题");
                 string on = "value=\"" + other + "\" checked=\"checked\"";
                 StringAssert.Contains(Settled(b, "/Exam/Admin/Exam_Setting.2.aspx", p => p.Html.Contains(on)).Html, on);
+                // The switch decides the objective score: a right subset of a multiple choice earns half (1) or nothing (0).
+                using (var s = Staff("student2"))
+                    Assert.AreEqual(other == "0" ? "2" : "4", NewExamTest.Score(s, NewExamTest.TakePaper(s, 1, (1, "b"), (2, "a"), (3, "B"))));
             }
             finally
             {

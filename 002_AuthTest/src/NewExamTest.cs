@@ -74,7 +74,7 @@ namespace AuthTest
             StringAssert.Matches(view.Text, new Regex(@"得分：\s*8\s*/ 总分：\s*10"));
         }
 
-        static string Score(Browser b, string id) => Regex.Match(b.Get("/Exam/Exam/auto_score.aspx?id=" + id).Text, @"客观题得分：\s*(\S+)").Groups[1].Value;
+        internal static string Score(Browser b, string id) => Regex.Match(b.Get("/Exam/Exam/auto_score.aspx?id=" + id).Text, @"客观题得分：\s*(\S+)").Groups[1].Value;
 
         [TestMethod]
         public void ObjectiveScoring()
