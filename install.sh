@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
-# Installs what the program needs to build and run: Mono, its FastCGI server, nginx and slapd (idempotent).
+# Installs what the program needs to build and run: Mono, its FastCGI server, nginx, slapd and an SMTP server (idempotent).
 set -euo pipefail
 need=()
-for p in mono-complete mono-fastcgi-server4 nginx-light slapd ldap-utils; do
+for p in mono-complete mono-fastcgi-server4 nginx-light slapd ldap-utils python3-aiosmtpd; do
   dpkg -s "$p" >/dev/null 2>&1 || need+=("$p")
 done
 if [ ${#need[@]} -gt 0 ]; then

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the stand-in SQL Server, fastcgi-mono-server4 and nginx; the site is at http://127.0.0.1:8080/.
-# Also the WeChat Work/DingTalk stand-in (stubs/OrgApi, port 9100) and slapd (ldap/, port 10389).
+# Also the WeChat Work/DingTalk stand-in (stubs/OrgApi, port 9100), slapd (ldap/, port 10389) and an SMTP server (aiosmtpd, port 2525).
 # Ctrl-C or `./start.sh stop` stops them all by their process ids. `./start.sh --background` returns once up.
 # RUN_DIR (pids, logs) and DATA_DIR (the databases) may be set; both default to .run/ here.
 set -euo pipefail
@@ -14,7 +14,7 @@ SQLSERVER=stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll
 ORGAPI=stubs/OrgApi/bin/Debug/net10.0/OrgApi.dll
 
 stop() {
-  for p in nginx fastcgi sqlserver orgapi slapd; do
+  for p in nginx fastcgi sqlserver orgapi slapd smtp; do
     if [ -f "$RUN/$p.pid" ]; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; rm -f "$RUN/$p.pid"; fi
   done
 }
@@ -45,6 +45,11 @@ slapadd -f "$RUN/ldap/slapd.conf" -l ldap/directory.ldif >"$RUN/slapd.log" 2>&1
 nohup slapd -d 0 -f "$RUN/ldap/slapd.conf" -h ldap://127.0.0.1:10389/ >>"$RUN/slapd.log" 2>&1 &
 echo $! > "$RUN/slapd.pid"
 wait_port 10389 slapd
+
+# The mail the site sends (web.config: 127.0.0.1:2525) lands as files in $RUN/mail/new (Maildir).
+nohup /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$RUN/mail" >"$RUN/smtp.log" 2>&1 &
+echo $! > "$RUN/smtp.pid"
+wait_port 2525 "the SMTP server"
 
 MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$ROOT/001_Exam/src/",/WelroVex:"$ROOT/003_WelroVex/example/",/Ixrivan:"$ROOT/001_Exam/IxrivanExample/" \
   /socket=tcp:127.0.0.1:$FCGI /logfile="$RUN/fastcgi.log" /printlog=false >"$RUN/fastcgi.out" 2>&1 &

@@ -7,6 +7,9 @@ namespace AuthTest
 
         public static readonly string RepoRoot = FindRoot();
 
+        /// <summary>Where the SMTP server that start.sh runs keeps each mail it receives (one file each, Maildir).</summary>
+        public static readonly string MailDir = Path.Combine(Environment.GetEnvironmentVariable("RUN_DIR") ?? Path.Combine(RepoRoot, ".run"), "mail", "new");
+
         static string FindRoot()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);

@@ -1,3 +1,4 @@
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace AuthTest
@@ -37,6 +38,90 @@ namespace AuthTest
 
             b.PostBack(page, new Dictionary<string, string> { ["hf_ids"] = id + ",x", [Browser.Name(page, "btn_del")] = "删除" });
             Assert.IsFalse(b.Get("/admin/admin/UserDept.aspx").Html.Contains(name));
+        }
+    
+        /// <summary>The headers and the decoded (base64) body of the mails the SMTP server received for the address.</summary>
+        static string MailTo(string to)
+        {
+            var all = new StringBuilder();
+            for (int i = 0; i < 50 && all.Length == 0; i++, Thread.Sleep(200))
+                if (Directory.Exists(TestEnv.MailDir))
+                    foreach (var raw in Directory.GetFiles(TestEnv.MailDir).Select(File.ReadAllText).Where(r => r.Contains("To: " + to)))
+                    {
+                        int body = raw.IndexOf("\n\n");
+                        all.Append(raw, 0, body).Append(Encoding.UTF8.GetString(Convert.FromBase64String(raw.Substring(body).Replace("\n", "").Replace("\r", ""))));
+                    }
+            return all.ToString();
+        }
+
+        /// <summary>The users list filtered by user name (and department).</summary>
+        static WebPage Find(Browser b, string user, string dept = "")
+        {
+            var page = b.Get("/ServiceDesk/Admin/UserLists.aspx");
+            return b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "txt_username")] = user, [Browser.Name(page, "ddl_dept")] = dept }, Link(page, "lb_search"));
+        }
+
+        [TestMethod]
+        public void UserAddedWithMailEditedDeleted()
+        {
+            using var b = Manager();
+            string user = ExamSite.Unique("u"), mail = user + "@example.com";
+            var page = b.Get("/admin/admin/UserEditUser.aspx");
+            string N(string id) => Browser.Name(page, id);
+            b.PostBack(page, new Dictionary<string, string> { [N("username")] = user, [N("password")] = "pw1234", [N("email")] = mail, [N("displayname")] = "赵六",
+                [N("department")] = "财务处", [N("sex")] = "女", [N("cb_notice")] = "on", [N("add")] = "添加" });
+            string text = MailTo(mail);
+            StringAssert.Contains(text, "用户名为 " + user);
+            StringAssert.Contains(text, "pw1234");
+
+            page = Find(b, user);
+            string uid = RowId(page, user);
+            StringAssert.Contains(ExamSite.Row(page, user), "赵六");
+            Assert.IsFalse(Find(b, user, "教务处").Html.Contains(">" + user + "</a>"), "the department filter leaves out users of other departments");
+
+            page = b.Get("/admin/admin/UserEditUser.aspx?id=" + uid);
+            Assert.AreEqual("赵六", page.InputValue(Browser.Name(page, "displayname")));
+            b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "displayname")] = "赵七", [Browser.Name(page, "update")] = "保存" });
+            StringAssert.Contains(ExamSite.Row(Find(b, user), user), "赵七");
+            using (var u = new Browser())
+                Assert.AreNotEqual(ExamSite.NewLogon, ExamSite.NewSignIn(u, user, "pw1234").Url.AbsolutePath, "an empty password on edit keeps the old one");
+
+            page = b.Get("/admin/admin/UserEditUser.aspx?id=" + uid);
+            b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "del")] = "删除" });
+            Assert.IsFalse(Find(b, user).Html.Contains(">" + user + "</a>"));
+        }
+    
+        [TestMethod]
+        public void ServiceDeskUsersRolesDepartmentsUpload()
+        {
+            using (var s = new Browser())
+            {
+                Assert.AreEqual(ExamSite.NewLogon, s.Get("/ServiceDesk/Admin/UserLists.aspx").Url.AbsolutePath);
+                ExamSite.NewSignIn(s, "student1", ExamSite.NewPwd);
+                Assert.AreEqual("/ServiceDesk/deny.aspx", s.Get("/ServiceDesk/Admin/UserLists.aspx").Url.AbsolutePath);
+            }
+            using var b = Manager();
+            string user = ExamSite.Unique("sd");
+            var page = b.Get("/ServiceDesk/Admin/UserEditUser.aspx");
+            b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "username")] = user, [Browser.Name(page, "password")] = "123456", [Browser.Name(page, "add")] = "添加" });
+            page = Find(b, user);
+            b.PostBack(page, new Dictionary<string, string> { ["hf_ids"] = RowId(page, user), [Browser.Name(page, "btn_del")] = "删除" });
+            Assert.IsFalse(Find(b, user).Html.Contains(">" + user + "</a>"));
+
+            foreach (var (url, box) in new[] { ("/ServiceDesk/Admin/UserRoles.aspx", "txt_roletype"), ("/ServiceDesk/Admin/UserDept.aspx", "txt_orderid") })
+            {
+                string name = ExamSite.Unique("r");
+                page = b.Get(url);
+                b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "txt_catname")] = name, [Browser.Name(page, box)] = "1", [Browser.Name(page, "btn_save")] = "添加" });
+                page = b.Get(url);
+                b.PostBack(page, new Dictionary<string, string> { ["hf_ids"] = RowId(page, name), [Browser.Name(page, "btn_del")] = "删除" });
+                Assert.IsFalse(b.Get(url).Html.Contains(name));
+            }
+
+            var upload = b.PostBackFiles(new WebPage { Url = new Uri(TestEnv.SiteUrl + "/ServiceDesk/Api/Upload.aspx"), Html = "" },
+                new Dictionary<string, string>(), ("file", "a.txt", Encoding.UTF8.GetBytes("hello upload")));
+            string path = Regex.Match(upload.Html, @"^\{""name"":""([^""]+)""\}$").Groups[1].Value;
+            Assert.AreEqual("hello upload", b.Get(path).Html);
         }
     }
 }
