@@ -123,5 +123,29 @@ namespace AuthTest
             string path = Regex.Match(upload.Html, @"^\{""name"":""([^""]+)""\}$").Groups[1].Value;
             Assert.AreEqual("hello upload", b.Get(path).Html);
         }
+    
+        [TestMethod]
+        public void PasswordResetByCodeThenLogout()
+        {
+            const string reset = "/Worklog/chagepwd.aspx?uid=4&code=";
+            using (var t = new Browser())
+            {
+                var page = t.Get(reset + "1111");
+                for (int i = 0; i < 8; i++) page = t.PostBack(page, new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
+                StringAssert.Contains(page.Html, "你多次修改失败");
+            }
+            using var b = new Browser();
+            var p = b.PostBack(b.Get(reset + "1111"), new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
+            StringAssert.Contains(p.Html, "修改失败，验证码已经过期");
+            p = b.PostBack(b.Get(reset + "2468"), new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
+            StringAssert.Contains(p.Html, "修改成功");
+            Assert.AreEqual(ExamSite.NewLogon, new Uri(p.Url, "login.aspx").AbsolutePath);
+            p = b.PostBack(b.Get(reset + "2468"), new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
+            StringAssert.Contains(p.Html, "修改失败", "a code serves once");
+
+            Assert.AreEqual("/Exam/Exam/default.aspx", ExamSite.NewSignIn(b, "student2", "123456").Url.AbsolutePath);
+            StringAssert.Contains(b.Get("/Book/Logout.aspx").Text, "您已退出");
+            Assert.AreEqual(ExamSite.NewLogon, b.Get("/ServiceDesk/Admin/UserLists.aspx").Url.AbsolutePath);
+        }
     }
 }

@@ -326,3 +326,5 @@ INSERT INTO survery_answer (activeid, uid, staffcode, username, truename, dept, 
 CREATE TABLE qywx_dept (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, deptid int NOT NULL, deptname nvarchar(200) NULL, parentid int NULL, orderid int NULL, fullpath nvarchar(500) NULL);
 CREATE TABLE qywx_users (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, username nvarchar(50) NOT NULL, displayname nvarchar(100) NULL, title nvarchar(100) NULL, deptid nvarchar(50) NULL, mobile nvarchar(50) NULL, email nvarchar(100) NULL, tel nvarchar(50) NULL);
 CREATE TABLE dd_dept (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, deptid int NOT NULL, deptname nvarchar(200) NULL, parentid int NULL, orderid int NULL, fullpath nvarchar(500) NULL);
+-- A reset code for student2 (the mail that would carry it is sent by no page here).
+INSERT INTO users_getpwd (uid, display) VALUES (4, 2468);
