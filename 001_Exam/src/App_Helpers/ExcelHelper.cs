@@ -29,7 +29,9 @@ public class ExcelHelper
                 else cell.SetCellValue(v.ToString());
             }
         }
-        using (FileStream fs = File.Create(HttpContext.Current.Server.MapPath(path)))
+        string file = HttpContext.Current.Server.MapPath(path);
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        using (FileStream fs = File.Create(file))
             book.Write(fs);
     }
 

@@ -24,7 +24,7 @@ namespace Admin.Admin
             {
                 case "users":
                     title = "导出系统用户列表";
-                    sql = " select UID, UserName 用户名, displayName as 显示名, StaffCode as 员工号, Tel as 电话, fax 传真, email 邮件, Mobile as 私人手机, Title as 职务, Department 部门, sex as 性别, Company as 公司组织, intro as 自我简介  from  users_users  order by uid asc ";
+                    sql = " select UID, UserName 用户名, displayName as 显示名, StaffCode as 员工号, Tel as 电话, fax 传真, email 邮件, Mobile as 私人手机, Title as 职务, Department 部门, sex as 性别, Company as 公司组织, intro as 自我简介, '' as 密码  from  users_users  order by uid asc ";
                     break;
 
             }

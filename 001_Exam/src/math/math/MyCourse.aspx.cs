@@ -89,7 +89,7 @@ namespace math.math
 
             string coursename = ((TextBox)item.Controls[1]).Text;
 
-            string id = e.Keys[0].ToString();
+            string id = lv_lists.DataKeys[e.ItemIndex].Value.ToString();
             SqlParameter[] paras = { new SqlParameter("@coursename", coursename) };
             string SQL = " update course_lists  set coursename=@coursename where id="+id;
 
@@ -106,7 +106,7 @@ namespace math.math
         protected void lv_lists_ItemDeleting(object sender, ListViewDeleteEventArgs e)
         {
           
-            string id = e.Keys[0].ToString();
+            string id = lv_lists.DataKeys[e.ItemIndex].Value.ToString();
             string SQL = " delete from course_lists  where id=" + id;
 
             DBHelper.Instance.ExeNonquery(SQL);

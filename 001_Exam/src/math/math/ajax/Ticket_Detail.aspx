@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="math.math.ajax.Ticket_Detail" %>

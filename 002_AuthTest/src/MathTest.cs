@@ -1,0 +1,101 @@
+using System.Text.Json;
+using System.Text.RegularExpressions;
+
+namespace AuthTest
+{
+    /// <summary>The math question bank and papers (math/), and the survey-style exam of helpdesk/helpdesk/Pages.</summary>
+    [TestClass]
+    public class MathTest
+    {
+        static Browser Teacher()
+        {
+            var b = new Browser();
+            ExamSite.NewSignIn(b, "teacher", ExamSite.NewPwd);
+            return b;
+        }
+
+        static JsonElement[] Json(Browser b, string url) => JsonDocument.Parse(b.Get(url).Html).RootElement.EnumerateArray().ToArray();
+
+        /// <summary>The postback target of the link button (by id) in the row that shows the text.</summary>
+        static string RowLink(WebPage p, string text, string id) =>
+            Regex.Match(ExamSite.Row(p, text), @"__doPostBack\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+
+        [TestMethod]
+        public void CoursesAddEditDelete()
+        {
+            using var b = Teacher();
+            const string url = "/math/math/MyCourse.aspx";
+            string name = ExamSite.Unique("课程");
+            var page = b.Get(url);
+            b.PostBack(page, new Dictionary<string, string> { ["txt_catname"] = name, ["btn_save"] = "添加" });
+            page = b.Get(url);
+            page = b.PostBack(page, null, RowLink(page, name, "lb_edit"));
+            string box = Regex.Match(page.Html, @"name=""([^""]*txt_coursename)""").Groups[1].Value;
+            b.PostBack(page, new Dictionary<string, string> { [box] = name + "改" }, Regex.Match(page.Html, @"__doPostBack\(&#39;([^&]*lb_update)&#39;").Groups[1].Value);
+            page = b.Get(url);
+            ExamSite.Row(page, name + "改");
+            b.PostBack(page, null, RowLink(page, name + "改", "lb_del"));
+            Assert.IsFalse(b.Get(url).Html.Contains(name));
+        }
+
+        [TestMethod]
+        public void QuestionListFiltersPagingTreeAndDetail()
+        {
+            using var b = Teacher();
+            var all = Json(b, "/math/math/main_data.aspx?pageIndex=1");
+            Assert.AreEqual(b.Get("/math/math/main_data.aspx?t=count&pageIndex=1").Html, all.Length.ToString(), "fewer than a page of questions");
+            Assert.AreEqual(1, all[0].GetProperty("Indexs").GetInt64());
+            Assert.AreEqual(0, Json(b, "/math/math/main_data.aspx?pageIndex=2").Length, "past the last page");
+            var single = Json(b, "/math/math/main_data.aspx?pageIndex=1&qtype=" + Uri.EscapeDataString("单选题"));
+            Assert.IsTrue(single.Length > 0 && single.All(r => r.GetProperty("typesname").GetString() == "单选题"));
+
+            StringAssert.Contains(b.Get("/math/math/nav_lay.aspx?types=" + Uri.EscapeDataString("数学")).Html, "\"title\":\"方程\"");
+            Assert.AreEqual("1", b.Get("/math/math/main_data.aspx?t=count&pageIndex=1&path=1").Html, "the questions under 代数 and its children");
+            var under = Json(b, "/math/math/main_data.aspx?pageIndex=1&path=1");
+            Assert.AreEqual(1, under.Single().GetProperty("id").GetInt32());
+
+            Assert.AreEqual(2, Json(b, "/math/math/ajax/Ticket_Detail.aspx?ids=(1,2)").Length);
+            Assert.AreEqual("[]", b.Get("/math/math/ajax/Ticket_Detail.aspx?ids=1;drop").Html);
+
+            int clicks = Json(b, "/math/math/main_data.aspx?pageIndex=1&key=1")[0].GetProperty("click").GetInt32();
+            var detail = b.Get("/math/math/detail.aspx?id=1");
+            StringAssert.Contains(detail.Html, "1+1=?");
+            StringAssert.Contains(detail.Html, "B. 2");
+            Assert.AreEqual(clicks + 1, Json(b, "/math/math/main_data.aspx?pageIndex=1&key=1")[0].GetProperty("click").GetInt32());
+        }
+
+        [TestMethod]
+        public void PapersCopyPublishShuffleDelete()
+        {
+            using var b = Teacher();
+            const string url = "/math/math/paper_lists.aspx";
+            int last = int.Parse(Regex.Match(b.Get(url).Html, @"<tr><td>(\d+)</td>").Groups[1].Value);
+            b.Get(url + "?t=fz&activeid=1");
+            string copy = Regex.Match(b.Get(url).Html, @"<tr><td>(\d+)</td><td>数学测验</td><td>teacher</td>").Groups[1].Value;
+            Assert.IsTrue(int.Parse(copy) > last);
+            StringAssert.Matches(b.Get("/Exam/Exam/score_list.aspx?activeid=" + copy).Text, new Regex(@"试卷总分：\s*10\s"), "the copy has the questions");
+
+            b.Get(url + "?t=setispublish&ispublish=0&id=" + copy);
+            b.Get(url + "?t=daluan&isdaluan=1&id=" + copy);
+            string row = ExamSite.Row(b.Get(url), "<td>" + copy + "</td>");
+            StringAssert.Contains(row, "请启用");
+            StringAssert.Contains(row, ">是<");
+            b.Get(url + "?t=del&activeid=" + copy);
+            Assert.IsFalse(b.Get(url).Html.Contains("<td>" + copy + "</td>"));
+        }
+
+        [TestMethod]
+        public void SurveyAnswersStoredThenScorePage()
+        {
+            using var b = new Browser();
+            ExamSite.NewSignIn(b, "student2", ExamSite.NewPwd);
+            const string url = "/helpdesk/helpdesk/Pages.aspx?activeid=2";
+            var page = b.Get(url);
+            Assert.IsTrue(page.Html.Contains("name=\"Button1\"") && !page.Html.Contains("disabled=\"disabled\""));
+            page = b.PostBack(page, new Dictionary<string, string> { ["Button1"] = "交卷" });
+            StringAssert.Contains(page.Url.AbsolutePath, "/helpdesk/helpdesk/auto_setscore.aspx");
+            StringAssert.Contains(page.Html, "交卷成功");
+            StringAssert.Contains(b.Get(url).Html, "您已经参加过考试", "the stored answer counts against the one attempt");
+        }
+    }
+}
