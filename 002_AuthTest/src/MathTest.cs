@@ -49,9 +49,11 @@ namespace AuthTest
             var single = Json(b, "/math/math/main_data.aspx?pageIndex=1&qtype=" + Uri.EscapeDataString("单选题"));
             Assert.IsTrue(single.Length > 0 && single.All(r => r.GetProperty("typesname").GetString() == "单选题"));
 
-            StringAssert.Contains(b.Get("/math/math/nav_lay.aspx?types=" + Uri.EscapeDataString("数学")).Html, "\"title\":\"方程\"");
-            Assert.AreEqual("1", b.Get("/math/math/main_data.aspx?t=count&pageIndex=1&path=1").Html, "the questions under 代数 and its children");
-            var under = Json(b, "/math/math/main_data.aspx?pageIndex=1&path=1");
+            var tree = Json(b, "/math/math/nav_lay.aspx?types=" + Uri.EscapeDataString("数学"));
+            Assert.IsTrue(tree.Any(c => c.GetProperty("title").GetString() == "一次函数"));
+            int top = tree.Single(c => c.GetProperty("title").GetString() == "函数").GetProperty("id").GetInt32();
+            Assert.AreEqual("1", b.Get("/math/math/main_data.aspx?t=count&pageIndex=1&path=" + top).Html, "the questions under 函数 and its children");
+            var under = Json(b, "/math/math/main_data.aspx?pageIndex=1&path=" + top);
             Assert.AreEqual(1, under.Single().GetProperty("id").GetInt32());
 
             Assert.AreEqual(2, Json(b, "/math/math/ajax/Ticket_Detail.aspx?ids=(1,2)").Length);

@@ -328,7 +328,8 @@ CREATE TABLE qywx_users (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, username nva
 CREATE TABLE dd_dept (id int IDENTITY(1,1) NOT NULL PRIMARY KEY, deptid int NOT NULL, deptname nvarchar(200) NULL, parentid int NULL, orderid int NULL, fullpath nvarchar(500) NULL);
 -- A reset code for student2 (the mail that would carry it is sent by no page here).
 INSERT INTO users_getpwd (uid, display) VALUES (4, 2468);
--- A small category tree of the question bank (types 数学): 代数 > 方程, with the first question under 方程.
-INSERT INTO category (catname, parentid, path, types) VALUES (N'代数', 0, '1,', N'数学');
-INSERT INTO category (catname, parentid, path, types) VALUES (N'方程', 1, '1,2,', N'数学');
-INSERT INTO math_question_cat (mathid, catid) VALUES (1, 2);
+-- A small category tree of the question bank (types 数学, ids 3 and 4 after the two above): 函数 > 一次函数, with the
+-- first question under 一次函数.
+INSERT INTO category (catname, parentid, path, types) VALUES (N'函数', 0, '3,', N'数学');
+INSERT INTO category (catname, parentid, path, types) VALUES (N'一次函数', 3, '3,4,', N'数学');
+INSERT INTO math_question_cat (mathid, catid) VALUES (1, 4);
