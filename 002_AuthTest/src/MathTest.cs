@@ -87,6 +87,19 @@ namespace AuthTest
         }
 
         [TestMethod]
+        public void CourseQuestionCopyAndDelete()
+        {
+            using var b = Teacher();
+            string subject = ExamSite.Unique("题目");
+            string id = b.Get("/Exam/tech/ajax/_new.aspx?t=blank&types=TextBox&typesname=" + Uri.EscapeDataString("填空题") + "&subject=" + subject + "&answer=9&points=2&coursename=" + Uri.EscapeDataString("数学")).Html.Trim();
+            int n = (int)decimal.Parse(id);
+            b.Get("/math/Api/Del.aspx?t=copy&id=" + n);
+            StringAssert.Contains(b.Get("/Exam/Admin/ajax/quest_edit_data.aspx?id=" + (n + 1)).Html, subject, "the copy");
+            b.Get("/math/Api/Del.aspx?t=del&id=" + n);
+            Assert.IsFalse(b.Get("/Exam/Admin/ajax/quest_edit_data.aspx?id=" + n).Html.Contains(subject));
+        }
+
+        [TestMethod]
         public void SurveyAnswersStoredThenScorePage()
         {
             using var b = new Browser();
