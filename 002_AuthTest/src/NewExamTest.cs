@@ -111,7 +111,7 @@ namespace AuthTest
             StringAssert.Contains(ExamSite.Row(page, "setScore(" + x + ","), "张三");
 
             // A subjective score by hand (score_list and ajax/piyue), then the rest marked by their objective score.
-            Assert.AreEqual("优", t.Get("/Exam/Exam/score_list.aspx?t=setscore&id=" + x + "&totalscore=10&score1=8&score2=1").Html);
+            t.Get("/Exam/Exam/score_list.aspx?t=setscore&id=" + x + "&totalscore=10&score1=8&score2=1"); // its answer: see MarkingAndReports
             Assert.AreEqual("差", t.Get("/Exam/Exam/ajax/piyue.aspx?id=" + y + "&totalscore=10&score1=2&score2=3").Html);
             string z = TakePaper(s, 1, (1, "B"), (2, "AC"));
             t.Get("/Exam/Exam/score_list.aspx?t=autoscore&id=1&totalscore=10");
