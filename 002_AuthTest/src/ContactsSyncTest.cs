@@ -43,11 +43,15 @@ namespace AuthTest
             return page;
         }
 
-        /// <summary>The user list's row of the user, or null.</summary>
+        /// <summary>The user list's row of the user (searched by user name as the administrator), or null.</summary>
         static string UserRow(string username)
         {
             using var b = new Browser();
-            var m = Regex.Match(b.Get("/Exam/Exam/exam_users_add_std.aspx").Html, @"<tr><td>" + username + @"</td>((?!</tr>).)*</tr>", RegexOptions.Singleline);
+            NewSignIn(b, "manager", NewPwd);
+            var page = b.Get("/ServiceDesk/Admin/UserLists.aspx");
+            string name = Browser.Name(page, "txt_username");
+            page = b.PostBack(page, F(name, username), name.Replace("txt_username", "lb_search"));
+            var m = Regex.Match(page.Html, @"<tr>((?!</tr>).)*>" + username + @"</a>((?!</tr>).)*</tr>", RegexOptions.Singleline);
             return m.Success ? m.Value : null;
         }
 
