@@ -70,5 +70,20 @@ namespace AuthTest
             list = b.PostBack(list, new Dictionary<string, string> { [Browser.Name(list, "txt_username")] = c }, "ctl00$ContentPlaceHolder1$lb_search");
             StringAssert.Contains(ExamSite.Row(list, c), "丙改");
         }
+
+        [TestMethod]
+        public void CandidatesImportedFromExcel()
+        {
+            using var b = new Browser();
+            ExamSite.NewSignIn(b, "manager", ExamSite.NewPwd);
+            string name = ExamSite.Unique("考生"), code = ExamSite.Unique("K");
+            var book = new XSSFWorkbook(); var sheet = book.CreateSheet();
+            string[] head = { "姓名", "员工号", "部门", "密码" }, row = { name, code, "二班", "pw5" };
+            for (int i = 0; i < 4; i++) { (sheet.GetRow(0) ?? sheet.CreateRow(0)).CreateCell(i).SetCellValue(head[i]); (sheet.GetRow(1) ?? sheet.CreateRow(1)).CreateCell(i).SetCellValue(row[i]); }
+            var page = b.Get("/Vote/Admin/Vote_Users_Imports.aspx");
+            page = b.PostBackFiles(page, new Dictionary<string, string> { ["Button1"] = "导入" }, ("fudExcel", "c.xlsx", Bytes(book)));
+            StringAssert.Contains(page.Html, "导入成功");
+            StringAssert.Contains(ExamSite.Row(b.Get("/Exam/tech/exam_users.aspx"), name, code), "二班");
+        }
     }
 }

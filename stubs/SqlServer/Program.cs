@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 
 static class Program
 {
@@ -37,7 +38,7 @@ class Session
 {
     static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // Latin1_General CI_AS
     readonly TcpClient tcp; readonly int spid; Stream ns; int size = 4096, nextSize; long tranId;
-    readonly MemoryStream o = new(); readonly BinaryWriter w; Db db;
+    readonly MemoryStream o = new(); readonly BinaryWriter w; Db db; string bulkTable;
 
     public Session(TcpClient t, int id) { tcp = t; spid = id; w = new BinaryWriter(o); }
 
@@ -61,7 +62,8 @@ class Session
                 {
                     case 0x12: Prelogin(); break;
                     case 0x10: Login(p); break;
-                    case 0x01: int h = BitConverter.ToInt32(p, 0); Results(db.Run(Encoding.Unicode.GetString(p, h, p.Length - h), null), false); break;
+                    case 0x01: int h = BitConverter.ToInt32(p, 0); Batch(Encoding.Unicode.GetString(p, h, p.Length - h)); break;
+                    case 0x07: Bulk(p); break;
                     case 0x03: Rpc(p); break;
                     case 0x0E: Tm(p); break;
                     case 0x06: db?.Cancelled(false); Done(0xFD, 0x20, 0, 0); break;
@@ -184,6 +186,56 @@ class Session
             B(0x79); w.Write(err ? -6 : 0);
             Done(0xFE, (pos < p.Length ? 1 : 0) | (err ? 2 : 0), 0, 0);
         }
+    }
+
+    void Batch(string sql)
+    {
+        // SqlBulkCopy asks for the table's columns and their collations, then sends "insert bulk <table> (...)" and the rows (Bulk).
+        var m = Regex.Match(sql, @"SET FMTONLY ON select \* from (\S+) SET FMTONLY OFF exec \S*sp_tablecollations", RegexOptions.IgnoreCase);
+        if (m.Success)
+        {
+            var rs = db.Run($"select @@trancount; select * from {m.Groups[1].Value} where 1 = 0", null);
+            if (rs.Count == 2 && rs[1].Cols is TCol[] cols)
+                rs.Add(new Res { Cols = new[] { new TCol { Name = "colid", Kind = "int" }, new TCol { Name = "name", Kind = "nvarchar" },
+                    new TCol { Name = "tds_collation", Kind = "varbinary" }, new TCol { Name = "collation_name", Kind = "nvarchar" } },
+                    Rows = cols.Select((c, i) => new object[] { (long)i + 1, c.Name, Collation, "Latin1_General_CI_AS" }).ToList() });
+            Results(rs, false); return;
+        }
+        m = Regex.Match(sql, @"^\s*insert\s+bulk\s+(\S+)", RegexOptions.IgnoreCase);
+        if (m.Success) { bulkTable = m.Groups[1].Value; Done(0xFD, 0, 0, 0); return; }
+        Results(db.Run(sql, null), false);
+    }
+
+    // A bulk load packet: COLMETADATA, ROW tokens, DONE. Each row goes into the table of the last "insert bulk" as an INSERT.
+    void Bulk(byte[] p)
+    {
+        var infos = new List<byte[]>(); string sql = null; long n = 0; Res err = null;
+        for (int pos = 0; pos < p.Length && err == null && p[pos] != 0xFD;)
+        {
+            if (p[pos++] == 0x81)
+            {
+                var names = new List<string>(); int count = p[pos] | p[pos + 1] << 8; pos += 2;
+                for (int i = 0; i < count; i++)
+                {
+                    pos += 6; // user type, flags
+                    int l = p[pos] switch { 0x6A or 0x6C => 4, 0xE7 or 0xEF or 0xA7 or 0xAF => 8, 0xA5 or 0xAD => 3, 0x26 or 0x68 or 0x6D or 0x6E or 0x6F or 0x24 or 0x29 or 0x2A or 0x2B => 2, _ => 1 };
+                    infos.Add(p.AsSpan(pos, l).ToArray()); pos += l;
+                    names.Add(Encoding.Unicode.GetString(p, pos + 1, p[pos] * 2)); pos += 1 + p[pos] * 2;
+                }
+                sql = $"insert into {bulkTable} ({string.Join(", ", names.Select(x => "[" + x + "]"))}) values ({string.Join(", ", names.Select((x, i) => "@b" + i))})";
+                continue;
+            }
+            var ps = new Dictionary<string, Param>();
+            for (int i = 0; i < infos.Count; i++)
+            {
+                // The row holds the data alone: the column's TYPE_INFO is laid over the bytes just read, so Value reads both.
+                int at = pos - infos[i].Length; infos[i].CopyTo(p, at);
+                ps["@b" + i] = Value(p, ref at); pos = at;
+            }
+            err = db.Run(sql, ps).FirstOrDefault(r => r.Err != null); n++;
+        }
+        if (err != null) Error(err.ErrNo, err.Err);
+        Done(0xFD, err != null ? 2 : 0x10, 0, err != null ? 0 : n);
     }
 
     // Reads one RPC parameter value (TYPE_INFO + data).
