@@ -39,6 +39,19 @@ namespace AuthTest
         }
 
         [TestMethod]
+        public void CoursesPage()
+        {
+            using var b = Teacher();
+            const string url = "/math/math/MyCourse.aspx";
+            string name = ExamSite.Unique("课程");
+            for (int i = 0; i < 10; i++) b.PostBack(b.Get(url), new Dictionary<string, string> { ["txt_catname"] = name + "-" + i, ["btn_save"] = "添加" });
+            var page = b.Get(url);
+            Assert.IsTrue(page.Html.Contains(name + "-0") && !page.Html.Contains("<td>数学</td>"), "the ten newest on the first page");
+            page = b.PostBack(page, null, Regex.Match(page.Html, @"__doPostBack\(&#39;([^&]+)&#39;,&#39;&#39;\)"">Next<").Groups[1].Value);
+            Assert.IsTrue(page.Html.Contains("<td>数学</td>") && !page.Html.Contains(name), "the oldest on the second page");
+        }
+
+        [TestMethod]
         public void QuestionListFiltersPagingTreeAndDetail()
         {
             using var b = Teacher();
