@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 
@@ -80,7 +81,7 @@ namespace AuthTest
         }
 
         [TestMethod]
-        public void PapersCopyPublishShuffleDelete()
+        public void PapersCopyPublishShuffleRemoveCandidateDelete()
         {
             using var b = Teacher();
             const string url = "/math/math/paper_lists.aspx";
@@ -95,12 +96,17 @@ namespace AuthTest
             string row = ExamSite.Row(b.Get(url), "<td>" + copy + "</td>");
             StringAssert.Contains(row, "请启用");
             StringAssert.Contains(row, ">是<");
+
+            foreach (int uid in new[] { 3, 4 }) b.Get("/Exam/Exam/ajax/addpaperuser.aspx?t=single&sid=" + copy + "&uid=" + uid);
+            b.Get(url + "?t=del_user&uid=4&sid=" + copy);
+            var candidates = b.Get("/Exam/Exam/exam_users_by_sid.aspx?sid=" + copy).Text;
+            Assert.IsTrue(candidates.Contains("张三") && !candidates.Contains("李四"), "the removed candidate alone is gone");
             b.Get(url + "?t=del&activeid=" + copy);
             Assert.IsFalse(b.Get(url).Html.Contains("<td>" + copy + "</td>"));
         }
 
         [TestMethod]
-        public void CourseQuestionCopyAndDelete()
+        public void CourseQuestionCopyAddToCourseRemoveAndDelete()
         {
             using var b = Teacher();
             string subject = ExamSite.Unique("题目");
@@ -108,6 +114,9 @@ namespace AuthTest
             int n = (int)decimal.Parse(id);
             b.Get("/math/Api/Del.aspx?t=copy&id=" + n);
             StringAssert.Contains(b.Get("/Exam/Admin/ajax/quest_edit_data.aspx?id=" + (n + 1)).Html, subject, "the copy");
+            Assert.AreEqual(HttpStatusCode.OK, b.Get("/math/Api/Del.aspx?t=addtocourse&cid=1&pid=" + n).Status);
+            Assert.AreEqual(HttpStatusCode.OK, b.Get("/math/Api/Del.aspx?t=remove&cid=1&id=" + n).Status);
+            Assert.AreNotEqual(HttpStatusCode.OK, b.Get("/math/Api/Del.aspx?t=addtocourse&pid=" + n).Status, "a course is needed");
             b.Get("/math/Api/Del.aspx?t=del&id=" + n);
             Assert.IsFalse(b.Get("/Exam/Admin/ajax/quest_edit_data.aspx?id=" + n).Html.Contains(subject));
         }
