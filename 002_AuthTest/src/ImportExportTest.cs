@@ -1,3 +1,4 @@
+using Microsoft.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 
@@ -69,6 +70,55 @@ namespace AuthTest
             var list = b.Get("/ServiceDesk/Admin/UserLists.aspx");
             list = b.PostBack(list, new Dictionary<string, string> { [Browser.Name(list, "txt_username")] = c }, "ctl00$ContentPlaceHolder1$lb_search");
             StringAssert.Contains(ExamSite.Row(list, c), "丙改");
+        }
+
+        /// <summary>Copies a SQLite database through the online backup, which the stand-in's open connections see at once.</summary>
+        static void CopyDb(string from, string to)
+        {
+            using var src = new SqliteConnection("Data Source=" + from + ";Pooling=False");
+            using var dst = new SqliteConnection("Data Source=" + to + ";Pooling=False");
+            src.Open(); src.BackupDatabase(dst);
+        }
+
+        /// <summary>Where the user lands after signing in (or at the page, if given).</summary>
+        static string SignedInAt(string user, string pwd, string url = null)
+        {
+            using var u = new Browser();
+            var page = ExamSite.NewSignIn(u, user, pwd);
+            return (url == null ? page : u.Get(url)).Url.AbsolutePath;
+        }
+
+        /// <summary>Replacing all users empties the users and the roles and gives them new uids, which the seeded data
+        /// and the other tests rest on: the test keeps the Portal database and puts it back.</summary>
+        [TestMethod]
+        public void UsersReplacedByImport()
+        {
+            string saved = Path.GetTempFileName(), import = "/admin/admin/UserImportData.aspx?types=users";
+            CopyDb(TestEnv.PortalDb, saved);
+            try
+            {
+                using var b = new Browser();
+                ExamSite.NewSignIn(b, "manager", ExamSite.NewPwd);
+                string user = ExamSite.Unique("xr");
+                var book = Export(b, "/admin/admin/UserExportData.aspx?types=users");
+                var h = Heads(book); var sheet = book.GetSheetAt(0);
+                var row = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).Single(r => r.GetCell(h["用户名"]).StringCellValue == "student2");
+                row.GetCell(h["用户名"]).SetCellValue(user);
+                row.CreateCell(h["密码"]).SetCellValue("pw9900");
+                StringAssert.Contains(Import(b, import, Bytes(book), true).Html, "系统将自动建立admin");
+
+                Assert.AreEqual(ExamSite.NewLogon, SignedInAt("student2", ExamSite.NewPwd), "a user left out of the sheet is gone");
+                Assert.AreNotEqual(ExamSite.NewLogon, SignedInAt(user, "pw9900"));
+                foreach (var seeded in new[] { "manager", "teacher", "student1" })
+                    Assert.AreNotEqual(ExamSite.NewLogon, SignedInAt(seeded, ExamSite.NewPwd), seeded + " keeps the default password");
+                Assert.AreEqual(ExamSite.NewLogon, SignedInAt("manager", ExamSite.NewPwd, import), "the roles are emptied");
+                Assert.AreEqual("/admin/admin/UserImportData.aspx", SignedInAt("admin", ExamSite.NewPwd, import), "admin is made an administrator");
+            }
+            finally
+            {
+                CopyDb(saved, TestEnv.PortalDb);
+                File.Delete(saved);
+            }
         }
 
         [TestMethod]
