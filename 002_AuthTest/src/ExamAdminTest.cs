@@ -47,7 +47,7 @@ namespace AuthTest
         }
 
         // A page once the site answers it again (writing web.config restarts the application).
-        static WebPage Settled(Browser b, string path, Func<WebPage, bool> done)
+        internal static WebPage Settled(Browser b, string path, Func<WebPage, bool> done)
         {
             for (int i = 0; ; i++)
             {

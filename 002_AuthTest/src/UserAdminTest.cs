@@ -125,6 +125,30 @@ namespace AuthTest
         }
     
         [TestMethod]
+        public void CompanyNameSetting()
+        {
+            using var b = Manager();
+            // Writes the name; the site restarts, which ends the session: sign in again until the copyright line shows it.
+            void Set(string name)
+            {
+                var page = b.Get("/ServiceDesk/Admin/Default.aspx");
+                b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "txt_companyname")] = name, [Browser.Name(page, "btn_companyname")] = "保存" });
+                bool restarted = false;
+                var list = ExamAdminTest.Settled(b, "/ServiceDesk/Admin/UserLists.aspx", p =>
+                {
+                    if (p.Url.AbsolutePath != ExamSite.NewLogon) return restarted && p.Html.Contains(name + "</div>");
+                    restarted = true;
+                    ExamSite.NewSignIn(b, "manager", ExamSite.NewPwd);
+                    return false;
+                });
+                StringAssert.Contains(list.Html, "&copy; " + DateTime.Today.Year + " " + name + "</div>");
+            }
+            string old = b.Get("/ServiceDesk/Admin/Default.aspx").InputValue("txt_companyname");
+            try { Set(ExamSite.Unique("公司")); }
+            finally { Set(old); }
+        }
+
+        [TestMethod]
         public void PasswordResetByCodeThenLogout()
         {
             const string reset = "/Worklog/chagepwd.aspx?uid=4&code=";
