@@ -1,4 +1,5 @@
 using System.Text;
+using Microsoft.Data.SqlClient;
 using System.Text.RegularExpressions;
 
 namespace AuthTest
@@ -146,6 +147,30 @@ namespace AuthTest
             string old = b.Get("/ServiceDesk/Admin/Default.aspx").InputValue("txt_companyname");
             try { Set(ExamSite.Unique("公司")); }
             finally { Set(old); }
+        }
+
+        [TestMethod]
+        public void RoleMembershipRemoved()
+        {
+            using var b = Manager();
+            string user = ExamSite.Unique("rr");
+            var page = b.Get("/ServiceDesk/Admin/UserEditUser.aspx");
+            b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "username")] = user, [Browser.Name(page, "password")] = "123456", [Browser.Name(page, "add")] = "添加" });
+            // No page adds a membership: the user is made a teacher in the database, at the connection string the site reads.
+            string config = File.ReadAllText(Path.Combine(TestEnv.RepoRoot, "001_Exam", "src", "web.config"));
+            using var con = new SqlConnection(Regex.Match(config, @"name=""connectionString"" connectionString=""([^""]+)""").Groups[1].Value + "Encrypt=false;");
+            con.Open();
+            using var cmd = new SqlCommand("insert into users_usersinroles (uid, rolename) values (@uid, 'teachers'); select scope_identity()", con);
+            cmd.Parameters.AddWithValue("@uid", int.Parse(RowId(Find(b, user), user)));
+            string id = Convert.ToString(cmd.ExecuteScalar());
+
+            using var u = new Browser();
+            ExamSite.NewSignIn(u, user, "123456");
+            Assert.AreEqual("/ServiceDesk/Admin/Default.aspx", u.Get("/ServiceDesk/Admin/Default.aspx").Url.AbsolutePath);
+            Assert.AreEqual(ExamSite.NewLogon, u.Get("/ServiceDesk/Admin/UserRemoveRole.aspx?id=" + id).Url.AbsolutePath, "only an administrator removes");
+            Assert.AreEqual("/ServiceDesk/Admin/Default.aspx", u.Get("/ServiceDesk/Admin/Default.aspx").Url.AbsolutePath);
+            b.Get("/ServiceDesk/Admin/UserRemoveRole.aspx?id=" + id);
+            Assert.AreEqual("/ServiceDesk/deny.aspx", u.Get("/ServiceDesk/Admin/Default.aspx").Url.AbsolutePath);
         }
 
         [TestMethod]
