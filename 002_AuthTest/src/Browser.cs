@@ -160,8 +160,18 @@ namespace AuthTest
 
         public WebPage Send(HttpRequestMessage req)
         {
-            var resp = http.Send(req);
-            return new WebPage { Url = resp.RequestMessage.RequestUri, Status = resp.StatusCode, Html = resp.Content.ReadAsStringAsync().Result };
+            for (int i = 0; ; i++)
+                try
+                {
+                    var resp = http.Send(req);
+                    return new WebPage { Url = resp.RequestMessage.RequestUri, Status = resp.StatusCode, Html = resp.Content.ReadAsStringAsync().Result };
+                }
+                catch (HttpRequestException) when (req.Method == HttpMethod.Get && i < 20)
+                {
+                    // A site restarting after a web.config write drops its connections: a GET is asked again.
+                    Thread.Sleep(1000);
+                    req = new HttpRequestMessage(HttpMethod.Get, req.RequestUri);
+                }
         }
 
         static Uri Resolve(Uri baseUrl, string path) => new Uri(baseUrl ?? new Uri(TestEnv.SiteUrl + "/"), path);
