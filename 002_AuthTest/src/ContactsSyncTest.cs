@@ -55,17 +55,6 @@ namespace AuthTest
             return m.Success ? m.Value : null;
         }
 
-        /// <summary>The page once it shows the text: a value saved to web.config shows once the site has restarted.</summary>
-        static WebPage GetWhenShown(Browser b, string path, string text)
-        {
-            for (int i = 0; ; i++)
-            {
-                var page = b.Get(path);
-                if (page.Html.Contains(text) || i == 30) return page;
-                Thread.Sleep(1000);
-            }
-        }
-
         /// <summary>Restores the repository's files that the settings pages write, whatever the test did.</summary>
         static void Restoring(Action test, params string[] files)
         {
@@ -190,7 +179,7 @@ namespace AuthTest
                 var page = b.Get(path);
                 Assert.IsFalse(page.Html.Contains("checked"), path);
                 StringAssert.Contains(b.PostBack(page, F(Browser.Name(page, "cb_wx_notice"), "on", Browser.Name(page, "btn_save"), "保存")).Html, "操作成功");
-                page = GetWhenShown(b, path, "checked");
+                page = ExamAdminTest.Settled(b, path, p => p.Html.Contains("checked"));
                 StringAssert.Contains(page.Html, "checked");
                 b.PostBack(page, F(Browser.Name(page, "txt_toUser"), "teacher", Browser.Name(page, "btn_test"), "发送测试通知"));
                 var msg = LastMessage();
@@ -211,7 +200,7 @@ namespace AuthTest
             var page = b.Get("/Car/admin/qywx_server_setting_2.aspx");
             Assert.AreEqual("msgtoken2", page.InputValue("txt_token"));
             Assert.AreEqual(System.Net.HttpStatusCode.OK, b.PostBack(page, F("cb_wx_notice", "on"), "cb_wx_notice").Status);
-            page = GetWhenShown(b, "/Car/admin/qywx_server_setting_2.aspx", "checked");
+            page = ExamAdminTest.Settled(b, "/Car/admin/qywx_server_setting_2.aspx", p => p.Html.Contains("checked"));
             StringAssert.Contains(page.Html, "checked");
             b.PostBack(page, F("txt_toUser", "manager", "btn_test", "发送测试通知"));
             var msg = LastMessage();

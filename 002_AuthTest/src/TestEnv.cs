@@ -7,11 +7,14 @@ namespace AuthTest
 
         public static readonly string RepoRoot = FindRoot();
 
+        /// <summary>start.sh's RUN_DIR (pids, logs, mail).</summary>
+        static readonly string RunDir = Environment.GetEnvironmentVariable("RUN_DIR") ?? Path.Combine(RepoRoot, ".run");
+
         /// <summary>Where the SMTP server that start.sh runs keeps each mail it receives (one file each, Maildir).</summary>
-        public static readonly string MailDir = Path.Combine(Environment.GetEnvironmentVariable("RUN_DIR") ?? Path.Combine(RepoRoot, ".run"), "mail", "new");
+        public static readonly string MailDir = Path.Combine(RunDir, "mail", "new");
 
         /// <summary>The stand-in SQL Server's file of the Portal catalog (one SQLite file a database, in start.sh's DATA_DIR).</summary>
-        public static readonly string PortalDb = Path.Combine(Environment.GetEnvironmentVariable("DATA_DIR") ?? Path.Combine(Environment.GetEnvironmentVariable("RUN_DIR") ?? Path.Combine(RepoRoot, ".run"), "data"), "Portal.db");
+        public static readonly string PortalDb = Path.Combine(Environment.GetEnvironmentVariable("DATA_DIR") ?? Path.Combine(RunDir, "data"), "Portal.db");
 
         static string FindRoot()
         {
