@@ -1,5 +1,5 @@
 using System.Text;
-using Microsoft.Data.SqlClient;
+using Microsoft.Data.Sqlite;
 using System.Text.RegularExpressions;
 
 namespace AuthTest
@@ -156,11 +156,10 @@ namespace AuthTest
             string user = ExamSite.Unique("rr");
             var page = b.Get("/ServiceDesk/Admin/UserEditUser.aspx");
             b.PostBack(page, new Dictionary<string, string> { [Browser.Name(page, "username")] = user, [Browser.Name(page, "password")] = "123456", [Browser.Name(page, "add")] = "添加" });
-            // No page adds a membership: the user is made a teacher in the database, at the connection string the site reads.
-            string config = File.ReadAllText(Path.Combine(TestEnv.RepoRoot, "001_Exam", "src", "web.config"));
-            using var con = new SqlConnection(Regex.Match(config, @"name=""connectionString"" connectionString=""([^""]+)""").Groups[1].Value + "Encrypt=false;");
+            // No page adds a membership: the user is made a teacher in the stand-in's Portal database.
+            using var con = new SqliteConnection("Data Source=" + TestEnv.PortalDb);
             con.Open();
-            using var cmd = new SqlCommand("insert into users_usersinroles (uid, rolename) values (@uid, 'teachers'); select scope_identity()", con);
+            using var cmd = new SqliteCommand("insert into users_usersinroles (uid, rolename) values (@uid, 'teachers'); select last_insert_rowid()", con);
             cmd.Parameters.AddWithValue("@uid", int.Parse(RowId(Find(b, user), user)));
             string id = Convert.ToString(cmd.ExecuteScalar());
 
