@@ -73,6 +73,8 @@ namespace AuthTest
             Assert.IsFalse(List(b, examNo).Text.Contains("初稿"));
             var select = b.Get(HisSite.Exam + "Exam_Report_SelectApplyRecord.aspx");
             StringAssert.Contains(Regex.Match(select.Html, "<tr[^>]*>(?:(?!</tr>).)*" + examNo + ".*?</tr>", RegexOptions.Singleline).Value, "已确认");
+            // A subclass that the page's script filled is taken by 查询.
+            StringAssert.Contains(b.PostBack(select, ExamSite.F("ddl_ExamClass", "CT", "ddl_ExamSubClass", "头部", "btnRefresh", "查询")).Html, examNo);
             // The report page opens the request; its report is saved through ApplySave.
             var record = b.Get(HisSite.Exam + "Exam_Report_Record.aspx?ExamNo=" + examNo);
             Assert.AreEqual("Apply", record.InputValue("hid_Flag"));

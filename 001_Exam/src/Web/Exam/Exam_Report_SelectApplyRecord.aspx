@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Report_SelectApplyRecord" %>
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="Web.Exam.Exam_Report_SelectApplyRecord" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" />
