@@ -9,6 +9,7 @@ namespace AuthTest
         public Uri Url;
         public HttpStatusCode Status;
         public string Html;
+        public string ContentType;
 
         /// <summary>The fields a browser would post from the page's first form: hidden and text inputs,
         /// checked boxes, selected options and text areas (no buttons).</summary>
@@ -164,7 +165,7 @@ namespace AuthTest
                 try
                 {
                     var resp = http.Send(req);
-                    return new WebPage { Url = resp.RequestMessage.RequestUri, Status = resp.StatusCode, Html = resp.Content.ReadAsStringAsync().Result };
+                    return new WebPage { Url = resp.RequestMessage.RequestUri, Status = resp.StatusCode, Html = resp.Content.ReadAsStringAsync().Result, ContentType = resp.Content.Headers.ContentType?.ToString() };
                 }
                 catch (HttpRequestException) when (req.Method == HttpMethod.Get && i < 20)
                 {

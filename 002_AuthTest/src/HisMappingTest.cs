@@ -127,7 +127,10 @@ namespace AuthTest
         {
             using var b = new Browser();
             HisSite.SignIn(b, HisSite.Tech);
-            StringAssert.Contains(b.Get(HisSite.Exam + "ExamLis_FeeAffirm_Index.aspx").Html, "费用确认");
+            var index = b.Get(HisSite.Exam + "ExamLis_FeeAffirm_Index.aspx");
+            StringAssert.Contains(index.Html, "费用确认");
+            StringAssert.StartsWith(index.ContentType, "text/html");
+            StringAssert.Contains(index.Html, "<meta charset=\"utf-8\"/>");
             var left = b.Get(HisSite.Exam + "ExamLis_FeeAffirm_Left.aspx?OrderDept=0101&BillDate_Start=2026-01-01&BillDate_End=2026-01-31&PatientID=&AdmissionID=&PatientName=赵");
             StringAssert.Contains(Cells(left), "P0002 1 赵住院 12 2");
             string right = System.Text.RegularExpressions.Regex.Match(left.Html, @"href='(ExamLis_FeeAffirm_Right\.aspx\?Data=[^']*)'").Groups[1].Value;

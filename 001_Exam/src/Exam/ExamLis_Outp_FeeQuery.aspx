@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Exam.ExamLis_Outp_FeeQuery" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>费用查询</title>
     <script type="text/javascript" src="../Web/Exam/Exam.js"></script>
     <script type="text/javascript">

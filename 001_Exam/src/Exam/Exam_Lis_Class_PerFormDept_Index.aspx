@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Exam.Exam_Lis_Class_PerFormDept_Index" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>执行科室设置</title>
     <script type="text/javascript" src="../Web/Exam/Exam.js"></script>
     <script type="text/javascript">

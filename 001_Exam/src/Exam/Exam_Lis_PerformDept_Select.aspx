@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Exam.Exam_Lis_PerformDept_Select" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server"><meta charset="utf-8" />
     <title>选择执行科室</title>
     <script type="text/javascript">
         // Hands the checked departments (codes and names, comma separated) to the setting form that opened this window.

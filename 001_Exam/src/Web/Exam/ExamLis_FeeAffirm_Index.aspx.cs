@@ -17,7 +17,6 @@ namespace Web.Exam
             strHospitalID = Session["HospitalID"].ToString();
             TitleTool1.Add("费用确认", "");
 
-            Response.ContentType = "text/plain";
             if (!this.IsPostBack)
             {
                 txt_BillDate_Start.Text = DateTime.Now.ToString("yyyy-MM-dd");

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.ExamLis_FeeAffirm_Left" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server"><title>计费病人</title></head>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title>计费病人</title></head>
 <body>
 <form id="form1" runat="server">
     <yyc:SmartGridView ID="sgv1" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.ExamLis_FeeAffirm_Right" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server">
+<head id="Head1" runat="server"><meta charset="utf-8" />
     <title>计费明细</title>
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">

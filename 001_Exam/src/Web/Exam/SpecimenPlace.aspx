@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Exam.Exam_Interface_SpecimenPlace" %>
 <!DOCTYPE html>
 <html>
-<head id="Head1" runat="server">
+<head id="Head1" runat="server"><meta charset="utf-8" />
     <title>标本部位对照</title>
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">
