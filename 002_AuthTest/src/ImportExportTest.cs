@@ -113,6 +113,7 @@ namespace AuthTest
                     Assert.AreNotEqual(ExamSite.NewLogon, SignedInAt(seeded, ExamSite.NewPwd), seeded + " keeps the default password");
                 Assert.AreEqual(ExamSite.NewLogon, SignedInAt("manager", ExamSite.NewPwd, import), "the roles are emptied");
                 Assert.AreEqual("/admin/admin/UserImportData.aspx", SignedInAt("admin", ExamSite.NewPwd, import), "admin is made an administrator");
+                Assert.AreEqual(System.Net.HttpStatusCode.OK, b.Get("/admin/admin/usertb_qywx.aspx?from=exe").Status, "the WeChat Work sync copies admin's empty department");
             }
             finally
             {

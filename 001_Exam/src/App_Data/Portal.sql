@@ -37,7 +37,7 @@ CREATE TABLE users_roles (
 
 CREATE TABLE users_dept (
     id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    catname nvarchar(200) NOT NULL,
+    catname nvarchar(200) NULL,
     orderid int NULL DEFAULT 0
 );
 
