@@ -4,10 +4,10 @@
 <%@ Import Namespace="Ixrivan.Exam" %>
 <%@ Import Namespace="Ixrivan.Exam.Application" %>
 <script runat="server">
-    // The student's exam: the first paper of the flow is drawn once (Paper.GetPaperItems) and kept with the result
+    // The student's exam: each paper of the flow in turn (UserManager.GetNextPaperID) is drawn once (Paper.GetPaperItems) and kept with the result
     // (Result.SaveQuestionsToXML); the posted answers are graded (Question.CheckAnswer: a right answer scores the
     // section's weight shared among its questions; essays are left to the teacher) and submitted
-    // (Result.SubmitExamPaper writes them to ResultBak/); a submitted paper shows its review (Question.ToHtmlEx).
+    // (Result.SubmitExamPaper writes them to ResultBak/); the last paper, once submitted, shows its review (Question.ToHtmlEx).
     ExamFlow flow;
     ArrayList items;
     string review;
@@ -20,6 +20,12 @@
         if (flow.PaperIDList.Count == 0) return;
         if (student.CurrentPaperID == 0) student.CurrentPaperID = (int)flow.PaperIDList[0];
         Result result = UserManager.GetResult(flow);
+        int next;
+        while (result.Finished && (next = UserManager.GetNextPaperID()) != 0)
+        {
+            student.CurrentPaperID = next;
+            result = UserManager.GetResult(flow);
+        }
         if (result.Finished) review = Review(result);
         else if (Request.Form["submit"] != null)
         {

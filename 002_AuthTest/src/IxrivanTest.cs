@@ -185,6 +185,23 @@ namespace AuthTest
         }
 
         [TestMethod]
+        public void ExamOfTwoPapersGoesOnToTheSecondThenReviews()
+        {
+            var t = Teacher();
+            var e = new Exam(t);
+            int second = Paper(t, "第二卷" + e.Stamp, ("第二节" + e.Stamp, "4", "10", e.TrueFalse.ToString(), null));
+            Flow(t, "两卷" + e.Stamp, e.Paper + "," + second);
+            var b = new Browser();
+            var page = Student(b, "student");
+            StringAssert.Contains(page.Html, "两卷" + e.Stamp);
+            page = b.PostBack(page, Answers(e, page.Html, true));
+            Assert.AreEqual("", Score(page), "no review before the last paper");
+            StringAssert.Contains(page.Html, "第二节" + e.Stamp);
+            page = b.PostBack(page, F("tof" + e.TrueFalse, "False", "submit", "交卷"));
+            Assert.AreEqual("10.00", Score(page));
+        }
+
+        [TestMethod]
         public void ScoreListShowsTheTeachersExamsOnly()
         {
             var teacher = Teacher();
