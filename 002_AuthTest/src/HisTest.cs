@@ -189,6 +189,12 @@ namespace AuthTest
             var next = Regex.Matches(tech.PostBack(list, null, "gvInfo", "Page$2").Html, @"<td>(\d{20,})</td>");
             Assert.AreEqual(1, next.Count);
             Assert.AreNotEqual(shown[0].Groups[1].Value, next[0].Groups[1].Value);
+            // The 申请医生 box offers the workers by name; choosing 李技师 posts his id, and none of the patient's requests is his.
+            var req = new HttpRequestMessage(HttpMethod.Post, TestEnv.SiteUrl + HisSite.Exam + "AutoComplete.asmx/GetWorker") { Content = new StringContent("{\"prefixText\":\"李\",\"count\":10}", System.Text.Encoding.UTF8, "application/json") };
+            Assert.AreEqual("{\"First\":\"李技师\",\"Second\":\"T001\"}", System.Text.Json.JsonDocument.Parse(tech.Send(req).Html).RootElement.GetProperty("d")[0].GetString());
+            list = tech.PostBack(tech.Get(Manage), F("txtPatientID", "P0002", "txtReqDateStart", "", "txtReqDateEnd", "", "txtReqDoctor", "李技师", "hidReqDoctor", "T001"), "btnSearch");
+            Assert.AreEqual(System.Net.HttpStatusCode.OK, list.Status);
+            Assert.AreEqual(0, Regex.Matches(list.Html, @"<td>(\d{20,})</td>").Count);
         }
 
         [TestMethod]

@@ -21,3 +21,5 @@ function postHandler(url, fields) {
     x.open('POST', url, false); x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded'); x.send(a.join('&'));
     return x.responseText;
 }
+// A completion box's OnClientItemSelected: the chosen entry's id into the hidden field that the page reads.
+function fillHidden(id) { return function (s, e) { $id(id).value = e.get_value(); }; }

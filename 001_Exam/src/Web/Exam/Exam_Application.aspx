@@ -44,7 +44,7 @@
     </table>
     <ajaxToolkit:AutoCompleteExtender ID="act_VisitNo" runat="server" TargetControlID="txtVisitNo" />
     <ajaxToolkit:AutoCompleteExtender ID="acName_Dept" runat="server" TargetControlID="txtPerformDept" />
-    <ajaxToolkit:AutoCompleteExtender ID="acName_ReqDept" runat="server" TargetControlID="txtReqDept" />
+    <ajaxToolkit:AutoCompleteExtender ID="acName_ReqDept" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetDept" OnClientItemSelected="fillHidden('hidReqDeptID')" TargetControlID="txtReqDept" />
     <ajaxToolkit:AutoCompleteExtender ID="acName" runat="server" TargetControlID="txtExamPriceCode" />
     <ajaxToolkit:AutoCompleteExtender ID="act_Diagnose" runat="server" TargetControlID="txt_Diagnose" />
     <p><asp:Label ID="Label25" runat="server" Text="检查项目代码" /> <asp:TextBox ID="txtExamPriceCode" runat="server" Width="100" />

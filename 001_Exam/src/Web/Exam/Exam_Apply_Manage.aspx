@@ -23,11 +23,11 @@
     申请号 <asp:TextBox ID="txt_ExamNo" runat="server" Width="150" />
     申请科室 <asp:DropDownList ID="ddlReqDept" runat="server" />
     <asp:Label ID="Label1" runat="server" Text="申请医生" /> <asp:TextBox ID="txtReqDoctor" runat="server" Width="80" onchange="if (this.value == '') document.getElementById('hidReqDoctor').value = '';" />
-    <ajaxToolkit:AutoCompleteExtender ID="acName_Doctor" runat="server" TargetControlID="txtReqDoctor" />
+    <ajaxToolkit:AutoCompleteExtender ID="acName_Doctor" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hidReqDoctor')" TargetControlID="txtReqDoctor" />
     <br />
     执行科室 <asp:DropDownList ID="ddlPerformDept" runat="server" />
     <asp:Label ID="lblDeptInfo" runat="server" Text="执行科室" /> <asp:TextBox ID="txtPerformDept" runat="server" Width="80" onchange="document.getElementById('hidDeptID').value = this.value;" />
-    <ajaxToolkit:AutoCompleteExtender ID="acName_Dept" runat="server" TargetControlID="txtPerformDept" />
+    <ajaxToolkit:AutoCompleteExtender ID="acName_Dept" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetDept" OnClientItemSelected="fillHidden('hidDeptID')" TargetControlID="txtPerformDept" />
     病人ID <asp:TextBox ID="txtPatientID" runat="server" Width="80" />
     姓名 <asp:TextBox ID="txtName" runat="server" Width="80" />
     检查类别 <asp:DropDownList ID="ddlExamClass" runat="server" />

@@ -25,8 +25,8 @@
             <td>技师二</td><td><asp:TextBox ID="txtTechnician2" runat="server" /></td>
             <td><asp:Label ID="Label15" runat="server" Text="备注" /></td><td><asp:TextBox ID="txtMemo" runat="server" /></td></tr>
     </table>
-    <ajaxToolkit:AutoCompleteExtender ID="acName_Worker" runat="server" TargetControlID="txtTechnician1" />
-    <ajaxToolkit:AutoCompleteExtender ID="acName_Worker2" runat="server" TargetControlID="txtTechnician2" />
+    <ajaxToolkit:AutoCompleteExtender ID="acName_Worker" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hidWorkerID1')" TargetControlID="txtTechnician1" />
+    <ajaxToolkit:AutoCompleteExtender ID="acName_Worker2" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hidWorkerID2')" TargetControlID="txtTechnician2" />
     <asp:Button ID="btnCofirm" runat="server" Text="确认" OnClick="btnCofirm_Click" OnClientClick="return beforeConfirm();" />
     <input type="button" value="关闭" onclick="window.close()" />
     <asp:Label ID="lblMsg" runat="server" ForeColor="Red" />

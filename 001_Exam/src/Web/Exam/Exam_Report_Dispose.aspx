@@ -30,13 +30,13 @@
     申请日期 <asp:TextBox ID="txt_StartDate" runat="server" Width="140" /> 至 <asp:TextBox ID="txt_EndDate" runat="server" Width="140" />
     报告日期 <asp:TextBox ID="txt_StartDate2" runat="server" Width="140" /> 至 <asp:TextBox ID="txt_EndDate2" runat="server" Width="140" /><br />
     申请科室 <asp:TextBox ID="txt_ReqDept" runat="server" Width="80" onchange="$id('hid_ReqDept').value = this.value;" /><asp:HiddenField ID="hid_ReqDept" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_OrderDept" runat="server" TargetControlID="txt_ReqDept" />
+    <ajaxToolkit:AutoCompleteExtender ID="act_OrderDept" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetDept" OnClientItemSelected="fillHidden('hid_ReqDept')" TargetControlID="txt_ReqDept" />
     申请医生 <asp:TextBox ID="txt_ReqDoctor" runat="server" Width="80" onchange="$id('hid_ReqDoctor').value = this.value;" /><asp:HiddenField ID="hid_ReqDoctor" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_Doctor" runat="server" TargetControlID="txt_ReqDoctor" />
+    <ajaxToolkit:AutoCompleteExtender ID="act_Doctor" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hid_ReqDoctor')" TargetControlID="txt_ReqDoctor" />
     技师 <asp:TextBox ID="txt_Technician" runat="server" Width="80" onchange="$id('hid_Technician').value = this.value;" /><asp:HiddenField ID="hid_Technician" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_Technician" runat="server" TargetControlID="txt_Technician" />
+    <ajaxToolkit:AutoCompleteExtender ID="act_Technician" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hid_Technician')" TargetControlID="txt_Technician" />
     执行科室 <asp:TextBox ID="txt_PerformDept" runat="server" Width="80" onchange="$id('hid_PerformDept').value = this.value;" /><asp:HiddenField ID="hid_PerformDept" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_PerformDept" runat="server" TargetControlID="txt_PerformDept" /><br />
+    <ajaxToolkit:AutoCompleteExtender ID="act_PerformDept" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetDept" OnClientItemSelected="fillHidden('hid_PerformDept')" TargetControlID="txt_PerformDept" /><br />
     检查类别 <asp:DropDownList ID="ddl_ExamClass" runat="server" onchange="classChanged()" />
     子类别 <asp:DropDownList ID="ddl_ExamSubClass" runat="server"><asp:ListItem Value="">请选择</asp:ListItem></asp:DropDownList>
     状态 <asp:DropDownList ID="ddl_ResultStatus" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="6">已写报告</asp:ListItem>

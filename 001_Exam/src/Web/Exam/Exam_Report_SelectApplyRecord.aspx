@@ -22,9 +22,9 @@
     <his:TitleTool ID="TitleTool1" runat="server" />
     申请日期 <asp:TextBox ID="txt_StartDate" runat="server" Width="140" /> 至 <asp:TextBox ID="txt_EndDate" runat="server" Width="140" />
     申请科室 <asp:TextBox ID="txt_ReqDept" runat="server" Width="80" onchange="$id('hid_ReqDept').value = this.value;" /><asp:HiddenField ID="hid_ReqDept" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_OrderDept" runat="server" TargetControlID="txt_ReqDept" />
+    <ajaxToolkit:AutoCompleteExtender ID="act_OrderDept" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetDept" OnClientItemSelected="fillHidden('hid_ReqDept')" TargetControlID="txt_ReqDept" />
     申请医生 <asp:TextBox ID="txt_ReqDoctor" runat="server" Width="80" onchange="$id('hid_ReqDoctor').value = this.value;" /><asp:HiddenField ID="hid_ReqDoctor" runat="server" />
-    <ajaxToolkit:AutoCompleteExtender ID="act_Doctor" runat="server" TargetControlID="txt_ReqDoctor" />
+    <ajaxToolkit:AutoCompleteExtender ID="act_Doctor" runat="server" ServicePath="AutoComplete.asmx" ServiceMethod="GetWorker" OnClientItemSelected="fillHidden('hid_ReqDoctor')" TargetControlID="txt_ReqDoctor" />
     执行科室 <asp:TextBox ID="txt_PerformDept" runat="server" Width="80" /><asp:HiddenField ID="hid_PerformDept" runat="server" />
     <ajaxToolkit:AutoCompleteExtender ID="act_PerformDept" runat="server" TargetControlID="txt_PerformDept" /><br />
     病人ID <asp:TextBox ID="txt_PatientID" runat="server" Width="80" /> 姓名 <asp:TextBox ID="txt_PatientName" runat="server" Width="80" />
