@@ -588,12 +588,12 @@ namespace BLL.Exam
         /// <summary>The specimen places' mapping: PlaceID, PlaceName, PlaceNameLis.</summary>
         public static DataTable GetPlaceNameTable(string HospitalID)
         {
-            return GetSpecimenPlaceTable(" where a.HospitalID = '" + HospitalID.Replace("'", "''") + "'");
+            return GetSpecimenPlaceTable(" where a.HospitalID = @p0", HospitalID);
         }
 
-        public static DataTable GetSpecimenPlaceTable(string where)
+        public static DataTable GetSpecimenPlaceTable(string where, params object[] args)
         {
-            return CBase.myDataTable("select a.PlaceID, a.PlaceName, a.PlaceNameLis from ExamLis_Interface_SpecimenPlace a " + where + " order by a.PlaceID");
+            return CBase.myDataTable("select a.PlaceID, a.PlaceName, a.PlaceNameLis from ExamLis_Interface_SpecimenPlace a " + where + " order by a.PlaceID", args);
         }
 
         /// <summary>Saves a place's mapping: Flag "Insert" adds it, any other changes the mapping to OldPlaceNameLis.</summary>
