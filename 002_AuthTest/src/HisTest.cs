@@ -121,12 +121,14 @@ namespace AuthTest
             using var doc = SignedIn(HisSite.Doctor);
             var beds = doc.Get(HisSite.Exam + "Main_PatInHos.aspx?Mode=ExamDept&BedNo=12");
             StringAssert.Contains(Row(beds, "赵住院"), "AdmissionID=\"1\"");
-            var (saved, no) = Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "超声", "腹部", "US01");
+            string details = string.Join("|", Enumerable.Range(0, 25).Select(i => i == 13 ? "东湖路2号" : ""));
+            var (saved, no) = Apply(doc, "Flag=1&Mode=iDOCT&PatientID=P0002&AdmissionID=1&RoomBedNo=12", "超声", "腹部", "US01", "hidData", details);
             StringAssert.Contains(saved.Html, "保存成功");
 
-            // The technician changes it from the list's edit link.
+            // The technician changes it from the list's edit link; the list shows the bed.
             using var tech = SignedIn(HisSite.Tech);
             StringAssert.Contains(Row(Find(tech, no), no), ">未收费<");
+            StringAssert.Contains(Row(Find(tech, no), no), "<td>12</td>");
             string edit = HisSite.Exam + "Exam_Application.aspx?Flag=2&ExamNo=" + no + "&AdmissionID=1&ResultStatus=" + Uri.EscapeDataString("申请");
             var page = tech.Get(edit);
             StringAssert.Contains(page.Html, "腹部彩超");
@@ -135,6 +137,13 @@ namespace AuthTest
             StringAssert.Contains(page.Html, "保存成功");
             page = tech.Get(edit);
             Assert.AreEqual("复查", page.InputValue("txtReqMemo"));
+            // The edit keeps the inpatient's source, bed and details.
+            Assert.AreEqual("住院", page.SelectOptions("ddlPatientSource").Single(o => o.Selected).Text);
+            var print = tech.Get(HisSite.Exam + "Exam_Apply_Print.aspx?ExamNo=" + no + "&HospitalID=1001");
+            StringAssert.Contains(print.Text, "<病人来源>住院</病人来源>");
+            StringAssert.Contains(print.Text, "<床号>12</床号>");
+            var stored = HisSite.Ajax(tech, App, "GetExamLisPatInfo", new { PatientID = "P0002", strHospitalID = "1001" }).GetProperty("Rows")[0];
+            Assert.AreEqual("东湖路2号", stored.GetProperty("Address").GetString());
             // The fee dialog of its item reads the saved fee items back (the inpatient's fee type pays 9/10).
             var fees = tech.Get(HisSite.Exam + "Exam_Apply_Fee.aspx?Flag=2&ExamNo=" + no + "&ExamItemNo=1&DeptID=0401&PerformDeptName=" + Uri.EscapeDataString("放射科"));
             StringAssert.Contains(Row(fees, "彩色多普勒超声"), "108.00");
@@ -215,6 +224,11 @@ namespace AuthTest
             var index = b.Get("/Exam/Exam_Apply_Index.aspx?Mode=oDOCT&PatientID=P0001&VisitNo=%2B");
             var app = b.Follow(index, Href(index.Html, @"\.\./Web/Exam/Exam_Application\.aspx"));
             Assert.AreEqual("张门诊", app.InputValue("txtName"));
+            // The clinical pathway item's exam comes chosen: its class, perform department and items.
+            app = b.Get(HisSite.Exam + "Exam_Application.aspx?Flag=1&Mode=Cpath&PatientID=P0002&AdmissionID=1&RoomBedNo=12&ItemID=CP01");
+            Assert.AreEqual("超声", app.SelectOptions("ddlExamClass").Single(o => o.Selected).Value);
+            Assert.AreEqual("0401", app.SelectOptions("ddlPerformDept").Single(o => o.Selected).Value);
+            StringAssert.Contains(app.Html, "'US01,腹部彩超|'");
         }
     }
 }

@@ -305,6 +305,12 @@ CREATE TABLE Exam_Templet_Bill_Item (
     Cost decimal(12,2) NOT NULL DEFAULT 0, Fee decimal(12,2) NOT NULL DEFAULT 0, PerformDept varchar(20) NULL, HospitalID varchar(20) NOT NULL
 );
 
+-- The exam a clinical pathway item (ItemID) requests: its class and perform department, one row per exam item.
+CREATE TABLE CP_Exam (
+    ItemID varchar(20) NOT NULL, PerformDept varchar(20) NULL, ExamClass nvarchar(30) NOT NULL, ExamSubClass nvarchar(200) NULL,
+    ExamPriceCode varchar(20) NOT NULL, ExamItem nvarchar(100) NULL, HospitalID varchar(20) NOT NULL
+);
+
 CREATE TABLE Exam_Report_Templet (
     examClass nvarchar(30) NOT NULL, examSubClass nvarchar(30) NULL, reportSection nvarchar(30) NULL, templetName nvarchar(50) NOT NULL,
     templetDescription nvarchar(4000) NULL, templetCode varchar(20) NULL, phoneticCode varchar(20) NULL, wangCode varchar(20) NULL,
@@ -365,6 +371,7 @@ INSERT INTO G_B_Price (PriceClass, PriceCode, PriceName, PriceSpec, Unit, Price,
 INSERT INTO Clinic_Item_VS_Price (ClinicClass, ClinicCode, PriceClass, PriceCode, PriceSpec, Unit, Amount, HospitalID) VALUES ('D', 'CT01', 'D', 'P-CT01', '', N'次', 1, '1001');
 INSERT INTO Clinic_Item_VS_Price (ClinicClass, ClinicCode, PriceClass, PriceCode, PriceSpec, Unit, Amount, HospitalID) VALUES ('D', 'CT01', 'I', 'P-FILM', '14x17', N'张', 2, '1001');
 INSERT INTO Clinic_Item_VS_Price (ClinicClass, ClinicCode, PriceClass, PriceCode, PriceSpec, Unit, Amount, HospitalID) VALUES ('D', 'US01', 'D', 'P-US01', '', N'次', 1, '1001');
+INSERT INTO CP_Exam (ItemID, PerformDept, ExamClass, ExamSubClass, ExamPriceCode, ExamItem, HospitalID) VALUES ('CP01', '0401', N'超声', N'腹部', 'US01', N'腹部彩超', '1001');
 INSERT INTO G_B_Nation (NationCode, NationName) VALUES ('01', N'汉族');
 INSERT INTO G_B_Country (CountryCode, CountryName) VALUES ('CN', N'中国');
 INSERT INTO G_B_Area (AreaCode, AreaName) VALUES ('3301', N'杭州');

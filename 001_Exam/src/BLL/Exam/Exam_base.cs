@@ -52,7 +52,7 @@ namespace BLL.Exam
         #region 申请的保存、删除、取消、确认
 
         /// <summary>Saves a request (Flag "2": replaces the one with that number): 1 the request, 2 its items and fee items,
-        /// 3 an empty report, 4 the inpatient's order, 5 the patient's details, 6 the outpatient pre-bill (charged from the
+        /// 3 an empty report, 4 the inpatient's order, 5 the patient's details (when the dialog gave any), 6 the outpatient pre-bill (charged from the
         /// prepay when the fee data says YES). A request without items is refused (false).</summary>
         public static bool Exam_Insert(string ExamNo, string InsertExamApply, string ItemData, string BillItemData, string InsertExamLis,
             string InsertExamOrDo, string InterfaceData, string WorkerID, string HospitalID, string Flag, string sParameter,
@@ -75,9 +75,10 @@ namespace BLL.Exam
                 db.Execute("insert into Exam_Apply (ExamNo, HospitalID, Name, Sex, DateOfBirth, FeeType, ClinicSYMP, PHYSSIGN, RELEVANTLis, RELEVANTDiag, ClinicDiag,"
                     + " ExamClass, ExamSubClass, PriorityFlag, PerformDept, PatientSource, OrganizationName, ReqDate, ReqDept, ReqDoctor, ReqMemo, SpecimenDate,"
                     + " ExamDevice, Cost, Fee, PatientID, ExamPatientID, AdmissionID, VisitNo, OrderNo, OrderSubNo, DoseOnceQty, ApplyFlag, IssuedFlag, RecipeNo,"
-                    + " ResultFlag, BillFlag, ApplySaveFlag, ApplyHospitalID, Operator)"
+                    + " ResultFlag, BillFlag, ApplySaveFlag, ApplyHospitalID, Operator, BedNo)"
                     + " values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21,"
-                    + " @p22, @p23, @p24, @p25, @p26, @p27, @p28, @p29, @p30, @p31, @p32, @p33, @p34, 1, 0, @p35, @p1, @p36)",
+                    + " @p22, @p23, @p24, @p25, @p26, @p27, @p28, @p29, @p30, @p31, @p32, @p33, @p34, 1, 0, @p35, @p1, @p36,"
+                    + " (select RoomBedNo from Pat_In_Hospital where PatientID = @p25 and AdmissionID = @p27 and HospitalID = @p1))",
                     ExamNo, HospitalID, F(f, 1), F(f, 2), F(f, 3), F(f, 4), F(f, 5), F(f, 6), F(f, 7), F(f, 8), F(f, 9),
                     F(f, 10), F(f, 11).Replace('$', ','), F(f, 12), F(f, 13), (int)Num(F(f, 14)), F(f, 15), Date(F(f, 16)), F(f, 17), F(f, 18), F(f, 19), Date(F(f, 20)),
                     F(f, 21), Num(F(f, 22)), Num(F(f, 23)), patientID, F(f, 25), admissionID, visitNo, orderNo, orderNo == "0" || orderNo == "" ? "0" : "1",
@@ -96,7 +97,7 @@ namespace BLL.Exam
                 }
                 db.Execute("insert into Exam_Report (ExamNo, HospitalID) values (@p0, @p1)", ExamNo, HospitalID);
                 var lis = (InsertExamLis ?? "").Split(',');
-                if (lis.Length >= 32 && (F(lis, 0) != "" || F(lis, 1) != ""))
+                if (lis.Length >= 32 && (F(lis, 0) != "" || F(lis, 1) != "") && Enumerable.Range(2, 28).Except(new[] { 4, 6, 7, 17 }).Any(i => lis[i] != ""))
                 {
                     db.Execute("delete from ExamLis_Pat_Info where HospitalID = @p0 and ((PatientID = @p1 and @p1 <> '') or (ExamPatientID = @p2 and @p2 <> ''))", HospitalID, F(lis, 1), F(lis, 0));
                     var args = new object[33];
@@ -242,7 +243,7 @@ namespace BLL.Exam
             return CBase.myDataTable("select a.PatientID 病人ID, a.VisitNo 就诊号, a.ExamNo 检查申请序号, a.Name 姓名, a.Sex 性别, a.DateOfBirth 出生日期, a.FeeType 费别,"
                 + " a.ExamClass 检查类别, a.PerformDept 执行科室, " + DeptName("a.ReqDept") + " 申请科室名称, a.ReqDept 申请科室, a.ReqDoctor 申请医生,"
                 + " convert(varchar(19), a.ReqDate, 120) 申请日期, a.ExamDevice 使用仪器, a.ReqMemo 申请备注, a.ClinicDiag 诊断, a.ClinicSYMP 临床症状, a.PHYSSIGN 体征,"
-                + " a.RELEVANTDiag 其他诊断, a.RELEVANTLis 相关化验结果, a.Cost 费用, a.Fee 应收费用, a.ExamSubClass 检查子类别, a.AdmissionID 住院ID"
+                + " a.RELEVANTDiag 其他诊断, a.RELEVANTLis 相关化验结果, a.Cost 费用, a.Fee 应收费用, a.ExamSubClass 检查子类别, a.AdmissionID 住院ID, a.PatientSource 病人来源"
                 + " from Exam_Apply a " + where);
         }
 
@@ -418,8 +419,16 @@ namespace BLL.Exam
 
         #region 检查申请模板、三方接口、费用确认（检查报告、模板与对照的页面用）
 
-        public static DataTable Get_CP_ExamByItemID(string ItemID, string HospitalID) { throw new NotImplementedException(); }
-        public static DataTable Get_ExamItemByItemID(string ItemID, string HospitalID) { throw new NotImplementedException(); }
+        /// <summary>The exam request of a clinical pathway item: PerformDept, ExamClass, ExamSubClass.</summary>
+        public static DataTable Get_CP_ExamByItemID(string ItemID, string HospitalID)
+        {
+            return CBase.myDataTable("select PerformDept, ExamClass, ExamSubClass from CP_Exam where ItemID = @p0 and HospitalID = @p1", ItemID, HospitalID);
+        }
+        /// <summary>The exam items of a clinical pathway item: ExamPriceCode, ExamItem.</summary>
+        public static DataTable Get_ExamItemByItemID(string ItemID, string HospitalID)
+        {
+            return CBase.myDataTable("select ExamPriceCode, ExamItem from CP_Exam where ItemID = @p0 and HospitalID = @p1", ItemID, HospitalID);
+        }
         public static string GetHisAccount(string intAccount, string HospitalID) { throw new NotImplementedException(); }
         /// <summary>How many exam items the request has (the number of its last item).</summary>
         public static int GetExamItemCount(string ExamNo, string HospitalID)

@@ -108,6 +108,7 @@
         for (i = 0; i < b.length; i++) bills.push(rowCells(b[i]).slice(0, 12));
         var cls = $id('ddlExamClass'); if ($id('hidExamClass').value == '' && cls.value != '') $id('hidExamClass').value = cls.value;
         if ($id('hidExamClass').value != '') fillSubClasses($id('hidExamSubClass').value);
+        '<%= CpathItemInfo %>'.split('|').forEach(function (s) { if (s != '') { $id('txtExamPriceCode').value = s.split(',')[0]; addItem(); } });
         render();
     }
     function render() {

@@ -475,6 +475,7 @@ namespace Web.Exam
                 txtAllCost.Text = dtExamApply.Rows[0]["费用"].ToString();
                 txtAllFee.Text = dtExamApply.Rows[0]["应收费用"].ToString();
                 hidExamSubClass.Value = dtExamApply.Rows[0]["检查子类别"].ToString();
+                ddlPatientSource.SelectedValue = dtExamApply.Rows[0]["病人来源"].ToString();
 
             }
         }
