@@ -42,7 +42,7 @@ namespace AuthTest
 
             using var anon = new Browser();
             var signIn = anon.Get("/Exam/Admin/Default.aspx");
-            Assert.AreEqual("/Exam/login.aspx", signIn.Url.AbsolutePath);
+            Assert.AreEqual("/Worklog/login.aspx", signIn.Url.AbsolutePath);
             Assert.AreEqual(HttpStatusCode.OK, signIn.Status);
         }
 

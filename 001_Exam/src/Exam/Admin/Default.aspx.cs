@@ -14,7 +14,7 @@ namespace exam.admin
 
             if (UserHelper.GetUserId < 1)
             {
-                Response.Redirect("../login.aspx");
+                Response.Redirect("~/Worklog/login.aspx");
             }
 
             if (UserHelper.IsInRole("administrators"))
