@@ -102,6 +102,9 @@ namespace AuthTest
             }) { Timeout = TimeSpan.FromSeconds(100) };
         }
 
+        /// <summary>Names a browser from now on (with one that runs script the site renders the validators' client script).</summary>
+        public void UserAgent(string ua) => http.DefaultRequestHeaders.UserAgent.ParseAdd(ua);
+
         public WebPage Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, Resolve(null, path)));
 
         /// <summary>Follows a link of the page as a browser does: the address is resolved against the page, and the page

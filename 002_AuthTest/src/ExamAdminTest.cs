@@ -147,6 +147,8 @@ namespace AuthTest
             Assert.AreEqual("期中考试", Selected(page, "ddl_catname"));
             StringAssert.Contains(Press(b, page, "LinkButton1", "更新", "title", title + "改").Html, "更新成功");
             Assert.AreEqual(title + "改", b.Get("/Exam/tech/New_Paper.aspx?activeid=" + paper).InputValue("title"));
+            b.UserAgent("Mozilla/5.0");
+            StringAssert.Contains(b.Get("/Exam/tech/New_Paper.aspx").Html, "RequiredFieldValidatorEvaluateIsValid", "an empty name is stopped in the browser");
         }
 
         [TestMethod]

@@ -12,7 +12,7 @@
         <p>剩余时间 <span id="countdown"></span></p>
         <table>
             <tr><td>姓名</td><td><asp:TextBox ID="truename" runat="server" />
-                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="truename" ErrorMessage="请填写姓名" EnableClientScript="false" /></td>
+                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="truename" ErrorMessage="请填写姓名" /></td>
                 <td>部门</td><td><asp:TextBox ID="dept" runat="server" /></td></tr>
             <tr><td>编号</td><td><asp:TextBox ID="staffcode" runat="server" /></td><td>手机</td><td><asp:TextBox ID="mobile" runat="server" /></td></tr>
             <asp:Panel ID="content" runat="server" />

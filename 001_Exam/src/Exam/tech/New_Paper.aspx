@@ -2,7 +2,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>试卷</h3>
     <p>试卷名称 <asp:TextBox ID="title" runat="server" />
-        <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="title" ErrorMessage="请输入试卷名称" EnableClientScript="false" /></p>
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="title" ErrorMessage="请输入试卷名称" /></p>
     <p>开始日期 <asp:TextBox ID="txt_startdate" runat="server" /> 结束日期 <asp:TextBox ID="txt_enddate" runat="server" />（yyyy-MM-dd，空为不限）</p>
     <p>考试时长（分钟）<asp:TextBox ID="txt_during" runat="server" Text="60" /> 可考次数（0 为不限）<asp:TextBox ID="txt_times" runat="server" Text="1" /></p>
     <p>分类 <asp:DropDownList ID="ddl_catname" runat="server" />
