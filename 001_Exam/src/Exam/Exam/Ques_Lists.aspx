@@ -15,6 +15,6 @@
     <asp:ListView ID="lv_ques" runat="server" DataSourceID="sds">
         <LayoutTemplate><table><tr><th>题型</th><th>试题</th><th>答案</th><th>分值</th><th>来源</th><th></th></tr><tr runat="server" id="itemPlaceholder" /></table></LayoutTemplate>
         <ItemTemplate><tr><td><%# Eval("typesname") %></td><td><%# Eval("question") %></td><td><%# Eval("answer") %></td><td><%# Eval("score") %></td><td><%# Eval("source") %></td>
-            <td><a href="Ques_Edit.aspx?id=<%# Eval("id") %>">编辑</a></td></tr></ItemTemplate>
+            <td><a href="../tech/Ques_New.aspx?id=<%# Eval("id") %>">编辑</a></td></tr></ItemTemplate>
     </asp:ListView>
 </asp:Content>
