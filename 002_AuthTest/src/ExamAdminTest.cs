@@ -290,6 +290,9 @@ namespace AuthTest
             var bank = b.Follow(page, Regex.Match(page.Html, @"href=([^ >]+)>查看导入的题库").Groups[1].Value);
             StringAssert.Matches(Row(bank, q1), new Regex(@"单选题</td><td>" + Regex.Escape(q1) + @"</td><td>B</td>"));
             StringAssert.Matches(Row(bank, q2), new Regex(@"判断题</td><td>" + Regex.Escape(q2) + @"</td><td>A</td>"));
+            // its 编辑 opens it in tech/Ques_New; tech/Pop_question offers it for a paper
+            StringAssert.Contains(b.Follow(bank, Regex.Match(Row(bank, q1), @"href=""([^""]+)"">编辑").Groups[1].Value).Html, q1 + "</textarea>");
+            StringAssert.Contains(b.Get("/Exam/tech/Pop_question.aspx?activeid=1").Html, q1);
         }
 
         // ---- people ----

@@ -207,10 +207,10 @@ INSERT INTO users_usersinroles (uid, rolename) VALUES (2, 'teachers');
 
 -- Questions and papers to take: paper 1 without a limit, paper 2 to be taken once, both for student1 and student2;
 -- paper 3 without candidates yet.
-INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, optc, optd, source, col) VALUES (N'1+1=?', 'B', N'单选题', 2, '1', '2', '3', '4', N'自编', N'数学');
-INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, optc, optd, source, col) VALUES (N'哪些是偶数？', 'AC', N'多选题', 4, '2', '3', '4', '5', N'自编', N'数学');
-INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, source, col) VALUES (N'0是自然数。', 'A', N'判断题', 2, N'对', N'错', N'自编', N'数学');
-INSERT INTO math_question_lists (question, answer, typesname, score, source, col) VALUES (N'3的平方是【BlankArea】。', '9', N'填空题', 2, N'自编', N'数学');
+INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, optc, optd, source, col) VALUES (N'1+1=?', 'B', N'单选题', 2, '1', '2', '3', '4', N'自编', '4');
+INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, optc, optd, source, col) VALUES (N'哪些是偶数？', 'AC', N'多选题', 4, '2', '3', '4', '5', N'自编', '4');
+INSERT INTO math_question_lists (question, answer, typesname, score, opta, optb, source, col) VALUES (N'0是自然数。', 'A', N'判断题', 2, N'对', N'错', N'自编', '2');
+INSERT INTO math_question_lists (question, answer, typesname, score, source, col) VALUES (N'3的平方是【BlankArea】。', '9', N'填空题', 2, N'自编', '1');
 INSERT INTO exam_paper (title, uid, username, during, ispublish, times) VALUES (N'数学测验', 2, 'teacher', 60, 1, 0);
 INSERT INTO exam_paper (title, uid, username, during, ispublish, times) VALUES (N'数学考试', 2, 'teacher', 60, 1, 1);
 INSERT INTO exam_paper (title, uid, username, during, ispublish, times) VALUES (N'数学补考', 2, 'teacher', 60, 1, 0);

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Web;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 
@@ -49,7 +51,10 @@ public class DocImport
             ps.Add(new SqlParameter("@question", question));
             ps.Add(new SqlParameter("@answer", answer));
             ps.Add(new SqlParameter("@analyse", analyse));
-            DBHelper.Instance.ExeNonquery("insert into math_question_lists (typesname,question,answer,analyse" + cols + ") values (@typesname,@question,@answer,@analyse" + values + ")", ps.ToArray());
+            // as Ques_New stores a new question: its default options per row, the first source offered, score 0
+            ps.Add(new SqlParameter("@col", "2"));
+            ps.Add(new SqlParameter("@source", File.ReadAllLines(HttpContext.Current.Server.MapPath("~/app_data/source_cz.txt"))[0]));
+            DBHelper.Instance.ExeNonquery("insert into math_question_lists (typesname,question,answer,analyse,col,source,score" + cols + ") values (@typesname,@question,@answer,@analyse,@col,@source,0" + values + ")", ps.ToArray());
 
         }
 
