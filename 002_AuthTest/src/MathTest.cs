@@ -145,6 +145,9 @@ namespace AuthTest
             StringAssert.Contains(page.Url.AbsolutePath, "/helpdesk/helpdesk/auto_setscore.aspx");
             StringAssert.Contains(page.Html, "交卷成功");
             StringAssert.Contains(b.Get(url).Html, "您已经参加过考试", "the stored answer counts against the one attempt");
+            // the score page scores what was handed in
+            page = b.PostBack(b.Get("/helpdesk/helpdesk/Pages.aspx?activeid=1"), new Dictionary<string, string> { ["ctrl1"] = "B", ["Button1"] = "交卷" });
+            StringAssert.Matches(page.Text, new Regex(@"客观题得分：\s*2\s"));
         }
     }
 }

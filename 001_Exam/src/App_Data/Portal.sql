@@ -108,7 +108,7 @@ CREATE TABLE exam_paper_users (
     dept nvarchar(200) NULL
 );
 
--- One attempt at a paper (on Exam/Exam/Paper.aspx, m/paper.aspx or the survey-style my/Doing.aspx); answer is <questions><question><qid/><qanswer/></question>...</questions> once handed in.
+-- One attempt at a paper (on Exam/Exam/Paper.aspx, m/paper.aspx or the survey-style my/Doing.aspx and helpdesk/helpdesk/Pages.aspx); answer is <questions><question><qid/><qanswer/></question>...</questions> once handed in.
 CREATE TABLE exam_answer (
     id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     activeid int NOT NULL,
@@ -120,7 +120,7 @@ CREATE TABLE exam_answer (
     papername nvarchar(200) NULL,
     staffcode nvarchar(50) NULL,
     mobile nvarchar(50) NULL,
-    adddate datetime NULL,
+    adddate datetime NULL DEFAULT getdate(),
     enddate datetime NULL,
     answer nvarchar(max) NULL,
     score1 float NOT NULL DEFAULT 0,

@@ -112,7 +112,7 @@ namespace helpdesk.helpdesk
 
                 if (times > 0)
                 {
-                    int counts = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from survery_answer where uid=" + ProfileHelper.GetStaffId + " and activeid=" + activeid).ToString());
+                    int counts = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from exam_answer where uid=" + ProfileHelper.GetStaffId + " and activeid=" + activeid).ToString());
 
                     if (counts >= times)
                     {
@@ -432,7 +432,7 @@ namespace helpdesk.helpdesk
             SqlConnection InsertCn = new SqlConnection(Helper.GetCon());
 
             InsertCmd.Connection = InsertCn;
-            InsertCmd.CommandText = "insert into survery_answer(uid,activeid,username,truename,dept,mobile,answer) values (@uid,@activeid,@username, @truename, @dept,@mobile,@questions); select SCOPE_IDENTITY()";
+            InsertCmd.CommandText = "insert into exam_answer(uid,activeid,username,displayname,dept,mobile,answer) values (@uid,@activeid,@username, @truename, @dept,@mobile,@questions); select SCOPE_IDENTITY()";
 
             InsertCmd.Parameters.AddWithValue("activeid", activeid);
             InsertCmd.Parameters.AddWithValue("username", username.Text);
@@ -449,7 +449,7 @@ namespace helpdesk.helpdesk
             object o = InsertCmd.ExecuteScalar();
             InsertCn.Close();
 
-            Session["score"] = o;
+            Session["myscore"] = o;
 
             Response.Redirect("auto_setscore.aspx");
 
