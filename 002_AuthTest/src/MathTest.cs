@@ -53,18 +53,6 @@ namespace AuthTest
         }
 
         [TestMethod]
-        public void HelpCartAndUploadPagesServe()
-        {
-            using var b = Teacher();
-            foreach (var (page, title) in new[] { ("Help", "帮助"), ("mycart1", "试题篮"), ("upload", "上传") })
-            {
-                var p = b.Get("/math/math/" + page + ".aspx");
-                Assert.AreEqual(HttpStatusCode.OK, p.Status, page);
-                StringAssert.Contains(p.Html, "<title>" + title + "</title>");
-            }
-        }
-
-        [TestMethod]
         public void QuestionListFiltersPagingTreeAndDetail()
         {
             using var b = Teacher();

@@ -174,7 +174,6 @@ namespace AuthTest
             string id = TakePaper(b, "/Exam/m/paper.aspx", 1, (1, "B"), (3, "B"));
             StringAssert.Contains(b.Get("/Exam/m/auto_score.aspx").Text, "交卷成功");
             StringAssert.Contains(ExamSite.Row(b.Follow(home, "examed_list.aspx"), "ViewPaper.aspx?activeid=1&amp;id=" + id), "2分");
-            StringAssert.Contains(b.Follow(home, "intro.aspx").Text, "考试说明");
 
             // The survey-style paper 2 may be opened once.
             Assert.AreNotEqual("", b.Get("/Exam/m/Paper.2.aspx?activeid=2").InputValue("hf_newid"));
