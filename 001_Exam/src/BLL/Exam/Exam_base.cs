@@ -97,6 +97,7 @@ namespace BLL.Exam
                 }
                 db.Execute("insert into Exam_Report (ExamNo, HospitalID) values (@p0, @p1)", ExamNo, HospitalID);
                 var lis = (InsertExamLis ?? "").Split(',');
+                // Kept unless the details dialog gave a field of its own (not the request's name 4, sex 6, birthday 7 or fee type 17).
                 if (lis.Length >= 32 && (F(lis, 0) != "" || F(lis, 1) != "") && Enumerable.Range(2, 28).Except(new[] { 4, 6, 7, 17 }).Any(i => lis[i] != ""))
                 {
                     db.Execute("delete from ExamLis_Pat_Info where HospitalID = @p0 and ((PatientID = @p1 and @p1 <> '') or (ExamPatientID = @p2 and @p2 <> ''))", HospitalID, F(lis, 1), F(lis, 0));
