@@ -16,7 +16,8 @@ public class DocImport
     /// <summary>Stores every question of the text.</summary>
     public static void ProcessDoc(string text)
     {
-
+        // as Ques_New stores a new question: its default options per row, the first source offered, score 0
+        string source = File.ReadAllLines(HttpContext.Current.Server.MapPath("~/app_data/source_cz.txt"))[0];
         foreach (Match m in Regex.Matches(text, @"【([^】]+)】(.*?)(?=【[^】]+】|$)", RegexOptions.Singleline))
         {
             string body = m.Groups[2].Value, answer = "", analyse = "";
@@ -51,9 +52,8 @@ public class DocImport
             ps.Add(new SqlParameter("@question", question));
             ps.Add(new SqlParameter("@answer", answer));
             ps.Add(new SqlParameter("@analyse", analyse));
-            // as Ques_New stores a new question: its default options per row, the first source offered, score 0
             ps.Add(new SqlParameter("@col", "2"));
-            ps.Add(new SqlParameter("@source", File.ReadAllLines(HttpContext.Current.Server.MapPath("~/app_data/source_cz.txt"))[0]));
+            ps.Add(new SqlParameter("@source", source));
             DBHelper.Instance.ExeNonquery("insert into math_question_lists (typesname,question,answer,analyse,col,source,score" + cols + ") values (@typesname,@question,@answer,@analyse,@col,@source,0" + values + ")", ps.ToArray());
 
         }
