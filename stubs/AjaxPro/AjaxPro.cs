@@ -1,6 +1,6 @@
 // Stand-in for the AjaxPro library: RegisterTypeForAjax writes client proxies Namespace.Class.Method(args..., callback)
 // into the page; AjaxHandlerFactory (web.config: path "ajaxpro/*.ashx") runs the [AjaxMethod] the proxy names, static
-// or on a new instance of the class, with the session, and answers {"value":...} or {"error":...} as JSON (DataTables
+// or on a new instance of the class, with the session only where the attribute asks for it, and answers {"value":...} or {"error":...} as JSON (DataTables
 // as {"Columns":[...],"Rows":[{column:value}]}). Without a callback a proxy call is synchronous and returns that object.
 using System;
 using System.Collections;
@@ -17,9 +17,14 @@ using System.Web.UI;
 
 namespace AjaxPro
 {
+    public enum HttpSessionStateRequirement { None, Read, ReadWrite }
+
     [AttributeUsage(AttributeTargets.Method)]
     public class AjaxMethodAttribute : Attribute
     {
+        public AjaxMethodAttribute() { }
+        public AjaxMethodAttribute(HttpSessionStateRequirement requireSession) { RequireSession = requireSession; }
+        public HttpSessionStateRequirement RequireSession { get; }
     }
 
     public static class Utility
@@ -57,12 +62,30 @@ namespace AjaxPro
     /// <summary>Answers the proxies' calls: ajaxpro/{type full name},{assembly}.ashx with header X-AjaxPro-Method.</summary>
     public class AjaxHandlerFactory : IHttpHandlerFactory
     {
-        public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated) => new Handler();
+        public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated)
+        {
+            var need = HttpSessionStateRequirement.None;
+            try { need = Handler.Method(context).GetCustomAttribute<AjaxMethodAttribute>(true).RequireSession; }
+            catch (Exception) { } // the handler answers a call it cannot find with its error
+            return need == HttpSessionStateRequirement.None ? new Handler()
+                : need == HttpSessionStateRequirement.Read ? new ReadSessionHandler() : (IHttpHandler)new SessionHandler();
+        }
         public void ReleaseHandler(IHttpHandler handler) { }
     }
 
-    class Handler : IHttpHandler, IRequiresSessionState
+    class ReadSessionHandler : Handler, IReadOnlySessionState { }
+
+    class SessionHandler : Handler, IRequiresSessionState { }
+
+    class Handler : IHttpHandler
     {
+        internal static MethodInfo Method(HttpContext context)
+        {
+            var type = Type.GetType(Path.GetFileNameWithoutExtension(context.Request.FilePath), true);
+            string method = context.Request.Headers["X-AjaxPro-Method"];
+            return Utility.Methods(type).First(x => x.Name == method);
+        }
+
         public bool IsReusable => false;
 
         public void ProcessRequest(HttpContext context)
@@ -71,10 +94,8 @@ namespace AjaxPro
             object answer;
             try
             {
-                string name = Path.GetFileNameWithoutExtension(context.Request.FilePath);
-                var type = Type.GetType(name, true);
-                string method = context.Request.Headers["X-AjaxPro-Method"];
-                var m = Utility.Methods(type).First(x => x.Name == method);
+                var m = Method(context);
+                var type = m.ReflectedType;
                 string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 var args = (json.DeserializeObject(body == "" ? "{}" : body) as IDictionary<string, object>) ?? new Dictionary<string, object>();
                 var values = m.GetParameters().Select(p => Arg(args.TryGetValue(p.Name, out var v) ? v : null, p.ParameterType)).ToArray();
