@@ -104,7 +104,7 @@ namespace Dd
                     }
                     if (!response2.result.has_more)
                         break;
-                    cursor++;
+                    cursor = response2.result.next_cursor;
                 }
 
 
@@ -124,9 +124,9 @@ namespace Dd
             if (HttpContext.Current.Session[k] == null)
             {
                 string url = GetDdKey("UserDetailList_URL");
-                HttpContext.Current.Session[k] = url.Replace("{token}", GetAccessToken());
+                HttpContext.Current.Session[k] = url;
             }
-            return HttpContext.Current.Session[k].ToString();
+            return HttpContext.Current.Session[k].ToString().Replace("{token}", GetAccessToken());
 
         }
 
