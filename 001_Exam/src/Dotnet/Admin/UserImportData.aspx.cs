@@ -76,9 +76,26 @@ namespace Dotnet.Admin
             string path = "";
             if (FileUpload1.HasFile)
             {
-                path = "../temp/" + Guid.NewGuid() + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string ext = System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToLower();
+                if (ext != ".xls" && ext != ".xlsx")
+                {
+                    Helper.Result(this, "只支持Excel文件(.xls/.xlsx)");
+                    return;
+                }
+                path = "../temp/" + Guid.NewGuid() + ext;
 
                 FileUpload1.SaveAs(Server.MapPath(path));
+
+                DataTable dt = ExcelHelper.ExcelToTable(path);
+                string[] cols = { "用户名", "密码", "显示名", "员工号", "电话", "传真", "邮件", "职务", "部门", "私人手机", "性别", "公司组织", "自我简介" };
+                foreach (string c in cols)
+                {
+                    if (!dt.Columns.Contains(c))
+                    {
+                        Helper.Result(this, "导入文件缺少列：" + c);
+                        return;
+                    }
+                }
 
                 if (cb_del.Checked)
                 {
@@ -111,8 +128,6 @@ namespace Dotnet.Admin
                 }
 
 
-                DataTable dt = ExcelHelper.ExcelToTable(path);
-
                 SqlConnection con = new SqlConnection(Helper.GetCon());
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = con;
@@ -121,6 +136,8 @@ namespace Dotnet.Admin
                 con.Open();
                 string username = "";
                 string pwd = "";
+                try
+                {
 
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -189,7 +206,11 @@ namespace Dotnet.Admin
 
                     }
                 }
-                con.Close();
+                }
+                finally
+                {
+                    con.Close();
+                }
 
                 sql = " update users_users set password='CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C' where password is null ";
 
