@@ -26,6 +26,8 @@ namespace exam.admin
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
             con.Open();
+            try
+            {
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
@@ -43,7 +45,11 @@ namespace exam.admin
                 cmd.ExecuteNonQuery();
             }
 
-            con.Close();
+            }
+            finally
+            {
+                con.Close();
+            }
 
 
             Helper.Result(this, "操作成功");
