@@ -30,6 +30,8 @@ namespace exam.Admin.ajax
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
 
+            try
+            {
             conn.Open();
             int orderid = 0;
             foreach (string id in tid)
@@ -39,12 +41,18 @@ namespace exam.Admin.ajax
                     string score = "";
                     cmd.CommandText = "select score from math_question_lists where id=" + int.Parse(id);
                     score = Convert.ToString(cmd.ExecuteScalar());
+                    if (score == "")
+                        continue;
                     cmd.CommandText = "insert into exam_paper_tid(sid,tid,orderid,points) values(" + sid + "," + int.Parse(id) + "," + orderid.ToString() + "," + score + ");";
                     cmd.ExecuteNonQuery();
                     orderid++;
                 }
             }
-            conn.Close();
+            }
+            finally
+            {
+                conn.Close();
+            }
             ExamHelper.SaveExam(int.Parse(sid));
 
             Response.Write(1);
