@@ -186,7 +186,11 @@ namespace Exam
                     this.LabExamId.Text = HttpUtility.HtmlEncode(Request["Exam_id"]);
                 }
             }
-            catch { }
+            catch
+            {
+                btn_Save.Enabled = false;
+                Response.Write("<script>alert('读取考试信息失败!!');</script>");
+            }
         }
 
         public void BindGrid()
@@ -207,26 +211,22 @@ namespace Exam
         /// </summary>
         private void UpdateExam()
         {
-            try
-            {
-                ExamInfo exInfo=new ExamInfo();
-                // The id comes from the label and not from the query string, so the update targets
-                // the exam that was loaded.
-                exInfo.Exam_id=ExamIdtxt.Text;
-                exInfo.Exam_name=txtExamName.Text;
-                exInfo.Paper_id = DropPaper.SelectedValue;
-                exInfo.Subject_id = Subject_Id.SelectedValue;
-                exInfo.Exam_start_time=txtStartTime.Text;
-                exInfo.Exam_End_time=txtEndTime.Text;
-                // The exam record and the results-visibility flag are written in two separate
-                // calls. If the second call throws, the first change is kept and the error is
-                // swallowed.
-                exDal.UpdateExam(exInfo);
-                //添加是否允许考生写完试卷后看成绩和试卷
-                string type=RadExamSee.SelectedValue;
-                exDal.UpdateExamSee(ExamIdtxt.Text,type);
-            }
-            catch{}
+            ExamInfo exInfo=new ExamInfo();
+            // The id comes from the label and not from the query string, so the update targets
+            // the exam that was loaded.
+            exInfo.Exam_id=ExamIdtxt.Text;
+            exInfo.Exam_name=txtExamName.Text;
+            exInfo.Paper_id = DropPaper.SelectedValue;
+            exInfo.Subject_id = Subject_Id.SelectedValue;
+            exInfo.Exam_start_time=txtStartTime.Text;
+            exInfo.Exam_End_time=txtEndTime.Text;
+            // The exam record and the results-visibility flag are written in two separate
+            // calls. If the second call throws, the first change is kept and the error is
+            // passed on to the caller.
+            exDal.UpdateExam(exInfo);
+            //添加是否允许考生写完试卷后看成绩和试卷
+            string type=RadExamSee.SelectedValue;
+            exDal.UpdateExamSee(ExamIdtxt.Text,type);
         }
         private void BindDropPaper()
         {
@@ -298,8 +298,15 @@ namespace Exam
             }
             else
             {
-                UpdateExam();
-                Response.Write("<script>alert('修改成功!!')</script>");
+                try
+                {
+                    UpdateExam();
+                    Response.Write("<script>alert('修改成功!!')</script>");
+                }
+                catch
+                {
+                    Response.Write("<script>alert('修改失败!!')</script>");
+                }
             }
         }
         private void ButEditStu_Click(object sender, System.EventArgs e)
@@ -335,7 +342,7 @@ namespace Exam
                     {
                         ExamstuInfo inInfo = new ExamstuInfo();
                         // int.Parse throws when the exam id label is empty or not numeric, and the
-                        // catch below then silently skips the whole insert.
+                        // catch below then reports a failure and skips the whole insert.
                         inInfo.Exam_id =int.Parse(ExamIdtxt.Text);
                         inInfo.Person_id = item.Value;
                         if (!exDal.InsetExamStu(inInfo,ref addcount))
@@ -356,6 +363,7 @@ namespace Exam
             }
             catch
             {
+                Response.Write("<script>alert('添加考生失败!!');</script>");
             }
         }
         private void DropSpe_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -412,7 +420,10 @@ namespace Exam
                 this.DataGrid1.CurrentPageIndex=0;
                 BindGrid();
             }
-            catch {}
+            catch
+            {
+                Response.Write("<script>alert('删除失败!!');</script>");
+            }
 
         }
         private void Button1_Click(object sender, System.EventArgs e)
