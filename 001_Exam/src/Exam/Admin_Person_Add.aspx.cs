@@ -105,6 +105,7 @@ namespace Exam
 			}
 			catch (Exception err)
 			{
+				conn.Alert("数据加载失败:"+err.Message,Page);
 			}
 		}
 
@@ -190,11 +191,16 @@ namespace Exam
 									 conn.MakeParam("@Introduction",txtIntroduction.Text)};
 					conn.RunProc(strSql,parms);
 					//更新学生后，返回时应回到最后一次查询时的页面
-					Response.Redirect("Admin_Person.aspx?Year="+YearDrop.SelectedValue+"&Class="+ClassDrop.SelectedValue+"&Spec="+Speciality.Text+"&Introduction="+txtIntroduction.Text);
+					Response.Redirect("Admin_Person.aspx?Year="+HttpUtility.UrlEncode(YearDrop.SelectedValue)+"&Class="+HttpUtility.UrlEncode(ClassDrop.SelectedValue)+"&Spec="+HttpUtility.UrlEncode(Speciality.Text)+"&Introduction="+HttpUtility.UrlEncode(txtIntroduction.Text));
 				}
+			}
+			catch (System.Threading.ThreadAbortException)
+			{
+				throw;
 			}
 			catch (Exception err)
 			{
+				conn.Alert("保存失败:"+err.Message,Page);
 			}
 		}
 
