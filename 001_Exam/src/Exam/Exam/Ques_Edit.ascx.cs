@@ -16,7 +16,7 @@ namespace exam.exam
         public int id = 0;//如果是要编辑，那么可以通过这个ID获取数据
         protected void Page_Load(object sender, EventArgs e)
         {
-            id = int.Parse(Request.QueryString["id"]);
+            if (Request.QueryString["id"] != null) id = int.Parse(Request.QueryString["id"]);
             if (!Page.IsPostBack)
             {
                 if (!Page.IsPostBack)
