@@ -20,7 +20,7 @@ namespace exam.exam
                 float score = ScoreHelper.SetScore(activeid);
 
                 DBHelper.Instance.ExeNonquery("update exam_answer set score1=" + score + " where id=" + activeid);
-                lbl_score.Text = score.ToString("#");
+                lbl_score.Text = score.ToString("0");
             }
 
             Session["myscore"] = null;
