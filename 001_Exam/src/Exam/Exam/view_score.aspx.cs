@@ -184,7 +184,7 @@ namespace exam.exam
                         tb.CssClass = "votetextboxL";
                     }
                     content.Controls.Add(tb);
-                    content.Controls.Add(new Literal { Text = " <br>  <span class=myAnswer>我的答案：" + myanswser + "</span>  <span class=rightAnswer>参考答案：" + rightAnswer + "</span>" });
+                    content.Controls.Add(new Literal { Text = " <br>  <span class=myAnswer>我的答案：" + HttpUtility.HtmlEncode(myanswser) + "</span>  <span class=rightAnswer>参考答案：" + rightAnswer + "</span>" });
                     content.Controls.Add(new Literal { Text = "</td></tr> " });
 
                     break;
