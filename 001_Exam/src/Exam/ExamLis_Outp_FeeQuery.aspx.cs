@@ -20,11 +20,11 @@ namespace Exam
             string HospitalID = Session["HospitalID"].ToString();
             TitleTool1.Add("费用查询", "");
 
-            BindPriceClass(HospitalID);
-            BindDept(HospitalID);
-
             if (!IsPostBack)
             {
+                BindPriceClass(HospitalID);
+                BindDept(HospitalID);
+
                 string path = Page.Request.ApplicationPath;
                 string url = HttpContext.Current.Server.MapPath(path);
                 hid_Url.Value = url;
@@ -110,13 +110,17 @@ namespace Exam
             double num = 0, yingshourmb = 0, shishourmb = 0;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                num = num + (dt.Rows[i]["数量"].ToString().Trim() == "" ? 0.0 : float.Parse(dt.Rows[i]["数量"].ToString().Trim()));
-                yingshourmb = yingshourmb + (dt.Rows[i]["应收"].ToString().Trim() == "" ? 0.0 : float.Parse(dt.Rows[i]["应收"].ToString().Trim()));
-                shishourmb = shishourmb + (dt.Rows[i]["实收"].ToString().Trim() == "" ? 0.0 : float.Parse(dt.Rows[i]["实收"].ToString().Trim()));
+                num = num + (dt.Rows[i]["数量"].ToString().Trim() == "" ? 0.0 : double.Parse(dt.Rows[i]["数量"].ToString().Trim()));
+                yingshourmb = yingshourmb + (dt.Rows[i]["应收"].ToString().Trim() == "" ? 0.0 : double.Parse(dt.Rows[i]["应收"].ToString().Trim()));
+                shishourmb = shishourmb + (dt.Rows[i]["实收"].ToString().Trim() == "" ? 0.0 : double.Parse(dt.Rows[i]["实收"].ToString().Trim()));
             }
             if (dt.Rows.Count > 0)
             {
                 Literal1.Text = "<b>总数量：</b>" + Math.Round(num, 2).ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>应收总计：</b>" + Math.Round(yingshourmb, 2).ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;<b>实收总计：</b>" + Math.Round(shishourmb, 2).ToString();
+            }
+            else
+            {
+                Literal1.Text = "";
             }
             gridview1.DataSource = dt;
             gridview1.DataBind();
