@@ -52,7 +52,7 @@ namespace Exam
                     context.Response.Write("0");
                     if (log.IsErrorEnabled)
                     {
-                        log.Error("错误日志:\n错误信息:" + strExceptions[1] + "\n操作人:" + context.Session["WorkerName"].ToString() + "\n操作帐号:" + context.Session["AccountID"].ToString() + "\n操作时间:" + System.DateTime.Now);
+                        log.Error("错误日志:\n错误信息:" + strExceptions[Math.Min(1, strExceptions.Length - 1)] + "\n操作人:" + context.Session["WorkerName"].ToString() + "\n操作帐号:" + context.Session["AccountID"].ToString() + "\n操作时间:" + System.DateTime.Now);
                     }
                 }
             }
