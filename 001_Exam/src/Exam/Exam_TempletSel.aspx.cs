@@ -21,7 +21,7 @@ public partial class Exam_TempletSel : System.Web.UI.Page
         HisControl.HisLogin.ChkSession("");
         HisControl.HisLogin.SetHeaderNoCache();
         strHospitalID = Session["HospitalID"].ToString();
-        if (Request.QueryString["HospitalID"] != null)
+        if (Request.QueryString["HospitalID"] != null && Request.QueryString["HospitalID"].ToString() == Session["HospitalID"].ToString())
         {
             strHospitalID = Request.QueryString["HospitalID"].ToString();
         }
