@@ -66,7 +66,7 @@ namespace exam.Model
         {
             new ClothesPrice { Title = "До 10.000", PriceFrom = 0, PriceTo = 10000 },
             new ClothesPrice { Title = "От 10.000 до 30.000", PriceFrom = 10000, PriceTo = 30000 },
-            new ClothesPrice { Title = "От 30.000 до 70.000", PriceFrom = 30000, PriceTo = 80000 },
+            new ClothesPrice { Title = "От 30.000 до 70.000", PriceFrom = 30000, PriceTo = 70000 },
             new ClothesPrice { Title = "Дороже 70.000", PriceFrom = 70000, PriceTo = 300000 },
         };
         }
