@@ -482,6 +482,8 @@ namespace Exam.Modules.DAL
                  " and Exam.Exam_id=ExamStu.Exam_id";
             SqlDataReader dressStu = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],
                    CommandType.Text, sqlstu, Param("@ExamId", Exam_id));
+            try
+            {
             while (dressStu.Read())
             {
                 ExamstuInfo stu = new ExamstuInfo();
@@ -495,6 +497,8 @@ namespace Exam.Modules.DAL
                 SqlDataReader dresPer = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],
                    CommandType.Text, sqlPer, Param("@PersonId", stu.Person_id));
                 // If several Person rows shared an id, the last one read would win.
+                try
+                {
                 while (dresPer.Read())
                 {
                     stu.year = dresPer["year"].ToString();
@@ -502,10 +506,18 @@ namespace Exam.Modules.DAL
                     stu.Class = dresPer["Class"].ToString();
                     stu.Person_name = dresPer["name"].ToString();
                 }
-                dresPer.Close();
+                }
+                finally
+                {
+                    dresPer.Close();
+                }
                 stuArr.Add(stu);
             }
-            dressStu.Close();
+            }
+            finally
+            {
+                dressStu.Close();
+            }
             return stuArr;
         }
         /// <summary>
@@ -531,9 +543,8 @@ namespace Exam.Modules.DAL
             // same batch.
             string sql = "insert into Exam values(@ExamName,@PaperId,@SubjectId,@StartTime,@EndTime);SELECT @@IDENTITY";
 
-            // Convert.ToInt16 limits the returned id to 32767. Past that the conversion throws
-            // after the row has already been inserted.
-            int id = Convert.ToInt16(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],
+            // The returned id is converted to a 32-bit integer.
+            int id = Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],
                      CommandType.Text, sql, Param("@ExamName", ei.Exam_name), Param("@PaperId", ei.Paper_id),
                      Param("@SubjectId", ei.Subject_id), Param("@StartTime", ei.Exam_start_time),
                      Param("@EndTime", ei.Exam_End_time)));
@@ -888,9 +899,9 @@ namespace Exam.Modules.DAL
         /// <returns></returns>
         public string SqlExamSeeScore(ExamScoreInfo es, int i)
         {
-            // The current time is pasted into the SQL as a quoted literal in the server's culture
+            // The current time is pasted into the SQL as a quoted literal in the sortable ISO 8601
             // format, unlike the parameterised queries above.
-            string dt = System.DateTime.Now.ToString();
+            string dt = System.DateTime.Now.ToString("s");
             string sqlExamStu = "";
             // Mode 3 counts the enrolments in exams running right now. Mode 1 lists those same
             // rows. Mode 2 lists visible results (Exam_See=0) of exams already ended. Any other
@@ -1175,6 +1186,8 @@ namespace Exam.Modules.DAL
             int readLength = 0;
 
             //循环向客户端写数据  
+            try
+            {
             while ((readLength = fileStream.Read(bufferBytes, 0, 1024)) > 0)
             {
                 //向Web客户端写入二进制数据流。  
@@ -1182,9 +1195,13 @@ namespace Exam.Modules.DAL
             }
 
             //最后关闭全部对象。  
+            }
+            finally
+            {
             fileStream.Close();
             // The stream is closed before the response that owns it.
             httpWebResponse.Close();
+            }
         }
         /// <summary>
         /// 检查考试试卷是否被使用
