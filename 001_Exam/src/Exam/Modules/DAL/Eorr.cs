@@ -18,8 +18,7 @@ namespace Exam.Modules.DAL
 		public static void Log (string message)
 		{
 			StreamWriter sw;									//声明一个流写入类
-			// The first call only creates an empty file and drops its message; logging begins with
-			// the next call.
+			// The first call creates the file and writes its message to it.
 			if(File.Exists (FILE_NAME))							//如果文件存在就写入信息
 			{
 				sw = File.AppendText (FILE_NAME);
@@ -31,6 +30,7 @@ namespace Exam.Modules.DAL
 			else
 			{
 				StreamWriter sw1 = File.CreateText (FILE_NAME);//如果文件不存在时候会创建这个文件
+				sw1.WriteLine(System.DateTime.Now.ToString() + message);
 				sw1.Close ();
 			}
 		}
