@@ -17,8 +17,7 @@ namespace Exam.Modules.DAL
 		public static void Exam_Log (string message)
 		{
 			StreamWriter sw;
-			// As in Eorr.Log, the first call only creates the file, so the first login is not
-			// recorded.
+			// As in Eorr.Log, the first call creates the file and records the first login.
 			if(File.Exists (Login_NAME))
 			{
 				sw = File.AppendText (Login_NAME);
@@ -30,6 +29,7 @@ namespace Exam.Modules.DAL
 			else
 			{
 				StreamWriter sw1 = File.CreateText (Login_NAME);
+				sw1.WriteLine("ID号为:"+message+"的学生于"+System.DateTime.Now.ToString()+"登陆过系统");
 				sw1.Close ();
 			}
 		}
