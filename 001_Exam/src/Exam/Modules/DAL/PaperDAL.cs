@@ -125,8 +125,11 @@ namespace Exam.Modules.DAL
 
 		public string GetPaperNameByID(string id)
 		{
-			// An unknown id gives an empty list, so indexing [0] throws.
-			PaperInfo pi=(PaperInfo)GetPaperInfoByID(id)[0];
+			// An unknown id gives an empty list, so an empty name is returned.
+			ArrayList Ap=GetPaperInfoByID(id);
+			if(Ap.Count==0)
+				return "";
+			PaperInfo pi=(PaperInfo)Ap[0];
 			return pi.Paper_name;
 		}
 		#endregion
