@@ -277,6 +277,8 @@ namespace Exam.Modules.DAL
             // The list holds at most one QuestionInfo, and it is empty when the id matches
             // nothing.
             SqlDataReader sd = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, a, new SqlParameter("@Question_Id", Question_id ?? ""));
+            try
+            {
             if (sd.HasRows)
             {
                 QuestionInfo result = new QuestionInfo();
@@ -318,9 +320,13 @@ namespace Exam.Modules.DAL
                 result.Type_Id = Convert.ToInt16(sd["Type_Id"].ToString());
                 list.Add(result);
             }
+            }
+            finally
+            {
             // The reader is closed before returning on both paths. This releases the connection
             // the reader holds.
             sd.Close();
+            }
             return list;
         }
         #endregion
@@ -337,12 +343,14 @@ namespace Exam.Modules.DAL
             // The query already comes in random order, so every matching row is read, and each
             // call can list the questions in a different order.
             SqlDataReader sd = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, strsql);
+            try
+            {
             while (sd.Read())
             {
                 QuestionInfo qi = new QuestionInfo();
                 // Only options A to D and their Sel flags are filled here. AnswerE to AnswerO and
                 // SelE to SelO stay null.
-                qi.Question_Id = Convert.ToInt16(sd["Question_Id"].ToString());
+                qi.Question_Id = Convert.ToInt32(sd["Question_Id"].ToString());
                 qi.Type_Id = Convert.ToInt16(sd["Type_Id"].ToString());
                 // typename and Subname come from the join aliases set in GetSqlText.
                 qi.typename = sd["typename"].ToString();
@@ -362,7 +370,11 @@ namespace Exam.Modules.DAL
                 qi.Content = sd["Content"].ToString();
                 list.Add(qi);
             }
-            sd.Close();
+            }
+            finally
+            {
+                sd.Close();
+            }
             return list;
         }
         #endregion
@@ -527,11 +539,13 @@ namespace Exam.Modules.DAL
             QuestionInfo question = new QuestionInfo();
             string a = "select * from Question where Question_Id=@Question_Id";
             SqlDataReader sd = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, a, new SqlParameter("@Question_Id", Question_id ?? ""));
+            try
+            {
             if (sd.HasRows)
             {
                 sd.Read();
-                // ToInt16 limits question ids to 32767 on this path.
-                question.Question_Id = Convert.ToInt16(sd["Question_Id"].ToString());
+                // ToInt32 accepts the full int range of question ids on this path.
+                question.Question_Id = Convert.ToInt32(sd["Question_Id"].ToString());
                 question.Answer = sd["Answer"].ToString();
                 question.AnswerA = sd["AnswerA"].ToString();
                 question.AnswerB = sd["AnswerB"].ToString();
@@ -563,8 +577,12 @@ namespace Exam.Modules.DAL
                 question.Subject_Id = Convert.ToInt16(sd["Subject_Id"].ToString());
                 question.Type_Id = Convert.ToInt16(sd["Type_Id"].ToString());
             }
+            }
+            finally
+            {
             // The reader is closed on both the found and not-found paths.
             sd.Close();
+            }
             return question;
         }
         #endregion
@@ -1283,6 +1301,8 @@ namespace Exam.Modules.DAL
             ArrayList al = new ArrayList();
             String strSql = "select * from  type";
             SqlDataReader sd = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], System.Data.CommandType.Text, strSql);
+            try
+            {
             if (sd.HasRows)
             {
                 while (sd.Read())
@@ -1313,8 +1333,12 @@ namespace Exam.Modules.DAL
                     al.Add(qt);
                 }
             }
+            }
+            finally
+            {
             // The reader is closed even when the table is empty.
             sd.Close();
+            }
             return al;
         }
         #endregion
@@ -1520,10 +1544,10 @@ namespace Exam.Modules.DAL
             // "%20" is decoded first, and then all whitespace is removed. For example "se lect"
             // and "se%20lect" both become "select" and are caught.
             str = reg.Replace(str.Replace("%20", " "), "");
-            // The match is case sensitive and matches inside words. Any "or", as in "word", and
+            // The match ignores case and matches inside words. Any "or", as in "word", and
             // any colon cause a rejection.
             string pattern = @"select|insert|delete from|count\(|drop table |update |truncate |asc\(|mid\(|char\(|xp_cmdshell |exec master|net localgroup administrators|:|net user|or";
-            bool blnResult = System.Text.RegularExpressions.Regex.IsMatch(str, pattern);
+            bool blnResult = System.Text.RegularExpressions.Regex.IsMatch(str, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             if (blnResult)
             {
                 // false means the input matched one of the listed patterns.
