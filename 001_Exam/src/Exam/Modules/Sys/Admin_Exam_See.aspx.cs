@@ -41,9 +41,9 @@ namespace Exam.Modules.Sys
             try
             {
                 ExamInfo exInfo=new ExamInfo();
-                // As on the edit page, a missing Exam_id is null, not "", so the lookup still runs
-                // with null.
-                if (Request["Exam_id"] != "")
+                // As on the edit page, a missing Exam_id is null, not "", so both are checked
+                // before the lookup runs.
+                if (Request["Exam_id"] != null && Request["Exam_id"] != "")
                 {
                     string Exam_id = Request["Exam_id"];
                     exInfo =exDal.GetExamInfo(Exam_id);
@@ -57,8 +57,15 @@ namespace Exam.Modules.Sys
                     Idtxt.Text = HttpUtility.HtmlEncode(Request["Exam_id"]);
                     BindGrid();
                 }
+                else
+                {
+                    this.Page.RegisterStartupScript("ExamIdMissing", "<script>alert('没有指定考试!');</script>");
+                }
             }
-            catch { }
+            catch
+            {
+                this.Page.RegisterStartupScript("ExamInfoError", "<script>alert('读取考试信息失败!');</script>");
+            }
         }
 
         public void BindGrid()
@@ -69,7 +76,10 @@ namespace Exam.Modules.Sys
                  ArrayList list = exDal.GetExamStuInfo(Idtxt.Text);
                  conn.BindCtrl3(list, DataGrid1,pager);
              }
-             catch { }
+             catch
+             {
+                 this.Page.RegisterStartupScript("ExamGridError", "<script>alert('读取考生名单失败!');</script>");
+             }
          }
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
