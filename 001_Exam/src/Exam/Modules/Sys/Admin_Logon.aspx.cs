@@ -108,6 +108,10 @@ namespace Exam.Modules.Sys
                                     base.Response.Redirect("StuExam_Score.aspx?Person_id=" + personId + "&Show=" + showstate);
                                 }
                             }
+                            else
+                            {
+                                base.Response.Redirect("StuExam_Score.aspx?Person_id=" + personId + "&Show=" + showstate);
+                            }
                         }
                     }
                 }
@@ -116,8 +120,13 @@ namespace Exam.Modules.Sys
                     this.conn.Alert("学号或者密码有误,请重输!", this.Page);
                 }
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
+            }
             catch (Exception)
             {
+                this.conn.Alert("登陆失败,请稍后重试!", this.Page);
             }
         }
 
