@@ -476,6 +476,8 @@ namespace Exam.Modules.Sys
             }
             catch (System.Exception ex)
             {
+                this.Page.RegisterStartupScript("SaveError", "<script>alert('答案保存失败,请重新提交!');</script>");
+                throw;
             }
         }
         private void UpdateListBybasictype(string basictype)
@@ -519,6 +521,7 @@ namespace Exam.Modules.Sys
             }
             catch (System.Exception ex)
             {
+                throw;
             }
         }
         private void UpdateSelMore()
@@ -529,7 +532,7 @@ namespace Exam.Modules.Sys
                 {
                     CheckBoxList cbl = (CheckBoxList)Item.FindControl("cblSelMore");
                     Label lblQID = (Label)Item.FindControl("lblQID1");
-                    if (cbl.SelectedValue != "")
+                    if (cbl != null)
                     {
                         QuestionInfo pqi = new QuestionInfo();
                         pqi = pqDAL.GetPaperQuestionInfoByPQid(lblQID.Text);
@@ -551,6 +554,7 @@ namespace Exam.Modules.Sys
             }
             catch (System.Exception ex)
             {
+                throw;
             }
         }
         private void UpdateFillAVacancy()
@@ -561,7 +565,7 @@ namespace Exam.Modules.Sys
                 {
                     TextBox txtFillAVacancy = (TextBox)Item.FindControl("txtFillAVacancy");
                     Label lblQID = (Label)Item.FindControl("lblQID2");
-                    if (txtFillAVacancy.Text.Trim() != "")
+                    if (txtFillAVacancy != null)
                     {
                         QuestionInfo pqi = new QuestionInfo();
                         pqi = pqDAL.GetPaperQuestionInfoByPQid(lblQID.Text);
@@ -575,6 +579,7 @@ namespace Exam.Modules.Sys
             }
             catch (System.Exception ex)
             {
+                throw;
             }
         }
         private void UpdateDiscuss()
@@ -585,7 +590,7 @@ namespace Exam.Modules.Sys
                 {
                     TextBox txtDiscuss = (TextBox)Item.FindControl("txtDiscuss");
                     Label lblQID = (Label)Item.FindControl("lblQID3");
-                    if (txtDiscuss.Text.Trim() != "")
+                    if (txtDiscuss != null)
                     {
                         QuestionInfo pqi = new QuestionInfo();
                         pqi = pqDAL.GetPaperQuestionInfoByPQid(lblQID.Text);
@@ -598,6 +603,7 @@ namespace Exam.Modules.Sys
             }
             catch (System.Exception ex)
             {
+                throw;
             }
         }
         //更新提交
