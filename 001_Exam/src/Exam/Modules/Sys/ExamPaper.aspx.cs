@@ -33,7 +33,7 @@ namespace Exam.Modules.Sys
         {
             conn.CtrlAttributes(new Control[] { btn_Sure, btn_Close }, "htc_btn");
 
-            lbl_Title.Text = Request["Subject_Name"].ToString() + "(" + Request["ExamTest_Name"].ToString() + ")";
+            lbl_Title.Text = HttpUtility.HtmlEncode(Request["Subject_Name"].ToString() + "(" + Request["ExamTest_Name"].ToString() + ")");
         }
 
         private void Init_Data()
