@@ -163,7 +163,10 @@ namespace Exam.Modules.Sys
                 }
             }
             catch (Exception)
-            { }
+            {
+                conn.Alert("读取试题失败", this.Page);
+                btn_Save.Enabled = false;
+            }
 		}
 
         #region Web 窗体设计器生成的代码
@@ -222,9 +225,10 @@ namespace Exam.Modules.Sys
 		{
             try
             {
-                // At least one of options A to D must be ticked before anything is saved. A tick
-                // on E to O alone does not pass this check.
-                if (AnswerA.Checked == false && AnswerB.Checked == false && AnswerC.Checked == false && AnswerD.Checked == false)
+                // At least one of options A to O must be ticked before anything is saved.
+                if (AnswerA.Checked == false && AnswerB.Checked == false && AnswerC.Checked == false && AnswerD.Checked == false
+                    && AnswerE.Checked == false && AnswerF.Checked == false && AnswerG.Checked == false && AnswerH.Checked == false
+                    && AnswerI.Checked == false && AnswerJ.Checked == false && AnswerK.Checked == false && AnswerO.Checked == false)
                 {
                     conn.Alert("至少选择一个答案", this.Page);
                     return;
@@ -321,8 +325,14 @@ namespace Exam.Modules.Sys
                     Page.RegisterStartupScript("", "<script>returnValue='1';window.close();</script>");
                 }
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
+            }
             catch (Exception)
-            { }
+            {
+                conn.Alert("保存失败", this.Page);
+            }
 		}
 
 		private void btn_Return_Click(object sender, System.EventArgs e)
