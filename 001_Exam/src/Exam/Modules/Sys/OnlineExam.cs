@@ -202,7 +202,7 @@ namespace Exam.Modules.Sys
 
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-			Response.Write("<script language=javascript>parent.frames[1].location.href=logout.aspx?PaperId="+QueryValue(paperId1.Text)+"&ExamID="+QueryValue(ExamID.Text)+"&Person_id="+QueryValue(Person_Id.Text)+"</script>");
+			Response.Write("<script language=javascript>parent.frames[1].location.href='logout.aspx?PaperId="+QueryValue(paperId1.Text)+"&ExamID="+QueryValue(ExamID.Text)+"&Person_id="+QueryValue(Person_Id.Text)+"';</script>");
 		}
 
 		private static string QueryValue(string value)
