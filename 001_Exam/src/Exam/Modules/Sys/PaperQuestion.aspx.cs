@@ -360,8 +360,8 @@ namespace Exam.Modules.Sys
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&rsaquo;", ">", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&trade;", "(tm)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&frasl;", "/", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                result = System.Text.RegularExpressions.Regex.Replace(result, @"<", "<", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                result = System.Text.RegularExpressions.Regex.Replace(result, @">", ">", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                result = System.Text.RegularExpressions.Regex.Replace(result, @"&lt;", "<", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                result = System.Text.RegularExpressions.Regex.Replace(result, @"&gt;", ">", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&copy;", "(c)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&reg;", "(r)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 result = System.Text.RegularExpressions.Regex.Replace(result, @"&(.{2,6});", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -479,6 +479,12 @@ namespace Exam.Modules.Sys
                 {
                     question.Question_score =e.Item.Cells[1].Text.ToString().Trim();
                 }
+                int scoreValue;
+                if (!int.TryParse(question.Question_score, out scoreValue))
+                {
+                    Response.Write("<script>alert('分数必须为整数');</script>");
+                    return;
+                }
                 question.Question_No = QIndexKey.ToString();
                 if (Session["PQList"] != null)
                 {
@@ -491,9 +497,8 @@ namespace Exam.Modules.Sys
                 {
                     question.PaperQuestion_id=pqDAL.insertPaperQuestionInfo(question).ToString();
                     paperquestionlist.Add(question); //加入到session 中
-                    // The labels are updated from the score just used, not by reloading totals. A
-                    // non-numeric score throws here, after the database insert, and the outer
-                    // catch skips the rebinding below.
+                    // The labels are updated from the score just used, not by reloading totals. The
+                    // score was checked as a whole number before the database insert.
                     addscore(question.Question_score);
                     Session["PQList"] = paperquestionlist;
                 }
