@@ -53,7 +53,7 @@ namespace Exam.Modules.Sys
                 {
                     lblpageid.Text = Request.QueryString["pageid"].ToString().Trim();
                 }
-                lblreturnurl.Text = Request.UrlReferrer.AbsolutePath.ToString();
+                lblreturnurl.Text = Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath.ToString() : "/exam/modules/sys/admin_paper.aspx";
                 lblreturnurl.Text+="?"+Request.QueryString.ToString();
                 if (_StuScoreDAL.IsStubyPaperId(paperId.Text))
                 {
@@ -223,6 +223,7 @@ namespace Exam.Modules.Sys
             }
             catch (Exception ex)
             {
+                Response.Write("<script>alert('保存失败');</script>");
             }
         }
         private void SelbyPQInfo(QuestionInfo pqi, Label lblSel)
@@ -390,6 +391,7 @@ namespace Exam.Modules.Sys
 
             catch (Exception ex)
             {
+                Response.Write("<script>alert('试题读取失败');</script>");
             }
         }
         private void rptBind(string basictype, ArrayList PQList, Repeater Sel, Repeater SelMore, Repeater FillAVacancy, Repeater Discuss)
