@@ -43,7 +43,7 @@ namespace Exam.Modules.Sys
                 }
                 dtlPaperQuestionBind();
 
-                lblreturnurl.Text = Request.UrlReferrer.AbsolutePath.ToString();
+                lblreturnurl.Text = Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath.ToString() : "/exam/modules/sys/admin_paper.aspx";
                 string queryString = Request.QueryString.ToString();
                 lblreturnurl.Text +="?"+ queryString;
 
