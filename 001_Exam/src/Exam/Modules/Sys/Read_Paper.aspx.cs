@@ -83,12 +83,12 @@ namespace Exam.Modules.Sys
                     lblTypeid.Text=ddlTypeID.SelectedValue;
 					basictype.Text=_QuestionTypeDAL.GetQtBasictype(lblTypeid.Text);
 					AutoPaperScore(basictype.Text,Person_Id.Text,ExamID.Text);//自动阅客观题
+					initDataList();
+					Plsel.Visible=true;
 					DataListBind();
 					aggregateSelScore();
 					aggregateSelMoreScore();
-					initDataList();
 					btnSave.Visible=false;
-					Plsel.Visible=true;
 				}
 			   if(Request["Out"]!=null)
 					ButOut.Visible=true;
@@ -275,9 +275,9 @@ namespace Exam.Modules.Sys
 					lblTypeid.Text=ddlTypeID.SelectedValue;
 					basictype.Text=_QuestionTypeDAL.GetQtBasictype(lblTypeid.Text);
 					AutoPaperScore(basictype.Text,Person_Id.Text,ExamID.Text);//自动阅客观题
-					DataListBind();
 					initDataList();
 					Plsel.Visible=true;
+					DataListBind();
 				}
 			}
 			else
@@ -328,7 +328,12 @@ namespace Exam.Modules.Sys
 			index=pager.PageSize *(pager.CurrentPageIndex-1);
 			if(index<0) index=0; 
 			ArrayList pagerList=new ArrayList(); 
-			if(List.Count>index)  
+			if(List.Count<=index)
+			{
+				pager.CurrentPageIndex=1;
+				index=0;
+			}
+			if(List.Count>=index)  
 			{ 
 				int length=List.Count-index;                     
 				int listIndex=index; 
