@@ -54,7 +54,7 @@ namespace Exam.Modules.Sys
 
                 if (Request["typename"] != null)
                 {
-                    Label1.Text = Request["typename"];
+                    Label1.Text = HttpUtility.HtmlEncode(Request["typename"]);
                 }
 
 
@@ -128,7 +128,13 @@ namespace Exam.Modules.Sys
                     this.Page.RegisterStartupScript("", "<script>returnValue='1';window.close();</script>");
                 }
             }
-            catch (Exception) { };
+            catch (Exception ex)
+            {
+                if (!(ex is System.Threading.ThreadAbortException))
+                {
+                    this.Page.RegisterStartupScript("saveError", "<script>alert('保存失败');</script>");
+                }
+            };
         }
 
         private void btn_Return_Click(object sender, System.EventArgs e)
