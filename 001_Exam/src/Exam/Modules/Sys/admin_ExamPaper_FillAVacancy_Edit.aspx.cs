@@ -54,16 +54,20 @@ namespace Exam.Modules.Sys
 
                 if (Request["typename"] != null)
                 {
-                    Label1.Text = Request["typename"];
+                    Label1.Text = HttpUtility.HtmlEncode(Request["typename"]);
                 }
 
 
                 if (Request["id"] != null)
                 {
 
-                    string[] values = new string[] { "", "" };
-                    conn.Detail(new string[] { "Content", "Answer", "Score" }, new System.Web.UI.Control[] { Content, Answer, txtScore }, new string[] { "Subject_Id", "ExamTest_Id" }, ref values, "Select * from Question where Question_id=" + int.Parse(Request["id"].ToString()));
+                    string[] values = new string[] { "", "", "" };
+                    conn.Detail(new string[] { "Content", "Answer", "Score" }, new System.Web.UI.Control[] { Content, Answer, txtScore }, new string[] { "Subject_Id", "ExamTest_Id", "difficulty" }, ref values, "Select * from Question where Question_id=" + int.Parse(Request["id"].ToString()));
                     conn.SelCtrl(values[0], "Subject_Id", "Name", "Select Subject_Id,Name from Subject order by Subject_id desc", Subject_Id);
+                    if (DropDif.Items.FindByValue(values[2]) != null)
+                    {
+                        DropDif.SelectedValue = values[2];
+                    }
 
                     ButClose.Visible = true;
                     btn_Return.Visible = false;
@@ -127,7 +131,10 @@ namespace Exam.Modules.Sys
                     this.Page.RegisterStartupScript("", "<script>returnValue='1';window.close();</script>");
                 }
             }
-            catch (Exception) { };
+            catch (Exception)
+            {
+                this.Page.RegisterStartupScript("", "<script>alert('保存失败');</script>");
+            };
         }
 
         private void btn_Return_Click(object sender, System.EventArgs e)
