@@ -88,15 +88,17 @@ namespace Exam.Modules.Sys {
 				{
 					Control[] lstControls = new Control[]{Content,SelA,SelB,SelC,SelD,SelE,SelF,SelG,SelH,txtScore};
 					string[] lstColumnNames = new string[]{"Content","SelA","SelB","SelC","SelD","SelE","SelF","SelG","SelH","Score"};
-					string[] lstConstraintNames = new string[]{"Subject_Id","Answer","ExamTest_Id"};
-					string[] temps = new string[]{"","",""};
+					string[] lstConstraintNames = new string[]{"Subject_Id","Answer","ExamTest_Id","difficulty"};
+					string[] temps = new string[]{"","","",""};
 					// The id is parsed with Convert.ToInt32 before being joined into the SQL, so a
 					// non-numeric id throws here and the empty catch leaves the form unfilled.
 					conn.Detail(lstColumnNames,lstControls,lstConstraintNames,ref temps,"Select * from Question where Question_id="+Convert.ToInt32(Request["id"].ToString()));
-					// temps receives Subject_Id, Answer and ExamTest_Id in the order of
-					// lstConstraintNames; temps[0] preselects the subject and temps[1] is the
-					// stored answer letter.
+					// temps receives Subject_Id, Answer, ExamTest_Id and difficulty in the order of
+					// lstConstraintNames; temps[0] preselects the subject, temps[1] is the
+					// stored answer letter and temps[3] preselects the difficulty.
 					conn.SelCtrl(temps[0],"Subject_Id","Name","Select Subject_Id,Name from Subject order by Subject_Id desc",Subject_Id);
+					if( DropDif.Items.FindByValue(temps[3])!=null )
+						DropDif.SelectedValue = temps[3];
 					// Label2 keeps the stored answer so it can be selected in Type_Id only after
 					// the letter list has been rebuilt for the option count.
 					Label2.Text=temps[1].ToString();
@@ -267,7 +269,11 @@ namespace Exam.Modules.Sys {
 					this.Page.RegisterStartupScript("","<script>returnValue='1';window.close();</script>");
 				}
 			}
-			catch(Exception){}
+			catch(System.Threading.ThreadAbortException){ throw; }
+			catch(Exception)
+			{
+				this.Page.RegisterStartupScript("saveError","<script>alert('保存失败');</script>");
+			}
 		}
 
 
