@@ -77,7 +77,10 @@ namespace Exam.Modules.Sys
           // index and rebind.
           conn.BindCtrl3(list,DataGrid1,pager);
 			}
-			catch(Exception){}
+			catch(Exception)
+			{
+				this.RegisterStartupScript("ExamScoreGridError","<script>alert('成绩数据加载失败');</script>");
+			}
 		}
 
 		/// <summary>
@@ -175,6 +178,7 @@ namespace Exam.Modules.Sys
 			this.pager.PageChanged += new WelroVex.PageChangedEventHandler(this.pager_PageChanged);
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Button3.Click += new System.EventHandler(this.Button3_Click);
+			this.Button4.Click += new System.EventHandler(this.Button4_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -245,6 +249,7 @@ namespace Exam.Modules.Sys
 			}
 			catch(Exception)
 			{
+				this.RegisterStartupScript("ExamStatError","<script>alert('统计数据加载失败');</script>");
 			}
 		}
 
