@@ -241,6 +241,7 @@ namespace Exam.Modules.Sys
 			}
 			catch(Exception)
 			{
+				Response.Write("<script>alert('考试保存失败!');</script>");
 			}
 		}
 		#endregion
@@ -368,19 +369,21 @@ namespace Exam.Modules.Sys
             }
             catch (Exception)
             {
+                Response.Write("<script>alert('删除失败!');</script>");
+                BindGrid();
             }
         }
 
 
         /// <summary>
-        /// The faculty change cascades into specialities, but the class list is not rebound here,
-        /// so the previous class selection can remain.
+        /// The faculty change cascades into specialities and then the class list.
         /// </summary>
         private void DropAcademy_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             StuRadioList.Visible = false;
             AllCheck.Visible = false;
             BindDropSpe();
+            BindDropClass();
             BindGrid();
             GetStuName();
         }
