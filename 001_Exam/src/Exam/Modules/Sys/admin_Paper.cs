@@ -82,6 +82,7 @@ namespace Exam.Modules.Sys
                     if (Request.QueryString["pageid"] != null)//返回当天的翻页
                     {
                         pager.CurrentPageIndex = Convert.ToInt32(Request.QueryString["pageid"].ToString().Trim());
+                        DataGrid1Binding();
 
                     }
                     if (Request.QueryString["Subject_Id"] != null)//返回上次的课程搜索
@@ -305,6 +306,10 @@ namespace Exam.Modules.Sys
 
             string papID = paperid;
             ArrayList ilist = pDAL.GetPaperInfoByID(papID);
+            if (ilist == null || ilist.Count == 0)
+            {
+                return;
+            }
             PaperInfo paper = (PaperInfo)ilist[0];
 
             txtPaperName.Text = paper.Paper_name;
