@@ -71,20 +71,22 @@ namespace Exam.Modules.Sys
 			if(Request["id"] == null)
 			{	
 				//添加数据
-				SqlParameter[] parms = new SqlParameter[]{conn.MakeParam("@name",Name.Text)
+				SqlParameter[] parms = new SqlParameter[]{conn.MakeParam("@name",Name.Text),
+															 conn.MakeParam("@ExamTime",ExamTime.Text)
 														 };
 				string strSql="Insert into Subject"+ 
-					"(name) "+ 
-					"values(@name)";
+					"(name,ExamTime) "+ 
+					"values(@name,@ExamTime)";
 				conn.RunProc(strSql,parms);
 			}
 			else
 			{
 				//更新数据
 				string strSql="Update Subject set"+
-					" name=@name where Subject_Id=@id";
+					" name=@name,ExamTime=@ExamTime where Subject_Id=@id";
 				SqlParameter[] parms = new SqlParameter[]{conn.MakeParam("@Id",Request["Id"].ToString()),
-															 conn.MakeParam("@name",Name.Text)
+															 conn.MakeParam("@name",Name.Text),
+															 conn.MakeParam("@ExamTime",ExamTime.Text)
 														 };
 				conn.RunProc(strSql,parms);
 			}
