@@ -91,6 +91,8 @@ namespace Exam
 		private DataSet FillTitle(string ID,string Cls)
 		{
 			myConnection.Open();
+			try
+			{
 			string path="select * from Title"+TableSuffix(ID)+" where 类型=@Cls";
 			string path1="select * from "+Cls;
 			DataSet myDataSetTemp=new DataSet();
@@ -115,8 +117,12 @@ namespace Exam
 				myNewSet.Tables[Cls].Rows.Add(row);
 				myDataReader.Close();
 			}
-			myConnection.Close();
 			return myNewSet;
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 
 
@@ -252,16 +258,21 @@ namespace Exam
 			}
 			if(Sign==1)
 			{
-				Response.Write("<script language='javascript'>alert('当前得分为"+mark.ToString()+"')</script>");
+				Response.Write("<script language='javascript'>alert('当前得分为"+mark.ToString()+"');window.location.href='Stu.aspx';</script>");
 				Session["分数"]=mark.ToString();
 				string path2="insert into Mark"+TableSuffix(Session["ID"])+" values(@Nm,@Mark)";
 				SqlCommand myCommand1=new SqlCommand(path2,myConnection);
 				myCommand1.Parameters.Add(new SqlParameter("@Nm",Request.Cookies["Nm"].Value.ToString()));
 				myCommand1.Parameters.Add(new SqlParameter("@Mark",mark.ToString()));
 				myConnection.Open();
-				myCommand1.ExecuteNonQuery();
-				myConnection.Close();
-				Response.Redirect("Stu.aspx");
+				try
+				{
+					myCommand1.ExecuteNonQuery();
+				}
+				finally
+				{
+					myConnection.Close();
+				}
 			}
 			else
 				Response.Write("<script language='javascript'>alert('以下题目未选择"+ex+"')</script>");
