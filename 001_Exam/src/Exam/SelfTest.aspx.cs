@@ -249,9 +249,8 @@ namespace Exam
 			}
 			if(flag==1)
 			{
-				           Response.Write("<script language='javascript'>alert('当前得分为"+countScore.ToString()+"')</script>");
+				           Response.Write("<script language='javascript'>alert('当前得分为"+countScore.ToString()+"');window.location.href='Stu.aspx';</script>");
 							Session["分数"]=countScore.ToString();
-							Response.Redirect("Stu.aspx");
 			}
 			else Response.Write("<script language='javascript'>alert('以下题目未选择"+flagNum+"')</script>");
 		
