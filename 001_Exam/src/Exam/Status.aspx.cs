@@ -30,7 +30,7 @@ namespace Exam
 					if ( checkStu.LogCK()==false&&checkTch.LogCK()==false)Response. Redirect("Login.aspx");
 				Session["身份"]=Request["aa"];
 			string id=Request["id"];
-			Label1.Text=id+"的个人信息";
+			Label1.Text=HttpUtility.HtmlEncode(id)+"的个人信息";
 		
 			string sql0="select * from 导师 where id=@id and 审核='1'";
 			System.Data.SqlClient.SqlDataAdapter myCommand;
@@ -122,6 +122,8 @@ namespace Exam
 				System.DateTime myDateTime=System.DateTime.Now; 
 
 				myConnection.Open();
+				try
+				{
 				System.Data.SqlClient.SqlCommand myCommand2=new System.Data.SqlClient.SqlCommand(sql2,myConnection);
 				myCommand2.Parameters.AddWithValue("@stu",getStu);
 				System.Data.SqlClient.SqlDataReader myReader=myCommand2.ExecuteReader();
@@ -135,7 +137,11 @@ namespace Exam
 				myCommand2.Parameters.AddWithValue("@name",getName);
 				myCommand2.Parameters.AddWithValue("@content",getContent);
 				myCommand2.ExecuteNonQuery();
+				}
+				finally
+				{
 				myConnection.Close();
+				}
 				Response.Write("<script language='javascript'>alert('发送成功!')</script>");
 				Response.Write("<script language='javascript'>window.close()</script>");
 
