@@ -28,7 +28,8 @@ namespace Exam
 	    {
 			
 		
-			SqlConnection Conn=new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+			using(SqlConnection Conn=new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam"))
+			{
 			Conn.Open();
 			string sql="select count(*) from "+UserCls+" where id=@id and 密码=@pwd and 审核='1'";
           SqlCommand myCommand=new SqlCommand(sql,Conn);
@@ -43,6 +44,7 @@ namespace Exam
 		else
 		{Conn.Close();
 			return false;}
+			}
 		}
 	}
 }
