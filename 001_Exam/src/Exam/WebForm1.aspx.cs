@@ -71,6 +71,8 @@ namespace Exam
 		{
 			SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
 			myConnection.Open();
+			try
+			{
 			String Lx,Target;
 			if (RadioButton1.Checked==true)
 			{
@@ -105,6 +107,11 @@ namespace Exam
 			else
 			{
 				Response.Write("用户名或密码错误!如果是账号被锁,请联系管理员!");
+				myConnection.Close();
+			}
+			}
+			finally
+			{
 				myConnection.Close();
 			}
 		}
