@@ -27,7 +27,14 @@ namespace Exam
 			System.Data.DataSet myDataSet=new DataSet();
 		myCommand=new SqlDataAdapter(sql0,myConnection);
 		myConnection.Open();
+		try
+		{
 		myCommand.Fill(myDataSet,"TB");
+		}
+		finally
+		{
+		myConnection.Close();
+		}
 
 				this.DataGrid1.DataSource=myDataSet;
 				DataGrid1.DataBind();
