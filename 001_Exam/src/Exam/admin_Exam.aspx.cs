@@ -88,6 +88,7 @@ namespace Exam
 			}
 			catch(Exception)
 			{
+				Response.Write("<script>alert('数据加载失败!');</script>");
 			}
 		}
 		#endregion
@@ -137,6 +138,7 @@ namespace Exam
 			}
 			catch(Exception)
 			{
+				Response.Write("<script>alert('数据加载失败!');</script>");
 			}
 		}
 
