@@ -30,7 +30,7 @@ namespace Exam
 		{
 			Init_Data();					
 		}
-		if (Request["Subject_Id"] != null && Request["Subject_Id"] != "点击这里添加科目选项.." && DropQuestion.SelectedItem.Text != "添加题型..")
+		if (Request["Subject_Id"] != null && Request["Subject_Id"] != "点击这里添加科目选项.." && DropQuestion.SelectedItem != null && DropQuestion.SelectedItem.Text != "添加题型..")
 		{
 			conn.BindCtrl("Question where Subject_id='" + Subject_Id.SelectedItem.Value +"' and Question.type_id='"+DropQuestion.SelectedValue+"'","Select Question.*,type.name from Question,type where Subject_id=" + Subject_Id.SelectedItem.Value +" and Question.type_id='"+DropQuestion.SelectedValue+"' and Question.type_id=type.type_id order by Question_id desc",rpt,pager);
 		}
@@ -66,6 +66,7 @@ namespace Exam
 			}
 			catch (Exception)
 			{
+				Response.Write("<script>alert('数据加载失败!');</script>");
 			}
 		}
 		
