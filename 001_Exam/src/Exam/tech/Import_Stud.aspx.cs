@@ -26,6 +26,8 @@ namespace exam.tech
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
             con.Open();
+            try
+            {
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
@@ -40,8 +42,11 @@ namespace exam.tech
                 cmd.Parameters.AddWithValue("@dept", department);
                 cmd.ExecuteNonQuery();
             }
-
-            con.Close();
+            }
+            finally
+            {
+                con.Close();
+            }
 
             Helper.Result(this, "操作成功");
 
