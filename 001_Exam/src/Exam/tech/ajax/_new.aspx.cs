@@ -18,6 +18,8 @@ namespace exam.tech.ajax
 {
     public partial class _new : System.Web.UI.Page
     {
+        private static readonly object courseFileLock = new object();
+
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Request["t"] == null)
@@ -54,7 +56,10 @@ namespace exam.tech.ajax
             new SqlParameter("@points",points),
             new SqlParameter("@source",source)    
             };
-            File.WriteAllText(Server.MapPath("~/app_data/mylove.txt"), coursename);
+            lock (courseFileLock)
+            {
+                File.WriteAllText(Server.MapPath("~/app_data/mylove.txt"), coursename);
+            }
 
             string sql = @"insert into paper_subjects 
 (  types,typesname, subject,answer,analyse,coursename,col,points,source) 
@@ -87,7 +92,10 @@ select SCOPE_IDENTITY() ";
             new SqlParameter("@points",points),
             new SqlParameter("@source",source)    
             };
-            File.WriteAllText(Server.MapPath("~/app_data/mylove.txt"), coursename);
+            lock (courseFileLock)
+            {
+                File.WriteAllText(Server.MapPath("~/app_data/mylove.txt"), coursename);
+            }
 
             string sql = @"insert into paper_subjects 
 (  types,typesname, subject,answer,analyse,coursename,col,points,source) 
