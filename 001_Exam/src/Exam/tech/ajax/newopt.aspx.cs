@@ -52,6 +52,8 @@ namespace exam.tech.ajax
 
             drMy.Connection = cnMy;
             cnMy.Open(); 
+            try
+            {
             foreach (string x in iemlist)
             {
                 if (x != "")
@@ -69,7 +71,11 @@ namespace exam.tech.ajax
                 }
             }
 
-            cnMy.Close();
+            }
+            finally
+            {
+                cnMy.Close();
+            }
         }
     }
 }
