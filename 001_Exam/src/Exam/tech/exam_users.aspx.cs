@@ -23,6 +23,7 @@ namespace exam.tech
 
             string ids = Request["hf_ids"];
             ids = string.Join(",", (ids ?? "").Split(',').Select(x => x.Trim()).Where(x => { int n; return int.TryParse(x, out n); }));
+            if (ids == "") return;
             sql = " delete from exam_users where id in (" + ids + ")";
             DBHelper.Instance.ExeNonquery(sql);
             GridView1.DataBind();
