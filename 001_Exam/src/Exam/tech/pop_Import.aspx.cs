@@ -24,7 +24,8 @@ namespace exam.tech
             string path=AppHelper.SaveFile(this.FileUpload1);
 
             StringBuilder str=new  StringBuilder();
-                 FileStream fs = new FileStream(Server.MapPath(path), FileMode.Open);
+                 using (FileStream fs = new FileStream(Server.MapPath(path), FileMode.Open))
+                 {
        
        XWPFDocument xtd = new XWPFDocument(fs);
     
@@ -33,6 +34,7 @@ namespace exam.tech
             
                 str.Append(pp.ParagraphText);
             fs.Close();
+                 }
 
             DocImport.ProcessDoc(str.ToString());
             lbl_result.Text = "导入成功，点击<a target=_blank href=../exam/ques_lists.aspx>查看导入的题库</a>";
