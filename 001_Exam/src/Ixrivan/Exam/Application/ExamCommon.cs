@@ -20,13 +20,15 @@ namespace Ixrivan.Exam.Application
 			if(a.Count != b.Count) return false;
 
 			int count=0;
+			ArrayList c = new ArrayList(b);
 			for(int i=0;i<a.Count;i++)
 			{
-				for(int j=0;j<b.Count;j++)
+				for(int j=0;j<c.Count;j++)
 				{
-					if(a[i].Equals(b[j]))
+					if(a[i].Equals(c[j]))
 					{
 						count++;
+						c.RemoveAt(j);
 						break;
 					}
 				}
@@ -81,13 +83,14 @@ namespace Ixrivan.Exam.Application
                         whereIndex++;
                     }
                 }
-                else
+                else if (EncodeItems[i] != "")
                 {
                     if (whereIndex > 0)
                     {
                         sqlWhere += " and ";
                     }
                     sqlWhere += EncodeItems[i];
+                    whereIndex++;
                 }
             }
 
