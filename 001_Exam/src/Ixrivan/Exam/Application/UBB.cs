@@ -89,7 +89,7 @@ namespace Ixrivan.Exam.Application
 			}   
 
 			//解析[color=#123123]   
-			r = new Regex(@"(\[color=([\S]+)\])([ \S\t]*?)(\[\/color\])",RegexOptions.IgnoreCase);   
+			r = new Regex(@"(\[color=(#?[0-9A-Za-z]+)\])([ \S\t]*?)(\[\/color\])",RegexOptions.IgnoreCase);   
 			m = r.Match(sDetail);   
 			while(m.Success)   
 			{   
@@ -111,7 +111,7 @@ namespace Ixrivan.Exam.Application
 			m = r.Match(sDetail);   
 			while(m.Success)   
 			{   
-				sDetail = sDetail.Replace(m.Groups[0].ToString(),"<IMG border=0 src=\""+m.Groups[2].ToString()+"\">");   
+				sDetail = sDetail.Replace(m.Groups[0].ToString(),"<IMG border=0 src=\""+SafeImgSrc(m.Groups[2].ToString())+"\">");   
 				m=m.NextMatch();   
 			}   
 
@@ -166,5 +166,18 @@ namespace Ixrivan.Exam.Application
 			sDetail=sDetail.Replace("\r\n", "<BR>");
 			return(sDetail);   
 		}       
+
+		private static string SafeImgSrc(string url)
+		{
+			string u = url.Trim();
+			int colon = u.IndexOf(':');
+			int sep = u.IndexOfAny(new char[]{'/','?','#'});
+			if(colon >= 0 && (sep < 0 || colon < sep))
+			{
+				string scheme = u.Substring(0, colon).ToLowerInvariant();
+				if(scheme != "http" && scheme != "https" && scheme != "ftp") return "";
+			}
+			return u.Replace("&","&amp;").Replace("\"","&quot;").Replace("<","&lt;").Replace(">","&gt;");
+		}
 	}
 }
