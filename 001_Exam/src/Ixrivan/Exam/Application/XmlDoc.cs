@@ -31,9 +31,16 @@ namespace Ixrivan.Exam.Application
 		public void LoadXml(string path)
 		{
 			XmlTextReader xmlReader=new XmlTextReader(HttpContext.Current.Server.MapPath(path));
-			xmlReader.XmlResolver=null;
-			xmlReader.MoveToContent(); 
-			_xmlDoc.Load(xmlReader);
+			try
+			{
+				xmlReader.XmlResolver=null;
+				xmlReader.MoveToContent(); 
+				_xmlDoc.Load(xmlReader);
+			}
+			finally
+			{
+				xmlReader.Close();
+			}
 		}
 
 		public XmlDocument GetXmlDocument()
