@@ -106,7 +106,7 @@ namespace Ixrivan.Exam {
                 if(AnswerList.Contains(answer.ID.ToString())) {
                     strchecked = "checked";
                 }
-                html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" name=\"multi{1}\" multi{1}_{5} value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
+                html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" id=\"multi{1}_{5}\" name=\"multi{1}\" value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
                     css, _ID, answer.ID, FormatHtmlString(answer.Title), strchecked, j++);
             }
             html.Append("</ul>");
@@ -138,7 +138,7 @@ namespace Ixrivan.Exam {
                     if(AnswerList.Contains(answer.ID.ToString())) {
                         strchecked = "checked";
                     }
-                    html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" name=\"multi{1}\" multi{1}_{5} value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
+                    html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" id=\"multi{1}_{5}\" name=\"multi{1}\" value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
                         css, _ID, answer.ID, FormatHtmlString(answer.Title), strchecked, j++);
                 }
                 html.Append("</ul>");
@@ -153,7 +153,7 @@ namespace Ixrivan.Exam {
                     } else if(_permutation == Permutation.Vertical) {
                         css = "answerlistli1";
                     }
-                    html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" name=\"multi{1}\" multi{1}_{5} value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
+                    html.AppendFormat("<li class=\"{0}\"><table cellpadding=\"0\" cellspacing=\"0\" border=\"0\" height=\"20\"><tr><td valign=\"top\"><input type=\"checkbox\" id=\"multi{1}_{5}\" name=\"multi{1}\" value=\"{2}\" {4}/>&nbsp;</td><td style=\"padding-top:3px\"><label for=\"multi{1}_{5}\">{3}</label></td></tr></table></li>",
                         css, _ID, answer.ID, FormatHtmlString(answer.Title), answer.IsAnswer ? "checked" : "", j++);
                 }
                 html.Append("</ul>");
@@ -164,7 +164,7 @@ namespace Ixrivan.Exam {
         public override bool CheckAnswer(Context ctx, XmlDoc xml) {
             //增加XML
             ArrayList param = new ArrayList();
-            string[] strans = ctx.GetValue("multi" + ID).ToString().Split(',');
+            string[] strans = (ctx.GetValue("multi" + ID) ?? "").ToString().Split(',');
             foreach(string str in strans) {
                 param.Add(str.Trim());
                 xml.CreateXmlNode(xml.CurrentXmlNode, "A", "", "", str.Trim());
