@@ -34,6 +34,18 @@ namespace Ixrivan.Exam
 			}
 			return answers;
 		}
+		/// <summary>
+		/// ReplaceFirst
+		/// </summary>
+		private static string ReplaceFirst(string text, string oldValue, string newValue)
+		{
+			int idx = text.IndexOf(oldValue, StringComparison.Ordinal);
+			if(idx < 0)
+			{
+				return text;
+			}
+			return text.Substring(0, idx) + newValue + text.Substring(idx + oldValue.Length);
+		}
 		#endregion
 
 		#region Overrided Function
@@ -118,11 +130,11 @@ namespace Ixrivan.Exam
 				if( i < AnswerList.Count)
 				{
 					
-					title = title.Replace(ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+System.Web.HttpUtility.HtmlEncode(AnswerList[i].ToString())+"\" class=\"fillblank\">");
+					title = ReplaceFirst(title, ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+System.Web.HttpUtility.HtmlEncode(AnswerList[i].ToString())+"\" class=\"fillblank\">");
 				}
 				else
 				{
-					title = title.Replace(ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" class=\"fillblank\">");					
+					title = ReplaceFirst(title, ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" class=\"fillblank\">");					
 				}
 				ma=ma.NextMatch();
 				i++;
@@ -146,18 +158,18 @@ namespace Ixrivan.Exam
 			{
 				if( i < AnswerList.Count)
 				{
-					if(AnswerList[i].ToString().ToUpper() != ((Answer)_answers[i]).Title.Trim().ToUpper() )
+					if(AnswerList[i].ToString().Trim().ToUpper() != ((Answer)_answers[i]).Title.Trim().ToUpper() )
 					{
-						title = title.Replace(ma.Groups[0].ToString(),"<input autocomplete=\"off\" style=\"color:red;\" readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+((Answer)_answers[i]).Title.Trim() +"\" class=\"fillblank\">");
+						title = ReplaceFirst(title, ma.Groups[0].ToString(),"<input autocomplete=\"off\" style=\"color:red;\" readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+((Answer)_answers[i]).Title.Trim() +"\" class=\"fillblank\">");
 					}
 					else
 					{
-						title = title.Replace(ma.Groups[0].ToString(),"<input autocomplete=\"off\"  readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+System.Web.HttpUtility.HtmlEncode(AnswerList[i].ToString())+"\" class=\"fillblank\">");
+						title = ReplaceFirst(title, ma.Groups[0].ToString(),"<input autocomplete=\"off\"  readonly name=\"fill"+_ID+"\" type=\"text\" value=\""+System.Web.HttpUtility.HtmlEncode(AnswerList[i].ToString())+"\" class=\"fillblank\">");
 					}
 				}
 				else
 				{
-					title = title.Replace(ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" class=\"fillblank\">");					
+					title = ReplaceFirst(title, ma.Groups[0].ToString(),"<input autocomplete=\"off\" readonly name=\"fill"+_ID+"\" type=\"text\" class=\"fillblank\">");					
 				}
 				ma=ma.NextMatch();
 				i++;
@@ -178,6 +190,7 @@ namespace Ixrivan.Exam
 			{
 				
 			xml.CreateXmlNode(xml.CurrentXmlNode,"A","","",strs[i]);
+				strs[i] = strs[i].Trim();
 			}
 			string answer = "";
 			for(int i=0;i<this._answers.Count;i++)
@@ -187,7 +200,7 @@ namespace Ixrivan.Exam
 				}
 				answer +=((Answer)_answers[i]).Title.Trim();
 			}
-			if(answer == useranswer)
+			if(String.Compare(answer, String.Join(",", strs), true) == 0)
 			{
 				this.UpdateCurrentRate(true);
 				return true;
@@ -205,6 +218,7 @@ namespace Ixrivan.Exam
 			for(int i=0;i<strs.Length;i++)
 			{
 				xml.CreateXmlNode(xml.CurrentXmlNode,"A","","",strs[i]);
+				strs[i] = strs[i].Trim();
 			}
 			string answer = "";
 			for(int i=0;i<this._answers.Count;i++)
@@ -214,11 +228,13 @@ namespace Ixrivan.Exam
 				}
 				answer +=((Answer)_answers[i]).Title.Trim();
 			}
-			if(answer == useranswer)
+			if(String.Compare(answer, String.Join(",", strs), true) == 0)
 			{
 				this.UpdateCurrentRate(true);
 			}
-			this.UpdateCurrentRate(false);
+			else{
+				this.UpdateCurrentRate(false);
+			}
 
 			int corrects = 0;
 			for(int i=0;i<this._answers.Count;i++)
