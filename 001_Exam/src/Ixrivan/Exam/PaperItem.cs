@@ -164,9 +164,9 @@ namespace Ixrivan.Exam {
                     _questions.RemoveAt(i);
                 } else {
                     if(j > 0) {
-                        strQuestions.Append(",");
+                        strQuestions.Insert(0, ",");
                     }
-                    strQuestions.Append(((Question)_questions[i]).ID);
+                    strQuestions.Insert(0, ((Question)_questions[i]).ID);
                     j++;
                 }
             }
@@ -187,9 +187,9 @@ namespace Ixrivan.Exam {
                     _questions.RemoveAt(i);
                 } else {
                     if(j > 0) {
-                        strQuestions.Append(",");
+                        strQuestions.Insert(0, ",");
                     }
-                    strQuestions.Append(((Question)_questions[i]).ID);
+                    strQuestions.Insert(0, ((Question)_questions[i]).ID);
                     j++;
                 }
             }
@@ -286,7 +286,9 @@ namespace Ixrivan.Exam {
             pItem._title = _title;
             pItem._description = _description;
             pItem._field = _field;
-            balance /= GetDeviationWeight(); //以试题为单位的平衡表
+            if(GetDeviationWeight() != 0) {
+                balance /= GetDeviationWeight(); //以试题为单位的平衡表
+            }
             int Destination = _paper.Destination; //题目难度
             Database db = DatabaseFactory.GetDatabase(DatabaseFactory.MainHRID);
             //随机抽取
