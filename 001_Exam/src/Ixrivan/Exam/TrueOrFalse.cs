@@ -147,6 +147,21 @@ namespace Ixrivan.Exam
 				}	
 			
 			}
+			if(html.Length == 0)
+			{
+				if(_answers.Count > 0)
+				{
+					if(((Answer)_answers[0]).IsAnswer)
+					{
+						ruerchecked = "checked";
+					}
+					else
+					{
+						falsechecked = "checked";
+					}
+				}
+			html.AppendFormat("<span class=\"question_title\" style=\"color:red;\">{0}</span><span style=\"padding-left:20px\" class=\"answer\"><label for=\"tof{1}_1\">对</label><input type=\"radio\" id=\"tof{1}_1\" name=\"tof{1}\" value=\"True\" {2} /></span><span style=\"padding-left:20px\" class=\"answer\"><label for=\"tof{1}_2\">错</label><input type=\"radio\" name=\"tof{1}\" id=\"tof{1}_2\" value=\"False\" {3} /></span>",this.FormatHtmlString(this._title),_ID,ruerchecked,falsechecked);
+			}
 			return html.ToString();
 		}
 		/// <summary>
