@@ -113,7 +113,6 @@ namespace Ixrivan
 
 		public string imgUBB(string sDetail)   
 		{
-			sDetail=sDetail.ToLower();
 			Regex r;   
 			Match m;   
 			//解析[img]   
@@ -129,9 +128,19 @@ namespace Ixrivan
 
 		public static string NumberCN(int num)
 		{
+			if(num>=100)
+			{
+				int rest=num%100;
+				string hundreds=NumberCN(num/100)+"百";
+				if(rest==0)
+					return hundreds;
+				if(rest<10)
+					return hundreds+"零"+CastCN(rest);
+				return hundreds+(rest<20?"一":"")+NumberCN(rest);
+			}
 			int seporator=num/10;
 			int residual=num%10;
-			string result=CastCN(seporator);
+			string result=seporator>1?CastCN(seporator):"";
 			if(seporator>0)
 				result+="十";
 			result+=CastCN(residual);
