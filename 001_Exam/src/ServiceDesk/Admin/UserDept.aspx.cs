@@ -50,6 +50,8 @@ namespace ServiceDesk.Admin
 
             string ids = Request["hf_ids"];
             ids = string.Join(",", (ids ?? "").Split(',').Select(x => x.Trim()).Where(x => { int n; return int.TryParse(x, out n); }));
+            if (ids == "")
+                return;
 
 
             string SQL = " delete from users_dept where id in (" + ids + ") ";
