@@ -23,6 +23,7 @@ namespace ServiceDesk.Api
             }
             catch (Exception)
             {
+                Response.StatusCode = 500;
             }
 
         }
