@@ -41,34 +41,49 @@ namespace Vote.Admin
             string ext = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + fileExt;
             fudExcel.SaveAs(Server.MapPath(ext));
 
-            if (cb_del.Checked)
-            {
-                DBHelper.Instance.ExeNonquery(" truncate table exam_users ");
-            }
-
             DataTable dt = ExcelHelper.ExcelToTable(ext);
 
 
-            BuckCopy("exam_users", dt);
+            BuckCopy("exam_users", dt, cb_del.Checked);
 
             Helper.Result(this, "导入成功");
         }
 
         public void BuckCopy(string strTableName, DataTable dtData)
         {
+            BuckCopy(strTableName, dtData, false);
+        }
+
+        private void BuckCopy(string strTableName, DataTable dtData, bool clearFirst)
+        {
 
             string strConn = Helper.GetCon("connectionString");
 
-
-            using (SqlBulkCopy bulk = new SqlBulkCopy(strConn, SqlBulkCopyOptions.KeepIdentity)) //实例化插入类，以及保存标识符
+            using (SqlConnection conn = new SqlConnection(strConn))
             {
-                bulk.DestinationTableName = strTableName; //制定表名
-                for (int i = 0; i < list.Count; i++)
+                conn.Open();
+                using (SqlTransaction tran = conn.BeginTransaction())
                 {
-                    bulk.ColumnMappings.Add(list[i][1], list[i][0]);    //指定字段对应关系
+                    if (clearFirst)
+                    {
+                        using (SqlCommand cmd = new SqlCommand(" truncate table " + strTableName + " ", conn, tran))
+                        {
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+
+                    using (SqlBulkCopy bulk = new SqlBulkCopy(conn, SqlBulkCopyOptions.KeepIdentity, tran)) //实例化插入类，以及保存标识符
+                    {
+                        bulk.DestinationTableName = strTableName; //制定表名
+                        for (int i = 0; i < list.Count; i++)
+                        {
+                            bulk.ColumnMappings.Add(list[i][1], list[i][0]);    //指定字段对应关系
+                        }
+                        bulk.WriteToServer(dtData);                  //写入SQL Server
+                        bulk.Close();
+                    }
+                    tran.Commit();
                 }
-                bulk.WriteToServer(dtData);                  //写入SQL Server
-                bulk.Close();
             }
         }
     }
