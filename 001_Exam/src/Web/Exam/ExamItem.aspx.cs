@@ -214,9 +214,14 @@ namespace Web.Exam
         /// <param name="strClinicCode"></param>
         /// <param name="strExamLisFlag"></param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualExamItem(string strClinicCode, string strExamLisFlag, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            {
+                return false;
+            }
+            strHospitalID = HttpContext.Current.Session["HospitalID"].ToString();
             return BLL.Exam.Exam_Report.DelBilingualExamItem(strClinicCode, strExamLisFlag, strHospitalID);
         }
 
