@@ -309,7 +309,7 @@ namespace Web.Exam
                 if (strOutpPrePay == "1" && strAdmissionID == "0" && PatientID != "")
                 {
                     Double dblFeeLeft = BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, strAdmissionID, strHospitalID);
-                    if (dblFeeLeft - (int)float.Parse(strFee) > 0)
+                    if (dblFeeLeft - double.Parse(strFee) > 0)
                     {
                         strIsFeeOutpLab = "YES";
                     }
@@ -378,7 +378,7 @@ namespace Web.Exam
                         {
                             if ((strAdmissionID != "0" && strAdmissionID != ""))
                             {
-                                string strRedirect = "<script>LoseFee(" + PatientID.Trim() + "-" + strAdmissionID.Trim() + ");window.returnValue='1';window.close();</script>";
+                                string strRedirect = "<script>LoseFee('" + PatientID.Trim() + "-" + strAdmissionID.Trim() + "');window.returnValue='1';window.close();</script>";
                                 this.Page.RegisterStartupScript("跳转", strRedirect);
                             }
                             else
@@ -484,7 +484,7 @@ namespace Web.Exam
                 if (strOutpPrePay == "1" && strAdmissionID == "0" && PatientID != "")
                 {
                     Double dblFeeLeft = BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, strAdmissionID, strHospitalID);
-                    if (dblFeeLeft - (int)float.Parse(strFee) > 0)
+                    if (dblFeeLeft - double.Parse(strFee) > 0)
                     {
                         strIsFeeOutpLab = "YES";
                     }
@@ -553,7 +553,7 @@ namespace Web.Exam
                         {
                             if ((strAdmissionID != "0" && strAdmissionID != ""))
                             {
-                                string strRedirect = "<script>LoseFee(" + PatientID.Trim() + "-" + strAdmissionID.Trim() + ");window.returnValue='1';</script>";
+                                string strRedirect = "<script>LoseFee('" + PatientID.Trim() + "-" + strAdmissionID.Trim() + "');window.returnValue='1';</script>";
                                 this.Page.RegisterStartupScript("跳转", strRedirect);
                             }
                             else
