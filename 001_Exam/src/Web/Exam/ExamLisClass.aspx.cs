@@ -106,13 +106,13 @@ namespace Web.Exam
                 for (int i = 0; i < queryDt.Rows.Count; i++)
                 {
                     ///检查分类
-                    string ExamClass = queryDt.Rows[i]["ExamClass"].ToString() == "" ? "&nbsp;" : queryDt.Rows[i]["ExamClass"].ToString();
+                    string ExamClass = queryDt.Rows[i]["ExamClass"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(queryDt.Rows[i]["ExamClass"].ToString());
                     ///检查检验标志
-                    string ExamLisFlag = queryDt.Rows[i]["ExamLisFlag"].ToString() == "" ? "&nbsp;" : queryDt.Rows[i]["ExamLisFlag"].ToString();
+                    string ExamLisFlag = queryDt.Rows[i]["ExamLisFlag"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(queryDt.Rows[i]["ExamLisFlag"].ToString());
                     ///与HIS模式分诊相匹配
-                    string Modality = queryDt.Rows[i]["Modality"].ToString() == "" ? "&nbsp;" : queryDt.Rows[i]["Modality"].ToString();
+                    string Modality = queryDt.Rows[i]["Modality"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(queryDt.Rows[i]["Modality"].ToString());
                     ///标志
-                    string Flag = queryDt.Rows[i]["Flag"].ToString() == "" ? "&nbsp;" : queryDt.Rows[i]["Flag"].ToString();
+                    string Flag = queryDt.Rows[i]["Flag"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(queryDt.Rows[i]["Flag"].ToString());
                     string _edit = "<img src='../Image/Gridbutton/dot_6.gif' style='cursor:hand' onclick='Modify();'/>";
                     string _delete = "<img src='../Image/Gridbutton/delete.gif' style='cursor:hand' onclick='Delete()'/>";
 
