@@ -41,7 +41,7 @@ namespace Web.Exam
 
             if (BillDate_Start != "" && BillDate_End != "")
             {
-                strLstWhere.Add("a.BillDate > '" + SqlValue(BillDate_Start) + "'");
+                strLstWhere.Add("a.BillDate >= '" + SqlValue(BillDate_Start) + "'");
                 strLstWhere.Add("a.BillDate-1 < '" + SqlValue(BillDate_End) + "'");
             }
             if (OrderDept != "")
