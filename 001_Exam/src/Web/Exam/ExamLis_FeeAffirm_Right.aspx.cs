@@ -53,10 +53,15 @@ namespace Web.Exam
             }
         }
 
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool UpdateBillAffirmFlag(string PatientID, string AdmissionID, string ItemNo, string HospitalID, string Flag, string Operator)
         {
-            return BLL.Exam.Exam_base.UpdateBillAffirmFlag(PatientID, AdmissionID, ItemNo, HospitalID, Flag, Operator);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null || session["WorkerID"] == null)
+            {
+                return false;
+            }
+            return BLL.Exam.Exam_base.UpdateBillAffirmFlag(PatientID, AdmissionID, ItemNo, session["HospitalID"].ToString(), Flag, session["WorkerID"].ToString());
         }
 
         private void Bind()
