@@ -572,7 +572,7 @@ namespace Web.Exam
             string strDiagnose = txt_Diagnose.Text;
             string strExamClass = hidExamClass.Value;
             string strExamSubClass = hidExamSubClass.Value.Replace(',', '$');
-            string strPriorityFlag = (Request.QueryString["Flag"].ToString() == "1") ? "1" : "0";
+            string strPriorityFlag = (Request.QueryString["Flag"] != null && Request.QueryString["Flag"].ToString() == "1") ? "1" : "0";
             string strPerformdept = ddlPerformDept.SelectedValue;
             string strPatientSource = ddlPatientSource.Text.Trim();
             string strOrganizationName = txtOrganizationName.Text.Trim();
@@ -820,12 +820,12 @@ namespace Web.Exam
                     MypatientParameter = BLL.Admin.Parameter.getParameterInfo("+", "", hid_SesID.Value);
                     if (MypatientParameter["检查检验申请单是否打印"] == null || (MypatientParameter["检查检验申请单是否打印"] != null && MypatientParameter["检查检验申请单是否打印"].ToString() == "1"))
                     {
-                        Response.Write("<script>var url = encodeURI('Exam_Apply_Print.aspx?ExamNo=" + ExamNo + "&HospitalID=" + strHospitalID + "');");
+                        Response.Write("<script>var url = encodeURI('Exam_Apply_Print.aspx?ExamNo=" + HttpUtility.JavaScriptStringEncode(ExamNo) + "&HospitalID=" + HttpUtility.JavaScriptStringEncode(strHospitalID) + "');");
                         Response.Write("var strFeatures = 'dialogWidth=850px;dialogHeight=650px;center=yes;middle=yes ;help=no;status=no;scroll=no';");
                         Response.Write("showModalDialog(url, window, strFeatures);</script>");
                     }
 
-                    if (hidMode.Value == "oDOCT" && hidMode.Value == "ExamDept" && hidFlag.Value == "2")
+                    if ((hidMode.Value == "oDOCT" || hidMode.Value == "ExamDept") && hidFlag.Value == "2")
                     {
                         ClearData();
                         string rt1 = "<script>window.returnValue='1';window.close();</script>";
