@@ -255,7 +255,7 @@ namespace Web.Exam
                         {
                             if (strAdmissionID != "0" && strAdmissionID != "")
                             {
-                                string strScript = "<script>LoseFee(" + strPatientID.Trim() + "-" + strAdmissionID.Trim() + ");window.returnValue='1';window.close();</script>";
+                                string strScript = "<script>LoseFee(" + HttpUtility.JavaScriptStringEncode(strPatientID.Trim() + "-" + strAdmissionID.Trim(), true) + ");window.returnValue='1';window.close();</script>";
                                 this.Page.RegisterStartupScript("跳转", strScript);
                             }
                             else
