@@ -107,6 +107,16 @@ namespace Web.Exam
                 tblExamApply = BLL.Exam.Exam_base.GetExamApplyNoteXmlPrint2(strCon);
             }
 
+            foreach (DataRow row in tblExamApply.Rows)
+            {
+                foreach (DataColumn col in tblExamApply.Columns)
+                {
+                    if (col.DataType == typeof(string) && !row.IsNull(col))
+                    {
+                        row[col] = System.Security.SecurityElement.Escape(row[col].ToString());
+                    }
+                }
+            }
             strReturn = "<Root>\t\\r\\n";
             for (int i = 0; i < tblExamApply.Rows.Count; i++)
             {
