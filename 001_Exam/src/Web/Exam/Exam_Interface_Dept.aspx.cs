@@ -146,10 +146,15 @@ namespace Web.Exam
         /// </summary>
         /// <param name="strDeptID"></param>
         /// <param name="strHospitalID"></param>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualDept(string strDeptID, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.DelBilingualDept(strDeptID, strHospitalID);
+            HttpContext ctx = HttpContext.Current;
+            if (ctx == null || ctx.Session == null || ctx.Session["HospitalID"] == null)
+            {
+                return false;
+            }
+            return BLL.Exam.Exam_Report.DelBilingualDept(strDeptID, ctx.Session["HospitalID"].ToString());
         }
         /// <summary>
         /// 判断该科室是否已被对照过
