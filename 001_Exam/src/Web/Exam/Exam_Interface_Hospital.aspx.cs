@@ -87,10 +87,10 @@ namespace Web.Exam
                 {
 
                     //拼接html字串
-                    string strHospitalIDID = dtInfo.Rows[i]["HospitalID"].ToString() == "" ? "&nbsp;" : dtInfo.Rows[i]["HospitalID"].ToString();
-                    string strHospitalName = dtInfo.Rows[i]["HospitalName"].ToString() == "" ? "&nbsp;" : dtInfo.Rows[i]["HospitalName"].ToString();
-                    string strHospitalIDPacs = dtInfo.Rows[i]["HospitalIDPacs"].ToString() == "" ? "&nbsp;" : dtInfo.Rows[i]["HospitalIDPacs"].ToString();
-                    string strHospitalIDList = dtInfo.Rows[i]["HospitalIDList"].ToString() == "" ? "&nbsp" : dtInfo.Rows[i]["HospitalIDList"].ToString();
+                    string strHospitalIDID = dtInfo.Rows[i]["HospitalID"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dtInfo.Rows[i]["HospitalID"].ToString());
+                    string strHospitalName = dtInfo.Rows[i]["HospitalName"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dtInfo.Rows[i]["HospitalName"].ToString());
+                    string strHospitalIDPacs = dtInfo.Rows[i]["HospitalIDPacs"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dtInfo.Rows[i]["HospitalIDPacs"].ToString());
+                    string strHospitalIDList = dtInfo.Rows[i]["HospitalIDList"].ToString() == "" ? "&nbsp" : Server.HtmlEncode(dtInfo.Rows[i]["HospitalIDList"].ToString());
                     string tbtnModify = "<img src='../Image/Gridbutton/dot_6.gif' style='cursor:hand' onclick='Modify();'/>";
                     string tbtnDelete = "<img src='../Image/Gridbutton/delete.gif' style='cursor:hand' onclick='Delete()'/>";
                     strInfo = strInfo + "<tr align='center'><td>" + strHospitalIDID + "</td><td>" + strHospitalName + "</td><td" + classStyle + ">" + strHospitalIDPacs + "</td><td" + classStyle1 + ">" + strHospitalIDList + "</td><td><label dir='ltr'>" + tbtnModify + "</label></td><td><label dir='ltr2'>" + tbtnDelete + "</label></td></tr>";
