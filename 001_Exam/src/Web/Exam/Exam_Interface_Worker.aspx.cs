@@ -216,10 +216,15 @@ namespace Web.Exam
         /// </summary>
         /// <param name="strWorkerID"></param>
         /// <param name="strHospitalID"></param>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public Boolean DelBilingualWorker(string strWorkerID, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.DelBilingualWorker(strWorkerID, strHospitalID);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return false;
+            }
+            return BLL.Exam.Exam_Report.DelBilingualWorker(strWorkerID, session["HospitalID"].ToString());
         }
         #endregion
 
