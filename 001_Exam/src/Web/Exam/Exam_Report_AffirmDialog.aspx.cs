@@ -98,8 +98,11 @@ namespace Web.Exam
                 //检查类型
                 this.ddl_ExamClass.SelectedValue = dt1.Rows[0]["ExamClass"].ToString();
                 //检查子类型
-                ListItem liExamType = new ListItem(dt1.Rows[0]["ExamSubClass"].ToString(), dt1.Rows[0]["ExamSubClass"].ToString());
-                this.ddl_ExamSubClass.Items.Insert(0, liExamType);
+                if (!this.IsPostBack)
+                {
+                    ListItem liExamType = new ListItem(dt1.Rows[0]["ExamSubClass"].ToString(), dt1.Rows[0]["ExamSubClass"].ToString());
+                    this.ddl_ExamSubClass.Items.Insert(0, liExamType);
+                }
                 //执行科室
                 this.txt_PerformDept.Text = dt1.Rows[0]["PerformDeptName"].ToString();
                 //执行科室编号
@@ -109,8 +112,11 @@ namespace Web.Exam
                 //申请科室编号
                 hid_ReqDeptID.Value = dt1.Rows[0]["ReqDept"].ToString(); 
                 //申请医生编号
-                ListItem liReqDoctor = new ListItem(BLL.Exam.Exam_Report.GetWorkNameByWorkID(dt1.Rows[0]["ReqDoctor"].ToString(), strHospitalID), dt1.Rows[0]["ReqDoctor"].ToString());
-                this.ddl_ReqDoctor.Items.Insert(0, liReqDoctor);
+                if (!this.IsPostBack)
+                {
+                    ListItem liReqDoctor = new ListItem(BLL.Exam.Exam_Report.GetWorkNameByWorkID(dt1.Rows[0]["ReqDoctor"].ToString(), strHospitalID), dt1.Rows[0]["ReqDoctor"].ToString());
+                    this.ddl_ReqDoctor.Items.Insert(0, liReqDoctor);
+                }
                 this.ddl_ReqDoctor.Enabled = false;
                 //申请时间
                 this.txt_ReqDate.Text = dt1.Rows[0]["ReqDate"].ToString();
@@ -245,10 +251,15 @@ namespace Web.Exam
         /// <param name="PatientID"></param>
         /// <param name="strHospitalID"></param>
         /// <returns></returns>
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.GetPatDetailInfo(PatientID, strHospitalID);
+            string strSessionHospitalID = GetSessionHospitalID();
+            if (strSessionHospitalID == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetPatDetailInfo(PatientID, strSessionHospitalID);
         }
         /// <summary>
         /// 通过病人ID、医院ID得到病人的检查情况
@@ -256,10 +267,27 @@ namespace Web.Exam
         /// <param name="PatientID"></param>
         /// <param name="strHospitalID"></param>
         /// <returns></returns>
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.GetExamLisPatInfo(PatientID, strHospitalID);
+            string strSessionHospitalID = GetSessionHospitalID();
+            if (strSessionHospitalID == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetExamLisPatInfo(PatientID, strSessionHospitalID);
+        }
+        /// <summary>
+        /// 获取当前登录会话的医院ID，未登录时返回null
+        /// </summary>
+        private static string GetSessionHospitalID()
+        {
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.Session;
+            if (session == null || session["WorkerID"] == null || session["HospitalID"] == null)
+            {
+                return null;
+            }
+            return session["HospitalID"].ToString();
         }
         /// <summary>
         /// 费用类别
