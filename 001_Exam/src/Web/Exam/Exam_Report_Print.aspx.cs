@@ -27,7 +27,7 @@ namespace Web.Exam
             HisLogin.ChkSession("");
             HisLogin.SetHeaderNoCache();
             strHospitalID = Session["HospitalID"].ToString();
-            if (Request.QueryString["ExamNo"] != null && Request.QueryString["HospitalID"] != null)
+            if (Request.QueryString["ExamNo"] != null && Request.QueryString["HospitalID"] != null && Request.QueryString["HospitalID"].ToString() == strHospitalID)
             {
                 string strExamNo = Request.QueryString["ExamNo"].ToString();
                 strHospitalID = Request.QueryString["HospitalID"].ToString();
@@ -47,7 +47,7 @@ namespace Web.Exam
                 string strReportPath = dt.Rows[0]["报告路径"].ToString();
                 if (strReportPath.Length > 2)
                 {
-                    if (strReportPath.ToUpper().IndexOf("HTTP:") >= 0)
+                    if (strReportPath.ToUpper().IndexOf("HTTP:") >= 0 || strReportPath.ToUpper().IndexOf("HTTPS:") >= 0)
                     {
                         Response.Redirect(strReportPath);
                     }
