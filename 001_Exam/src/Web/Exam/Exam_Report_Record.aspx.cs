@@ -132,7 +132,14 @@ namespace Web.Exam
                 ddl_Sex.Enabled = false;
                 txt_BedNo.ReadOnly = true;
                 txt_ExamPriceCode.ReadOnly = true;
-                txt_Birthday.Text = DateTime.Parse(tdbl.Rows[0]["DateOfBirth"].ToString()).ToString("yyyy-MM-dd");
+                try
+                {
+                    txt_Birthday.Text = DateTime.Parse(tdbl.Rows[0]["DateOfBirth"].ToString()).ToString("yyyy-MM-dd");
+                }
+                catch
+                {
+                    txt_Birthday.Text = "";
+                }
                 txt_Birthday.ReadOnly = true;
                 ddl_FeeType.SelectedValue = tdbl.Rows[0]["FeeType"].ToString();
                 ddl_FeeType.Enabled = false;
@@ -417,9 +424,14 @@ namespace Web.Exam
         /// </summary>
         /// <param name="strPatientID"></param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID,string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
+                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return Exam_Report.GetPatientMasterInfo(strPatientID, strHospitalID);
         }
          /// <summary>
