@@ -84,9 +84,15 @@ namespace Web.Exam
             }
         }
 
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public bool DeleteReport(string ExamNo, string PatientID, string AdmissionID, string strBillFlag, string ApplySaveFlag, string ReportSaveFlag, string strHospitalID, string strSendHospital, string strWorkerID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["WorkerID"] == null)
+            {
+                return false;
+            }
+            strHospitalID = HttpContext.Current.Session["HospitalID"].ToString();
+            strWorkerID = HttpContext.Current.Session["WorkerID"].ToString();
             return Exam_Report.DeleteReport(ExamNo, PatientID, AdmissionID, strBillFlag, ApplySaveFlag, ReportSaveFlag, strHospitalID, strSendHospital, strWorkerID);
         }
 
