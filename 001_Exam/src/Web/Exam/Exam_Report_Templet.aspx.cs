@@ -70,10 +70,16 @@ namespace Web.Exam
         /// <summary>
         /// 更新模板
         /// </summary>
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static bool Update_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string templetDescription, string templetCode, string phoneticCode, string wangCode, string hospitalID,
             string oldExamClass, string oldExamSubClass, string olderReportSection, string olderTempletName)
         {
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return false;
+            }
+            hospitalID = session["HospitalID"].ToString();
             string[] where = new string[] { "examClass='" + SqlText(oldExamClass) + "'", "examSubClass='" + SqlText(oldExamSubClass) + "'", "reportSection='" + SqlText(olderReportSection) + "'", "templetName='" + SqlText(olderTempletName) + "'", "hospitalID='" + SqlText(hospitalID) + "'" };
 
             Hashtable ht = new Hashtable();
