@@ -37,9 +37,14 @@ namespace Web.Exam
         /// <param name="reportSection">模版内容段落</param>
         /// <param name="templetName">检查报告模版</param>
         /// <param name="hospitalID">his医院唯一标识</param>
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static bool Delete_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string hospitalID)
         {
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null || session["HospitalID"].ToString() != hospitalID)
+            {
+                return false;
+            }
             string[] condition ={
                                   "examClass='" + SqlEscape(examClass) + "'",
                                   "examSubClass='" + SqlEscape(examSubClass) + "'",
