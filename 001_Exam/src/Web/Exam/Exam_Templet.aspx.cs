@@ -69,7 +69,7 @@ namespace Web.Exam
             return dt;
         }
 
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable Bind_GBExam_SubClass(string ExamClass)
         {
             ArrayList strLstWhere = new ArrayList();
@@ -96,7 +96,7 @@ namespace Web.Exam
             }
         }
 
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public Boolean SaveData(string Flag, string TempletName, string ExamClass,
             string Templet_Apply, string Templet_Item, string Templet_Bill_Item)
         {
