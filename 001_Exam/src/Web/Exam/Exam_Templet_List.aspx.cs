@@ -42,22 +42,25 @@ namespace Web.Exam
                 {
                     hidType.Value = Request.QueryString["Type"].ToString();
                 }
-                if (Request.QueryString["TempletName"] != null)
-                {
-                    TempletName = Request.QueryString["TempletName"].ToString();
-                }
-                if (Request.QueryString["ExamClass"] != null)
-                {
-                    ExamClass = Request.QueryString["ExamClass"].ToString();
-                }
-                if (Request.QueryString["ExamSubClass"] != null)
-                {
-                    ExamSubClass = Request.QueryString["ExamSubClass"].ToString();
-                }
-                if (Request.QueryString["PerformDept"] != null)
-                {
-                    PerformDept = Request.QueryString["PerformDept"].ToString();
-                }
+            }
+            if (Request.QueryString["TempletName"] != null)
+            {
+                TempletName = Request.QueryString["TempletName"].ToString();
+            }
+            if (Request.QueryString["ExamClass"] != null)
+            {
+                ExamClass = Request.QueryString["ExamClass"].ToString();
+            }
+            if (Request.QueryString["ExamSubClass"] != null)
+            {
+                ExamSubClass = Request.QueryString["ExamSubClass"].ToString();
+            }
+            if (Request.QueryString["PerformDept"] != null)
+            {
+                PerformDept = Request.QueryString["PerformDept"].ToString();
+            }
+            if (!IsPostBack)
+            {
                 Get_ExamTemplet();
             }
         }
@@ -101,28 +104,28 @@ namespace Web.Exam
         #endregion
 
         #region  自定义方法
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable Get_Templet_Item(string TempletName, string ExamClass)
         {
             DataTable dt = BLL.Exam.Exam_base.Get_Templet_Item(TempletName, ExamClass, Session["HospitalID"].ToString());
             return dt;
         }
 
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable Get_Templet_Bill_Item(string TempletName, string ExamClass)
         {
             DataTable dt = BLL.Exam.Exam_base.Get_Templet_Bill_Item(TempletName, ExamClass, Session["HospitalID"].ToString());
             return dt;
         }
 
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable Get_SumCost(string TempletName, string ExamClass, string ExamItemNo)
         {
             DataTable dt = BLL.Exam.Exam_base.Get_SumCost(TempletName, ExamClass, Session["HospitalID"].ToString(),ExamItemNo);
             return dt;
         }
 
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable Get_ExamSubClass(string ExamClass)
         {
             ArrayList al = new ArrayList();
