@@ -193,11 +193,25 @@ namespace Web.Exam
         }
 
 
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool SaveFee(string ExamNo, string ReqDeptID, string ReqDoctor, string MasterInfo, string DetailInfo, float Fee, float Cost)
         {
+            HttpContext ctx = HttpContext.Current;
+            if (ctx == null || ctx.Session == null || ctx.Session["AccountID"] == null || ctx.Session["HospitalID"] == null || ctx.Session["WorkerID"] == null)
+            {
+                return false;
+            }
+            string sessHospitalID = ctx.Session["HospitalID"].ToString();
+            string sessRight = new BLL.Admin.UserPower().getSysRights(ctx.Session["AccountID"].ToString().Trim(), "Exam", sessHospitalID);
+            if (sessRight == null || sessRight.IndexOf(",申请处理,") < 0)
+            {
+                return false;
+            }
 
             string[] masterarry = MasterInfo.Split(',');
+            masterarry[6] = sessHospitalID;
+            masterarry[7] = ctx.Session["WorkerID"].ToString();
+            MasterInfo = string.Join(",", masterarry);
             string FeeType = masterarry[2];
             string EntrFlag = masterarry[3];
             string HospitalID = masterarry[6];
