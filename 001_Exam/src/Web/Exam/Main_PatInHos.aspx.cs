@@ -106,10 +106,15 @@ namespace Web.Exam
         /// <param name="strPatientID"></param>
         /// <param name="strHospitalID"></param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.GetPatientMasterInfo(strPatientID, strHospitalID);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetPatientMasterInfo(strPatientID, session["HospitalID"].ToString());
         }
     }
 }
