@@ -263,11 +263,11 @@ namespace Web.Exam
 
             for (int i = 0; i < dtExamItemInfo.Rows.Count; i++)
             {
-                string ExamItemNo = (dtExamItemInfo.Rows[i]["ExamItemNo"].ToString() == "") ? "&nbsp;" : dtExamItemInfo.Rows[i]["ExamItemNo"].ToString();
-                string ExamPriceCode = (dtExamItemInfo.Rows[i]["ExamPriceCode"].ToString() == "") ? "&nbsp;" : dtExamItemInfo.Rows[i]["ExamPriceCode"].ToString();
-                string ExamItem = (dtExamItemInfo.Rows[i]["ExamItem"].ToString() == "") ? "&nbsp;" : dtExamItemInfo.Rows[i]["ExamItem"].ToString();
-                string cost = (dtExamItemInfo.Rows[i]["cost"].ToString() == "") ? "&nbsp;" : dtExamItemInfo.Rows[i]["cost"].ToString();
-                string fee = (dtExamItemInfo.Rows[i]["fee"].ToString() == "") ? "&nbsp;" : dtExamItemInfo.Rows[i]["fee"].ToString();
+                string ExamItemNo = (dtExamItemInfo.Rows[i]["ExamItemNo"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtExamItemInfo.Rows[i]["ExamItemNo"].ToString());
+                string ExamPriceCode = (dtExamItemInfo.Rows[i]["ExamPriceCode"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtExamItemInfo.Rows[i]["ExamPriceCode"].ToString());
+                string ExamItem = (dtExamItemInfo.Rows[i]["ExamItem"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtExamItemInfo.Rows[i]["ExamItem"].ToString());
+                string cost = (dtExamItemInfo.Rows[i]["cost"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtExamItemInfo.Rows[i]["cost"].ToString());
+                string fee = (dtExamItemInfo.Rows[i]["fee"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtExamItemInfo.Rows[i]["fee"].ToString());
 
                 string btn_Delete = "<img id='btn_Delete' src='../Image/Gridbutton/delete.gif'  style='cursor:hand'/>";
 
@@ -282,17 +282,17 @@ namespace Web.Exam
 
             for (int i = 0; i < dtBillItemInfo.Rows.Count; i++)
             {
-                string ExamItemNo = (dtBillItemInfo.Rows[i]["ExamItemNo"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["ExamItemNo"].ToString();
-                string FeeItemNo = (dtBillItemInfo.Rows[i]["FeeItemNo"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["FeeItemNo"].ToString();
-                string PriceClass = (dtBillItemInfo.Rows[i]["PriceClass"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["PriceClass"].ToString();
-                string PriceCode = (dtBillItemInfo.Rows[i]["PriceCode"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["PriceCode"].ToString();
-                string PriceName = (dtBillItemInfo.Rows[i]["PriceName"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["PriceName"].ToString();
-                string PriceSpec = (dtBillItemInfo.Rows[i]["PriceSpec"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["PriceSpec"].ToString();
-                string Unit = (dtBillItemInfo.Rows[i]["Unit"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["Unit"].ToString();
-                string Cost = (dtBillItemInfo.Rows[i]["Cost"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["Cost"].ToString();
-                string Fee = (dtBillItemInfo.Rows[i]["Fee"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["Fee"].ToString();
-                string PerformDept = (dtBillItemInfo.Rows[i]["PerformDept"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["PerformDept"].ToString();
-                string Amount = (dtBillItemInfo.Rows[i]["Amount"].ToString() == "") ? "&nbsp;" : dtBillItemInfo.Rows[i]["Amount"].ToString();
+                string ExamItemNo = (dtBillItemInfo.Rows[i]["ExamItemNo"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["ExamItemNo"].ToString());
+                string FeeItemNo = (dtBillItemInfo.Rows[i]["FeeItemNo"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["FeeItemNo"].ToString());
+                string PriceClass = (dtBillItemInfo.Rows[i]["PriceClass"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["PriceClass"].ToString());
+                string PriceCode = (dtBillItemInfo.Rows[i]["PriceCode"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["PriceCode"].ToString());
+                string PriceName = (dtBillItemInfo.Rows[i]["PriceName"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["PriceName"].ToString());
+                string PriceSpec = (dtBillItemInfo.Rows[i]["PriceSpec"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["PriceSpec"].ToString());
+                string Unit = (dtBillItemInfo.Rows[i]["Unit"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["Unit"].ToString());
+                string Cost = (dtBillItemInfo.Rows[i]["Cost"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["Cost"].ToString());
+                string Fee = (dtBillItemInfo.Rows[i]["Fee"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["Fee"].ToString());
+                string PerformDept = (dtBillItemInfo.Rows[i]["PerformDept"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["PerformDept"].ToString());
+                string Amount = (dtBillItemInfo.Rows[i]["Amount"].ToString() == "") ? "&nbsp;" : HttpUtility.HtmlEncode(dtBillItemInfo.Rows[i]["Amount"].ToString());
 
                 strBillRow += "<tr align='center'><td>" + ExamItemNo + "</td>"
                            + "<td>" + FeeItemNo + "</td>"
@@ -399,9 +399,13 @@ namespace Web.Exam
             return dtNew;
         }
 
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return BLLExam.Exam_Report.GetPatientMasterInfo(strPatientID, strHospitalID);
         }
         [AjaxPro.AjaxMethod]
