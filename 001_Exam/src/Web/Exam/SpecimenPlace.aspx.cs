@@ -67,9 +67,9 @@ namespace Web.Exam
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string strPlaceID = dt.Rows[i]["PlaceID"].ToString() == "" ? "&nbsp;" : dt.Rows[i]["PlaceID"].ToString();
-                    string strPlaceName = dt.Rows[i]["PlaceName"].ToString() == "" ? "&nbsp;" : dt.Rows[i]["PlaceName"].ToString();
-                    string strPlaceNameLis = dt.Rows[i]["PlaceNameLis"].ToString() == "" ? "&nbsp;" : dt.Rows[i]["PlaceNameLis"].ToString();
+                    string strPlaceID = dt.Rows[i]["PlaceID"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dt.Rows[i]["PlaceID"].ToString());
+                    string strPlaceName = dt.Rows[i]["PlaceName"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dt.Rows[i]["PlaceName"].ToString());
+                    string strPlaceNameLis = dt.Rows[i]["PlaceNameLis"].ToString() == "" ? "&nbsp;" : Server.HtmlEncode(dt.Rows[i]["PlaceNameLis"].ToString());
 
                     string strModify = "<img src='../Image/Gridbutton/dot_6.gif' style='cursor:hand' onclick='Modify();'/>";
                     string strDelete = "<img src='../Image/Gridbutton/delete.gif' style='cursor:hand' onclick='Delete()'/>";
