@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Expert;
 using System.Security.Cryptography;
+using System.Web.Caching;
 
 
 namespace Worklog
@@ -24,20 +25,21 @@ namespace Worklog
             string display = Request.QueryString["code"];
             string pwds = pwd.Text;
 
-            if (Session["c"] != null)
+            string ckey = "chagepwd_c_" + int.Parse(uid);
+            if (HttpRuntime.Cache[ckey] != null)
             {
-                int c = int.Parse(Session["c"].ToString());
+                int c = int.Parse(HttpRuntime.Cache[ckey].ToString());
                 if (c > 5)
                 {
                     Helper.Result(this, "你多次修改失败，系统暂停修改密码");
                     return;
                 }
                 c = c + 1;
-                Session["c"] = c;
+                HttpRuntime.Cache.Insert(ckey, c, null, DateTime.UtcNow.AddMinutes(Session.Timeout), Cache.NoSlidingExpiration);
             }
             else
             {
-                Session["c"] = 0;
+                HttpRuntime.Cache.Insert(ckey, 0, null, DateTime.UtcNow.AddMinutes(Session.Timeout), Cache.NoSlidingExpiration);
             }
 
 
