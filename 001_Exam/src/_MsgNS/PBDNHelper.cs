@@ -95,7 +95,7 @@ public class QywxParam
             deseralizer.MaxJsonLength = 900000000;
             QywxUserdetailResult json = new QywxUserdetailResult();
             json = deseralizer.Deserialize(reqData, typeof(QywxUserdetailResult)) as QywxUserdetailResult;
-            if(json.userlist.Length>0){
+            if(json != null && json.errcode == 0 && json.userlist != null && json.userlist.Length>0){
                 list.AddRange(json.userlist);
             }
         }
@@ -139,12 +139,11 @@ public class QywxParam
         try
         {
             string filename = Guid.NewGuid().ToString() + ".jpg";
-            System.IO.Stream stream = GetResponseStream(imgurl);   
-
-            Bitmap bmp = new Bitmap(stream); 
-            stream.Close();
-
-            bmp.Save(System.Web.HttpContext.Current.Server.MapPath(fullpath + filename), System.Drawing.Imaging.ImageFormat.Jpeg);
+            using (System.IO.Stream stream = GetResponseStream(imgurl))
+            using (Bitmap bmp = new Bitmap(stream))
+            {
+                bmp.Save(System.Web.HttpContext.Current.Server.MapPath(fullpath + filename), System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
             return fullpath+filename;
         }
         catch { 
@@ -541,7 +540,7 @@ public class WxMsg
     public static string WX_New_Notice(string ticketID, string proj)
     {
         //发送给第一负责人
-        string touser = (DBHelper.Instance.ExeScalar("select username from proj_user where projname='" + (proj ?? "").Replace("'", "''") + "'")).ToString();
+        string touser = (DBHelper.Instance.ExeScalar("select username from proj_user where projname='" + (proj ?? "").Replace("'", "''") + "'"))?.ToString() ?? "";
 
         string url = Helper.GetFullUrl("m/ticket_assign.aspx?id=" + ticketID);
         string msg = "您好，有ID为" + ticketID + "工单等待您指派，详细请点击<a href=\"" + url + "\">指派工单</a>";
@@ -579,7 +578,7 @@ public class WxMsg
 
         string proj = (DBHelper.Instance.ExeScalar(" select proj from helpdesk_lists where id=" + long.Parse(ticketID).ToString())).ToString();
         //发送给第一负责人
-        string touser = (DBHelper.Instance.ExeScalar("select username from proj_user where projname='" + proj.Replace("'", "''") + "'")).ToString();
+        string touser = (DBHelper.Instance.ExeScalar("select username from proj_user where projname='" + proj.Replace("'", "''") + "'"))?.ToString() ?? "";
 
         string url = Helper.GetFullUrl("m/ticket_assign.aspx?id=" + ticketID);
         string msg = "您好，有ID为" + ticketID + "工单等待您重新派单，详细请点击<a href=\"" + url + "\">重新指派工单</a>";
@@ -1044,7 +1043,7 @@ public class SimlpeUploadFile : System.Web.UI.Page
         }
         else
         {
-            javascript = " <a href=\"" + path + "\">" + filename + "</a>";
+            javascript = " <a href=\"" + path + "\">" + HttpUtility.HtmlEncode(filename) + "</a>";
         }
 
 
