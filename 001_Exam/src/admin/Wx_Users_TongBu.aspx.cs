@@ -69,7 +69,8 @@ namespace Admin
                     }
                     catch
                     {
-
+                        sc.Close();
+                        throw;
                     }
                 }
                 sc.Close();
