@@ -68,6 +68,16 @@ namespace Admin.Admin
                 exceltemp = "../temp/" + System.Guid.NewGuid().ToString() + Path.GetExtension(FileUpload1.PostedFile.FileName);
                 FileUpload1.SaveAs(Server.MapPath(exceltemp));
 
+                DataTable dt = ExcelHelper.ExcelToTable(exceltemp);
+                foreach (string c in new string[] { "用户名", "显示名", "员工号", "电话", "传真", "邮件", "职务", "部门", "私人手机", "性别", "公司组织", "自我简介" })
+                {
+                    if (!dt.Columns.Contains(c))
+                    {
+                        Helper.Result(this, "导入文件缺少列：" + c);
+                        return;
+                    }
+                }
+
 
                 if (cb_del.Checked)
                 {
@@ -98,9 +108,8 @@ namespace Admin.Admin
                 }
 
 
-                DataTable dt = ExcelHelper.ExcelToTable(exceltemp);
-
-                SqlConnection sc = new SqlConnection(Helper.GetCon());
+                using (SqlConnection sc = new SqlConnection(Helper.GetCon()))
+                {
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = sc;
                 cmd.CommandTimeout = 900;
@@ -111,7 +120,7 @@ namespace Admin.Admin
                 foreach (DataRow dr in dt.Rows)
                 {
                     username = dr["用户名"].ToString().Trim();
-                    pwd = dr["密码"].ToString().Trim();
+                    pwd = dt.Columns.Contains("密码") ? dr["密码"].ToString().Trim() : "";
 
                     if(username!="")
                     {
@@ -174,6 +183,7 @@ namespace Admin.Admin
 
 
                 sc.Close();
+                }
 
                 sql = " update users_users set password='CE-0B-FD-15-05-9B-68-D6-76-88-88-4D-7A-3D-3E-8C' where password is null ";
                 DBHelper.Instance.ExeNonquery(sql);
