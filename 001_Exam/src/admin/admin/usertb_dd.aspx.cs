@@ -72,6 +72,8 @@ namespace admin.admin
             cmd.Connection = con;
 
             con.Open();
+            try
+            {
             foreach (Dd.DdUserdetail user in users)
             {
                 array2.Add(user.userid);
@@ -116,8 +118,11 @@ oudept=@oudept
                 cmd.ExecuteNonQuery();
                 cmd.Parameters.Clear();
             }
-
-            con.Close();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
 
 
