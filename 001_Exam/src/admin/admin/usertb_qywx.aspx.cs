@@ -106,6 +106,8 @@ namespace admin.admin
             cmd.CommandTimeout = 900;
 
             con.Open();
+            try
+            {
             foreach (QywxUserdetail user in users)
             {
                 array2.Add(user.userid);
@@ -144,14 +146,17 @@ oudept=@oudept
                 cmd.Parameters.AddWithValue("@title", user.position);
                 cmd.Parameters.AddWithValue("@department", deptname);
                 cmd.Parameters.AddWithValue("@mobile", user.mobile);
-                cmd.Parameters.AddWithValue("@email", user.email );
-                cmd.Parameters.AddWithValue("@tel", user.telephone);
+                cmd.Parameters.AddWithValue("@email", (object)user.email ?? DBNull.Value );
+                cmd.Parameters.AddWithValue("@tel", (object)user.telephone ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@oudept", fullpath);
                 cmd.ExecuteNonQuery();
                 cmd.Parameters.Clear();
             }
-
+            }
+            finally
+            {
             con.Close();
+            }
         }
 
 
