@@ -287,6 +287,7 @@ namespace helpdesk.helpdesk
 
 
                 case "TextBox":
+                case "Date":
                 case "MultiTextBox":
                     {
                         Literal l4 = new Literal();
