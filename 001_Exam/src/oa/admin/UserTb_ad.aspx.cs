@@ -42,6 +42,8 @@ namespace oa.admin
             cmd.Connection = con;
             cmd.CommandTimeout = 900;
             con.Open();
+            try
+            {
             foreach (ADUserInfo user in userlist)
             {
 
@@ -78,7 +80,11 @@ namespace oa.admin
                 cmd.Parameters.Clear();
 
             }
-            con.Close();
+            }
+            finally
+            {
+                con.Close();
+            }
 
 
             if (Request.QueryString["del"] == "1")
