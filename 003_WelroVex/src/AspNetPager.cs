@@ -445,8 +445,8 @@ namespace WelroVex {
     public int PagingButtonSpacing {
       get {
         object o=this.ViewState["_PagingButtonSpacing"];
-        // The getter falls back to 1 when unset, while the designer default says 5.
-        return (o==null)?1:int.Parse(o.ToString());
+        // The getter falls back to 5 when unset, matching the designer default.
+        return (o==null)?5:int.Parse(o.ToString());
       }
       set {
         this.ViewState["_PagingButtonSpacing"]=value;
@@ -583,7 +583,7 @@ namespace WelroVex {
         if (CustomInfoAlign==Align.Left) {
           writer.Write("<table width=100%><tr><td align='left' width='"+CustomInfoSelectionWidth+"%'>");
           InputCustonInfo(writer);
-          writer.Write("</tr></td><td align='right'>");
+          writer.Write("</td><td align='right'>");
           InputPage(writer);
           InputBoxSubmit(writer);
           writer.Write("</td></tr></table>");
@@ -591,7 +591,7 @@ namespace WelroVex {
           writer.Write("<table width=100%><tr><td align='left'>");
           InputPage(writer);
           InputBoxSubmit(writer);
-          writer.Write("</tr></td><td align='right' width='"+CustomInfoSelectionWidth+"%'>");
+          writer.Write("</td><td align='right' width='"+CustomInfoSelectionWidth+"%'>");
           InputCustonInfo(writer);
           writer.Write("</td></tr></table>");
         }
@@ -672,7 +672,7 @@ namespace WelroVex {
           if (i==CurrentPageIndex) {
             // NumericButtonTextFormatString needs a {0} placeholder. With the default "[{0}]",
             // page 7 shows as [7].
-            writer.Write("<font style="+PageSelectStyle+" title='第"+i.ToString()+"页'>"+"<b>"+String.Format(NumericButtonTextFormatString,i.ToString())+"</b>"+"</font>");
+            writer.Write("<font style=\""+PageSelectStyle+"\" title='第"+i.ToString()+"页'>"+"<b>"+String.Format(NumericButtonTextFormatString,i.ToString())+"</b>"+"</font>");
             this.GetNbsp(PagingButtonSpacing,writer);
           } else {
             writer.AddAttribute(HtmlTextWriterAttribute.Href,Page.GetPostBackClientHyperlink(this,i.ToString()));
@@ -848,8 +848,7 @@ namespace WelroVex {
       string inputValue=pcol[UniqueID+"_input"];
       if (inputValue!=null && inputValue.Trim().Length>0) {
         try {
-          // Non-numeric or overflowing input lands in the general catch and is rethrown as a plain
-          // Exception.
+          // Non-numeric or overflowing input is ignored.
           int result=int.Parse(inputValue);
           if (result>0 && result<=PageCount) { //只触发分页组件的提交按钮
             InputPageNumber=inputValue;
@@ -857,6 +856,10 @@ namespace WelroVex {
           }
         } catch (InvalidCastException) {
           throw new ArgumentException("输入的页索引无效！");
+        } catch (FormatException) {
+          // 忽略无效输入
+        } catch (OverflowException) {
+          // 忽略无效输入
         } catch(Exception e) {
           throw new Exception("出错了："+e.Message);
         }
