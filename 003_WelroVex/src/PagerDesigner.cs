@@ -54,6 +54,7 @@ namespace WelroVex
                 HtmlTextWriter hw = new HtmlTextWriter(sw);      
                 
                 //虚拟数据
+                int savedRecordCount = pager.RecordCount;
                 pager.RecordCount = 225;
                 
                 NumericButtonCount = pager.NumericButtonCount;
@@ -102,16 +103,16 @@ namespace WelroVex
                         }
                         else
                         {
-                            // Only when CustomInfoStyle is set, this overwrites the component's
-                            // CustomInfoText with a generated line from PageSize, CurrentPageIndex
+                            // Only when CustomInfoStyle is set, this shows, in place of the
+                            // CustomInfoText, a generated line from PageSize, CurrentPageIndex
                             // and PageCount. The text is then wrapped in that style. With an empty
                             // style the stored text is written unchanged.
-                            pager.CustomInfoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + pager.PageSize + "条记录, 当前页/总页数：" + pager.CurrentPageIndex + "/" + pager.PageCount + "</font>";
-                            intro = new LiteralControl("<font style=\"" + pager.CustomInfoStyle + "\">" + pager.CustomInfoText + "</font>");
+                            string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + pager.PageSize + "条记录, 当前页/总页数：" + pager.CurrentPageIndex + "/" + pager.PageCount + "</font>";
+                            intro = new LiteralControl("<font style=\"" + pager.CustomInfoStyle + "\">" + infoText + "</font>");
                             intro.RenderControl(hw);
                         }
 
-                    intro = new LiteralControl("</tr></td><td align='right'>");
+                    intro = new LiteralControl("</td><td align='right'>");
                     intro.RenderControl(hw);                            
 
                     // First and previous become links only from page 2 onward. On page 1 they are
@@ -215,7 +216,7 @@ namespace WelroVex
                                 // The current page is not a link. It is bold text in
                                 // PageSelectStyle with a tooltip, and the rest of the block are
                                 // anchors in PageStyle.
-                                intro = new LiteralControl("<font style=" + pager.PageSelectStyle + " title='第" + i.ToString() + "页'><b>" + string.Format(pager.NumericButtonTextFormatString, i.ToString()) + "</b></font>");
+                                intro = new LiteralControl("<font style=\"" + pager.PageSelectStyle + "\" title='第" + i.ToString() + "页'><b>" + string.Format(pager.NumericButtonTextFormatString, i.ToString()) + "</b></font>");
                                 intro.RenderControl(hw);
 
                                 if (pager.PagingButtonSpacing > 0)
@@ -356,10 +357,10 @@ namespace WelroVex
 
                         jButton.Attributes.Add("style", pager.SubmitButtonStyle);
                         jButton.RenderControl(hw);
-
-                        intro = new LiteralControl("</td></tr></table>");
-                        intro.RenderControl(hw);
                     }
+
+                    intro = new LiteralControl("</td></tr></table>");
+                    intro.RenderControl(hw);
 
                 }
                 else
@@ -613,21 +614,20 @@ namespace WelroVex
                         }
                         else
                         {
-                            // Same rule as the left layout: a non-empty CustomInfoStyle replaces
-                            // CustomInfoText on the component before it is rendered.
-                            pager.CustomInfoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + pager.PageSize + "条记录, 当前页/总页数：" + pager.CurrentPageIndex + "/" + pager.PageCount + "</font>";
-                            intro = new LiteralControl("<font style=\"" + pager.CustomInfoStyle + "\">" + pager.CustomInfoText + "</font>");
+                            // Same rule as the left layout: a non-empty CustomInfoStyle shows a
+                            // generated line in place of CustomInfoText.
+                            string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + pager.PageSize + "条记录, 当前页/总页数：" + pager.CurrentPageIndex + "/" + pager.PageCount + "</font>";
+                            intro = new LiteralControl("<font style=\"" + pager.CustomInfoStyle + "\">" + infoText + "</font>");
                             intro.RenderControl(hw);
                         }
 
-                    intro = new LiteralControl("</tr></td><td align='right'>");
-                    intro.RenderControl(hw);
                     intro = new LiteralControl("</td></tr></table>");
                     intro.RenderControl(hw);
 
                 }
 
                 // Returns everything written to the buffer by the chosen layout.
+                pager.RecordCount = savedRecordCount;
                 return sw.ToString();
             }
             catch (Exception ex)
