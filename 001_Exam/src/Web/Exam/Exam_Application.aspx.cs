@@ -759,7 +759,7 @@ namespace Web.Exam
             {
                 //判断病人是否存在预交款，如有则调用
                 double feeLeft = BLL.Admin.CommonManage.GetFeeTypeLeft(strPatientID, strAdmissionID, hid_SesID.Value);
-                if ((feeLeft - (int)(float.Parse(txtAllFee.Text.Trim()))) > 0)
+                if ((feeLeft - double.Parse(txtAllFee.Text.Trim())) > 0)
                 {
                     strPrePayFlag = "YES";
                 }

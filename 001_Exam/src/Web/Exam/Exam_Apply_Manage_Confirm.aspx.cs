@@ -214,7 +214,7 @@ namespace Web.Exam
                 if (UsePrepayParm == "1" && strAdmissionID == "0" && strPatientID != "")
                 {
                     double dLeftPrepay = CommonManage.GetFeeTypeLeft(strPatientID, strAdmissionID, strHospitalID);
-                    if ((dLeftPrepay - (int)float.Parse(hidFee.Value)) >= 0)
+                    if ((dLeftPrepay - double.Parse(hidFee.Value)) >= 0)
                     {
                         strLeftPrepay = "YES";
                     }
