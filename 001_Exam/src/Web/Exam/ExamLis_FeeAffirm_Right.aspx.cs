@@ -39,7 +39,7 @@ namespace Web.Exam
                     this.h_AdmissionID.Value = SplitData[1].Replace("''", "'");
                     if (SplitData[2] != "")
                     {
-                        arr.Add("a.BillDate> '" + SplitData[2] + "'");
+                        arr.Add("a.BillDate>= '" + SplitData[2] + "'");
                     }
                     if (SplitData[3] != "")
                     {
