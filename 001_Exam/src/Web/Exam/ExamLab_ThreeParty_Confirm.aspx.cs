@@ -383,7 +383,7 @@ namespace Web.Exam
                             }
                             else
                             {
-                                string strJS = "<script>LoseFee(" + PatientSource + ");window.returnValue='1';window.close();</script>";
+                                string strJS = "<script>LoseFee('" + PatientSource + "');window.returnValue='1';window.close();</script>";
                                 this.Page.RegisterStartupScript("跳转", strJS);
                             }
                         }
@@ -558,7 +558,7 @@ namespace Web.Exam
                             }
                             else
                             {
-                                string strJS = "<script>LoseFee(" + PatientSource + ");window.returnValue='1';</script>";
+                                string strJS = "<script>LoseFee('" + PatientSource + "');window.returnValue='1';</script>";
                                 this.Page.RegisterStartupScript("跳转", strJS);
                             }
                         }

@@ -260,7 +260,7 @@ namespace Web.Exam
                             }
                             else
                             {
-                                string strScript = "<script>LoseFee(" + strVisitNo + ");window.returnValue='1';window.close();</script>";
+                                string strScript = "<script>LoseFee(" + HttpUtility.JavaScriptStringEncode(strVisitNo, true) + ");window.returnValue='1';window.close();</script>";
                                 this.Page.RegisterStartupScript("跳转", strScript);
                             }
                         }
