@@ -142,9 +142,14 @@ namespace Web.Exam
             return BLL.Exam.Exam_Report.GetExamLisFlag(strExamClass, strHospitalID);
         }
 
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualExamLisClass(string strExamClass, string strExamLisFlag, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            {
+                return false;
+            }
+            strHospitalID = HttpContext.Current.Session["HospitalID"].ToString();
             return BLL.Exam.Exam_Report.DelBilingualExamLisClass(strExamClass, strExamLisFlag, strHospitalID);
         }
         [AjaxPro.AjaxMethod]

@@ -138,10 +138,15 @@ namespace Web.Exam
         /// </summary>
         /// <param name="strHospitalID"></param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public Boolean DelBilingualHospital(string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.DelBilingualHospital(strHospitalID);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return false;
+            }
+            return BLL.Exam.Exam_Report.DelBilingualHospital(session["HospitalID"].ToString());
         }
         #endregion
 
