@@ -540,14 +540,22 @@ namespace Web.Exam
             }
         }
 
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["WorkerID"] == null)
+            {
+                return null;
+            }
             return BLL.Exam.Exam_Report.GetPatDetailInfo(PatientID, strHospitalID);
         }
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["WorkerID"] == null)
+            {
+                return null;
+            }
             return BLL.Exam.Exam_Report.GetExamLisPatInfo(PatientID, strHospitalID);
         }
         #region 检查申请保存功能块
