@@ -92,6 +92,8 @@ namespace AuthTest
 
             var (saved, no) = Apply(doc, "Flag=1&Mode=oDOCT&PatientID=P0001&VisitNo=%2B", "CT", "头部", "CT01", "hidData", details);
             StringAssert.Contains(saved.Html, "保存成功");
+            // Opened without a Flag, the page saves too.
+            StringAssert.Contains(Apply(doc, "Mode=oDOCT&PatientID=P0001&VisitNo=%2B", "CT", "头部", "CT01").Page.Html, "保存成功");
             var stored = HisSite.Ajax(doc, App, "GetExamLisPatInfo", new { PatientID = "P0001", strHospitalID = "1001" }).GetProperty("Rows")[0];
             Assert.AreEqual("西湖路1号", stored.GetProperty("Address").GetString());
 
