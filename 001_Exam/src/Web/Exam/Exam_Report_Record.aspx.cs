@@ -245,8 +245,8 @@ namespace Web.Exam
             for (int i = 0; i < tdbl_Item.Rows.Count; i++)
             {
                 sID = tdbl_Item.Rows[i]["ExamItemNo"].ToString() == "" ? "&nbsp;" : tdbl_Item.Rows[i]["ExamItemNo"].ToString();
-                sPriceCode = tdbl_Item.Rows[i]["ExamPriceCode"].ToString() == "" ? "&nbsp;" : tdbl_Item.Rows[i]["ExamPriceCode"].ToString();
-                sName = tdbl_Item.Rows[i]["ExamItem"].ToString() == "" ? "&nbsp;" : tdbl_Item.Rows[i]["ExamItem"].ToString();
+                sPriceCode = tdbl_Item.Rows[i]["ExamPriceCode"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_Item.Rows[i]["ExamPriceCode"].ToString());
+                sName = tdbl_Item.Rows[i]["ExamItem"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_Item.Rows[i]["ExamItem"].ToString());
                 scost = tdbl_Item.Rows[i]["cost"].ToString() == "" ? "&nbsp;" : tdbl_Item.Rows[i]["cost"].ToString();        
                 sfee  = tdbl_Item.Rows[i]["fee"].ToString() == "" ? "&nbsp;" : tdbl_Item.Rows[i]["fee"].ToString();
                 
@@ -261,11 +261,11 @@ namespace Web.Exam
             {
                 sExamItemNo = tdbl_BillItem.Rows[i]["ExamItemNo"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["ExamItemNo"].ToString();
                 sFeeItemNo = tdbl_BillItem.Rows[i]["FeeItemNo"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["FeeItemNo"].ToString();
-                sPriceClass = tdbl_BillItem.Rows[i]["PriceClass"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["PriceClass"].ToString();
-                sPriceCode1 = tdbl_BillItem.Rows[i]["PriceCode"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["PriceCode"].ToString();
-                sPriceName = tdbl_BillItem.Rows[i]["PriceName"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["PriceName"].ToString();
-                sPriceSpec = tdbl_BillItem.Rows[i]["PriceSpec"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["PriceSpec"].ToString();
-                sUnit = tdbl_BillItem.Rows[i]["Unit"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["Unit"].ToString();
+                sPriceClass = tdbl_BillItem.Rows[i]["PriceClass"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_BillItem.Rows[i]["PriceClass"].ToString());
+                sPriceCode1 = tdbl_BillItem.Rows[i]["PriceCode"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_BillItem.Rows[i]["PriceCode"].ToString());
+                sPriceName = tdbl_BillItem.Rows[i]["PriceName"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_BillItem.Rows[i]["PriceName"].ToString());
+                sPriceSpec = tdbl_BillItem.Rows[i]["PriceSpec"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_BillItem.Rows[i]["PriceSpec"].ToString());
+                sUnit = tdbl_BillItem.Rows[i]["Unit"].ToString() == "" ? "&nbsp;" : HttpUtility.HtmlEncode(tdbl_BillItem.Rows[i]["Unit"].ToString());
                 sCost = tdbl_BillItem.Rows[i]["Cost"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["Cost"].ToString();
                 sFee = tdbl_BillItem.Rows[i]["Fee"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["Fee"].ToString();
                 sPerformDept = tdbl_BillItem.Rows[i]["PerformDept"].ToString() == "" ? "&nbsp;" : tdbl_BillItem.Rows[i]["PerformDept"].ToString();
