@@ -102,9 +102,9 @@ namespace Web.Exam
                 for (int i = 0; i < dtTmp.Rows.Count; i++)
                 {
                     ItemInfo += "<tr>";
-                    ItemInfo += @"<td  style='display:none'><img name='btn_Up' onclick='Update()' src='../Image/Gridbutton/dot_6.gif'  style='cursor:hand' /></td><td></td><td>" + dtTmp.Rows[i]["项目类别名称"].ToString() + "</td><td>" + dtTmp.Rows[i]["项目名称"].ToString() + "</td>" +
-                          "<td>" + dtTmp.Rows[i]["项目规格"].ToString() + "</td>" +
-                          "<td>" + dtTmp.Rows[i]["单位"].ToString() + "</td>" +
+                    ItemInfo += @"<td  style='display:none'><img name='btn_Up' onclick='Update()' src='../Image/Gridbutton/dot_6.gif'  style='cursor:hand' /></td><td></td><td>" + HttpUtility.HtmlEncode(dtTmp.Rows[i]["项目类别名称"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(dtTmp.Rows[i]["项目名称"].ToString()) + "</td>" +
+                          "<td>" + HttpUtility.HtmlEncode(dtTmp.Rows[i]["项目规格"].ToString()) + "</td>" +
+                          "<td>" + HttpUtility.HtmlEncode(dtTmp.Rows[i]["单位"].ToString()) + "</td>" +
                           "<td>" + Math.Round(double.Parse(dtTmp.Rows[i]["费用"].ToString()) / double.Parse(dtTmp.Rows[i]["数量"].ToString()), 2) + "</td>" +          
                           "<td>" + dtTmp.Rows[i]["数量"].ToString() + "</td>" +
                           "<td>" + dtTmp.Rows[i]["执行科室名称"].ToString() + "</td>" +
