@@ -286,9 +286,14 @@ namespace Web.Exam
         /// <param name="strPatientID">病患ID</param>
         /// <param name="strHospitalID">机构ID</param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatientBirthDate(string strPatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
+                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
            return  Exam_Report.GetPatientBirthDate(strPatientID, strHospitalID);
         }
         /// <summary>
@@ -440,9 +445,14 @@ namespace Web.Exam
          /// <param name="strPatientID"></param>
          /// <param name="strHospitalID"></param>
          /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetAdmissionInfoInfo(string strPatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
+                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return Exam_Report.GetAdmissionInfoInfo(strPatientID, strHospitalID);
         }
         /// <summary>
@@ -471,9 +481,14 @@ namespace Web.Exam
         /// <param name="PatientID">病患ID</param>
         /// <param name="strHospitalID">机构ID</param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
+                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return Exam_Report.GetPatDetailInfo(PatientID, strHospitalID);
         }
         /// <summary>
@@ -482,9 +497,14 @@ namespace Web.Exam
         /// <param name="PatientID">病患ID</param>
         /// <param name="strHospitalID">机构ID</param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
+        [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
+                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return Exam_Report.GetExamLisPatInfo(PatientID, strHospitalID);
         }
         /// <summary>

@@ -311,9 +311,13 @@ namespace Web.Exam
         }
 
         //ajax
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientBirthDate(string strPatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return BLLExam.Exam_Report.GetPatientBirthDate(strPatientID, strHospitalID);
         }
         [AjaxPro.AjaxMethod]
@@ -408,9 +412,13 @@ namespace Web.Exam
             }
             return BLLExam.Exam_Report.GetPatientMasterInfo(strPatientID, strHospitalID);
         }
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetAdmissionInfoInfo(string strPatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return BLLExam.Exam_Report.GetAdmissionInfoInfo(strPatientID, strHospitalID);
         }
 
@@ -425,15 +433,23 @@ namespace Web.Exam
             return BLLExam.Exam_Report.ApplySave(strAllData);
         }
 
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return BLLExam.Exam_Report.GetPatDetailInfo(PatientID, strHospitalID);
         }
 
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            {
+                return null;
+            }
             return BLLExam.Exam_Report.GetExamLisPatInfo(PatientID, strHospitalID);
         }
 
