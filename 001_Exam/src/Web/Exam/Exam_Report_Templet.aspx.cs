@@ -49,9 +49,15 @@ namespace Web.Exam
         /// <summary>
         /// 插入模板
         /// </summary>
-        [AjaxPro.AjaxMethod]
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static bool Insert_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string templetDescription, string templetCode, string phoneticCode, string wangCode, string hospitalID)
         {
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return false;
+            }
+            hospitalID = session["HospitalID"].ToString();
             Hashtable ht = new Hashtable();
             ht.Add("examClass", examClass);
             ht.Add("examSubClass", examSubClass);
