@@ -11,14 +11,14 @@ namespace AuthTest
         const string Record = "Web.Exam.Exam_Report_Record", Schedule = "Web.Exam.Exam_Report_Schedule";
 
         /// <summary>Writes a walk-in patient's CT report on the report page; returns its exam number.</summary>
-        internal static string WalkIn(Browser b, string impression)
+        internal static string WalkIn(Browser b, string impression, string birth = "1980-05-01")
         {
             var page = b.Get(HisSite.Exam + "Exam_Report_Record.aspx");
             string examNo = page.InputValue("txt_ExamNo");
             Assert.AreEqual("NotApply", page.InputValue("hid_Flag"));
             var data = new Dictionary<string, object>
             {
-                ["ExamNo"] = examNo, ["HospitalID"] = "1001", ["PatientID"] = "P0001", ["Name"] = "张门诊", ["Sex"] = "男", ["DateOfBirth"] = "1980-05-01",
+                ["ExamNo"] = examNo, ["HospitalID"] = "1001", ["PatientID"] = "P0001", ["Name"] = "张门诊", ["Sex"] = "男", ["DateOfBirth"] = birth,
                 ["FeeType"] = "自费", ["ExamClass"] = "CT", ["ExamSubClass"] = "头部", ["PerformDept"] = "0401", ["ReqDept"] = "0101", ["ReqDoctor"] = "D001",
                 ["ReqDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["ExamDevice"] = "CT一号机", ["ExamDate"] = "2026-01-05 10:00:00", ["Technician1"] = "T001",
                 ["Reporter1"] = "T001", ["Cost"] = "190", ["Fee"] = "190", ["WorkerID"] = "T001", ["ApplyInfo"] = "1@@0@@头痛三天@@@偏头痛@@",
@@ -60,6 +60,8 @@ namespace AuthTest
             Assert.AreEqual("1@@0@@头痛三天@@@偏头痛@@", modify.InputValue("hid_ApplyInfo"));
             // The same number can't be saved twice.
             Assert.IsFalse(HisSite.Ajax(b, Record, "NotApplySave", new { strAllData = JsonSerializer.Serialize(new { ExamNo = examNo, HospitalID = "1001", Items = new[] { new object[] { 1, "CT01", "x", 1, 1 } } }) }).GetBoolean());
+            // A patient whose birth date is not known: the report page still opens the record.
+            Assert.AreEqual("", b.Get(HisSite.Exam + "Exam_Report_Record.aspx?ExamNo=" + WalkIn(b, "出生日期不详", "")).InputValue("txt_Birthday"));
         }
 
         [TestMethod]
@@ -184,10 +186,13 @@ namespace AuthTest
             // Opening a request with it: the request page reads its items.
             var items = HisSite.Ajax(b, "Web.Exam.Exam_Application", "GetTempInfo", new Dictionary<string, string>(args) { ["strHospitalID"] = "1001" });
             Assert.AreEqual("CT01", items.GetProperty("Rows")[0].GetProperty("ExamPriceCode").GetString());
-            // Deleting it from the list.
+            // Deleting it from the list; the list stays filtered.
+            string other = ExamSite.Unique("腹部平扫");
+            Assert.IsTrue(HisSite.Ajax(b, Templet, "SaveData", new Dictionary<string, string>(Save("1", Bills)) { ["TempletName"] = other }).GetBoolean());
             string button = Regex.Match(row, @"name=""([^""]*btnDel)""").Groups[1].Value;
             list = b.PostBack(list, ExamSite.F(button + ".x", "1", button + ".y", "1"));
             Assert.IsFalse(list.Html.Contains(name));
+            Assert.IsFalse(list.Html.Contains(other));
             Assert.AreEqual(0, HisSite.Ajax(b, List, "Get_Templet_Item", args).GetProperty("Rows").GetArrayLength());
         }
 
