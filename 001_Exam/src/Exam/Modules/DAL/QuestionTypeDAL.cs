@@ -393,7 +393,8 @@ namespace Exam.Modules.DAL
             // questions.
             string strsql = this.GetSqlText(Subject_id, type_id, count);
             SqlDataReader sd = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, strsql);
-            
+            try
+            {
             // judge is written only in these two failure cases. When enough questions are found,
             // the caller's value is left untouched.
             if (!sd.HasRows)
@@ -408,7 +409,7 @@ namespace Exam.Modules.DAL
                 while (sd.Read())
                 {
                     QuestionInfo qi = new QuestionInfo();
-                    qi.Question_Id = Convert.ToInt16(sd["Question_Id"].ToString());
+                    qi.Question_Id = Convert.ToInt32(sd["Question_Id"].ToString());
                     qi.Type_Id = Convert.ToInt16(sd["Type_Id"].ToString());
                     qi.typename = sd["typename"].ToString();
                     qi.Subject_Id = Convert.ToInt16(sd["Subject_Id"].ToString());
@@ -435,8 +436,11 @@ namespace Exam.Modules.DAL
             {
                 judge = 2;              
             }
-
-            sd.Close();
+            }
+            finally
+            {
+                sd.Close();
+            }
             return list;
         }
 
