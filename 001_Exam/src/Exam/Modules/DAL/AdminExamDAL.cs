@@ -489,8 +489,7 @@ namespace Exam.Modules.DAL
                 ExamstuInfo stu = new ExamstuInfo();
                 stu.Person_id = dressStu["Person_id"].ToString();
                 stu.Exam_name = dressStu["Exam_name"].ToString();
-                // Convert.ToInt16 throws once an Examstu_id exceeds 32767.
-                stu.Examstu_id = Convert.ToInt16(dressStu["Examstu_id"].ToString());
+                stu.Examstu_id = Convert.ToInt32(dressStu["Examstu_id"].ToString());
                 // Opens a second reader per enrolled student while the outer reader is still open.
                 // Each needs its own connection, so a class of 40 students costs 41 connections.
                 string sqlPer = "select name,Speciality,year,class from Person where Person_id=@PersonId";

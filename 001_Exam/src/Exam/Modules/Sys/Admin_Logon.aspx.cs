@@ -92,7 +92,7 @@ namespace Exam.Modules.Sys
                         else
                         {
                             info2.Person_id = personId;
-                            info2.Exam_id = Convert.ToInt16(paperId.Exam_id);
+                            info2.Exam_id = Convert.ToInt32(paperId.Exam_id);
                             int showstate = this.conn.LoginOpinion(paperId.Paper_id);
                             if (showstate == 0)
                             {

@@ -120,7 +120,7 @@ namespace Exam.Modules.Sys
             try
             {
                 ExamstuInfo model = new ExamstuInfo();
-                model.Exam_id = Convert.ToInt16(this.LabExamId.Text);
+                model.Exam_id = Convert.ToInt32(this.LabExamId.Text);
                 model.Person_id = this.LabPersonId.Text;
                 model.Exam_key = this.RedExamKey.SelectedValue;
                 this.exDal.UpdateExamKey(model);
@@ -156,7 +156,7 @@ namespace Exam.Modules.Sys
             {
                 return;
             }
-            model.Exam_id = Convert.ToInt16(this.ExamId2.Text);
+            model.Exam_id = Convert.ToInt32(this.ExamId2.Text);
             model.User_id = this.StuId2.Text;
             model.Exam_key = this.RedExamKey2.SelectedValue;
             this.exDal.UpdateExamKeyStu(model);
