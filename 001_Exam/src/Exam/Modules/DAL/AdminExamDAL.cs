@@ -49,9 +49,9 @@ namespace Exam.Modules.DAL
             // Counts every stuScore row when ExamId is empty, otherwise only the rows for that
             // exam.
             string sqlStuExam = "select count(*) from stuScore";
-            // The current time is sent as culture-formatted text, so SQL Server has to convert it
+            // The current time is sent as sortable ISO 8601 text, so SQL Server has to convert it
             // back to a datetime to do the between comparison.
-            string nowTime = System.DateTime.Now.ToString();
+            string nowTime = System.DateTime.Now.ToString("s");
             string sqlExam = "select count(*) from Exam where  @NowTime between Exam_start_time and Exam_End_time";
             if (ExamId != "")
             {
@@ -348,7 +348,7 @@ namespace Exam.Modules.DAL
         public ArrayList GetNowExamName(string SubjectId)
         {
             DateTime dt = DateTime.Now;
-            string nowTime = dt.ToString();
+            string nowTime = dt.ToString("s");
             // Lists only the exams for the subject whose time window contains the current moment.
             // Both ends are inclusive because of between.
             string sqlExamId = "select Exam_name,Exam_id from exam where Subject_id=@SubjectId" +
@@ -591,7 +591,7 @@ namespace Exam.Modules.DAL
         public bool GetExamIfStart(string ExamId)
         {
             DateTime dt = DateTime.Now;
-            string NowTime = dt.ToString();
+            string NowTime = dt.ToString("s");
             string sqlTime = "select Exam_id from exam where Exam_Id=@ExamId and (@NowTime between Exam_start_time and Exam_End_time)";
             string examID = Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],
                    CommandType.Text, sqlTime, Param("@ExamId", ExamId), Param("@NowTime", NowTime)));
@@ -607,7 +607,7 @@ namespace Exam.Modules.DAL
         public bool GetExamIfDel(string ExamId)
         {
             DateTime dt = DateTime.Now;
-            string NowTime = dt.ToString();
+            string NowTime = dt.ToString("s");
             string sqlTime = "select Exam_id from exam where Exam_Id=@ExamId and (@NowTime between Exam_start_time and Exam_End_time)";
             string examID = Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],
                    CommandType.Text, sqlTime, Param("@ExamId", ExamId), Param("@NowTime", NowTime)));
@@ -710,7 +710,7 @@ namespace Exam.Modules.DAL
         {
             ExamInfo ei = new ExamInfo();
             DateTime dt = DateTime.Now;
-            string NowTime = dt.ToString();
+            string NowTime = dt.ToString("s");
             // Finds the running exam, in the given subject, that this person is enrolled in and
             // has not submitted (Exam_key=0). The join condition appears twice, which does not
             // change the result.

@@ -28,7 +28,7 @@ namespace Exam.Modules.Sys
 		#region 绑定考试函数
 		private void Init_Data()
 		{
-			string strCurTime=DateTime.Now.ToString();
+			string strCurTime=DateTime.Now.ToString("s");
 			conn.BindCtrl("Exam,Subject where Exam.subject_id=subject.subject_id and  ('"+strCurTime+"' between Exam_start_time and Exam_end_time)","select Exam_id,Exam_name,Exam_start_time,Exam_End_time,Subject.name as Subject_name from Exam,Subject where Exam.subject_id=subject.subject_id and  ('"+strCurTime+"' between Exam_start_time and Exam_end_time) order by Exam_id desc",rpt,pager);
 		}
 	
