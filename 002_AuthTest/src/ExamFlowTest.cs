@@ -105,7 +105,7 @@ namespace AuthTest
             return r;
         });
 
-        class Sitting { public string Exam; public DateTime End; public WebPage Frames, Head, Single, Back, Changed, Unanswered, Done, View1, View2, Again; }
+        class Sitting { public string Exam; public DateTime End; public WebPage Frames, Head, Single, Back, Changed, Unanswered, Done, View1, View2, Again, Blank; }
 
         /// <summary>E1, running for a short while: s1 sits the whole exam; s2 stays away.</summary>
         static readonly Lazy<Sitting> S = new(() =>
@@ -137,12 +137,19 @@ namespace AuthTest
             x.View1 = s.PostBack(view, F("ddlTypeID", t[0]), "ddlTypeID");
             x.View2 = s.PostBack(x.View1, F("ddlTypeID", t[1]), "ddlTypeID");
             x.Again = SignIn(Users[0]);
-            // s4 opens the answer sheet and hands it in blank.
+            // s4 opens the answer sheet, ticks two boxes of the multiple choice and saves, unticks them again and
+            // hands the sheet in blank.
             var s4 = new Browser();
             var frames = ExamSite.SignIn(s4, "3", Users[3], Pwd, W.Value.Subject);
             var head = s4.Follow(frames, Href(frames.Html, "OnlineExam.aspx"));
-            s4.Follow(frames, Href(frames.Html, "Exam.aspx"));
-            s4.PostBack(s4.Follow(head, Regex.Match(head.Html, @"'(logout\.aspx\?[^']*)'").Groups[1].Value + t[3]), F("btnsave", "确定"));
+            p = s4.PostBack(s4.Follow(frames, Href(frames.Html, "Exam.aspx")), F("TxtTypeid", t[1]));
+            f = F("TxtTypeid", t[1]);
+            Browser.Tick(f, p, "乙"); Browser.Tick(f, p, "丁");
+            p = s4.PostBack(p, f);
+            foreach (var k in f.Keys.ToList()) if (k != "TxtTypeid") f[k] = null;
+            s4.PostBack(p, f);
+            p = s4.PostBack(s4.Follow(head, Regex.Match(head.Html, @"'(logout\.aspx\?[^']*)'").Groups[1].Value + t[3]), F("btnsave", "确定"));
+            x.Blank = s4.PostBack(s4.Follow(p, Regex.Match(p.Html, @"href='(Read_Exam\.aspx[^']*)'").Groups[1].Value), F("ddlTypeID", t[1]), "ddlTypeID");
             return x;
         });
 
@@ -227,6 +234,7 @@ namespace AuthTest
             // The objective scores: 2 for the single choice, 4 for the multiple choice.
             StringAssert.Contains(x.View1.Text, "得分：  2分");
             StringAssert.Contains(x.View2.Text, "得分：  4分");
+            StringAssert.Contains(x.Blank.Text, "得分：  0分"); // s4's boxes, ticked and saved, then unticked
             StringAssert.Contains(x.Again.Html, "当前,没有你要参加的考试");
             StringAssert.Contains(R.Value.Again.Html, "你已交卷或你已经在参加考试了");
         }
