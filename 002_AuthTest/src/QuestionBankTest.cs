@@ -53,6 +53,10 @@ namespace AuthTest
             var see = b.Follow(list, Href(Row(list, "多" + tag), "admin_SeeQuestion")).Text;
             StringAssert.Contains(see, "正确答案:A;E;");
             StringAssert.Contains(see, "F: 己");
+            // Edited so that E alone is right, it saves.
+            ed = b.Follow(list, Href(Row(list, "多" + tag), "admin_ExamPaper_Select_Edit"));
+            StringAssert.Contains(b.PostBack(ed, F("AnswerA", null, "btn_Save", "保存")).Html, "returnValue='1'");
+            StringAssert.Contains(b.Follow(list, Href(Row(list, "多" + tag), "admin_SeeQuestion")).Text, "正确答案:E;");
 
             Row(Add(b, bank, s, t[2], F("Content", "填" + tag, "Answer", "北京", "txtScore", "3")), "填" + tag);
             list = Add(b, bank, s, t[3], F("Content", "问" + tag, "Answer", "略", "txtScore", "10"));
