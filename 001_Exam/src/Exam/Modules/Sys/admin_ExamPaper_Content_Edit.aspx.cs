@@ -61,9 +61,13 @@ namespace Exam.Modules.Sys
                 if (Request["id"] != null)
                 {
 
-                    string[] values = new string[] { "", "" };
-                    conn.Detail(new string[] { "Content", "Answer", "Score" }, new System.Web.UI.Control[] { Content, Answer, txtScore }, new string[] { "Subject_Id", "ExamTest_Id" }, ref values, "Select * from Question where Question_id=" + int.Parse(Request["id"].ToString()));
+                    string[] values = new string[] { "", "", "" };
+                    conn.Detail(new string[] { "Content", "Answer", "Score" }, new System.Web.UI.Control[] { Content, Answer, txtScore }, new string[] { "Subject_Id", "ExamTest_Id", "difficulty" }, ref values, "Select * from Question where Question_id=" + int.Parse(Request["id"].ToString()));
                     conn.SelCtrl(values[0], "Subject_Id", "Name", "Select Subject_Id,Name from Subject order by Subject_Id desc", Subject_Id);
+                    if (DropDif.Items.FindByValue(values[2]) != null)
+                    {
+                        DropDif.SelectedValue = values[2];
+                    }
 
                     ButClose.Visible = true;
                     btn_Return.Visible = false;
