@@ -37,11 +37,12 @@ namespace AuthTest
             StringAssert.Contains(b.PostBack(bank, F("Subject_Id", "点击这里添加科目选项.."), "Subject_Id").Url.PathAndQuery, "admin_Subject.aspx?ButType=1");
             StringAssert.Contains(b.PostBack(bank, F("DropQuestion", "添加题型.."), "DropQuestion").Url.PathAndQuery, "admin_QuestionType.aspx?ButType=1");
 
-            var list = Add(b, bank, s, t[0], F("Content", "单" + tag, "SelA", "一", "SelB", "二", "SelC", "三", "Type_Id", "C", "txtScore", "5"));
+            var list = Add(b, bank, s, t[0], F("Content", "单" + tag, "SelA", "一", "SelB", "二", "SelC", "三", "Type_Id", "C", "txtScore", "5", "DropDif", "3"));
             StringAssert.Contains(list.Url.PathAndQuery, "admin_ExamPaper.aspx?Subject_Id=" + s + "&TypeId=" + t[0]);
-            // Edit (three options): the stored answer is preselected; the new text and answer show in the question view.
+            // Edit (three options): the stored answer and difficulty are preselected; the new text and answer show in the question view.
             var ed = b.Follow(list, Href(Row(list, "单" + tag), "admin_ExamPaper_Single_Select_Edit"));
             Assert.AreEqual("C", ed.SelectOptions("Type_Id").Single(o => o.Selected).Value);
+            Assert.AreEqual("3", ed.SelectOptions("DropDif").Single(o => o.Selected).Value);
             StringAssert.Contains(b.PostBack(ed, F("Content", "单改" + tag, "Type_Id", "B", "btn_Save", "保存")).Html, "returnValue='1'");
             list = b.Get(list.Url.PathAndQuery);
             StringAssert.Contains(b.Follow(list, Href(Row(list, "单改" + tag), "admin_SeeQuestion")).Text, "正确答案:B");
@@ -95,6 +96,14 @@ namespace AuthTest
             var view = b.Follow(list, Href(Row(list, name), "PaperQuestionSee.aspx"));
             StringAssert.Contains(view.Text, "单" + tag + " (7分)");
             Assert.AreEqual("/Exam/Modules/Sys/admin_Paper.aspx", b.PostBack(view, F("Button1", "返回")).Url.AbsolutePath);
+            // Opened from a bookmark (no referring page), the view shows too and 返回 leads to the paper list.
+            using (var nb = new Browser())
+            {
+                ExamSite.SignIn(nb, "1", ExamSite.Admin, ExamSite.AdminPwd);
+                var again = nb.Get(view.Url.PathAndQuery);
+                StringAssert.Contains(again.Text, "单" + tag + " (7分)");
+                Assert.AreEqual("/Exam/Modules/Sys/admin_Paper.aspx", nb.PostBack(again, F("Button1", "返回")).Url.AbsolutePath, true);
+            }
             // Change the paper's score for the question; back on the list, its page is kept.
             var edit = b.PostBack(list, null, Cmd(list, name, "编辑试题"));
             edit = b.PostBack(edit, F(Browser.Name(edit.Html, "txtscore"), "9", "btnSave", "保存"));

@@ -25,6 +25,7 @@ namespace AuthTest
             var list = b.PostBack(edit, F("Name", name, "ExamTime", "90", "btn_Save", "保存"));
             edit = b.Follow(list, Link(list, name, "admin_Subject_Edit"));
             Assert.AreEqual(name, edit.InputValue("Name"));
+            Assert.AreEqual("90", edit.InputValue("ExamTime"));
             list = b.PostBack(edit, F("Name", name + "改", "btn_Save", "保存"));
             list = b.Follow(list, Link(list, name + "改", "Del"));
             Assert.AreEqual(Sys + "admin_Subject.aspx", list.Url.AbsolutePath, true);
