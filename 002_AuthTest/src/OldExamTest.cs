@@ -84,8 +84,9 @@ namespace AuthTest
             var page = b.Get("/Exam/" + Href(Login(b, "S001", "123456"), "自测"));
             StringAssert.Contains(b.PostBack(page, new Dictionary<string, string> { ["Button1"] = "交卷" }).Html, "以下题目未选择1,2,3,4,5,6,7,8,9,10,");
             // 8 + 18, nothing filled in, no box ticked: the one false statement scores 1.
-            page = b.PostBack(page, Answer(page, "", false));
-            StringAssert.Contains(page.Text, "上次得分: 27");
+            // The score shows in an alert before the student goes back to the start page.
+            StringAssert.Contains(b.PostBack(page, Answer(page, "", false)).Html, "alert('当前得分为27')");
+            StringAssert.Contains(b.Get("/Exam/Stu.aspx").Text, "上次得分: 27");
         }
 
         [TestMethod]
