@@ -219,6 +219,8 @@ namespace Exam
 
 				//创建试卷表记录
 				myConnection.Open();
+				try
+				{
 				SqlS = "INSERT INTO 考卷表 (试卷ID,试卷名,课程,说明,组卷人,组卷日期,选择题组,多选题组,填空题组,判断题组) VALUES ('" + Tn + "',@Name,'计算机',@Note,@Teacher,'" + dtNow + "','" + Tn + "Sl','" + Tn + "Ms','" + Tn + "Ip','" + Tn + "Tf')";
 				MyComm = new SqlCommand(SqlS , myConnection);
 				MyComm.Parameters.Add(new SqlParameter("@Name", TextBox1.Text));
@@ -260,7 +262,11 @@ namespace Exam
 					InsRecord(Tn , "判断题" , ((Label)this.DataGrid4.Items[j].FindControl("Label34")).Text);
 				}
 				
-				myConnection.Close();
+				}
+				finally
+				{
+					myConnection.Close();
+				}
 				Response.Redirect("Tech.aspx");
 			}			
 			else

@@ -61,7 +61,8 @@ namespace Exam
 			}
 				}
 				catch
-				{Response.Redirect("Login.aspx");
+				{myConnection.Close();
+				Response.Redirect("Login.aspx");
 				}
 				
 			}
