@@ -120,7 +120,7 @@ namespace Ixrivan
 			m = r.Match(sDetail);   
 			while(m.Success)   
 			{   
-				sDetail = sDetail.Replace(m.Groups[0].ToString(),"<IMG width=15 height=15 border=0 src=\""+m.Groups[2].ToString()+"\">");   
+				sDetail = sDetail.Replace(m.Groups[0].ToString(),"<IMG width=15 height=15 border=0 src=\""+Ixrivan.Exam.Application.UBB.SafeImgSrc(m.Groups[2].ToString())+"\">");   
 				m=m.NextMatch();   
 			}   
 			return sDetail;

@@ -167,7 +167,7 @@ namespace Ixrivan.Exam.Application
 			return(sDetail);   
 		}       
 
-		private static string SafeImgSrc(string url)
+		internal static string SafeImgSrc(string url)
 		{
 			string u = url.Trim();
 			int colon = u.IndexOf(':');
