@@ -86,7 +86,7 @@ namespace Ixrivan.Exam.Application
 			if (HttpContext.Current.Session["admincontext"] == null)
 			{
 				HttpContext.Current.Response.Write("<script>alert('超时，请重新登录。'); </script>");
-				HttpContext.Current.ApplicationInstance.CompleteRequest();
+				HttpContext.Current.Response.End();
 			}
 			return (UserContextExam)HttpContext.Current.Session["admincontext"];
 		}
