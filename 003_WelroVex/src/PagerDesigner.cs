@@ -600,7 +600,7 @@ namespace WelroVex
                         jButton.Attributes.Add("style", pager.SubmitButtonStyle);
                         jButton.RenderControl(hw);
 
-                        intro = new LiteralControl("</tr></td><td align='right' width='" + pager.CustomInfoSelectionWidth + "%'>");
+                        intro = new LiteralControl("</td><td align='right' width='" + pager.CustomInfoSelectionWidth + "%'>");
                         intro.RenderControl(hw);
                     }
 
