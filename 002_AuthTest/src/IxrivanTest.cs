@@ -184,6 +184,29 @@ namespace AuthTest
             Assert.IsTrue(saved.Any(f => Regex.IsMatch(File.ReadAllText(f), @"<A>4</A>\s*<A>6</A>")));
         }
 
+        /// <summary>A blank's answer counts in any case and with spaces after the commas; the review shows each of two
+        /// blanks of the same answer on its own, and a true-or-false question left unanswered, marked wrong.</summary>
+        [TestMethod]
+        public void BlanksIgnoreCaseAndTheReviewShowsEachBlankAndAnUnansweredQuestion()
+        {
+            var t = Teacher();
+            string s = Unique("");
+            int category = Category(t, "分类" + s);
+            int fill = Question(t, 1, "[answer]Ab[/answer]=[answer]Ab[/answer]" + s, category);
+            int tof = Question(t, 4, "判断" + s, category, "50", "answer", "True");
+            Flow(t, "考" + s, Paper(t, "卷" + s, ("填空" + s, "1", "10", fill.ToString(), null), ("判断" + s, "4", "10", tof.ToString(), null)).ToString());
+            var b = new Browser();
+            var page = Student(b, "student");
+            page = b.PostBack(page, F("fill" + fill, "AB, ab", "tof" + tof, "True", "submit", "交卷"));
+            Assert.AreEqual("20.00", Score(page));
+            b = new Browser();
+            page = Student(b, "student2");
+            page = b.PostBack(page, F("fill" + fill, "ab,x", "tof" + tof, null, "submit", "交卷"));
+            Assert.AreEqual("0.00", Score(page));
+            StringAssert.Matches(Block(page.Html, fill), new Regex(@"value=""ab"" class.*color:red;.*value=""ab""", RegexOptions.Singleline));
+            StringAssert.Contains(Block(page.Html, tof), "判断" + s);
+        }
+
         [TestMethod]
         public void ExamOfTwoPapersGoesOnToTheSecondThenReviews()
         {
