@@ -178,10 +178,13 @@ namespace AuthTest
             const string reset = "/Worklog/chagepwd.aspx?uid=4&code=";
             using (var t = new Browser())
             {
-                var page = t.Get(reset + "1111");
+                var page = t.Get("/Worklog/chagepwd.aspx?uid=3&code=1111");
                 for (int i = 0; i < 8; i++) page = t.PostBack(page, new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
                 StringAssert.Contains(page.Html, "你多次修改失败");
             }
+            using (var t = new Browser())
+                StringAssert.Contains(t.PostBack(t.Get("/Worklog/chagepwd.aspx?uid=3&code=1111"), new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" }).Html,
+                    "你多次修改失败", "a new session does not start the count again");
             using var b = new Browser();
             var p = b.PostBack(b.Get(reset + "1111"), new Dictionary<string, string> { ["pwd"] = "123456", ["btn_submit"] = "修改" });
             StringAssert.Contains(p.Html, "修改失败，验证码已经过期");
