@@ -246,6 +246,7 @@ namespace exam.my
                     break;
 
                 case "TextBox":
+                case "Date":
                 case "MultiTextBox":
                     Literal lit3 = new Literal();
                     lit3.Text = "  <tr> <td class=tdLabel colSpan=4>" + idx + "." + subjects.Replace("【BlankAare】","<span class=line></span>") + " (" + points + "分)  <br> ";
