@@ -65,7 +65,13 @@ namespace Admin.Admin
             if (FileUpload1.HasFile)
             {
                 //文件保存
-                exceltemp = "../temp/" + System.Guid.NewGuid().ToString() + Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string ext = Path.GetExtension(FileUpload1.PostedFile.FileName).ToLower();
+                if (ext != ".xls" && ext != ".xlsx")
+                {
+                    Helper.Result(this, "只支持Excel文件(.xls/.xlsx)");
+                    return;
+                }
+                exceltemp = "../temp/" + System.Guid.NewGuid().ToString() + ext;
                 FileUpload1.SaveAs(Server.MapPath(exceltemp));
 
                 DataTable dt = ExcelHelper.ExcelToTable(exceltemp);
