@@ -93,6 +93,8 @@ inner join qywx_dept on qywx_users.deptid=qywx_dept.deptid
                 }
                 catch
                 {
+                    cn.Close();
+                    throw;
                 }
             }
             cn.Close();
@@ -179,6 +181,8 @@ inner join qywx_dept on qywx_users.deptid=qywx_dept.deptid
                     }
                     catch
                     {
+                        cn.Close();
+                        throw;
                     }
 
                   
