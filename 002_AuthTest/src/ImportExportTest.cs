@@ -122,6 +122,31 @@ namespace AuthTest
             }
         }
 
+        /// <summary>A sheet lacking a column, imported to replace all users, is refused before any user is removed.</summary>
+        [TestMethod]
+        public void ReplacingImportLackingAColumnKeepsTheUsers()
+        {
+            using var b = new Browser();
+            ExamSite.NewSignIn(b, "manager", ExamSite.NewPwd);
+            var book = Export(b, "/admin/admin/UserExportData.aspx?types=users");
+            book.GetSheetAt(0).GetRow(0).GetCell(Heads(book)["自我简介"]).SetCellValue("简介");
+            string saved = Path.GetTempFileName();
+            CopyDb(TestEnv.PortalDb, saved);
+            try
+            {
+                foreach (var import in new[] { "/admin/admin/UserImportData.aspx?types=users", "/Dotnet/Admin/UserImportData.aspx?types=users" })
+                {
+                    StringAssert.Contains(Import(b, import, Bytes(book), true).Html, "导入文件缺少列");
+                    Assert.AreNotEqual(ExamSite.NewLogon, SignedInAt("student2", ExamSite.NewPwd), import);
+                }
+            }
+            finally
+            {
+                CopyDb(saved, TestEnv.PortalDb);
+                File.Delete(saved);
+            }
+        }
+
         [TestMethod]
         public void CandidatesImportedFromExcel()
         {
@@ -134,6 +159,11 @@ namespace AuthTest
             var page = b.Get("/Vote/Admin/Vote_Users_Imports.aspx");
             page = b.PostBackFiles(page, new Dictionary<string, string> { ["Button1"] = "导入" }, ("fudExcel", "c.xlsx", Bytes(book)));
             StringAssert.Contains(page.Html, "导入成功");
+            StringAssert.Contains(ExamSite.Row(b.Get("/Exam/tech/exam_users.aspx"), name, code), "二班");
+
+            // replacing all candidates with a sheet that lacks the password column fails and keeps them
+            sheet.GetRow(0).GetCell(3).SetCellValue("口令");
+            b.PostBackFiles(b.Get("/Vote/Admin/Vote_Users_Imports.aspx"), new Dictionary<string, string> { ["Button1"] = "导入", ["cb_del"] = "on" }, ("fudExcel", "d.xlsx", Bytes(book)));
             StringAssert.Contains(ExamSite.Row(b.Get("/Exam/tech/exam_users.aspx"), name, code), "二班");
         }
     }
