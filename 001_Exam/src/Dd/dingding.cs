@@ -98,6 +98,8 @@ namespace Dd
                     DdUserdetailResult response2 = new DdUserdetailResult();
                     response2 = serializer.Deserialize(t, typeof(DdUserdetailResult)) as DdUserdetailResult;
 
+                    if (response2.errcode != 0 || response2.result == null)
+                        break;
                     if (response2.result.list.Length != 0)
                     {
                         users.AddRange(response2.result.list);
