@@ -207,7 +207,7 @@ namespace Exam
 		private void btn_Return_Click(object sender, System.EventArgs e)
 		{
 			//返回后定位到相应属性下的查询页面，而不是对全部学员的查询页面
-			Response.Redirect("Admin_Person.aspx?Year="+YearDrop.SelectedValue+"&Class="+ClassDrop.SelectedValue+"&Spec="+Speciality.Text+"&Introduction="+txtIntroduction.Text);
+			Response.Redirect("Admin_Person.aspx?Year="+HttpUtility.UrlEncode(YearDrop.SelectedValue)+"&Class="+HttpUtility.UrlEncode(ClassDrop.SelectedValue)+"&Spec="+HttpUtility.UrlEncode(Speciality.Text)+"&Introduction="+HttpUtility.UrlEncode(txtIntroduction.Text));
 		}
 
 		private void Limit_Id_SelectedIndexChanged(object sender, System.EventArgs e)

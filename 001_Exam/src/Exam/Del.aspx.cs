@@ -115,7 +115,7 @@ namespace Exam
 							Introduction=Request["Introduction"];
 						}
 						
-						string Para="Year=" + Year + "&Class=" + Class + "&Spec=" + Spec + "&Introduction=" + Introduction;
+						string Para="Year=" + HttpUtility.UrlEncode(Year) + "&Class=" + HttpUtility.UrlEncode(Class) + "&Spec=" + HttpUtility.UrlEncode(Spec) + "&Introduction=" + HttpUtility.UrlEncode(Introduction);
 
 						string path="";
 

@@ -220,7 +220,7 @@ namespace Exam
         private void btn_Add_Click(object sender, System.EventArgs e)
         {
             //传递班级参数,年级参数,班种参数到增加学生界面
-            Response.Redirect("admin_Person_Edit.aspx?Year=" + DropYear.SelectedValue + "&Spec=" + DropSpe.SelectedValue + "&class=" + DropClass.SelectedValue + "&academy=" + DropInt.SelectedValue); 
+            Response.Redirect("admin_Person_Edit.aspx?Year=" + HttpUtility.UrlEncode(DropYear.SelectedValue) + "&Spec=" + HttpUtility.UrlEncode(DropSpe.SelectedValue) + "&class=" + HttpUtility.UrlEncode(DropClass.SelectedValue) + "&academy=" + HttpUtility.UrlEncode(DropInt.SelectedValue)); 
         }
 
         #region 翻页
