@@ -107,7 +107,15 @@ namespace Exam
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Lis", Lis == null ? "" : Lis));
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Lv", Lv.ToString()));
 			myConnection.Open();
-			myCommand.Fill(myDataSet,Lis);
+			try
+			{
+				myCommand.Fill(myDataSet,Lis);
+			}
+			catch
+			{
+				myConnection.Close();
+				throw;
+			}
 			Ds=myDataSet.Clone();
 
 			//计算最大题库
