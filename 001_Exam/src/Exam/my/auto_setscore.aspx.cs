@@ -21,7 +21,7 @@ namespace exam.my
                 float score = ScoreHelper.SetScore(id);//计算并保存分数
                 DBHelper.Instance.ExeNonquery("update exam_answer set score1=" + score.ToString() + " where id=@id", new SqlParameter[] { new SqlParameter("@id", id.ToString()) });
 
-                this.lbl_score.Text = score.ToString("#");
+                this.lbl_score.Text = score.ToString("0");
             }
             Session["myscore"] = null;
         }
