@@ -159,6 +159,7 @@ namespace AuthTest
             StringAssert.Contains(page.Text, "哪些是偶数");
             Assert.IsFalse(page.Text.Contains("1+1=?"));
             CollectionAssert.Contains(t.Get("/Exam/Exam/Ques_Edit.aspx?id=2").SelectOptions("ddl_coursename").Select(o => o.Text).ToList(), "数学");
+            CollectionAssert.Contains(t.Get("/Exam/Exam/Ques_Edit.aspx").SelectOptions("ddl_coursename").Select(o => o.Text).ToList(), "数学", "a new question (no id)");
             StringAssert.Contains(t.Get("/Exam/Exam/Ques_Import.aspx").Text, "导入试题");
             StringAssert.Contains(t.Get("/Exam/Exam/intro.aspx").Text, "考试说明");
             StringAssert.Contains(t.Get("/Exam/Std/Default.aspx").Html, "Waiting.aspx");
