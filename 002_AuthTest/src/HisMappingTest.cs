@@ -157,7 +157,9 @@ namespace AuthTest
             using var b = new Browser();
             HisSite.SignIn(b, HisSite.Tech);
             var page = b.Get("/Exam/ExamLis_Outp_FeeQuery.aspx");
+            int depts = page.SelectOptions("ddl_OrderDept").Count;
             page = b.PostBack(page, F("txt_BillDate_Start", "2026-01-01", "txt_BillDate_End", "2026-01-31"), "lb_Search");
+            Assert.AreEqual(depts, page.SelectOptions("ddl_OrderDept").Count, "the departments are listed once after a search");
             var text = Cells(page);
             StringAssert.Contains(text, "V0001 B0001 张门诊 男 陈收费 检查费 CT平扫");
             StringAssert.Contains(text, "胶片 14x17 张");
