@@ -132,6 +132,7 @@ namespace AuthTest
             page = b.PostBack(page, new Dictionary<string, string> { ["Button1"] = "交卷" });
             StringAssert.Contains(page.Url.AbsolutePath, "/helpdesk/helpdesk/auto_setscore.aspx");
             StringAssert.Contains(page.Html, "交卷成功");
+            StringAssert.Matches(page.Text, new Regex(@"客观题得分：\s*0\s"), "nothing answered scores 0");
             StringAssert.Contains(b.Get(url).Html, "您已经参加过考试", "the stored answer counts against the one attempt");
             // the score page scores what was handed in
             page = b.PostBack(b.Get("/helpdesk/helpdesk/Pages.aspx?activeid=1"), new Dictionary<string, string> { ["ctrl1"] = "B", ["Button1"] = "交卷" });
