@@ -56,9 +56,9 @@ namespace AuthTest
             using var b = new Browser();
             var page = b.Get("/Exam/" + Href(Login(b, "S001", "123456"), name));
             // 4 of 5 single (8), 4 multiple exact + 1 partial (18), 1 fill-in (3), 4 true/false (4).
-            page = b.PostBack(page, Answer(page, "位", true));
-            Assert.AreEqual("/Exam/Stu.aspx", page.Url.AbsolutePath);
-            StringAssert.Contains(page.Text, "上次得分: 33");
+            // The score shows in an alert before the student goes back to the start page.
+            StringAssert.Contains(b.PostBack(page, Answer(page, "位", true)).Html, "alert('当前得分为33')");
+            StringAssert.Contains(b.Get("/Exam/Stu.aspx").Text, "上次得分: 33");
 
             page = t.Get(scores);
             StringAssert.Contains(page.Text, "已考试人数:1");
@@ -72,7 +72,8 @@ namespace AuthTest
             var f = new Dictionary<string, string> { ["Button1"] = "交卷", [Regex.Match(again.Html, @"硬盘属于内存储器.*?name=""([^""]+\$CheckBox5)""", RegexOptions.Singleline).Groups[1].Value] = "on" };
             foreach (Match m in Regex.Matches(again.Html, @"name=""([^""]+\$)(X|CheckBox4)"""))
                 f[m.Groups[1].Value + m.Groups[2].Value] = m.Groups[2].Value == "X" ? "RadioButton3" : "on";
-            StringAssert.Contains(b.PostBack(again, f).Text, "上次得分: 0");
+            StringAssert.Contains(b.PostBack(again, f).Html, "alert('当前得分为0')");
+            StringAssert.Contains(b.Get("/Exam/Stu.aspx").Text, "上次得分: 0");
             page = t.PostBack(t.Get(scores), new Dictionary<string, string> { ["DropDownList1"] = "全部", ["Button1"] = "查询" });
             StringAssert.Matches(page.Text, new Regex(@"S001\s+0\s"));
         }
