@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace AuthTest
 {
-    /// <summary>Issue 7 through the pages: arranging exams, a student sitting one, marking it, the scores, monitoring.
+    /// <summary>The exam flow through the pages: arranging exams, a student sitting one, marking it, the scores, monitoring.
     /// One subject, four question types (single, multiple, fill-in, essay), a paper with one question of each and
     /// four students (s1, s2, s4 in speciality A, s3 in B) are made once; exam E1 (s1 sits, s4 hands in a blank sheet,
     /// s2 is absent) runs for a short while so that it can be marked, E2 (s3 is in it) runs for an hour.</summary>

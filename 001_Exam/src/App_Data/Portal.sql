@@ -245,7 +245,7 @@ INSERT INTO survery_options (id, activeid, item, alpha) VALUES (2, 1, '4', 'C');
 INSERT INTO survery_options (id, activeid, item, alpha) VALUES (3, 1, N'对', 'A');
 INSERT INTO survery_options (id, activeid, item, alpha) VALUES (3, 1, N'错', 'B');
 
--- User administration and the small apps (issue 15).
+-- User administration and the small apps.
 -- A password-reset code (display) sent to a user; it holds for a day.
 CREATE TABLE users_getpwd (
     id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -300,7 +300,7 @@ CREATE TABLE course_paper (
     pid int NOT NULL
 );
 
--- Exam/tech and Exam/Admin (issue 14): the questions Admin/detail shows, two question categories, a survey to fill and
+-- Exam/tech and Exam/Admin: the questions Admin/detail shows, two question categories, a survey to fill and
 -- an answer to it.
 CREATE TABLE exam_question_lists (
     id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
