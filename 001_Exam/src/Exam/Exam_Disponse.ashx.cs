@@ -144,7 +144,7 @@ namespace Exam
                 }
                 catch (Exception e)
                 {
-                    context.Response.Write(e.Message.ToString()); //失败返回
+                    context.Response.Write(e.Message); //失败返回
                 }
             }
 
@@ -239,7 +239,7 @@ namespace Exam
                 }
                 catch (Exception e)
                 {
-                    context.Response.Write(e.Message.ToString()); //失败返回
+                    context.Response.Write(e.Message); //失败返回
                 }
             }
 

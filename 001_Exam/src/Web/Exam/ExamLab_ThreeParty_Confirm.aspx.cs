@@ -65,7 +65,7 @@ namespace Web.Exam
             if ((Request.QueryString["Interface"] != null) && (Request.QueryString["CheckID"] != null))
             {
                 this.strInterface = Request.QueryString["Interface"].Trim().ToUpper();
-                this.strCheckID = Request.QueryString["CheckID"].Trim().ToString();
+                this.strCheckID = Request.QueryString["CheckID"].Trim();
                 if (strInterface == "LAB")
                 {
                     BLL.Admin.UserPower objRight = new BLL.Admin.UserPower();
@@ -211,7 +211,7 @@ namespace Web.Exam
             string strFeeFlag = AdminBLL.Lab.LAB_base.GetFeeTypeFeeFlag(FeeType, HospitalID);
             if (strFeeFlag == "0")
             {
-                if (Convert.ToDouble(BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, AdmissionID, HospitalID)) < Convert.ToDouble(Fee))
+                if (BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, AdmissionID, HospitalID) < Convert.ToDouble(Fee))
                 {
                     if (strBillFlag == "0")
                     {
@@ -277,7 +277,7 @@ namespace Web.Exam
             ht = BLL.Admin.Parameter.getParameterInfo("+", "", strHospitalID);
             if (ht["门诊使用预交金扣款"] != null)
             {
-                strOutpPrePay = ht["门诊使用预交金扣款"].ToString().ToString();
+                strOutpPrePay = ht["门诊使用预交金扣款"].ToString();
             }
             DataTable dtLab = Get_LabApply(strCheckID, strHospitalID);
             if ((null != dtLab) && (dtLab.Rows.Count > 0))
@@ -451,7 +451,7 @@ namespace Web.Exam
             ht = BLL.Admin.Parameter.getParameterInfo("+", "", strHospitalID);
             if (ht["门诊使用预交金扣款"] != null)
             {
-                strOutpPrePay = ht["门诊使用预交金扣款"].ToString().ToString();
+                strOutpPrePay = ht["门诊使用预交金扣款"].ToString();
             }
             DataTable dtExam = Get_ExamApply(strCheckID, strHospitalID);
 

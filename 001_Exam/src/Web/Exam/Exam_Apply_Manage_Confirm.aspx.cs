@@ -149,7 +149,7 @@ namespace Web.Exam
         public bool CheckPrePay(string PatientID, string AdmissionID, string HospitalID, string ExamClass, string Fee, string FeeType)
         {
             string strFeeFlag = LAB_base.GetFeeTypeFeeFlag(FeeType, HospitalID);
-            if (strFeeFlag == "0" && Convert.ToDouble(CommonManage.GetFeeTypeLeft(PatientID, AdmissionID, HospitalID)) < Convert.ToDouble(Fee) && GetItemBillFlag(ExamClass, HospitalID) == "0")
+            if (strFeeFlag == "0" && CommonManage.GetFeeTypeLeft(PatientID, AdmissionID, HospitalID) < Convert.ToDouble(Fee) && GetItemBillFlag(ExamClass, HospitalID) == "0")
             {
                 return false;
             }

@@ -41,7 +41,7 @@ namespace Web.Exam
                 }
                 if (hid_PerformDept.Value != "")
                 {
-                    temp += " and a.PerformDept= '" + hid_PerformDept.Value.ToString() + "' ";
+                    temp += " and a.PerformDept= '" + hid_PerformDept.Value + "' ";
                 }
                 gvInfoDataBind(temp);
                 Bind_GBExamLisClass();
@@ -166,15 +166,15 @@ namespace Web.Exam
             }
             if (hid_ReqDept.Value != "")
             {
-                strCondition += " and a.ReqDept= '" + SqlEscape(hid_ReqDept.Value.ToString()) + "' ";
+                strCondition += " and a.ReqDept= '" + SqlEscape(hid_ReqDept.Value) + "' ";
             }
             if (hid_ReqDoctor.Value != "")
             {
-                strCondition += " and a.ReqDoctor= '" + SqlEscape(hid_ReqDoctor.Value.ToString()) + "' ";
+                strCondition += " and a.ReqDoctor= '" + SqlEscape(hid_ReqDoctor.Value) + "' ";
             }
             if (hid_PerformDept.Value != "")
             {
-                strCondition += " and a.PerformDept= '" + SqlEscape(hid_PerformDept.Value.ToString()) + "' ";
+                strCondition += " and a.PerformDept= '" + SqlEscape(hid_PerformDept.Value) + "' ";
             }
             if (txt_PatientID.Text != "")
             {
