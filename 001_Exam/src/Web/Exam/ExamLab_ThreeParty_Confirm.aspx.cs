@@ -252,15 +252,15 @@ namespace Web.Exam
             string strSendHospital = "";
             string strExeTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             string strApplyType = "";
-            string strLisNo = "";
+            string strRecipeNo = "";
             bool strBillFlag = false;
             string strFromWay = "接口确认";
             string PatientID = "";
             string OperName = WorkerName;
             string PatName = "";
-            string OperatID = "";
-            string PatientSource = "";
-            string SampleStatus = "";
+            string PatSex = "";
+            string strVisitNo = "";
+            string strFeeType = "";
             string strAdmissionID ="0";
             string AppDept = "";
             string strDoctor = "";
@@ -283,15 +283,15 @@ namespace Web.Exam
             if ((null != dtLab) && (dtLab.Rows.Count > 0))
             {
                 PatName = dtLab.Rows[0]["PatName"].ToString();
-                OperatID = dtLab.Rows[0]["Sex"].ToString();
-                SampleStatus = dtLab.Rows[0]["FeeType"].ToString();
+                PatSex = dtLab.Rows[0]["Sex"].ToString();
+                strFeeType = dtLab.Rows[0]["FeeType"].ToString();
                 PatientID = dtLab.Rows[0]["PatientID"].ToString();
                 strAdmissionID = dtLab.Rows[0]["住院ID"].ToString();
-                PatientSource = dtLab.Rows[0]["就诊号"].ToString().Trim();
+                strVisitNo = dtLab.Rows[0]["就诊号"].ToString().Trim();
                 AppDept = dtLab.Rows[0]["申请科室"].ToString();
                 strApplyType = dtLab.Rows[0]["Modality"].ToString();
                 strBillFlag = dtLab.Rows[0]["BillFlag"].ToString()=="1"?true:false;
-                strLisNo = dtLab.Rows[0]["RecipeNo"].ToString();
+                strRecipeNo = dtLab.Rows[0]["RecipeNo"].ToString();
                 strDoctor = dtLab.Rows[0]["申请医生"].ToString();
                 strFee = dtLab.Rows[0]["Fee"].ToString();
                 strCost = dtLab.Rows[0]["Cost"].ToString();
@@ -356,14 +356,14 @@ namespace Web.Exam
                 {
                     strBillFlag1 = "0";
                 }
-                if ((strBillFlag == false) && (CheckPrePay(PatientID, strAdmissionID, strHospitalID, strFee, SampleStatus, strBillFlag1) == false))
+                if ((strBillFlag == false) && (CheckPrePay(PatientID, strAdmissionID, strHospitalID, strFee, strFeeType, strBillFlag1) == false))
                 {
                     strRetVal = "病人预交金余额为:" + BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, strAdmissionID, strHospitalID).ToString() + "，本次检验费用为:" + strFee + "，余额不够，不能计费！";
                     return strRetVal;
                 }
                 strMasterInfo = strCheckID + "," + strBillFlag1 + "," + PatientID + "," + strAdmissionID + "," +
-                    AppDept + "," + strDoctor + "," + WorkerID + "," + strHospitalID + "," + PatientSource + "," + strLisNo + "," +
-                    PatName + "," + OperatID + "," + SampleStatus + "," + strIsFeeOutpLab + "," + strOrderNo + "," + strOrderSubNo + "@";
+                    AppDept + "," + strDoctor + "," + WorkerID + "," + strHospitalID + "," + strVisitNo + "," + strRecipeNo + "," +
+                    PatName + "," + PatSex + "," + strFeeType + "," + strIsFeeOutpLab + "," + strOrderNo + "," + strOrderSubNo + "@";
                 if (strMasterInfo != "" && strItemInfo != "")
                 {
                     strTestInfo = strMasterInfo + strItemInfo;
@@ -383,7 +383,7 @@ namespace Web.Exam
                             }
                             else
                             {
-                                string strJS = "<script>LoseFee('" + PatientSource + "');window.returnValue='1';window.close();</script>";
+                                string strJS = "<script>LoseFee('" + strVisitNo + "');window.returnValue='1';window.close();</script>";
                                 this.Page.RegisterStartupScript("跳转", strJS);
                             }
                         }
@@ -423,7 +423,7 @@ namespace Web.Exam
             string strRetVal = "";
             string strSendHospital = "";
             string strExeTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            string strLisNo = "";
+            string strRecipeNo = "";
             bool strBillFlag = false;
             string strFromWay = "接口确认";
             string PatientID = "";
@@ -431,8 +431,8 @@ namespace Web.Exam
             string OperatID = "";
             string PatName = "";
             string PatSex = "";
-            string PatientSource = "";
-            string SampleStatus = "";
+            string strVisitNo = "";
+            string strFeeType = "";
             string strAdmissionID = "0";
             string AppDept = "";
             string strDoctor = "";
@@ -459,14 +459,14 @@ namespace Web.Exam
             {
                 PatName = dtExam.Rows[0]["PatName"].ToString();
                 PatSex = dtExam.Rows[0]["Sex"].ToString();
-                SampleStatus = dtExam.Rows[0]["FeeType"].ToString();
+                strFeeType = dtExam.Rows[0]["FeeType"].ToString();
                 PatientID = dtExam.Rows[0]["PatientID"].ToString();
                 strAdmissionID = dtExam.Rows[0]["住院ID"].ToString();
-                PatientSource = dtExam.Rows[0]["就诊号"].ToString().Trim();
+                strVisitNo = dtExam.Rows[0]["就诊号"].ToString().Trim();
                 strExamClass = dtExam.Rows[0]["ExamClass"].ToString();
                 strExamSubClass = dtExam.Rows[0]["ExamSubClass"].ToString();
                 strBillFlag = dtExam.Rows[0]["BillFlag"].ToString() == "1" ? true : false;
-                strLisNo = dtExam.Rows[0]["RecipeNo"].ToString();
+                strRecipeNo = dtExam.Rows[0]["RecipeNo"].ToString();
                 AppDept = dtExam.Rows[0]["申请科室"].ToString();
                 strDoctor = dtExam.Rows[0]["申请医生"].ToString();
                 strFee = dtExam.Rows[0]["Fee"].ToString();
@@ -531,14 +531,14 @@ namespace Web.Exam
                 {
                     strBillFlag1 = "0";
                 }
-                if ((strBillFlag == false) && (CheckPrePay(PatientID, strAdmissionID, strHospitalID, strFee, SampleStatus, strBillFlag1) == false))
+                if ((strBillFlag == false) && (CheckPrePay(PatientID, strAdmissionID, strHospitalID, strFee, strFeeType, strBillFlag1) == false))
                 {
                     strRetVal = "病人预交金余额为:" + BLL.Admin.CommonManage.GetFeeTypeLeft(PatientID, strAdmissionID, strHospitalID).ToString() + "，本次检查费用为:" + strFee + "，余额不够，不能计费！";
                     return strRetVal;
                 }
                 strMasterInfo = strCheckID + "," + strBillFlag1 + "," + PatientID + "," + strAdmissionID + "," + AppDept + "," + 
-                    strDoctor + "," + WorkerID + "," + strHospitalID + "," + PatientSource + "," + strLisNo + "," + PatName + "," + 
-                    PatSex + "," + SampleStatus + "," + strIsFeeOutpLab + "@";
+                    strDoctor + "," + WorkerID + "," + strHospitalID + "," + strVisitNo + "," + strRecipeNo + "," + PatName + "," + 
+                    PatSex + "," + strFeeType + "," + strIsFeeOutpLab + "@";
                 if (strMasterInfo != "" && strItemInfo != "")
                 {
                     strTestInfo = strMasterInfo + strItemInfo;
@@ -558,7 +558,7 @@ namespace Web.Exam
                             }
                             else
                             {
-                                string strJS = "<script>LoseFee('" + PatientSource + "');window.returnValue='1';</script>";
+                                string strJS = "<script>LoseFee('" + strVisitNo + "');window.returnValue='1';</script>";
                                 this.Page.RegisterStartupScript("跳转", strJS);
                             }
                         }
