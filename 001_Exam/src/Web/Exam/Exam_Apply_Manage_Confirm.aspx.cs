@@ -177,9 +177,9 @@ namespace Web.Exam
             string strOrderDeptID = "";
             string strOrderDoctorID = "";
             string strHospitalID = sesHID;
-            string strExamNo = "";
-            string strExamClass = "";
-            string strExamSubClass = "";
+            string strExamItemNo = "";
+            string strPriceClass = "";
+            string strFeeItemNo = "";
             string strpriceCode = "";
             string strpriceName = "";
             string strSpecification = "";
@@ -223,9 +223,9 @@ namespace Web.Exam
 
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    strExamNo = dt.Rows[i]["项目序号"].ToString();
-                    strExamClass = dt.Rows[i]["项目类别"].ToString();
-                    strExamSubClass = dt.Rows[i]["费用项目序号"].ToString();
+                    strExamItemNo = dt.Rows[i]["项目序号"].ToString();
+                    strPriceClass = dt.Rows[i]["项目类别"].ToString();
+                    strFeeItemNo = dt.Rows[i]["费用项目序号"].ToString();
                     strpriceCode = dt.Rows[i]["项目代码"].ToString();
                     strpriceName = dt.Rows[i]["项目名称"].ToString();
                     strSpecification = dt.Rows[i]["项目规格"].ToString();
@@ -235,9 +235,9 @@ namespace Web.Exam
                     strToExeDeptID = dt.Rows[i]["执行科室"].ToString();
                     strRecipeExamQty = dt.Rows[i]["数量"].ToString();
                     strVisitNo = dt.Rows[i]["就诊号"].ToString().Trim();
-                    strInvoiceClass = GetoutpInvoiceClass(strHospitalID, strExamClass, strpriceCode, strSpecification, strhospitalUnit);
+                    strInvoiceClass = GetoutpInvoiceClass(strHospitalID, strPriceClass, strpriceCode, strSpecification, strhospitalUnit);
 
-                    strOutPatientInvoiceRecord = strOutPatientInvoiceRecord + strExamNo + "," + strExamSubClass + "," + strExamClass + "," + strpriceCode + "," + strpriceName + "," + strSpecification + "," + strhospitalUnit + "," + strFee + "," + strChaFee + "," + strToExeDeptID + "," + strRecipeExamQty + "," + strInvoiceClass + "|";
+                    strOutPatientInvoiceRecord = strOutPatientInvoiceRecord + strExamItemNo + "," + strFeeItemNo + "," + strPriceClass + "," + strpriceCode + "," + strpriceName + "," + strSpecification + "," + strhospitalUnit + "," + strFee + "," + strChaFee + "," + strToExeDeptID + "," + strRecipeExamQty + "," + strInvoiceClass + "|";
                 }
 
                 if (strBillRecord != "" && strOutPatientInvoiceRecord != "")
