@@ -91,9 +91,9 @@ namespace Exam
                     DataTable tblLis = BLL.Exam.Exam_base.Get_ExamBillItem_New(arrExam);
 
                     string patientID = "";
-                    string patientID2 = "0";
+                    string admissionID = "0";
                     patientID = tblLis.Rows[0]["PatientID"].ToString();
-                    patientID2 = tblLis.Rows[0]["住院ID"].ToString();
+                    admissionID = tblLis.Rows[0]["住院ID"].ToString();
                     ExamClass = tblLis.Rows[0]["ExamClass"].ToString();
                     string ExamSubClass = tblLis.Rows[0]["ExamSubClass"].ToString();
                     RecipeNo = tblLis.Rows[0]["RecipeNo"].ToString();
@@ -127,7 +127,7 @@ namespace Exam
 
                     if (Int32.Parse(tblLis.Rows[0]["ResultFlag"].ToString().Trim()) >= 4 && Int32.Parse(tblLis.Rows[0]["ResultFlag"].ToString().Trim()) != 9)//按设计来说，只有确认并出成绩的才能做取消确认操作
                     {
-                        if (BLL.Exam.Exam_base.Exam_ConfirmCancel(ExamNo, patientID, patientID2, context.Session["WorkerID"].ToString(), HospitalID, HospitalIDPacs, ModalityBillFlag, BillFlag, 就诊号, RecipeNo))
+                        if (BLL.Exam.Exam_base.Exam_ConfirmCancel(ExamNo, patientID, admissionID, context.Session["WorkerID"].ToString(), HospitalID, HospitalIDPacs, ModalityBillFlag, BillFlag, 就诊号, RecipeNo))
                         {
                             context.Response.Write("取消确认成功！");
                         }
@@ -167,9 +167,9 @@ namespace Exam
                     DataTable tblLis = AdminBLL.Lab.LAB_base.Get_LisBillItem(arrExam);
 
                     string patientID = "";
-                    string patientID2 = "0";
+                    string admissionID = "0";
                     patientID = tblLis.Rows[0]["PatientID"].ToString();
-                    patientID2 = tblLis.Rows[0]["住院ID"].ToString();
+                    admissionID = tblLis.Rows[0]["住院ID"].ToString();
                     ExamClass = tblLis.Rows[0]["Modality"].ToString();
                     RecipeNo = tblLis.Rows[0]["RecipeNo"].ToString();
                     就诊号 = tblLis.Rows[0]["就诊号"].ToString();
@@ -221,7 +221,7 @@ namespace Exam
                     }
                     if (Int32.Parse(tblLis.Rows[0]["ResultFlag"].ToString().Trim()) >= 4 && Int32.Parse(tblLis.Rows[0]["ResultFlag"].ToString().Trim()) != 9)//按设计来说，只有确认并出成绩的才能做取消确认操作
                     {
-                        if (AdminBLL.Lab.LAB_base.Lab_ConfirmCancel(LabNo, patientID, patientID2, context.Session["WorkerID"].ToString(), HospitalID, HospitalIDList, ModalityBillFlag, BillFlag, 就诊号, RecipeNo))
+                        if (AdminBLL.Lab.LAB_base.Lab_ConfirmCancel(LabNo, patientID, admissionID, context.Session["WorkerID"].ToString(), HospitalID, HospitalIDList, ModalityBillFlag, BillFlag, 就诊号, RecipeNo))
                         {
                             context.Response.Write("取消确认成功！");
                         }
