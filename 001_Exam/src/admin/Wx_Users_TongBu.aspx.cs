@@ -56,13 +56,13 @@ namespace Admin
 
                     cmd.CommandText = sql_users;
                     cmd.Parameters.Clear();
-                    cmd.Parameters.AddWithValue("@username", (object)dr.userid ?? "");
-                    cmd.Parameters.AddWithValue("@displayname", (object)dr.name ?? "");
-                    cmd.Parameters.AddWithValue("@title", (object)dr.position ?? "");
+                    cmd.Parameters.AddWithValue("@username", dr.userid ?? "");
+                    cmd.Parameters.AddWithValue("@displayname", dr.name ?? "");
+                    cmd.Parameters.AddWithValue("@title", dr.position ?? "");
                     cmd.Parameters.AddWithValue("@deptid", Convert.ToString(dr.department[0]));
-                    cmd.Parameters.AddWithValue("@mobile", (object)dr.mobile ?? "");
-                    cmd.Parameters.AddWithValue("@email", (object)dr.email ?? "");
-                    cmd.Parameters.AddWithValue("@tel", (object)dr.telephone ?? "");
+                    cmd.Parameters.AddWithValue("@mobile", dr.mobile ?? "");
+                    cmd.Parameters.AddWithValue("@email", dr.email ?? "");
+                    cmd.Parameters.AddWithValue("@tel", dr.telephone ?? "");
                     try
                     {
                         cmd.ExecuteNonQuery();

@@ -34,7 +34,7 @@ namespace exam.exam
 
                 string sql2 = "";
                 List<SqlParameter> ps = new List<SqlParameter>();
-                ps.Add(new SqlParameter("@pyname", (object)username ?? ""));
+                ps.Add(new SqlParameter("@pyname", username ?? ""));
                 int n = 0;
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
@@ -43,7 +43,7 @@ namespace exam.exam
                     string scorename = ScoreHelper.GetScoreName(score1 + score2, total_score);
 
                     sql2 += "update exam_answer set   ispy=1, pydate=getdate(), pyname=@pyname, scorename=@scorename" + n + " where id=" + dr["id"] + "; ";
-                    ps.Add(new SqlParameter("@scorename" + n, (object)scorename ?? ""));
+                    ps.Add(new SqlParameter("@scorename" + n, scorename ?? ""));
                     n++;
                 }
                 if (sql2 != "")
@@ -64,8 +64,8 @@ namespace exam.exam
                 string scorename = ScoreHelper.GetScoreName(score1 + score2, total_score);
 
                 SqlParameter[] ps = new SqlParameter[]{
-                    new SqlParameter("@pyname",(object)UserHelper.GetUserName ?? ""),
-                    new SqlParameter("@scorename",(object)scorename ?? "")
+                    new SqlParameter("@pyname",UserHelper.GetUserName ?? ""),
+                    new SqlParameter("@scorename",scorename ?? "")
                 };
                 DBHelper.Instance.ExeNonquery(" update exam_answer set  score1=" + score1 + ", score2=" + score2 + ", ispy=1,pydate=getdate(), pyname=@pyname, scorename=@scorename where id=" + id, ps);
                 try

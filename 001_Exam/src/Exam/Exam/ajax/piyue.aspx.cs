@@ -14,8 +14,8 @@ namespace exam.Exam.ajax
             float score2 = float.Parse(Request["score2"]);
             string scorename = ScoreHelper.GetScoreName(score1+score2, totalscore);
 
-            SqlParameter[] ps ={new SqlParameter("@pyname",(object)UserHelper.GetUserName ?? ""),
-                                             new SqlParameter("@scorename",(object)scorename ?? "")
+            SqlParameter[] ps ={new SqlParameter("@pyname",UserHelper.GetUserName ?? ""),
+                                             new SqlParameter("@scorename",scorename ?? "")
                                           };
 
             DBHelper.Instance.ExeNonquery(" update exam_answer set  score1="+score1.ToString()+", score2="+score2.ToString()+", ispy=1,pydate=getdate(), pyname=@pyname, scorename=@scorename where id="+id.ToString(), ps);
