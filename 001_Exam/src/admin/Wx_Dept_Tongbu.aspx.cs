@@ -50,7 +50,7 @@ namespace Admin
                 {
                     str = "";
 
-                    str = "insert into qywx_dept(deptid,deptname,parentid,orderid) values (" + dr.id.ToString() + ",'" + Convert.ToString(dr.name).Replace("'", "''") + "'," + dr.parentid.ToString() + "," + dr.order.ToString() + "); ";
+                    str = "insert into qywx_dept(deptid,deptname,parentid,orderid) values (" + dr.id.ToString() + ",'" + dr.name.Replace("'", "''") + "'," + dr.parentid.ToString() + "," + dr.order.ToString() + "); ";
 
                     s.Append(str);
 

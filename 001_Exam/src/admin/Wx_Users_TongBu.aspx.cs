@@ -59,7 +59,7 @@ namespace Admin
                     cmd.Parameters.AddWithValue("@username", dr.userid ?? "");
                     cmd.Parameters.AddWithValue("@displayname", dr.name ?? "");
                     cmd.Parameters.AddWithValue("@title", dr.position ?? "");
-                    cmd.Parameters.AddWithValue("@deptid", Convert.ToString(dr.department[0]));
+                    cmd.Parameters.AddWithValue("@deptid", dr.department[0]);
                     cmd.Parameters.AddWithValue("@mobile", dr.mobile ?? "");
                     cmd.Parameters.AddWithValue("@email", dr.email ?? "");
                     cmd.Parameters.AddWithValue("@tel", dr.telephone ?? "");
