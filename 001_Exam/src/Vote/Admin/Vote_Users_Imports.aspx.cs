@@ -38,10 +38,10 @@ namespace Vote.Admin
                 return;
             }
 
-            string ext = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + fileExt;
-            fudExcel.SaveAs(Server.MapPath(ext));
+            string path = "../temp/" + DateTime.Now.ToString("yyyyMMddHHmmss") + fileExt;
+            fudExcel.SaveAs(Server.MapPath(path));
 
-            DataTable dt = ExcelHelper.ExcelToTable(ext);
+            DataTable dt = ExcelHelper.ExcelToTable(path);
 
 
             BuckCopy("exam_users", dt, cb_del.Checked);
