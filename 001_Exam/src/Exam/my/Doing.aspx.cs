@@ -76,10 +76,10 @@ namespace exam.my
 
             dr.Close();
 
-            bool israndam = (Session["isview"] == null ? false : true);
+            bool isview = (Session["isview"] == null ? false : true);
             if (begintime != DateTime.Parse("1900-1-1"))
             {
-                if (begintime > DateTime.Now && israndam == false)
+                if (begintime > DateTime.Now && isview == false)
                 {
                     Button1.Enabled = false;
                     Helper.Result(Page, "投票还未开始");
@@ -90,7 +90,7 @@ namespace exam.my
             }
             if (endtime != DateTime.Parse("1900-1-1"))
             {
-                if (endtime < DateTime.Now && israndam == false)
+                if (endtime < DateTime.Now && isview == false)
                 {
                     Button1.Enabled = false;
                     Button1.Text = "考试已经结束";
@@ -106,7 +106,7 @@ namespace exam.my
             {
 
                 int cur = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from exam_answer where uid=" + ProfileHelper.GetStaffId + " and activeid=" + activeid).ToString());
-                if (cur > times && israndam == false)
+                if (cur > times && isview == false)
                 {
                     Button1.Enabled = false;
                     Button1.Text = "您已经参加过考试";
