@@ -13,13 +13,13 @@ namespace exam.exam
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            object activeid = Session["myscore"];
+            object id = Session["myscore"];
             //针对主观题进行打分
-            if (activeid != null)
+            if (id != null)
             {
-                float score = ScoreHelper.SetScore(activeid);
+                float score = ScoreHelper.SetScore(id);
 
-                DBHelper.Instance.ExeNonquery("update exam_answer set score1=" + score + " where id=" + activeid);
+                DBHelper.Instance.ExeNonquery("update exam_answer set score1=" + score + " where id=" + id);
                 lbl_score.Text = score.ToString("0");
             }
 
