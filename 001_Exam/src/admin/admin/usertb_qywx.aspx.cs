@@ -98,7 +98,7 @@ namespace admin.admin
         {
             List<QywxUserdetail> users = QywxParam.GetQywxUser(isapp);
 
-            DataSet ddDeptDs = DBHelper.Instance.ExeDataSet("select deptid,deptname, fullpath from qywx_dept");
+            DataSet qywxDeptDs = DBHelper.Instance.ExeDataSet("select deptid,deptname, fullpath from qywx_dept");
 
             SqlConnection con = new SqlConnection(Helper.GetCon());
             SqlCommand cmd = new SqlCommand();
@@ -113,7 +113,7 @@ namespace admin.admin
                 array2.Add(user.userid);
                 string deptname = "";
                 string fullpath = "";
-                DataRow[] rows = ddDeptDs.Tables[0].Select("deptid=" + user.main_department);
+                DataRow[] rows = qywxDeptDs.Tables[0].Select("deptid=" + user.main_department);
                 if (rows.Length > 0)
                 {
                     deptname = rows[0]["deptname"].ToString();
