@@ -245,12 +245,7 @@ namespace Dd
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             serializer.MaxJsonLength = 900000000;
-            DdUserinfo devices = new DdUserinfo();
-            devices = serializer.Deserialize(t, typeof(DdUserinfo)) as DdUserinfo;
-
-
-
-            return devices;
+            return serializer.Deserialize(t, typeof(DdUserinfo)) as DdUserinfo;
         }
 
         #endregion 根据用户账号取信息

@@ -110,8 +110,7 @@ public class QywxParam
 
         DataContractJsonSerializer deseralizer = new DataContractJsonSerializer(typeof(qywxBasicInfo));
         System.IO.MemoryStream ms = new System.IO.MemoryStream(Encoding.Default.GetBytes(reqData));
-        qywxBasicInfo json = deseralizer.ReadObject(ms) as qywxBasicInfo;
-        return json;
+        return deseralizer.ReadObject(ms) as qywxBasicInfo;
     }
 
     /// <summary>
@@ -122,9 +121,7 @@ public class QywxParam
         string reqUrl = "https://qyapi.weixin.qq.com/cgi-bin/user/get?access_token=" + GetAppAccessToken() + "&userid=" + loginname;
         string reqData = HttpUtility2.SendGetHttpRequest(reqUrl);
         JavaScriptSerializer deseralizer = new JavaScriptSerializer();
-        QywxUserdetail json = new QywxUserdetail();
-        json = deseralizer.Deserialize(reqData, typeof(QywxUserdetail)) as QywxUserdetail;
-        return json;
+        return deseralizer.Deserialize(reqData, typeof(QywxUserdetail)) as QywxUserdetail;
     }
 
     public static string FetchAvtorToLocal(string imgurl)
@@ -154,12 +151,10 @@ public class QywxParam
 
     private static System.IO.Stream GetResponseStream(string url)
     {
-        System.IO.Stream stream = null;
         System.Net.WebRequest wr = System.Net.WebRequest.Create(url);
         wr.Credentials = System.Net.CredentialCache.DefaultCredentials;
         System.Net.HttpWebResponse hwr = (System.Net.HttpWebResponse)wr.GetResponse();
-        stream = hwr.GetResponseStream();
-        return stream;
+        return hwr.GetResponseStream();
     }
 
 
@@ -330,8 +325,7 @@ public class QywxParam
     {
         get
         {
-            string url = GetWXKey("Auto_Login_URL");
-            return url;
+            return GetWXKey("Auto_Login_URL");
         }
     }
 
@@ -507,9 +501,7 @@ public class WxHelper
         JavaScriptSerializer js = new JavaScriptSerializer();
         string postdate = js.Serialize(msg);
 
-       string retdata = HttpUtility2.SendPostHttpRequest(postUrl, postdate);
-        
-        return retdata;
+        return HttpUtility2.SendPostHttpRequest(postUrl, postdate);
     }
 
 }
