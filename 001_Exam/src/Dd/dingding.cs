@@ -267,10 +267,10 @@ namespace Dd
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             serializer.MaxJsonLength = 900000000;
-            DdConvertUnionToUsername devices = new DdConvertUnionToUsername();
-            devices = serializer.Deserialize(t, typeof(DdConvertUnionToUsername)) as DdConvertUnionToUsername;
+            DdConvertUnionToUsername response = new DdConvertUnionToUsername();
+            response = serializer.Deserialize(t, typeof(DdConvertUnionToUsername)) as DdConvertUnionToUsername;
 
-            return devices.userid;
+            return response.userid;
         }
 
         #endregion 根据unionid取userid
