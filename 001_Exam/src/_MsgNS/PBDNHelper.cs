@@ -619,7 +619,7 @@ public class ReportingHelper
             if (c is System.Web.UI.WebControls.LinkButton)
             {
                 System.Web.UI.WebControls.LinkButton lk = (System.Web.UI.WebControls.LinkButton)c;
-                if (lk.CommandArgument.ToString() == month.ToString())
+                if (lk.CommandArgument == month.ToString())
                 {
                     lk.CssClass = "btn btn-flat btn-xs bg-green";
                 }
