@@ -139,13 +139,13 @@ oudept=@oudept
 
             StringBuilder strSql = new StringBuilder();
 
-            string strUserInfo = "";
+            string strDeptInfo = "";
             foreach (Dd.DdDept dept in depts)
             {
-                strUserInfo = "";
+                strDeptInfo = "";
 
-                strUserInfo = "insert into dd_dept(deptid,deptname,parentid,orderid) values (" + dept.dept_id + ",'" + (dept.name ?? "").Replace("'", "''") + "'," + dept.parent_id + ",0); ";
-                strSql.Append(strUserInfo);
+                strDeptInfo = "insert into dd_dept(deptid,deptname,parentid,orderid) values (" + dept.dept_id + ",'" + (dept.name ?? "").Replace("'", "''") + "'," + dept.parent_id + ",0); ";
+                strSql.Append(strDeptInfo);
                 ExeDept(dept.dept_id);
 
 

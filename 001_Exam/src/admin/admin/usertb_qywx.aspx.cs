@@ -74,13 +74,13 @@ namespace admin.admin
 
             StringBuilder strSql = new StringBuilder();
 
-            string strUserInfo = "";
+            string strDeptInfo = "";
             foreach (QywxDept dept in depts)
             {
-                strUserInfo = "";
+                strDeptInfo = "";
 
-                strUserInfo = "insert into qywx_dept(deptid,deptname,parentid,orderid) values (" + dept.id + ",'" + (dept.name ?? "").Replace("'", "''") + "'," + dept.parentid + "," + dept.order + "); ";
-                strSql.Append(strUserInfo);
+                strDeptInfo = "insert into qywx_dept(deptid,deptname,parentid,orderid) values (" + dept.id + ",'" + (dept.name ?? "").Replace("'", "''") + "'," + dept.parentid + "," + dept.order + "); ";
+                strSql.Append(strDeptInfo);
 
 
 
