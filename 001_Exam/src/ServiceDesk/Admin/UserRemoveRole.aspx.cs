@@ -12,8 +12,8 @@ namespace ServiceDesk.Admin
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            int uid = int.Parse(Request["id"]);
-            DBHelper.Instance.ExeNonquery(" delete from users_usersinroles where id=" + uid);
+            int id = int.Parse(Request["id"]);
+            DBHelper.Instance.ExeNonquery(" delete from users_usersinroles where id=" + id);
 
         }
     }
