@@ -185,13 +185,13 @@ namespace exam.my
                     rbl.RepeatDirection = RepeatDirection.Vertical;
 
 
-                    System.Data.SqlClient.SqlCommand drMy = new System.Data.SqlClient.SqlCommand();
+                    System.Data.SqlClient.SqlCommand cmdMy = new System.Data.SqlClient.SqlCommand();
                     System.Data.SqlClient.SqlConnection cnMy = new System.Data.SqlClient.SqlConnection(Helper.GetCon());
 
-                    drMy.Connection = cnMy;
-                    drMy.CommandText = "select  itemid,  id, item,alpha from  survery_options where activeid=" + activeid + " and id=" + id;
+                    cmdMy.Connection = cnMy;
+                    cmdMy.CommandText = "select  itemid,  id, item,alpha from  survery_options where activeid=" + activeid + " and id=" + id;
                     cnMy.Open();
-                    SqlDataReader dataReader = drMy.ExecuteReader();
+                    SqlDataReader dataReader = cmdMy.ExecuteReader();
                     while (dataReader.Read())
                     {
                         ListItem item = new ListItem();

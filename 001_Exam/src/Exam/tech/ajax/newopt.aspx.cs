@@ -47,10 +47,10 @@ namespace exam.tech.ajax
             int alphaindex = 0;
 
             SqlConnection cnMy = new SqlConnection(Helper.GetCon());
-            SqlCommand drMy = new SqlCommand();
+            SqlCommand cmdMy = new SqlCommand();
              
 
-            drMy.Connection = cnMy;
+            cmdMy.Connection = cnMy;
             cnMy.Open(); 
             try
             {
@@ -63,10 +63,10 @@ namespace exam.tech.ajax
             new SqlParameter("@subjectid",subjectid),
             new SqlParameter("@alpha",theAlpha[alphaindex])
             };
-                    drMy.Parameters.Clear();
-                    drMy.CommandText = @"  INSERT INTO paper_options(item,subjectid,alpha) values (@item,@subjectid,@alpha) ";
-                    drMy.Parameters.AddRange(param);
-                    drMy.ExecuteNonQuery();
+                    cmdMy.Parameters.Clear();
+                    cmdMy.CommandText = @"  INSERT INTO paper_options(item,subjectid,alpha) values (@item,@subjectid,@alpha) ";
+                    cmdMy.Parameters.AddRange(param);
+                    cmdMy.ExecuteNonQuery();
                     alphaindex++;
                 }
             }
