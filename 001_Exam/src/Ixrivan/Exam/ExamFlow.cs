@@ -232,7 +232,7 @@ namespace Ixrivan.Exam {
             ArrayList arr = new ArrayList();
             sb.AppendFormat("select *,b.name from {0} a left join Exam_Users b on a.teacherid=b.id", _objectName);
 
-            if (UserManager.GetAdminContext().Permission != 0)
+            if (UserManager.GetAdminContext().Permission != Permission.Admin)
             {
                 sb.Append(" where a.teacherid=@1");
                 arr.Add(uid);

@@ -163,12 +163,12 @@ namespace Ixrivan.Exam {
 
 			if (Condition != "") {
 				sb.Append(" where "+Condition);
-                if (UserManager.GetAdminContext().Permission != 0)
+                if (UserManager.GetAdminContext().Permission != Permission.Admin)
                 {
                     sb.Append(" and a.teacherid=@1");
                     arr.Add(uid);
                 }
-			} else if (UserManager.GetAdminContext().Permission != 0)
+			} else if (UserManager.GetAdminContext().Permission != Permission.Admin)
             {
                  sb.Append(" where a.teacherid=@1");
                  arr.Add(uid);
