@@ -604,7 +604,7 @@ namespace WelroVex {
     /// <param name="writer">要用于此输出的HtmlTextWriter。</param>
     protected void InputPage(HtmlTextWriter writer) {
       //当前页所在的页组索引
-      int pageStep=(int)((CurrentPageIndex-1)/NumericButtonCount);
+      int pageStep=(CurrentPageIndex-1)/NumericButtonCount;
       //起始页索引
       int pageStartIndex=pageStep*NumericButtonCount;
       //结束页索引

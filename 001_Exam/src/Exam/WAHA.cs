@@ -134,11 +134,9 @@ namespace Exam
 
             public int Compare(object x, object y)
             {
-                // Value is an int, so the casts to double do not change which way any comparison
-                // goes.
-                if (((double)((IndexValue)x).Value) < ((double)((IndexValue)y).Value) )
+                if (((IndexValue)x).Value < ((IndexValue)y).Value)
                     return 0 - sortFactor;
-                else if (((double)((IndexValue)x).Value) == ((double)((IndexValue)y).Value))
+                else if (((IndexValue)x).Value == ((IndexValue)y).Value)
                     return 0;
                 else { return sortFactor; }
             }

@@ -84,7 +84,7 @@ namespace Ixrivan.Exam.Application
 			ExamFlow examFlow=new ExamFlow((ExamFlow)GetObj("ExamFlow"));
 			Ixrivan.DB.Database database=DatabaseFactory.GetDatabase(DatabaseFactory.MainHRID);
 			System.Data.DataView dataView=database.Query("select * from Exam_ExamFlow where id="+ID);
-			examFlow.ID=Convert.ToInt32(ID);
+			examFlow.ID=ID;
 			if(dataView.Count>0)
 			{
                 examFlow.Title = (string)TypeFactoryFacade.GetTypeString().ToObject(dataView[0]["title"]);
