@@ -189,7 +189,7 @@ namespace Ixrivan.Exam {
 				  arr.Add(s);
 				}
 				else if (column.GetValue(ctx).ToString().ToUpper()=="ON")
-					arr.Add(((IType)new KBit()).ToObject("on"));
+					arr.Add(new KBit().ToObject("on"));
 				else
 				  arr.Add(column.GetValue(ctx));
                 }

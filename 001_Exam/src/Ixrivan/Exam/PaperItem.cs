@@ -324,7 +324,7 @@ namespace Ixrivan.Exam {
             }
             balanceNew = balance * GetDeviationWeight();
             //试卷随机题目设置：开启时，试题随机排序；关闭时固定按照题型进行排序
-            bool isRandom = (bool)((IType)new KBit()).ToObject(GetObject.GetConfigValue("RandomCategory"));
+            bool isRandom = (bool)new KBit().ToObject(GetObject.GetConfigValue("RandomCategory"));
             if(isRandom) {
                 pItem._questions = RadomArraylist(items);
             } else {

@@ -228,7 +228,7 @@ namespace Ixrivan.Exam {
 
         public void UpdateCurrentRate(bool Right) {
             Database db = DatabaseFactory.GetDatabase(DatabaseFactory.MainHRID);
-            int rateweight = (int)((IType)new KInteger()).ToObject(GetObject.GetConfigValue("RateWeight"));
+            int rateweight = (int)new KInteger().ToObject(GetObject.GetConfigValue("RateWeight"));
             db.Execute("update Exam_Question set record=isnull(record,0)+1 where id=" + _ID);
             string execstr = "update Exam_Question set ";
             if(Right) {
