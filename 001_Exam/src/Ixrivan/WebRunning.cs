@@ -138,10 +138,10 @@ namespace Ixrivan
 					return hundreds+"零"+CastCN(rest);
 				return hundreds+(rest<20?"一":"")+NumberCN(rest);
 			}
-			int seporator=num/10;
+			int tens=num/10;
 			int residual=num%10;
-			string result=seporator>1?CastCN(seporator):"";
-			if(seporator>0)
+			string result=tens>1?CastCN(tens):"";
+			if(tens>0)
 				result+="十";
 			result+=CastCN(residual);
 			return result;
