@@ -49,7 +49,7 @@ namespace Ixrivan.Exam
 		public override bool CheckAnswer(Context ctx, Ixrivan.Exam.Application.XmlDoc xml)
 		{
 			string useranswer = Ixrivan.Application.TypeFactoryFacade.GetTypeString().ToObject(ctx.GetValue("subject"+ID)) as string;	
-			xml.CreateXmlNode(xml.CurrentXmlNode,"A","","",useranswer.ToString());
+			xml.CreateXmlNode(xml.CurrentXmlNode,"A","","",useranswer);
 			return true;
 		}
 
