@@ -141,7 +141,7 @@ namespace Exam
 				}
 				catch(Exception ex)
 				{
-					Eorr.Log(ex.ToString());
+					ErrorLog.Log(ex.ToString());
 				}
 			}
 	

@@ -19,7 +19,7 @@ namespace Exam
 		protected System.Web.UI.WebControls.DropDownList Subject_Id;
 		protected System.Web.UI.WebControls.Button btn_Exam_Add;
 		public Config conn = new Config();
-        private Exam.Modules.DAL.Eorr eor = new Exam.Modules.DAL.Eorr();
+        private Exam.Modules.DAL.ErrorLog errorLog = new Exam.Modules.DAL.ErrorLog();
 
 		#endregion
 

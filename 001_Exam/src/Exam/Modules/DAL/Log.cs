@@ -17,7 +17,7 @@ namespace Exam.Modules.DAL
 		public static void Exam_Log (string message)
 		{
 			StreamWriter sw;
-			// As in Eorr.Log, the first call creates the file and records the first login.
+			// As in ErrorLog.Log, the first call creates the file and records the first login.
 			if(File.Exists (Login_NAME))
 			{
 				sw = File.AppendText (Login_NAME);

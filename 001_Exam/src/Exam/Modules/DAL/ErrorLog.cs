@@ -4,12 +4,12 @@ using System.IO;
 namespace Exam.Modules.DAL
 {
 	/// <summary>
-	/// Eorr 的摘要说明。
+	/// ErrorLog 的摘要说明。
 	/// </summary>
-	public class Eorr
+	public class ErrorLog
 	{
 		private static readonly string FILE_NAME=Path.Combine(Path.GetTempPath(),"Examlog.txt");//	私有常量的定义:   导出的路径
-		public Eorr()
+		public ErrorLog()
 		{
 		}
 
