@@ -55,27 +55,27 @@ namespace Exam
 		{
 			for(int i=0; i<DataGrid1.Items.Count; i++)
 			{
-				string str1=((System.Web.UI.WebControls.Label)(DataGrid1.Items[i].FindControl("Label2"))).Text.ToString();
+				string str1=((System.Web.UI.WebControls.Label)(DataGrid1.Items[i].FindControl("Label2"))).Text;
 				int num1=Convert.ToInt32(str1)+1;
 				((System.Web.UI.WebControls.Label)(DataGrid1.Items[i].FindControl("Label2"))).Text=num1.ToString();
 			}
 			for(int i=0; i<DataGrid2.Items.Count; i++)
 			{
-				string str1=((System.Web.UI.WebControls.Label)(DataGrid2.Items[i].FindControl("Label9"))).Text.ToString();
+				string str1=((System.Web.UI.WebControls.Label)(DataGrid2.Items[i].FindControl("Label9"))).Text;
 				int num1=Convert.ToInt32(str1)+1+DataGrid1.Items.Count;
 				((System.Web.UI.WebControls.Label)(DataGrid2.Items[i].FindControl("Label9"))).Text=num1.ToString();
 			}
 
 			for(int i=0; i<DataGrid3.Items.Count; i++)
 			{
-				string str1=((System.Web.UI.WebControls.Label)(DataGrid3.Items[i].FindControl("Label16"))).Text.ToString();
+				string str1=((System.Web.UI.WebControls.Label)(DataGrid3.Items[i].FindControl("Label16"))).Text;
 				int num1=Convert.ToInt32(str1)+1+DataGrid1.Items.Count+DataGrid2.Items.Count;
 				((System.Web.UI.WebControls.Label)(DataGrid3.Items[i].FindControl("Label16"))).Text=num1.ToString();
 			}
 
 			for(int i=0; i<DataGrid4.Items.Count; i++)
 			{
-				string str1=((System.Web.UI.WebControls.Label)(DataGrid4.Items[i].FindControl("Label19"))).Text.ToString();
+				string str1=((System.Web.UI.WebControls.Label)(DataGrid4.Items[i].FindControl("Label19"))).Text;
 				int num1=Convert.ToInt32(str1)+1+DataGrid1.Items.Count+DataGrid2.Items.Count+DataGrid3.Items.Count;
 				((System.Web.UI.WebControls.Label)(DataGrid4.Items[i].FindControl("Label19"))).Text=num1.ToString();
 			}

@@ -145,26 +145,26 @@ namespace Exam
 		{
 			for(int i=0;i<DataGrid1.Items.Count;i++)
 			{
-				string h=((Label)DataGrid1.Items[i].FindControl("Label3")).Text.ToString();
+				string h=((Label)DataGrid1.Items[i].FindControl("Label3")).Text;
 				int hh=Convert.ToInt32(h)+1;
 				((Label)DataGrid1.Items[i].FindControl("Label3")).Text=hh.ToString();
 			}
 		
 			for(int i=0;i<DataGrid2.Items.Count;i++)
 			{
-				string h=((Label)DataGrid2.Items[i].FindControl("Label6")).Text.ToString();
+				string h=((Label)DataGrid2.Items[i].FindControl("Label6")).Text;
 				int hh=Convert.ToInt32(h)+1+DataGrid1.Items.Count;
 				((Label)DataGrid2.Items[i].FindControl("Label6")).Text=hh.ToString();
 			}
 			for(int i=0;i<DataGrid3.Items.Count;i++)
 			{
-				string h=((Label)DataGrid3.Items[i].FindControl("Label9")).Text.ToString();
+				string h=((Label)DataGrid3.Items[i].FindControl("Label9")).Text;
 				int hh=Convert.ToInt32(h)+1+DataGrid1.Items.Count+DataGrid2.Items.Count;
 				((Label)DataGrid3.Items[i].FindControl("Label9")).Text=hh.ToString();
 			}
 			for(int i=0;i<DataGrid4.Items.Count;i++)
 			{
-				string h=((Label)DataGrid4.Items[i].FindControl("Label14")).Text.ToString();
+				string h=((Label)DataGrid4.Items[i].FindControl("Label14")).Text;
 				int hh=Convert.ToInt32(h)+1+DataGrid1.Items.Count+DataGrid2.Items.Count+DataGrid3.Items.Count;
 				((Label)DataGrid4.Items[i].FindControl("Label14")).Text=hh.ToString();
 			}

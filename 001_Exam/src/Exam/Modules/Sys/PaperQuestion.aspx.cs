@@ -165,7 +165,7 @@ namespace Exam.Modules.Sys
             // A failure here is swallowed, so the three labels keep their previous values.
             try
             {
-                lblScore.Text =  pqDAL.GetScorebyPaperIDAndQuestionID(paperId.Text.ToString(), "");
+                lblScore.Text =  pqDAL.GetScorebyPaperIDAndQuestionID(paperId.Text, "");
                 lblQCount.Text = pqDAL.GetPQCountbyTyepId(typeid, paperId.Text);
                 lblSumScore.Text = pqDAL.GetPQScoreCountbyTyepId(typeid, paperId.Text);
             }
@@ -179,7 +179,7 @@ namespace Exam.Modules.Sys
             {
                 if (paperId.Text.Trim().Length > 0)
                 {
-                    string paperid = paperId.Text.ToString();
+                    string paperid = paperId.Text;
                     PaperInfo paper = (PaperInfo)pDAL.GetPaperInfoByID(paperid)[0];
                     int subid = Convert.ToInt32(paper.Subject_Id);
                     int questiontype = Convert.ToInt32(tyepid);
@@ -477,7 +477,7 @@ namespace Exam.Modules.Sys
                 }
                 else
                 {
-                    question.Question_score =e.Item.Cells[1].Text.ToString().Trim();
+                    question.Question_score =e.Item.Cells[1].Text.Trim();
                 }
                 int scoreValue;
                 if (!int.TryParse(question.Question_score, out scoreValue))
@@ -541,7 +541,7 @@ namespace Exam.Modules.Sys
             {
                 if (paperId.Text.Trim().Length > 0)
                 {
-                    string paperid = paperId.Text.ToString();
+                    string paperid = paperId.Text;
                     ArrayList List=pqDAL.GetPaperQuestionInfobyIDOrPaperid(paperid,tyepid);
                     // ShowList is static and holds the last unpaged result bound here.
                     ShowList = List;
@@ -711,7 +711,7 @@ namespace Exam.Modules.Sys
         private void ddlTypeID_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             PlManualSel.Visible = true;
-            string tyepid = ddlTypeID.SelectedValue.ToString();
+            string tyepid = ddlTypeID.SelectedValue;
             // lbltypeId keeps the chosen type across postbacks for the paging, add and delete
             // handlers, which read it rather than the drop-down.
             lbltypeId.Text = ddlTypeID.SelectedItem.Value.ToString().Trim();

@@ -206,7 +206,7 @@ namespace Exam.Modules.Sys
             Panel1.Visible = false;
 
             err();
-            Response.Redirect("PaperQuestion.aspx?id=" + ID + "&name=" + rbPaperQuestion.SelectedValue.ToString().Trim()+"&Subject_Id="+paper.Subject_Id+"");
+            Response.Redirect("PaperQuestion.aspx?id=" + ID + "&name=" + rbPaperQuestion.SelectedValue.Trim()+"&Subject_Id="+paper.Subject_Id+"");
         }
         private void DataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
