@@ -35,13 +35,13 @@ namespace Exam
 						{
                           
 							Info="Error";
-							Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString() + "?ErrorInfo=" + Info + "&" + "Subject_Id=" + Subject_id);
+							Response.Redirect(Request.UrlReferrer.AbsolutePath + "?ErrorInfo=" + Info + "&" + "Subject_Id=" + Subject_id);
 						}
 						else
 						{
 							conn.RunSql("delete from "+Request["where"].ToString());
 							conn.RunSql("delete from "+Request["del"].ToString());
-							Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString() + "?Subject_Id=" + Subject_id);
+							Response.Redirect(Request.UrlReferrer.AbsolutePath + "?Subject_Id=" + Subject_id);
 						}
 					}
 					//删除问题:
@@ -64,12 +64,12 @@ namespace Exam
 						{
 							Info="Error";
 
-							Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString() + "?Subject_Id=" + sub_id + "&ErrorInfo=" + Info + "&TypeId="+TID);
+							Response.Redirect(Request.UrlReferrer.AbsolutePath + "?Subject_Id=" + sub_id + "&ErrorInfo=" + Info + "&TypeId="+TID);
 						}
 						else
 						{
                           conn.RunSql("delete from " + Request["del"].ToString());
-						  Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString() + "?Subject_Id=" + sub_id + "&TypeId="+TID);
+						  Response.Redirect(Request.UrlReferrer.AbsolutePath + "?Subject_Id=" + sub_id + "&TypeId="+TID);
 						}
 
 					}
@@ -79,12 +79,12 @@ namespace Exam
 						if(conn.DelSubjectBySub_Id(Request["Subject_Id"]))
 						{
 							Info="Error";
-							Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString() + "?&ErrorInfo=" + Info);
+							Response.Redirect(Request.UrlReferrer.AbsolutePath + "?&ErrorInfo=" + Info);
 						}
 						else
 						{
 							conn.RunSql("delete from "+Request["where"].ToString());
-							Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString());
+							Response.Redirect(Request.UrlReferrer.AbsolutePath);
 						}
 					}
 
@@ -122,13 +122,13 @@ namespace Exam
 						if(conn.GetExambyPersonId(Person_id))
 						{
 							Info="Error";
-							path=Request.UrlReferrer.AbsolutePath.ToString() + "?ErrorInfo=" + Info + "&" +Para;
+							path=Request.UrlReferrer.AbsolutePath + "?ErrorInfo=" + Info + "&" +Para;
 							Response.Redirect(path);
 						}
 						else
 						{
 							conn.DelPerson(Person_id);
-							path=Request.UrlReferrer.AbsolutePath.ToString() + "?" + Para;
+							path=Request.UrlReferrer.AbsolutePath + "?" + Para;
 							Response.Redirect(path);
 						}
 					}
@@ -136,7 +136,7 @@ namespace Exam
 					if(Request["where1"]!=null)
 					{
 						conn.RunSql("delete from "+Request["where1"]);
-						Response.Redirect(Request.UrlReferrer.AbsolutePath.ToString());
+						Response.Redirect(Request.UrlReferrer.AbsolutePath);
 					}
 				}
 				catch(Exception ex)

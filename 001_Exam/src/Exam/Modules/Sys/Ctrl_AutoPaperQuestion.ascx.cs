@@ -45,10 +45,10 @@ namespace Exam.Modules.Sys
 			  {
 					if(Request.QueryString["Subject_Id"]!=null)
 					  {
-					  lblurl.Text=Request.QueryString["Subject_Id"].ToString().Trim();
+					  lblurl.Text=Request.QueryString["Subject_Id"].Trim();
 					  }
 			  lbltypeid.Text="0";
-			  paperId.Text=Request.QueryString["id"].ToString().Trim();//试卷ID
+			  paperId.Text=Request.QueryString["id"].Trim();//试卷ID
 			  //初始化自动组卷的题型
 			  lbltypename.Text=(System.Convert.ToInt32(lbltypeid.Text)+1).ToString()+" 、 "+(((QuestionType)(qDAL.GetQuestionType()[0])).type_name);
 			  int i=System.Convert.ToInt32(lbltypeid.Text)+1;

@@ -44,15 +44,15 @@ namespace Exam.Modules.Sys
         {
             if (Request.QueryString["PaperId"] != null)
             {
-                paperId.Text = Request.QueryString["PaperId"].ToString().Trim();
+                paperId.Text = Request.QueryString["PaperId"].Trim();
             }
             if (Request.QueryString["ExamID"] != null)
             {
-                ExamID.Text = Request.QueryString["ExamID"].ToString().Trim();
+                ExamID.Text = Request.QueryString["ExamID"].Trim();
             }
             if (Request.QueryString["Person_Id"] != null)
             {
-                Person_Id.Text = Request.QueryString["Person_Id"].ToString().Trim();
+                Person_Id.Text = Request.QueryString["Person_Id"].Trim();
             }
             if (!IsPostBack)
             {
@@ -71,7 +71,7 @@ namespace Exam.Modules.Sys
 
                 if (Request.QueryString["type_id"] != null)
                 {
-                    TxtTypeid.Text = Request.QueryString["type_id"].ToString().Trim();
+                    TxtTypeid.Text = Request.QueryString["type_id"].Trim();
                 }
                 else if (_QuestionTypeDAL.GetQuestionType().Count > 0)
                 {

@@ -39,7 +39,7 @@ namespace Exam.Modules.Sys
         private void Init_Data()
         {
             string subjectId = SafeNumber(Request["Subject_Id"]);
-            string examTestId = Request["ExamTest_Id"].ToString().Replace("'", "''");
+            string examTestId = Request["ExamTest_Id"].Replace("'", "''");
             conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=1 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt1);
             conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=2 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt2);
             conn.BindCtrl("Select * from Question where Subject_Id=" + subjectId + " and Type_Id=3 and ExamTest_Id like '%" + examTestId + "%' order by Question_id desc", rpt3);

@@ -38,15 +38,15 @@ namespace Exam.Modules.Sys
 			#region 获取试卷名称
 			if (this.Request.QueryString["PaperId"]!=null)
 			{
-				paperId1.Text = this.Request.QueryString["PaperId"].ToString().Trim();
+				paperId1.Text = this.Request.QueryString["PaperId"].Trim();
 			}
 			if (this.Request.QueryString["ExamID"] !=null)
 			{
-				ExamID.Text = this.Request.QueryString["ExamID"].ToString().Trim() ;
+				ExamID.Text = this.Request.QueryString["ExamID"].Trim() ;
 			}
 			if (this.Request.QueryString["Person_Id"] !=null)
 			{
-				Person_Id.Text = this.Request.QueryString["Person_Id"].ToString().Trim() ;
+				Person_Id.Text = this.Request.QueryString["Person_Id"].Trim() ;
 			}
 			#endregion
 

@@ -60,7 +60,7 @@ namespace Exam.Modules.Sys
 			// 在此处放置用户代码以初始化页面
             if (Request.QueryString["id"] != null)
             {
-                paperId.Text = HttpUtility.HtmlEncode(Request.QueryString["id"].ToString().Trim());
+                paperId.Text = HttpUtility.HtmlEncode(Request.QueryString["id"].Trim());
                 papername.Text = HttpUtility.HtmlEncode(pDAL.GetPaperNameByID(paperId.Text));
             }
             if (!IsPostBack)
@@ -68,7 +68,7 @@ namespace Exam.Modules.Sys
                 // Query string "name" picks the mode: "0" shows the automatic panel without the
                 // preview and save buttons, and any other value builds the manual view. On the
                 // first load this line assumes "name" is present.
-                if (Request.QueryString["name"].ToString().Trim() =="0")
+                if (Request.QueryString["name"].Trim() =="0")
                 {
                     PlAutoPaper.Visible = true;
                     PlManualPaper.Visible = false;
@@ -102,7 +102,7 @@ namespace Exam.Modules.Sys
                 }
                 if (Request.QueryString["pageid"] != null)
                 {
-                    lblpageid.Text = HttpUtility.HtmlEncode(Request.QueryString["pageid"].ToString().Trim());
+                    lblpageid.Text = HttpUtility.HtmlEncode(Request.QueryString["pageid"].Trim());
                     lblNext.Visible = false;
                     lblinfo.Visible = false;
                     lblPapertype.Visible = false;
@@ -714,7 +714,7 @@ namespace Exam.Modules.Sys
             string tyepid = ddlTypeID.SelectedValue;
             // lbltypeId keeps the chosen type across postbacks for the paging, add and delete
             // handlers, which read it rather than the drop-down.
-            lbltypeId.Text = ddlTypeID.SelectedItem.Value.ToString().Trim();
+            lbltypeId.Text = ddlTypeID.SelectedItem.Value.Trim();
             QuestionorscoreBind(tyepid);
             dsSelDataBind(tyepid, "0");
             dsShowSelDataBind(tyepid);

@@ -45,15 +45,15 @@ namespace Exam.Modules.Sys
 
                 if (Request.QueryString["id"] != null)
                 {
-                    paperId.Text = Request.QueryString["id"].ToString().Trim();
+                    paperId.Text = Request.QueryString["id"].Trim();
                 }
                 PaperInfo pi = (PaperInfo)pDAL.GetPaperInfoByID(paperId.Text)[0];
                 lbl_Title.Text = pi.Paper_name;
                 if (Request.QueryString["pageid"] != null)
                 {
-                    lblpageid.Text = Request.QueryString["pageid"].ToString().Trim();
+                    lblpageid.Text = Request.QueryString["pageid"].Trim();
                 }
-                lblreturnurl.Text = Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath.ToString() : "/exam/modules/sys/admin_paper.aspx";
+                lblreturnurl.Text = Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "/exam/modules/sys/admin_paper.aspx";
                 lblreturnurl.Text+="?"+Request.QueryString.ToString();
                 if (_StuScoreDAL.IsStubyPaperId(paperId.Text))
                 {

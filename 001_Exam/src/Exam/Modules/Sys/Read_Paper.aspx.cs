@@ -71,12 +71,12 @@ namespace Exam.Modules.Sys
 					isstu.Text="<FONT size='9'>" +
 					@"学生客观题得分查询</FONT>";
 
-					Person_Id.Text=HttpUtility.HtmlEncode(Request.QueryString["Person_id"].ToString().Trim());
+					Person_Id.Text=HttpUtility.HtmlEncode(Request.QueryString["Person_id"].Trim());
 					ExamPanel.Visible=false;
 					PaperPane.Visible=true;
 					if(Request.QueryString["Exam_id"]!=null)
 					{
-						ExamID.Text=HttpUtility.HtmlEncode(Request.QueryString["Exam_id"].ToString().Trim());
+						ExamID.Text=HttpUtility.HtmlEncode(Request.QueryString["Exam_id"].Trim());
 						paperId.Text=exDal.GetExamPaperId(ExamID.Text);//得到试卷id
 					}
 					ddlImpersonalityTypeIDBind();

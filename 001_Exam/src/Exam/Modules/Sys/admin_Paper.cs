@@ -71,7 +71,7 @@ namespace Exam.Modules.Sys
                 }
                 else if (Request.QueryString["paperid"] != null)//修改试卷
                 {
-                    Edit(Request.QueryString["paperid"].ToString().Trim());
+                    Edit(Request.QueryString["paperid"].Trim());
                     ddlSubjectId();
                 }
                 else
@@ -81,20 +81,20 @@ namespace Exam.Modules.Sys
                     DataGrid1Binding();
                     if (Request.QueryString["pageid"] != null)//返回当天的翻页
                     {
-                        pager.CurrentPageIndex = Convert.ToInt32(Request.QueryString["pageid"].ToString().Trim());
+                        pager.CurrentPageIndex = Convert.ToInt32(Request.QueryString["pageid"].Trim());
                         DataGrid1Binding();
 
                     }
                     if (Request.QueryString["Subject_Id"] != null)//返回上次的课程搜索
                     {
-                        Subject_Id.SelectedValue = Request.QueryString["Subject_Id"].ToString().Trim();
+                        Subject_Id.SelectedValue = Request.QueryString["Subject_Id"].Trim();
                         DataGrid1Binding();
                     }
 
                     if (Request.QueryString["err"] != null)
                     {
                         error.Visible = true;
-                        error.Text = "*" + Server.HtmlEncode(Request.QueryString["err"].ToString().Trim()); ;
+                        error.Text = "*" + Server.HtmlEncode(Request.QueryString["err"].Trim()); ;
                     }
                     Panel1.Visible = false;
                     OnePanel.Visible = false;

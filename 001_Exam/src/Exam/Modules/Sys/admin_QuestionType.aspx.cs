@@ -47,7 +47,7 @@ namespace Exam.Modules.Sys
 				if (Request["ButType"] != null)
 				{
 					this.ButRut.Visible=true;
-					Label1.Text=Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath.ToString() : "admin_ExamPaper.aspx";
+					Label1.Text=Request.UrlReferrer != null ? Request.UrlReferrer.AbsolutePath : "admin_ExamPaper.aspx";
 				}
 				
 				BindGrid();

@@ -35,7 +35,7 @@ namespace Exam.Modules.Sys
 				Init_Prop();
 
 				Init_Data();
-				this.Label1.Text=this.Request.UrlReferrer != null ? this.Request.UrlReferrer.AbsolutePath.ToString() : "admin_ExamPaper.aspx";
+				this.Label1.Text=this.Request.UrlReferrer != null ? this.Request.UrlReferrer.AbsolutePath : "admin_ExamPaper.aspx";
 			}
 		}
 

@@ -37,19 +37,19 @@ namespace Exam.Modules.Sys
 			{
 				if (Request.QueryString["PaperId"]!=null)
 				{
-					paperId.Text = HttpUtility.HtmlEncode(Request.QueryString["PaperId"].ToString().Trim());
+					paperId.Text = HttpUtility.HtmlEncode(Request.QueryString["PaperId"].Trim());
 				}
 				if (Request.QueryString["ExamID"]!=null)
 				{
-					ExamID.Text =HttpUtility.HtmlEncode(Request.QueryString["ExamID"].ToString().Trim());
+					ExamID.Text =HttpUtility.HtmlEncode(Request.QueryString["ExamID"].Trim());
 				}
 				if (Request.QueryString["Person_Id"]!=null)
 				{
-					Person_Id.Text = HttpUtility.HtmlEncode(Request.QueryString["Person_Id"].ToString().Trim());
+					Person_Id.Text = HttpUtility.HtmlEncode(Request.QueryString["Person_Id"].Trim());
 				}
 				if (Request.QueryString["type_id"]!=null)
 				{
-					Type_id.Text = HttpUtility.HtmlEncode(Request.QueryString["type_id"].ToString().Trim());
+					Type_id.Text = HttpUtility.HtmlEncode(Request.QueryString["type_id"].Trim());
 				}
 				
 				lblinfo.Text =EQInfo();
