@@ -300,8 +300,7 @@ namespace Exam
                         //从DataSet的数据集合中取出数据到一个DataTable结果集中，存储Excel文件的数据内容
                         foreach (System.Data.DataTable dtb in ds.Tables)
                         {
-                            DataTable dt = dtb;
-                            return dt;
+                            return dtb;
                         }
                     }
                     else

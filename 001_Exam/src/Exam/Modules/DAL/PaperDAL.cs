@@ -74,14 +74,12 @@ namespace Exam.Modules.DAL
 			// The where clause is fixed text and the value goes through a parameter, so only
 			// code-defined conditions reach the SQL string.
 			string items=" where Subject_id=@Subject_id ";
-			ArrayList Ap=GetPaperInfo(items, new SqlParameter[] { MakeParameter("@Subject_id", id) });
-			return Ap;
+			return GetPaperInfo(items, new SqlParameter[] { MakeParameter("@Subject_id", id) });
 		}
 		public ArrayList GetPaperInfoByID(string id)
 		{
 			string items=" where Paper_id=@Paper_id ";
-			ArrayList Ap=GetPaperInfo(items, new SqlParameter[] { MakeParameter("@Paper_id", id) });
-			return Ap;
+			return GetPaperInfo(items, new SqlParameter[] { MakeParameter("@Paper_id", id) });
 		}
 		
 
@@ -148,8 +146,7 @@ namespace Exam.Modules.DAL
 			// instead of this one.
 			string sql="insert into Paper(Paper_name,Paper_time,Subject_id,founder) values (@Paper_name,@Paper_time,@Subject_id,@founder);SELECT @@IDENTITY";
 			SqlParameter[] parms=new SqlParameter[]{MakeParameter("@Paper_name",pi.Paper_name),MakeParameter("@Paper_time",pi.Paper_time),MakeParameter("@Subject_id",pi.Subject_Id),MakeParameter("@founder",pi.founder)};
-			int Paper_id=Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,sql,parms));
-			return Paper_id;
+			return Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,sql,parms));
 		}
 
 
@@ -174,8 +171,7 @@ namespace Exam.Modules.DAL
 		private SqlDataReader SQLGetPaperInfo(string items, SqlParameter[] parms)
 		{
 			string strsql="select * from Paper "+items;
-			SqlDataReader dr=SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,strsql,parms);
-			return dr;
+			return SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,strsql,parms);
 		}
 		#endregion
 

@@ -400,8 +400,7 @@ namespace Exam.Modules.DAL
 		public int GetPaperQuestionCount(string id)
 		{
 			string items=" where Paper_id=@PaperID ";
-			int pcount=SQLGetPaperQuestionCount(items,MakeParam("@PaperID",id));
-			return pcount;
+			return SQLGetPaperQuestionCount(items,MakeParam("@PaperID",id));
 		}
 		#endregion
 
@@ -594,8 +593,7 @@ namespace Exam.Modules.DAL
             // items is appended after the join condition, so it must begin with "and" or "order
             // by".
             string sqlStr="select PaperQuestion.*,Question.* from PaperQuestion,Question where PaperQuestion.Question_Id=Question.Question_Id "+items;
-            SqlDataReader dr= SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlStr, parms);
-            return dr;
+            return SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlStr, parms);
 		}
 		#endregion
 
@@ -603,8 +601,7 @@ namespace Exam.Modules.DAL
 		private int SQLGetPaperQuestionCount(string items,params SqlParameter[] parms)
 		{
 			string sqlStr="select count(*) from PaperQuestion"+items;
-			int count= Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlStr, parms)) ;
-			return count;
+			return Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlStr, parms));
 		}
 		#endregion
 

@@ -639,8 +639,7 @@ namespace Exam.Modules.DAL
         {
             string sqlstr = "select basictype from type where type_id=@typeId";
             // A missing type gives "" because Convert.ToString turns null into an empty string.
-            string bType = Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlstr, new SqlParameter("@typeId", typeId ?? "")));
-            return bType;
+            return Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlstr, new SqlParameter("@typeId", typeId ?? "")));
         }
         #endregion
 
@@ -1356,8 +1355,7 @@ namespace Exam.Modules.DAL
         public string GetTypeNameById(string TypeId)
         {
             string sqlstr = "select name from type where type_id=@TypeId";
-            string TypeName = Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlstr, new SqlParameter("@TypeId", TypeId ?? "")));
-            return TypeName;
+            return Convert.ToString(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, sqlstr, new SqlParameter("@TypeId", TypeId ?? "")));
         }
         /// <summary>
         /// 根据typeid得到该题型的基本类型

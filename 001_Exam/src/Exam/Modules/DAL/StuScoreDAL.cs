@@ -334,8 +334,7 @@ namespace Exam.Modules.DAL
         private SqlDataReader SQLGetstuScoreInfoID(string items, params SqlParameter[] parameters)
         {
             string selSql = " select * from stuScore " + items;
-            SqlDataReader sdr = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters);
-            return sdr;
+            return SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters);
         }
         public int SQLGetstuScoreInfoCount(string items)
         {
@@ -346,8 +345,7 @@ namespace Exam.Modules.DAL
             // items must begin with a space or be empty, because "stuScore" is joined to it
             // directly.
             string selSql = " select count(*) from stuScore" + items;
-            int num = Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters));
-            return num;
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters));
         }
         private DataTable SQLGetstuScoreInfoCountBytypeid(string items, params SqlParameter[] parameters)
         {
@@ -358,15 +356,13 @@ namespace Exam.Modules.DAL
         private SqlDataReader SQLGetstuScoreInfobyTypeId(string items, params SqlParameter[] parameters)
         {
             string selSql = " select stuScore.*,Question.Question_Id,Question.Type_id from stuScore,Question where Question.Question_Id=stuScore.Question_Id " + items;
-            SqlDataReader sdr = SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters);
-            return sdr;
+            return SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters);
 
         }
         private int SQLGetstusumScorebyStuidAndExamid(string items, params SqlParameter[] parameters)
         {
             string selSql = " select sum(Score) from stuScore " + items;
-            int num = Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters));
-            return num;
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(ConfigurationSettings.AppSettings["conn_Default"], CommandType.Text, selSql, parameters));
         }
 
         #endregion 

@@ -46,8 +46,7 @@ namespace Exam.Modules.DAL
             // items is appended verbatim. It must be a complete, already-built clause, since no
             // parameters are passed.
             string selSql = "select * from Subject " + items;
-			SqlDataReader sdr=SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,selSql);
-			return sdr;
+			return SqlHelper.ExecuteReader(ConfigurationSettings.AppSettings["conn_Default"],CommandType.Text,selSql);
 		}
 
 

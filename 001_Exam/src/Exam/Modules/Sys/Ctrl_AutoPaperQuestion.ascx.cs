@@ -171,8 +171,7 @@ namespace Exam.Modules.Sys
 		int Max_Count=System.Convert.ToInt32(Count);
 		ArrayList qs=pqDAL.GetQuestionInfo(subject_id,type_id, Max_Count,ref err);//自动生成试题集合
 		lblCount.Text=pqDAL.AutoAddPQList(qs,qid,id,Score).ToString().Trim();//向数据库添加组卷数据 
-		int i=qs.Count;
-		return i;
+		return qs.Count;
 	
 	  }
 	  #endregion
