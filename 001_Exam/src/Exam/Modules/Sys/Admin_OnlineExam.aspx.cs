@@ -39,8 +39,8 @@ namespace Exam.Modules.Sys
         protected System.Web.UI.WebControls.Label CountStu;
         private AdminExamDAL exDal = new AdminExamDAL();
         private Config conn = new Config();
-        private const string ExamKepTrue = "已交卷";
-        private const string ExamKepFalse = "未交卷";
+        private const string ExamKeyTrue = "已交卷";
+        private const string ExamKeyFalse = "未交卷";
         private const string ExamSeeTrue = "允许";
         private const string ExamSeeFalse = "未允许";
 
@@ -98,14 +98,14 @@ namespace Exam.Modules.Sys
                 info.Speciality = this.DropSpe.SelectedValue;
                 info.Subject_id = this.Subject_Id.SelectedValue;
                 info.Exam_id = this.DropExam.SelectedValue;
-                string str = this.exDal.NowExamStuCount(info, 3);
-                if (str == "0")
+                string stuCount = this.exDal.NowExamStuCount(info, 3);
+                if (stuCount == "0")
                 {
                     this.CountStu.Text = "当前没有正在进行的考试!!";
                 }
                 else
                 {
-                    this.CountStu.Text = "当前共有" + str + "名学生在参加考试！";
+                    this.CountStu.Text = "当前共有" + stuCount + "名学生在参加考试！";
                 }
                 ArrayList arrayList = this.exDal.GetStuExamScore(info, 1);
                 this.conn.BindCtrl3(arrayList, this.DataGrid1, this.pager);
@@ -208,11 +208,11 @@ namespace Exam.Modules.Sys
             {
                 this.txtExamName.Text = this.DataGrid1.SelectedItem.Cells[6].Text;
                 this.txtStuName.Text = this.DataGrid1.SelectedItem.Cells[1].Text;
-                string text = this.DataGrid1.SelectedItem.Cells[7].Text;
-                string str = this.DataGrid1.SelectedItem.Cells[8].Text;
+                string examKey = this.DataGrid1.SelectedItem.Cells[7].Text;
+                string examSee = this.DataGrid1.SelectedItem.Cells[8].Text;
                 this.LabExamId.Text = this.DataGrid1.SelectedItem.Cells[0].Text;
                 this.LabPersonId.Text = this.DataGrid1.SelectedItem.Cells[9].Text;
-                if (text == ExamKepTrue)
+                if (examKey == ExamKeyTrue)
                 {
                     foreach (ListItem item in this.RedExamKey.Items)
                     {
@@ -222,7 +222,7 @@ namespace Exam.Modules.Sys
                         }
                     }
                 }
-                if (text == ExamKepFalse)
+                if (examKey == ExamKeyFalse)
                 {
                     foreach (ListItem item2 in this.RedExamKey.Items)
                     {
