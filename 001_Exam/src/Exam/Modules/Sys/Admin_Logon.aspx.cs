@@ -33,17 +33,17 @@ namespace Exam.Modules.Sys
         {
             try
             {
-                string str = this.sqlVer.ReplaceBadChar(this.User_Id.Text);
-                string str3 = this.sqlVer.ReplaceBadChar(this.Pwd.Text);
+                string userId = this.sqlVer.ReplaceBadChar(this.User_Id.Text);
+                string password = this.sqlVer.ReplaceBadChar(this.Pwd.Text);
                 if (this.Limit_Id.SelectedValue != "3")
                 {
-                    if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", str, "' and Pwd='", str3, "'" })) == 0)
+                    if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "'" })) == 0)
                     {
                         this.conn.Alert("用户名或者密码有误,请重输!", this.Page);
                     }
                     else
                     {
-                        int num = this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", str, "' and Pwd='", str3, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) }));
+                        int num = this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) }));
                         if (num == 0)
                         {
                             this.conn.Alert("用户名或者密码有误,请重输!", this.Page);
@@ -63,11 +63,11 @@ namespace Exam.Modules.Sys
                         }
                     }
                 }
-                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", str, "' and Pwd='", str3, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) })) == 0)
+                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) })) == 0)
                 {
                     this.conn.Alert("登陆错误!请准确选择你的权限", this.Page);
                 }
-                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", str, "' and Pwd='", str3, "'" })) > 0)
+                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "'" })) > 0)
                 {
                     if (!this.conn.PaperInto(2))
                     {
@@ -83,23 +83,23 @@ namespace Exam.Modules.Sys
                         base.Response.Cookies["Stuname"].Value = this.User_Id.Text;
                         FormsAuthentication.SetAuthCookie(this.User_Id.Text, false);
                         string personId = this.conn.GetPersonId(this.User_Id.Text);
-                        ExamInfo paperId = this.exDal.GetPaperId(personId, this.Subject_Id.SelectedValue);
+                        ExamInfo exam = this.exDal.GetPaperId(personId, this.Subject_Id.SelectedValue);
                         ExamstuInfo info2 = new ExamstuInfo();
-                        if (paperId == null)
+                        if (exam == null)
                         {
                             base.Response.Redirect("StuExam_Score.aspx?Person_id=" + personId + "&Show=3");
                         }
                         else
                         {
                             info2.Person_id = personId;
-                            info2.Exam_id = Convert.ToInt32(paperId.Exam_id);
-                            int showstate = this.conn.LoginOpinion(paperId.Paper_id);
+                            info2.Exam_id = Convert.ToInt32(exam.Exam_id);
+                            int showstate = this.conn.LoginOpinion(exam.Paper_id);
                             if (showstate == 0)
                             {
                                 if (this.conn.GetExamKep(info2))
                                 {
-                                    this.Context.Items.Add("PaperId", paperId.Paper_id);
-                                    this.Context.Items.Add("ExamId", paperId.Exam_id);
+                                    this.Context.Items.Add("PaperId", exam.Paper_id);
+                                    this.Context.Items.Add("ExamId", exam.Exam_id);
                                     this.Context.Items.Add("Person_Id", personId);
                                     base.Server.Transfer("GoIndex.aspx");
                                 }
