@@ -137,7 +137,7 @@ namespace Exam.Modules.DAL
 		private static SqlParameter MakeParameter(string name, string value)
 		{
 			// A null value is sent as an empty string, not as DBNull.
-			return new SqlParameter(name, (object)(value == null ? "" : value));
+			return new SqlParameter(name, value == null ? "" : value);
 		}
 
 		private int SQLinsertPaperInfo(PaperInfo pi)
