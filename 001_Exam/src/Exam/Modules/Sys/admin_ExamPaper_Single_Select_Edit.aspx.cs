@@ -101,7 +101,7 @@ namespace Exam.Modules.Sys {
 						DropDif.SelectedValue = temps[3];
 					// Label2 keeps the stored answer so it can be selected in Type_Id only after
 					// the letter list has been rebuilt for the option count.
-					Label2.Text=temps[1].ToString();
+					Label2.Text=temps[1];
 					ButClose1.Visible = true;
 					btn_Return.Visible=false;
 				}
