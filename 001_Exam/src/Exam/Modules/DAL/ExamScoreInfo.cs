@@ -38,7 +38,7 @@ namespace Exam.Modules.DAL
 		}
 
 		/// <summary>
-		/// Exam password held as text.
+		/// Hand-in flag: "1" once the paper is handed in; the score lists put 已交卷 or 未交卷 in its place.
 		/// </summary>
 		public string Exam_key //考试密码
 		{
