@@ -64,11 +64,14 @@ namespace AjaxPro
     {
         public IHttpHandler GetHandler(HttpContext context, string requestType, string url, string pathTranslated)
         {
-            var need = HttpSessionStateRequirement.None;
-            try { need = Handler.Method(context).GetCustomAttribute<AjaxMethodAttribute>(true).RequireSession; }
-            catch (Exception) { } // the handler answers a call it cannot find with its error
-            return need == HttpSessionStateRequirement.None ? new Handler()
-                : need == HttpSessionStateRequirement.Read ? new ReadSessionHandler() : (IHttpHandler)new SessionHandler();
+            MethodInfo m;
+            try { m = Handler.Method(context); }
+            catch (Exception) { return new Handler(); } // the handler answers a call it cannot find with its error
+            var need = m.GetCustomAttribute<AjaxMethodAttribute>(true).RequireSession;
+            var handler = need == HttpSessionStateRequirement.None ? new Handler()
+                : need == HttpSessionStateRequirement.Read ? new ReadSessionHandler() : (Handler)new SessionHandler();
+            handler.Target = m;
+            return handler;
         }
         public void ReleaseHandler(IHttpHandler handler) { }
     }
@@ -86,6 +89,9 @@ namespace AjaxPro
             return Utility.Methods(type).First(x => x.Name == method);
         }
 
+        /// <summary>The method the factory found for the call; null when it found none.</summary>
+        internal MethodInfo Target;
+
         public bool IsReusable => false;
 
         public void ProcessRequest(HttpContext context)
@@ -94,7 +100,7 @@ namespace AjaxPro
             object answer;
             try
             {
-                var m = Method(context);
+                var m = Target ?? Method(context);
                 var type = m.ReflectedType;
                 string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                 var args = (json.DeserializeObject(body == "" ? "{}" : body) as IDictionary<string, object>) ?? new Dictionary<string, object>();
