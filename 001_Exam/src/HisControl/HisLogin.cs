@@ -15,6 +15,13 @@ namespace HisControl
                 context.Response.Redirect(LoginPage, true);
         }
 
+        /// <summary>Whether the session is signed in to the given hospital: the patient-data ajax methods answer only for it.</summary>
+        public static bool IsSessionHospital(string hospitalID)
+        {
+            var session = HttpContext.Current.Session;
+            return session != null && session["HospitalID"] != null && session["HospitalID"].ToString() == hospitalID;
+        }
+
         public static void SetHeaderNoCache()
         {
             var response = HttpContext.Current.Response;

@@ -289,8 +289,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatientBirthDate(string strPatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
-                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -432,8 +431,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID,string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
-                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -448,8 +446,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetAdmissionInfoInfo(string strPatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
-                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -484,8 +481,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
-                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -500,8 +496,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null
-                || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }

@@ -40,8 +40,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static bool Delete_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string hospitalID)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null || session["HospitalID"].ToString() != hospitalID)
+            if (!HisControl.HisLogin.IsSessionHospital(hospitalID))
             {
                 return false;
             }

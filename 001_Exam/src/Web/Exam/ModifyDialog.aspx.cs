@@ -314,7 +314,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientBirthDate(string strPatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -406,7 +406,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -415,7 +415,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetAdmissionInfoInfo(string strPatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -436,7 +436,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
@@ -446,7 +446,7 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null || HttpContext.Current.Session["HospitalID"].ToString() != strHospitalID)
+            if (!HisLogin.IsSessionHospital(strHospitalID))
             {
                 return null;
             }
