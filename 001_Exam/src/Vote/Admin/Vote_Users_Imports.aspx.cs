@@ -49,12 +49,7 @@ namespace Vote.Admin
             Helper.Result(this, "导入成功");
         }
 
-        public void BuckCopy(string strTableName, DataTable dtData)
-        {
-            BuckCopy(strTableName, dtData, false);
-        }
-
-        private void BuckCopy(string strTableName, DataTable dtData, bool clearFirst)
+        public void BuckCopy(string strTableName, DataTable dtData, bool clearFirst = false)
         {
 
             string strConn = Helper.GetCon("connectionString");
