@@ -50,7 +50,7 @@ namespace Exam
 		protected System.Web.UI.WebControls.TextBox TextBox3;
 		protected System.Web.UI.WebControls.Button Button6;
 
-		SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+		SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 		protected DataSet TmpSet = new DataSet();
 
 		private void Page_Load(object sender, System.EventArgs e)

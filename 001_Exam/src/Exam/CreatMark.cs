@@ -32,7 +32,7 @@ namespace Exam
 		{
 			string SqlS;
 			SqlS = "select * from " + Cls + " where 课程=@Lis and 难度=@Lv";
-			SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+			SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 			DataSet myDataSet=new DataSet();
 			SqlDataAdapter myCommand = new SqlDataAdapter(SqlS,myConnection);
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Lis", Lis == null ? "" : Lis));
@@ -101,7 +101,7 @@ namespace Exam
 		{
 			string SqlS;
 			SqlS = "select * from " + Cls + " where 专业=@Lis and 难度=@Lv";
-			SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+			SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 			DataSet myDataSet=new DataSet();
 			SqlDataAdapter myCommand = new SqlDataAdapter(SqlS,myConnection);
 			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@Lis", Lis == null ? "" : Lis));

@@ -17,7 +17,7 @@ namespace Exam
 		protected System.Web.UI.WebControls.Button Button1;
 		protected System.Web.UI.WebControls.Button Button2;
 		protected System.Web.UI.WebControls.Label Label1;
-		SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+		SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{

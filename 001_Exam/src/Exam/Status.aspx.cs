@@ -14,7 +14,7 @@ namespace Exam
 	/// </summary>
 	public class Status :System.Web.UI.Page
 	{
-		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 		protected System.Web.UI.WebControls.DataGrid DataGrid1;
 		protected System.Web.UI.WebControls.Label Label1;
 

@@ -15,7 +15,7 @@ namespace Exam
 		/// <summary>以参数 @p 查询 Exam 库，Tech 与 Stu 共用。</summary>
 		internal static DataTable Rows(string sql, string p)
 		{
-			SqlDataAdapter a = new SqlDataAdapter(sql, "server=localhost;uid=sa;pwd=;database=Exam");
+			SqlDataAdapter a = new SqlDataAdapter(sql, System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 			a.SelectCommand.Parameters.AddWithValue("@p", p);
 			DataTable t = new DataTable(); a.Fill(t); return t;
 		}

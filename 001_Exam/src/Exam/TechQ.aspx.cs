@@ -13,7 +13,7 @@ namespace Exam
 	/// </summary>
 	public class TechQ :System.Web.UI.Page
 	{
-		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 		protected System.Web.UI.WebControls.Label Label1;
 		protected System.Web.UI.WebControls.Button Button1;
 		protected System.Web.UI.WebControls.Label Label2;

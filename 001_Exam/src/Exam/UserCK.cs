@@ -28,7 +28,7 @@ namespace Exam
 	    {
 			
 		
-			using(SqlConnection Conn=new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam"))
+			using(SqlConnection Conn=new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]))
 			{
 			Conn.Open();
 			string sql="select count(*) from "+UserCls+" where id=@id and 密码=@pwd and 审核='1'";

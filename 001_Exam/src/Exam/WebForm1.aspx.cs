@@ -69,7 +69,7 @@ namespace Exam
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
-			SqlConnection myConnection = new SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+			SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 			myConnection.Open();
 			try
 			{

@@ -17,7 +17,7 @@ namespace Exam
 		protected System.Web.UI.WebControls.Label Label6;
 		protected System.Web.UI.WebControls.DataGrid DataGrid3;
 		protected System.Web.UI.WebControls.DataGrid DataGrid1;
-		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection("server=localhost;uid=sa;pwd=;database=Exam");
+		 System.Data.SqlClient.SqlConnection myConnection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["conn_Default"]);
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 	string chars="Aeolus";
