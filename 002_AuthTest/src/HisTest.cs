@@ -209,6 +209,20 @@ namespace AuthTest
         }
 
         [TestMethod]
+        public void CrossHospitalRequestPrint()
+        {
+            // In the request page's cross-hospital mode the request goes to the hospital given; the printout it opens shows it.
+            using var doc = SignedIn(HisSite.Doctor);
+            var (saved, no) = Apply(doc, "Flag=1&Mode=oDOCT&PatientID=P0001&VisitNo=%2B&HospitalID=1002", "CT", "头部", "CT01");
+            StringAssert.Contains(saved.Html, "&HospitalID=1002");
+            string print = HisSite.Exam + "Exam_Apply_Print.aspx?ExamNo=" + no + "&HospitalID=1002";
+            StringAssert.Contains(doc.Get(print).Text, "<检查申请号>" + no + "</检查申请号>");
+            // Another user does not print that hospital's request by giving its id.
+            using var tech = SignedIn(HisSite.Tech);
+            Assert.IsFalse(tech.Get(print).Text.Contains(no));
+        }
+
+        [TestMethod]
         public void RequestWithoutItemsRefused()
         {
             using var doc = SignedIn(HisSite.Doctor);

@@ -353,6 +353,11 @@ INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamNo', '10010113', 
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('VisitNo', 'V1001', '1001');
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamLisPatID', 'E1001', '1001');
 INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ApplyID', 'A1001', '1001');
+-- The numbers of another campus, for the requests that the request page sends there in its cross-hospital mode (HospitalID=1002).
+INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamNo', '10020113', '1002');
+INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('VisitNo', 'V1002', '1002');
+INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ExamLisPatID', 'E1002', '1002');
+INSERT INTO G_B_TempID (Kind, Prefix, HospitalID) VALUES ('ApplyID', 'A1002', '1002');
 INSERT INTO G_B_Fee_Type (FeeType, PriceFlag, PriceNumerator, PriceDenominator, FeeFlag, HospitalID) VALUES (N'自费', 0, 1, 1, '1', '1001');
 INSERT INTO G_B_Fee_Type (FeeType, PriceFlag, PriceNumerator, PriceDenominator, FeeFlag, HospitalID) VALUES (N'医保', 1, 9, 10, '1', '1001');
 INSERT INTO G_B_ExamLis_Class (ExamClass, ExamLisFlag, SerialNo, DeptCode, BillFlag, ApplySaveFlag, ReportSaveFlag, HospitalID) VALUES (N'CT', '0', 1, '0401', '0', '1', '1', '1001');

@@ -292,6 +292,14 @@ namespace BLL.Exam
             return CBase.myDataTable("select OrderNo, OrderSubNo from Exam_Apply where ExamNo = @p0 and HospitalID = @p1", ExamNo, HospitalID);
         }
 
+        /// <summary>Whether the worker opened each of the requests (numbers separated by commas) at the hospital.</summary>
+        public static bool IsApplyOperator(string ExamNos, string HospitalID, string WorkerID)
+        {
+            string[] nos = (ExamNos ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            return nos.Length > 0 && nos.All(no => Convert.ToInt32(CBase.GetScalar("select count(*) from Exam_Apply where ExamNo = @p0 and HospitalID = @p1 and Operator = @p2",
+                no, HospitalID, WorkerID)) > 0);
+        }
+
         static DataTable PrintRows(string select, string from, string cond)
         {
             var dt = CBase.myDataTable("select a.ExamNo 检查申请号, a.PatientID 病人ID, a.ExamPatientID 检查病人ID, a.AdmissionID 住院ID, a.VisitNo 就诊号, a.Name 姓名,"

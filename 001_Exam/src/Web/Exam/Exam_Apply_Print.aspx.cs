@@ -45,6 +45,11 @@ namespace Web.Exam
             {
                 strHospitalID = Session["HospitalID"].ToString();
             }
+            //其他医院的申请单只打印本人在该院开立的（检查申请页跨院申请保存后打开本页），否则打印本院的
+            if (!HisLogin.IsSessionHospital(strHospitalID) && !BLL.Exam.Exam_base.IsApplyOperator(Request.QueryString["ExamNo"], strHospitalID, Session["WorkerID"].ToString()))
+            {
+                strHospitalID = Session["HospitalID"].ToString();
+            }
             //获得模板路径
             strPrtMPath = BLL.PrintModel.PrintModel.GetPrtMPath("13", "", strHospitalID);
 
