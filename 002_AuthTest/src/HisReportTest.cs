@@ -92,6 +92,9 @@ namespace AuthTest
             var affirm = b.Get(HisSite.Exam + "Exam_Report_AffirmDialog.aspx?ExamNo=" + examNo);
             Assert.AreEqual("左侧基底节区腔隙性梗塞", Field(affirm, "txt_ExamImpression"));
             Assert.AreEqual("李技师", affirm.InputValue("txt_Reporter1"));
+            // Without a sign-in it is not issued.
+            using (var visitor = new Browser())
+                Assert.IsFalse(HisSite.Ajax(visitor, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
             Assert.IsTrue(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
             Assert.IsFalse(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
             Assert.IsTrue(HisSite.Ajax(b, Record, "GetReportStatus", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());

@@ -60,10 +60,15 @@ namespace Web.Exam
         /// <param name="strExamNo"></param>
         /// <param name="strHospitalID"></param>
         /// <returns></returns>
-        [AjaxMethod]
+        [AjaxMethod(HttpSessionStateRequirement.Read)]
         public bool Affirm(string strExamNo, string strHospitalID)
         {
-            return BLL.Exam.Exam_Report.Affirm(strExamNo,strHospitalID);
+            string strSessionHospitalID = GetSessionHospitalID();
+            if (strSessionHospitalID == null)
+            {
+                return false;
+            }
+            return BLL.Exam.Exam_Report.Affirm(strExamNo, strSessionHospitalID);
         }
         /// <summary>
         /// 初始化页面信息
