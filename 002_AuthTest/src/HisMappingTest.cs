@@ -192,6 +192,11 @@ namespace AuthTest
             Assert.AreEqual("设置失败！", Set("Update", "无此类别", "0401"));
             Assert.AreEqual("设置成功！", Set("Update", "超声", "0401"));
             StringAssert.Contains(Cells(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Add.aspx")), "超声 检查 2 0 放射科");
+            // Without a sign-in nothing is deleted; a posted hospital id is not taken: the setting is the session's hospital's.
+            using (var visitor = new Browser())
+                Assert.AreNotEqual("删除成功！", Handler(visitor, "/Exam/Exam_Lis_DeptCodeSetting.ashx", "ExamClass", "超声", "ExamLisFlag", "0", "DeptCode", "", "HospitalID", "1001", "ActMothed", "Delete"));
+            Assert.AreEqual("设置成功！", Handler(b, "/Exam/Exam_Lis_DeptCodeSetting.ashx", "ExamClass", "超声", "ExamLisFlag", "0", "DeptCode", "0401", "HospitalID", "1002", "ActMothed", "Update"));
+            StringAssert.Contains(Cells(b.Get("/Exam/Exam_Lis_Class_PerFormDept_Add.aspx")), "超声 检查 2 0 放射科");
         }
 
         [TestMethod]

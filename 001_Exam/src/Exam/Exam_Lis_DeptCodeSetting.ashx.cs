@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Web.Services;
+using System.Web.SessionState;
 
 
 namespace Exam
@@ -10,7 +11,7 @@ namespace Exam
     /// </summary>
     [WebService(Namespace = "http://tempuri.org/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    public class Exam_Lis_DeptCodeSetting : IHttpHandler
+    public class Exam_Lis_DeptCodeSetting : IHttpHandler, IRequiresSessionState
     {
         public void ProcessRequest(HttpContext context)
         {
@@ -23,7 +24,13 @@ namespace Exam
             strExamClass = context.Request.Form["ExamClass"].ToString();
             strExamLisFlag = context.Request.Form["ExamLisFlag"].ToString();
             strDeptCode = context.Request.Form["DeptCode"].ToString();
-            strHospital = context.Request.Form["HospitalID"].ToString();
+            //只改登录会话所在医院的设置
+            if (context.Session == null || context.Session["HospitalID"] == null || context.Session["WorkerID"] == null)
+            {
+                context.Response.Write("你长时间没有登录，请重新登录！");
+                return;
+            }
+            strHospital = context.Session["HospitalID"].ToString();
             strActMothed = context.Request.Form["ActMothed"].ToString();
             if (context.Request.Form["ActMothed"] != null && context.Request.Form["ActMothed"].ToString() == "Update")
             {
