@@ -133,7 +133,7 @@ namespace AuthTest
             }
         }
 
-        /// <summary>Del.aspx keeps a subject that has a paper, and a student in an exam not yet handed in.</summary>
+        /// <summary>Del.aspx keeps a subject that has a paper, and a student in an exam not yet handed in until the exam is deleted.</summary>
         [TestMethod]
         public void KeptWhileInUse()
         {
@@ -157,6 +157,39 @@ namespace AuthTest
             Row(b.PostBack(p, f), user);
             list = Academy(b, list, academy, academy);
             StringAssert.Contains(b.Follow(list, Link(list, user, "Del")).Html, "该学生还有未完成的考试,现在不能删除");
+
+            // The exam goes by its id with its students' rows, whatever other exam a where or del parameter names; then the student can go.
+            var exams = b.PostBack(b.Follow(list, "admin_Exam.aspx"), F("Subject_Id", subject), "Subject_Id");
+            b.PostBack(b.PostBack(exams, F("btn_Exam_Add", "添加考试")), F("txtExamName", "试" + tag, "txtStartTime", day + "08:00:00", "txtEndTime", day + "10:00:00", "btn_Save", "下一步"));
+            exams = b.PostBack(b.Follow(list, "admin_Exam.aspx"), F("Subject_Id", subject), "Subject_Id");
+            string other = Regex.Match(Row(exams, "试" + tag), @"Exam_id=(\d+)").Groups[1].Value;
+            exams = b.Follow(exams, Link(exams, "考" + tag, "Del") + "&where=" + Uri.EscapeDataString("Exam where Exam_id=" + other) + "&del=" + Uri.EscapeDataString("ExamStu where Exam_id=" + other));
+            Assert.IsFalse(exams.Html.Contains("考" + tag));
+            Row(exams, "试" + tag);
+            Assert.IsFalse(b.Follow(list, Link(list, user, "Del")).Html.Contains("<td>" + user));
+        }
+
+        /// <summary>Del.aspx deletes the subject or question whose id it gets, whatever other row a where or del parameter names.</summary>
+        [TestMethod]
+        public void DelTakesOnlyItsRow()
+        {
+            using var b = new Browser();
+            string tag = ExamSite.Unique("");
+            var list = Open(b, "admin_Subject.aspx");
+            foreach (string n in new[] { "甲", "乙" }) list = b.PostBack(b.PostBack(list, F("btn_Add", "添加科目")), F("Name", n + tag, "btn_Save", "保存"));
+            string subject = Regex.Match(Row(list, "乙" + tag), @"id=(\d+)").Groups[1].Value;
+            list = b.Follow(list, Link(list, "甲" + tag, "Del") + "&where=" + Uri.EscapeDataString("Subject where Subject_Id=" + subject));
+            Assert.IsFalse(list.Html.Contains("甲" + tag));
+            Row(list, "乙" + tag);
+
+            var bank = b.Follow(list, "admin_ExamPaper.aspx");
+            string essay = bank.SelectOptions("DropQuestion").Single(o => o.Text == "问答题").Value;
+            foreach (string n in new[] { "问", "答" })
+                list = b.PostBack(b.PostBack(bank, F("Subject_Id", subject, "DropQuestion", essay, "ButAdd", "添加试题")), F("Content", n + tag, "Answer", "略", "txtScore", "10", "btn_Save", "保存"));
+            string other = Regex.Match(Row(list, "答" + tag), @"Question_id=(\d+)").Groups[1].Value;
+            list = b.Follow(list, Link(list, "问" + tag, "Del") + "&del=" + Uri.EscapeDataString("Question where Question_id=" + other));
+            Assert.IsFalse(list.Html.Contains("问" + tag));
+            Row(list, "答" + tag);
         }
 
         [TestMethod]

@@ -4,6 +4,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
 using Exam.Modules.DAL;
 
 namespace Exam
@@ -39,8 +40,8 @@ namespace Exam
 						}
 						else
 						{
-							conn.RunSql("delete from "+Request["where"].ToString());
-							conn.RunSql("delete from "+Request["del"].ToString());
+							conn.RunProc("delete from Exam where Exam_id=@Exam_id",new SqlParameter[]{conn.MakeParam("@Exam_id",Request["Exam_id"])});
+							conn.RunProc("delete from ExamStu where Exam_id=@Exam_id",new SqlParameter[]{conn.MakeParam("@Exam_id",Request["Exam_id"])});
 							Response.Redirect(Request.UrlReferrer.AbsolutePath + "?Subject_Id=" + Subject_id);
 						}
 					}
@@ -68,7 +69,7 @@ namespace Exam
 						}
 						else
 						{
-                          conn.RunSql("delete from " + Request["del"].ToString());
+                          conn.RunProc("delete from Question where Question_id=@Question_id",new SqlParameter[]{conn.MakeParam("@Question_id",Request["Question_id"])});
 						  Response.Redirect(Request.UrlReferrer.AbsolutePath + "?Subject_Id=" + sub_id + "&TypeId="+TID);
 						}
 
@@ -83,7 +84,7 @@ namespace Exam
 						}
 						else
 						{
-							conn.RunSql("delete from "+Request["where"].ToString());
+							conn.RunProc("delete from Subject where Subject_Id=@Subject_Id",new SqlParameter[]{conn.MakeParam("@Subject_Id",Request["Subject_Id"])});
 							Response.Redirect(Request.UrlReferrer.AbsolutePath);
 						}
 					}

@@ -15,7 +15,7 @@
     <td><%# Eval("Exam_start_time") %></td><td><%# Eval("Exam_End_time") %></td>
     <td><a href="Admin_Exam_See.aspx?Exam_id=<%# Eval("Exam_id") %>" onclick="SeeExam(<%# Eval("Exam_id") %>);return false;">查看</a>
       <a href="Admin_Exam_Edit.aspx?Exam_id=<%# Eval("Exam_id") %>">修改</a>
-      <a href="Del.aspx?Exam_id=<%# Eval("Exam_id") %>&Subject_Id=<%# Eval("Subject_id") %>&where=<%# Server.UrlEncode("Exam where Exam_id=" + Eval("Exam_id")) %>&del=<%# Server.UrlEncode("ExamStu where Exam_id=" + Eval("Exam_id")) %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
+      <a href="Del.aspx?Exam_id=<%# Eval("Exam_id") %>&Subject_Id=<%# Eval("Subject_id") %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
   </ItemTemplate></asp:Repeater>
 </table>
 <webdiyer:AspNetPager ID="pager" runat="server" PageSize="10" />

@@ -14,7 +14,7 @@
   <td><a href="admin_SeeQuestion.aspx?Id=<%# Eval("Question_Id") %>&typename=<%# Server.UrlEncode(Eval("name").ToString()) %>" target="_blank"><%# Server.HtmlEncode(StripHTMLPage(Eval("Content").ToString())) %></a></td>
   <td><%# Eval("Score") %></td>
   <td><a href="<%# GetUrl(Eval("Type_Id").ToString(), "id=" + Eval("Question_Id") + "&typeid=" + Eval("Type_Id") + "&typename=" + Server.UrlEncode(Eval("name").ToString())) %>" target="_blank">修改</a></td>
-  <td><a href="Del.aspx?Question_id=<%# Eval("Question_Id") %>&Subject_Id=<%# Eval("Subject_Id") %>&TypeId=<%# Eval("Type_Id") %>&del=<%# Server.UrlEncode("Question where Question_id=" + Eval("Question_Id")) %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
+  <td><a href="Del.aspx?Question_id=<%# Eval("Question_Id") %>&Subject_Id=<%# Eval("Subject_Id") %>&TypeId=<%# Eval("Type_Id") %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <webdiyer:AspNetPager ID="pager" runat="server" PageSize="10" />

@@ -9,7 +9,7 @@
   <asp:Repeater ID="rpt" runat="server"><ItemTemplate>
   <tr><td><%# Eval("Subject_Id") %></td><td><%# Eval("Name") %></td><td><%# Eval("ExamTime") %></td>
     <td><a href="admin_Subject_Edit.aspx?id=<%# Eval("Subject_Id") %>">修改</a>
-      <a href="Del.aspx?Subject_Id=<%# Eval("Subject_Id") %>&where=<%# Server.UrlEncode("Subject where Subject_Id=" + Eval("Subject_Id")) %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
+      <a href="Del.aspx?Subject_Id=<%# Eval("Subject_Id") %>" onclick="return confirm('确定删除?')">删除</a></td></tr>
   </ItemTemplate></asp:Repeater>
 </table>
 <webdiyer:AspNetPager ID="pager" runat="server" PageSize="10" />
