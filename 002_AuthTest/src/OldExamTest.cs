@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace AuthTest
 {
-    /// <summary>The oldest exam pages (Chinese tables, cookie sign-in at Login.aspx), with the seeded teacher T001 and student S001.</summary>
+    /// <summary>The oldest exam pages (Chinese tables, sign-in at Login.aspx: the name in a cookie, the password in the session), with the seeded teacher T001 and student S001.</summary>
     [TestClass]
     public class OldExamTest
     {
@@ -110,6 +110,14 @@ namespace AuthTest
             var page = b.Get("/Exam/WebForm2.aspx");
             StringAssert.Contains(page.Html, "4甲乙丙丁戊己庚辛壬");
             StringAssert.Matches(page.Html, new Regex(@"id=""Label6"">[甲乙丙丁戊己庚辛壬]<"));
+        }
+
+        [TestMethod]
+        public void SignInKeepsThePasswordOutOfCookies()
+        {
+            using var b = new Browser();
+            Assert.AreEqual("/Exam/Stu.aspx", Login(b, "S001", "123456").Url.AbsolutePath, true);
+            Assert.IsFalse(b.Cookies.GetAllCookies().Any(c => c.Value == "123456"));
         }
 
         [TestMethod]

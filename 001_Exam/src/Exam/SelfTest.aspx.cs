@@ -32,7 +32,7 @@ namespace Exam
 				UserCK check;
 				try
 				{
-					check=new UserCK("考生",Request.Cookies["Nm"].Value.ToString(),Request.Cookies["Pwd"].Value.ToString());
+					check=new UserCK("考生",Request.Cookies["Nm"].Value.ToString(),Session["Pwd"].ToString());
 					if ( check.LogCK()==false)Response. Redirect("Login.aspx");
 						
 			   	}

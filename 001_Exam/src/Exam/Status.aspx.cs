@@ -25,8 +25,8 @@ namespace Exam
 			try
 				{
 					UserCK checkStu,checkTch;
-					checkStu=new UserCK("考生",Request.Cookies["Nm"].Value.ToString(),Request.Cookies["Pwd"].Value.ToString());
-					checkTch=new UserCK("导师",Request.Cookies["Nm"].Value.ToString(),Request.Cookies["Pwd"].Value.ToString());
+					checkStu=new UserCK("考生",Request.Cookies["Nm"].Value.ToString(),Session["Pwd"].ToString());
+					checkTch=new UserCK("导师",Request.Cookies["Nm"].Value.ToString(),Session["Pwd"].ToString());
 					if ( checkStu.LogCK()==false&&checkTch.LogCK()==false)Response. Redirect("Login.aspx");
 				Session["身份"]=Request["aa"];
 			string id=Request["id"];

@@ -5,7 +5,7 @@ using System.Web.UI;
 namespace Exam
 {
 	/// <summary>
-	/// 考生首页：核对登录 cookie，显示上次得分，链接试卷、自测和导师留言页。
+	/// 考生首页：核对登录（cookie 中的用户名与会话中的密码），显示上次得分，链接试卷、自测和导师留言页。
 	/// </summary>
 	public class Stu : System.Web.UI.Page
 	{
@@ -15,7 +15,7 @@ namespace Exam
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string nm = Request.Cookies["Nm"] == null ? null : Request.Cookies["Nm"].Value;
-			if (!new UserCK("考生", nm, Request.Cookies["Pwd"] == null ? null : Request.Cookies["Pwd"].Value).LogCK()) Response.Redirect("Login.aspx");
+			if (!new UserCK("考生", nm, Session["Pwd"] as string).LogCK()) Response.Redirect("Login.aspx");
 			Me = Tech.Rows("select * from 考生 where id=@p", nm).Rows[0];
 			Papers = Tech.Rows("select 试卷ID,试卷名 from 考卷表", "");
 			Teachers = Tech.Rows("select id,姓名 from 导师 where 审核='1'", "");

@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 namespace Exam
 {
 	/// <summary>
-	/// 导师首页：核对登录 cookie，为 AddQ 记下导师名与课程，列出导师的试卷。
+	/// 导师首页：核对登录（cookie 中的用户名与会话中的密码），为 AddQ 记下导师名与课程，列出导师的试卷。
 	/// </summary>
 	public class Tech : System.Web.UI.Page
 	{
@@ -23,7 +23,7 @@ namespace Exam
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string nm = Request.Cookies["Nm"] == null ? null : Request.Cookies["Nm"].Value;
-			if (!new UserCK("导师", nm, Request.Cookies["Pwd"] == null ? null : Request.Cookies["Pwd"].Value).LogCK()) Response.Redirect("Login.aspx");
+			if (!new UserCK("导师", nm, Session["Pwd"] as string).LogCK()) Response.Redirect("Login.aspx");
 			DataRow me = Rows("select * from 导师 where id=@p", nm).Rows[0];
 			Session["导师名"] = me["姓名"].ToString(); Session["课程一"] = me["课程一"].ToString();
 			Papers = Rows("select 试卷ID,试卷名 from 考卷表 where 组卷人=@p", me["姓名"].ToString());

@@ -94,12 +94,10 @@ namespace Exam
 			if (StuCount > 0)
 			{
 				HttpCookie cNm=new HttpCookie("Nm",TextBox1.Text);
-				HttpCookie cPwd=new HttpCookie("Pwd",TextBox2.Text);
+				Session["Pwd"]=TextBox2.Text;
 				DateTime dtNow = System.DateTime.Now;
 				cNm.Expires=dtNow.AddHours(1);
-				cPwd.Expires=dtNow.AddHours(1);
 				Response.Cookies.Add(cNm);
-				Response.Cookies.Add(cPwd);
 
 				myConnection.Close();
 				Response.Redirect(Target);
