@@ -240,6 +240,24 @@ namespace AuthTest
         }
 
         [TestMethod]
+        public void OtherStudentsSheet()
+        {
+            var x = S.Value;
+            M.Value.ToString(); // E1 has ended: s2's sign-in starts no exam
+            var b = new Browser();
+            ExamSite.SignIn(b, "3", Users[1], Pwd, W.Value.Subject);
+            // s2 opens s1's answer sheet (the fill-in), its header and its hand-in page at s1's addresses: each leads to the sign-in.
+            string[] pages = { Href(x.Frames.Html, "Exam.aspx") + "&type_id=" + W.Value.Types[2], Href(x.Frames.Html, "OnlineExam.aspx"),
+                Regex.Match(x.Head.Html, @"'(logout\.aspx\?[^']*)'").Groups[1].Value + W.Value.Types[3] };
+            foreach (var at in pages)
+            {
+                var p = b.Follow(x.Frames, at);
+                Assert.AreEqual(ExamSite.Logon, p.Url.AbsolutePath, true, at);
+                Assert.IsFalse(p.Text.Contains(Users[0]) || p.Html.Contains("北京"), at);
+            }
+        }
+
+        [TestMethod]
         public void MarkExam()
         {
             var m = M.Value;

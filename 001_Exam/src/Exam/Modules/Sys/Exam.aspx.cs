@@ -40,6 +40,7 @@ namespace Exam.Modules.Sys
         StuScoreDAL ssDAL = new StuScoreDAL();
         AdminExamDAL adDAL = new AdminExamDAL();
         QuestionTypeDAL _QuestionTypeDAL = new QuestionTypeDAL();
+        Config conn = new Config();
         private void Page_Load(object sender, System.EventArgs e)
         {
             if (Request.QueryString["PaperId"] != null)
@@ -53,6 +54,11 @@ namespace Exam.Modules.Sys
             if (Request.QueryString["Person_Id"] != null)
             {
                 Person_Id.Text = Request.QueryString["Person_Id"].Trim();
+            }
+            //只能打开登录学生自己的答卷
+            if (conn.GetPersonId(User.Identity.Name) != Person_Id.Text)
+            {
+                Response.Redirect("Admin_Logon.aspx");
             }
             if (!IsPostBack)
             {

@@ -49,6 +49,11 @@ namespace Exam.Modules.Sys
 				Person_Id.Text = this.Request.QueryString["Person_Id"].Trim() ;
 			}
 			#endregion
+			//只能打开登录学生自己的考试信息
+			if (conn.GetPersonId(User.Identity.Name) != Person_Id.Text)
+			{
+				Response.Redirect("Admin_Logon.aspx");
+			}
 
 			if (!IsPostBack)
 			{

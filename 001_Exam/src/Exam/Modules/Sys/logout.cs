@@ -21,6 +21,7 @@ namespace Exam.Modules.Sys
 		StuScoreDAL ssDAL= new StuScoreDAL();
 		QuestionTypeDAL _QuestionTypeDAL = new QuestionTypeDAL();
 		AdminExamDAL adDAL = new AdminExamDAL();
+		Config conn = new Config();
 
 		protected System.Web.UI.WebControls.Label lblinfo;
 		protected System.Web.UI.WebControls.Button btnsave;
@@ -55,6 +56,11 @@ namespace Exam.Modules.Sys
 				lblinfo.Text =EQInfo();
 				btnEsc.Attributes.Add("onclick","returnShow();");
 				Label1.Text = "确定要交卷，单击“确定”， 继续答题，单击“返回”";
+			}
+			//只能为登录学生自己交卷
+			if (conn.GetPersonId(User.Identity.Name) != Person_Id.Text)
+			{
+				Response.Redirect("Admin_Logon.aspx");
 			}
 			
 		}
