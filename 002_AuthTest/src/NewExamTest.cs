@@ -72,6 +72,8 @@ namespace AuthTest
             var done = b.Get("/Exam/Exam/examed.aspx");
             var view = b.Follow(done, ExamSite.Href(done.Html, "ViewPaper.aspx\\?activeid=1&amp;id=" + id));
             StringAssert.Matches(view.Text, new Regex(@"得分：\s*8\s*/ 总分：\s*10"));
+            // student1 at student2's address of the paper sees no score.
+            using (var o = SignedIn("student1")) Assert.IsFalse(Regex.IsMatch(o.Get(view.Url.PathAndQuery).Text, @"得分：\s*\d"));
         }
 
         internal static string Score(Browser b, string id) => Regex.Match(b.Get("/Exam/Exam/auto_score.aspx?id=" + id).Text, @"客观题得分：\s*(\S+)").Groups[1].Value;

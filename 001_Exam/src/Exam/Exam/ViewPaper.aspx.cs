@@ -17,7 +17,7 @@ namespace exam.exam
             activeid = int.Parse(Request.QueryString["activeid"]);
             id = int.Parse(Request.QueryString["id"]);
             string sql = "";
-            sql += " select score1+score2, papername,adddate  from exam_answer where id=" + id + "; ";
+            sql += " select score1+score2, papername,adddate  from exam_answer where id=" + id + " and uid=" + UserHelper.GetUserId + "; ";
             sql += "select  sum(score) from exam_paper_tid  inner join math_question_lists  on exam_paper_tid.tid=math_question_lists.id where exam_paper_tid.sid=" + activeid + " ; ";
             DataSet ds = DBHelper.Instance.ExeDataSet(sql);
 
