@@ -26,6 +26,8 @@ namespace AuthTest
             using var b = new Browser();
             HisSite.SignIn(b, HisSite.Tech);
             const string page = Web + "Exam_Interface_Hospital", url = HisSite.Exam + "Exam_Interface_Hospital.aspx?Source=Exam";
+            // The list is the signed-in hospital's mapping, not another hospital's.
+            Assert.AreEqual("1001", HisSite.Ajax(b, page, "dtHospitalTable", new { }).GetProperty("Rows").EnumerateArray().Single().GetProperty("HospitalID").GetString());
             // The seeded mapping is there: the exists check refuses another one.
             Assert.IsFalse(HisSite.Ajax(b, page, "IsExistBilingualHospital", new { strHospitalID = "1001" }).GetBoolean());
             Assert.IsTrue(HisSite.Ajax(b, page, "SaveBilingualHospitalID", new { strHospitalID = "1001", strHospitalName = "第一人民医院",
@@ -81,6 +83,8 @@ namespace AuthTest
             Assert.IsFalse(HisSite.Ajax(b, cls, "IsExistBilingualExamLisClass", new { strExamClass = "CT", strExamLisFlag = "0", strHospitalID = "1001" }).GetBoolean());
             var page = b.Get(HisSite.Exam + "ExamLisClass.aspx?ExamLisFlag=0");
             StringAssert.Contains(page.Html, "<td>CT</td><td>0</td><td>CT-PACS</td>");
+            // The list of the exam classes' mappings is the signed-in hospital's.
+            Assert.AreEqual("CT-PACS", HisSite.Ajax(b, cls, "dtExamLisClassTable", new { strExamLisFlag = "0" }).GetProperty("Rows").EnumerateArray().Single().GetProperty("Modality").GetString());
             Assert.AreEqual(2, page.SelectOptions("ddl_ExamClass").Count);
             // (A dictionary keeps the parameter's capital: the anonymous objects' names go out camel-cased.)
             Assert.IsTrue(HisSite.Ajax(b, cls, "BilingualExamLisClass", F("ExamLisFlag", "0", "strHospitalID", "1001")).GetBoolean());

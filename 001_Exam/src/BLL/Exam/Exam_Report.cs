@@ -384,10 +384,11 @@ namespace BLL.Exam
             return CBase.myDataTable("select HospitalID, HospitalName from G_B_hospital where HospitalID = @p0", HospitalID);
         }
 
-        /// <summary>The mapping of the hospital (alias a): HospitalID, HospitalName, HospitalIDPacs, HospitalIDList.</summary>
-        public static DataTable GetInterfaceHospitalList(string where)
+        /// <summary>The mapping of the hospital (alias a): HospitalID, HospitalName, HospitalIDPacs, HospitalIDList; the WHERE clause
+        /// takes its values as @p0, @p1, ...</summary>
+        public static DataTable GetInterfaceHospitalList(string where, params object[] args)
         {
-            return CBase.myDataTable("select a.HospitalID, a.HospitalName, a.HospitalIDPacs, a.HospitalIDList from ExamLis_Interface_Hospital a " + where);
+            return CBase.myDataTable("select a.HospitalID, a.HospitalName, a.HospitalIDPacs, a.HospitalIDList from ExamLis_Interface_Hospital a " + where, args);
         }
 
         /// <summary>Saves the hospital's mapping: Flag "Insert" adds it, any other changes it.</summary>
@@ -502,10 +503,10 @@ namespace BLL.Exam
             return v == null ? "" : v.ToString();
         }
 
-        /// <summary>The classes' mapping (alias a): ExamClass, ExamLisFlag, Modality, Flag.</summary>
-        public static DataTable GetInterfaceExamLisClassList(string where)
+        /// <summary>The classes' mapping (alias a): ExamClass, ExamLisFlag, Modality, Flag; the WHERE clause takes its values as @p0, @p1, ...</summary>
+        public static DataTable GetInterfaceExamLisClassList(string where, params object[] args)
         {
-            return CBase.myDataTable("select a.ExamClass, a.ExamLisFlag, a.Modality, a.Flag from ExamLis_Interface_Class a " + where + " order by a.ExamClass");
+            return CBase.myDataTable("select a.ExamClass, a.ExamLisFlag, a.Modality, a.Flag from ExamLis_Interface_Class a " + where + " order by a.ExamClass", args);
         }
 
         public static bool SaveBilingualExamLisClassList(string ExamClass, string ExamLisFlag, string Modality, string Flag, string HospitalID)

@@ -122,11 +122,14 @@ namespace Web.Exam
             return this.strInfo;
         }
 
-        [AjaxPro.AjaxMethod]
-        public DataTable dtExamLisClassTable(string strCondition)
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
+        public DataTable dtExamLisClassTable(string strExamLisFlag)
         {
-
-            return BLL.Exam.Exam_Report.GetInterfaceExamLisClassList(strCondition);
+            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetInterfaceExamLisClassList("where a.ExamLisFlag = @p0 and a.HospitalID = @p1", strExamLisFlag, HttpContext.Current.Session["HospitalID"].ToString());
         }
 
         [AjaxPro.AjaxMethod]

@@ -100,14 +100,18 @@ namespace Web.Exam
         }
 
         /// <summary>
-        /// 获取对照列表
+        /// 获取对照列表（登录医院的）
         /// </summary>
-        /// <param name="strCondition"></param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod()]
-        public DataTable dtHospitalTable(string strCondition)
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
+        public DataTable dtHospitalTable()
         {
-            return BLL.Exam.Exam_Report.GetInterfaceHospitalList(strCondition);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetInterfaceHospitalList(" where a.HospitalID = @p0", session["HospitalID"].ToString());
         }
 
         #endregion
