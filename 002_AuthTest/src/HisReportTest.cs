@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 
@@ -30,8 +31,13 @@ namespace AuthTest
             return examNo;
         }
 
-        static WebPage List(Browser b, string examNo) =>
-            b.Get(HisSite.Exam + "Exam_Report_Schedule.aspx?Condition=" + Uri.EscapeDataString(" where a.HospitalID='1001' and a.ExamNo='" + examNo + "'"));
+        /// <summary>The text of the report list that the report screen's search asks for (its filters' values in the query).</summary>
+        static string Reports(Browser b, string query) => b.Get(HisSite.Exam + "Exam_Report_Schedule.aspx?" + query).Text;
+
+        /// <summary>The exam's row in the list of CT reports ("" when it is not listed).</summary>
+        static string List(Browser b, string examNo) =>
+            WebUtility.HtmlDecode(Regex.Replace(Regex.Match(b.Get(HisSite.Exam + "Exam_Report_Schedule.aspx?ExamClass=CT&ResultFlag=").Html,
+                @"<tr\b(?:(?!</tr>).)*" + examNo + ".*?</tr>", RegexOptions.Singleline).Value, "<[^>]+>", " "));
 
         static bool Delete(Browser b, string examNo) =>
             HisSite.Ajax(b, Schedule, "DeleteReport", new Dictionary<string, string> { ["ExamNo"] = examNo, ["PatientID"] = "P0001", ["AdmissionID"] = "0",
@@ -48,10 +54,17 @@ namespace AuthTest
             string examNo = WalkIn(b, "颅脑CT平扫未见异常");
             // The report list of the report screen shows it, written by the technician.
             var list = List(b, examNo);
-            StringAssert.Contains(list.Text, "颅脑CT平扫未见异常");
-            StringAssert.Contains(list.Text, "已写报告");
-            StringAssert.Contains(list.Text, "李技师");
-            Assert.IsTrue(b.Get(HisSite.Exam + "Exam_Report_Dispose.aspx").Html.Contains("Exam_Report_Schedule.aspx?Condition="));
+            StringAssert.Contains(list, "颅脑CT平扫未见异常");
+            StringAssert.Contains(list, "已写报告");
+            StringAssert.Contains(list, "李技师");
+            var dispose = b.Get(HisSite.Exam + "Exam_Report_Dispose.aspx");
+            Assert.IsTrue(dispose.Html.Contains("Exam_Report_Schedule.aspx?"));
+            // The screen's filters (its request dates as it opens) find it; another hospital's report is not listed, whatever condition the address carries.
+            StringAssert.Contains(Reports(b, "StartDate=" + Uri.EscapeDataString(dispose.InputValue("txt_StartDate")) + "&EndDate=" + Uri.EscapeDataString(dispose.InputValue("txt_EndDate"))
+                + "&ExamClass=CT&ExamSubClass=" + Uri.EscapeDataString("头部") + "&Technician=T001&PerformDept=0401&ReqDoctor=D001&ResultFlag=6"), examNo);
+            Assert.IsFalse(Reports(b, "ResultFlag=&ExamClass=" + Uri.EscapeDataString("超声")).Contains(examNo));
+            Assert.IsFalse(Reports(b, "ResultFlag=&ReqDoctor=D'001").Contains(examNo));
+            Assert.IsFalse(Reports(b, "ResultFlag=&Condition=" + Uri.EscapeDataString(" where a.HospitalID='1002'")).Contains("二院的检查印象"));
             // Its change dialog reads it back with its items, fees and clinical details.
             var modify = b.Get(HisSite.Exam + "ModifyDialog.aspx?ExamNo=" + examNo);
             Assert.AreEqual("颅脑CT平扫未见异常", Field(modify, "txt_ExamImpression"));
@@ -72,7 +85,7 @@ namespace AuthTest
             string examNo = WalkIn(b, "初稿");
             // Deleting an unsigned report sends the request back to 已确认: it waits for a report again.
             Assert.IsTrue(Delete(b, examNo));
-            Assert.IsFalse(List(b, examNo).Text.Contains("初稿"));
+            Assert.IsFalse(List(b, examNo).Contains("初稿"));
             var select = b.Get(HisSite.Exam + "Exam_Report_SelectApplyRecord.aspx");
             StringAssert.Contains(Regex.Match(select.Html, "<tr[^>]*>(?:(?!</tr>).)*" + examNo + ".*?</tr>", RegexOptions.Singleline).Value, "已确认");
             // A subclass that the page's script filled is taken by 查询.
@@ -98,14 +111,14 @@ namespace AuthTest
             Assert.IsTrue(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
             Assert.IsFalse(HisSite.Ajax(b, "Web.Exam.Exam_Report_AffirmDialog", "Affirm", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
             Assert.IsTrue(HisSite.Ajax(b, Record, "GetReportStatus", new { strExamNo = examNo, strHospitalID = "1001" }).GetBoolean());
-            StringAssert.Contains(List(b, examNo).Text, "已发报告");
+            StringAssert.Contains(List(b, examNo), "已发报告");
             // The signed report prints its rows; it can be neither changed nor deleted.
             var print = b.Get(HisSite.Exam + "Exam_Report_Print.aspx?ExamNo=" + examNo + "&HospitalID=1001");
             StringAssert.Contains(print.Text, "左侧基底节区腔隙性梗塞");
             StringAssert.Contains(print.Text, "张门诊");
             Assert.IsFalse(HisSite.Ajax(b, Record, "ApplySave", new { strAllData = JsonSerializer.Serialize(data) }).GetBoolean());
             Assert.IsFalse(Delete(b, examNo));
-            StringAssert.Contains(List(b, examNo).Text, "左侧基底节区腔隙性梗塞");
+            StringAssert.Contains(List(b, examNo), "左侧基底节区腔隙性梗塞");
         }
 
         [TestMethod]

@@ -214,12 +214,13 @@ namespace BLL.Exam
             return CBase.myDataTable("select " + ListColumns + " from Exam_Apply a " + where + " order by a.ReqDate desc");
         }
 
-        /// <summary>Requests with their reports by the WHERE clause the report list is given (" where a.HospitalID=... and ...").</summary>
-        public static DataTable GetExamReportList(string where)
+        /// <summary>Requests with their reports by the WHERE clause the report list builds (" where a.HospitalID = @p0 and ..."), its values
+        /// as @p0, @p1, ...</summary>
+        public static DataTable GetExamReportList(string where, params object[] args)
         {
             return CBase.myDataTable("select " + ListColumns + ", convert(varchar(19), a.ReportDate, 120) 报告日期, "
                 + "(select Name from G_B_Worker where WorkerID = a.Reporter1 and HospitalID = a.HospitalID) 报告医生, r.ExamImpression 检查印象"
-                + " from Exam_Apply a inner join Exam_Report r on r.ExamNo = a.ExamNo and r.HospitalID = a.HospitalID " + where + " order by a.ReportDate desc");
+                + " from Exam_Apply a inner join Exam_Report r on r.ExamNo = a.ExamNo and r.HospitalID = a.HospitalID " + where + " order by a.ReportDate desc", args);
         }
 
         public static DataTable GetReportStatus(string ExamNo, string HospitalID)

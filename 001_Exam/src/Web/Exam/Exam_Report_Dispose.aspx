@@ -5,21 +5,18 @@
     <title>检查报告处理</title>
     <script type="text/javascript" src="Exam.js"></script>
     <script type="text/javascript">
-        function q(s) { return s.replace(/'/g, "''"); }
         function classChanged() {
             var s = $id('ddl_ExamSubClass'), r = Web.Exam.Exam_Report_Dispose.Get_GBExam_SubClass($id('ddl_ExamClass').value, $id('hid_HospitalID').value).value;
             s.options.length = 0; s.options.add(new Option('请选择', ''));
             for (var i = 0; r && i < r.Rows.length; i++) s.options.add(new Option(r.Rows[i].ExamSubClass, r.Rows[i].ExamSubClass));
         }
-        // The report list's WHERE clause from the filters, shown in the frame below.
+        // The report list of the filters' values, shown in the frame below: the list builds its condition from them.
         function search() {
-            var c = " where a.HospitalID='" + q($id('hid_HospitalID').value) + "' and a.ResultFlag in (5, 6, 7, 8)";
-            var f = [['txt_StartDate', "a.ReqDate >= '{0}'"], ['txt_EndDate', "a.ReqDate <= '{0}'"], ['txt_StartDate2', "a.ReportDate >= '{0}'"],
-                ['txt_EndDate2', "a.ReportDate <= '{0}'"], ['hid_ReqDept', "a.ReqDept = '{0}'"], ['hid_ReqDoctor', "a.ReqDoctor = '{0}'"],
-                ['hid_Technician', "a.Technician1 = '{0}'"], ['hid_PerformDept', "a.PerformDept = '{0}'"], ['ddl_ExamClass', "a.ExamClass = '{0}'"],
-                ['ddl_ExamSubClass', "a.ExamSubClass = '{0}'"], ['ddl_ResultStatus', "a.ResultFlag = {0}"]];
-            for (var i = 0; i < f.length; i++) { var v = $id(f[i][0]).value; if (v != '') c += ' and ' + f[i][1].replace('{0}', q(v)); }
-            $id('frmList').src = 'Exam_Report_Schedule.aspx?Condition=' + encodeURIComponent(c);
+            var f = [['StartDate', 'txt_StartDate'], ['EndDate', 'txt_EndDate'], ['StartDate2', 'txt_StartDate2'], ['EndDate2', 'txt_EndDate2'], ['ReqDept', 'hid_ReqDept'],
+                ['ReqDoctor', 'hid_ReqDoctor'], ['Technician', 'hid_Technician'], ['PerformDept', 'hid_PerformDept'], ['ExamClass', 'ddl_ExamClass'],
+                ['ExamSubClass', 'ddl_ExamSubClass'], ['ResultFlag', 'ddl_ResultStatus']], a = [];
+            for (var i = 0; i < f.length; i++) a.push(f[i][0] + '=' + encodeURIComponent($id(f[i][1]).value));
+            $id('frmList').src = 'Exam_Report_Schedule.aspx?' + a.join('&');
         }
     </script>
 </head>

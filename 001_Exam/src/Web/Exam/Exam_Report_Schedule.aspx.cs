@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Web;
 using System.Web.Security;
@@ -17,6 +18,12 @@ namespace Web.Exam
     public partial class Exam_Report_Schedule : System.Web.UI.Page
     {
         private string strCondition = "";
+        private ArrayList conditionValues = new ArrayList();
+
+        /// <summary>The report screen's filters: the query string key and the column compared with its value.</summary>
+        private static readonly string[,] Filters = { { "StartDate", "a.ReqDate >=" }, { "EndDate", "a.ReqDate <=" }, { "StartDate2", "a.ReportDate >=" },
+            { "EndDate2", "a.ReportDate <=" }, { "ReqDept", "a.ReqDept =" }, { "ReqDoctor", "a.ReqDoctor =" }, { "Technician", "a.Technician1 =" },
+            { "PerformDept", "a.PerformDept =" }, { "ExamClass", "a.ExamClass =" }, { "ExamSubClass", "a.ExamSubClass =" }, { "ResultFlag", "a.ResultFlag =" } };
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -27,9 +34,20 @@ namespace Web.Exam
 
             hid_HospitalID.Value = Session["HospitalID"].ToString();
             hid_WorkerID.Value = Session["WorkerID"].ToString();
-            if (Request.QueryString["Condition"] != null)
+            // The report screen's search sends its filters' values (any may be empty); the list is the signed-in hospital's.
+            if (Request.QueryString["ResultFlag"] != null)
             {
-                strCondition = Request.QueryString["Condition"].ToString();
+                strCondition = " where a.HospitalID = @p0 and a.ResultFlag in (5, 6, 7, 8)";
+                conditionValues.Add(Session["HospitalID"].ToString());
+                for (int i = 0; i < Filters.GetLength(0); i++)
+                {
+                    string strValue = Request.QueryString[Filters[i, 0]];
+                    if (!string.IsNullOrEmpty(strValue))
+                    {
+                        strCondition += " and " + Filters[i, 1] + " @p" + conditionValues.Count;
+                        conditionValues.Add(strValue);
+                    }
+                }
                 hid_Condition.Value = strCondition;
 
                 gvInfoDataBind(strCondition);
@@ -98,7 +116,7 @@ namespace Web.Exam
 
         private void gvInfoDataBind(string strCondition)
         {
-            DataTable dtbRecord = Exam_Report.GetExamReportList(strCondition);
+            DataTable dtbRecord = Exam_Report.GetExamReportList(strCondition, conditionValues.ToArray());
             if (dtbRecord != null && dtbRecord.Rows.Count > 0)
             {
                 DataView dv = dtbRecord.DefaultView;
