@@ -155,10 +155,13 @@ namespace AuthTest
             Assert.IsFalse(HisSite.Ajax(b, Top, "Insert_Exam_Report_Templet", args).GetBoolean());
             var bottom = b.Get(HisSite.Exam + "Exam_Report_Templet_Bottom.aspx");
             StringAssert.Contains(bottom.Text, "颅脑CT平扫未见明显异常。");
-            // Finding by the condition the top frame builds.
-            var found = b.PostBack(bottom, new Dictionary<string, string> { ["Hidden_StrCon"] = " and templetName like '%" + name + "%'", ["Btn_Search"] = "查找" });
+            // Finding by the values the top frame hands down: the signed-in hospital's templates alone, whatever hospital or condition the page carries.
+            var found = b.PostBack(bottom, ExamSite.F("Hidden_ExamClass", "CT", "Hidden_TempletName", name.Substring(2), "Hidden_PhoneticCode", "L", "Btn_Search", "查找"));
             StringAssert.Contains(found.Text, name);
-            Assert.IsFalse(b.PostBack(bottom, new Dictionary<string, string> { ["Hidden_StrCon"] = " and templetName = 'none'", ["Btn_Search"] = "查找" }).Text.Contains(name));
+            Assert.IsFalse(b.PostBack(bottom, ExamSite.F("Hidden_TempletName", "none'", "Btn_Search", "查找")).Text.Contains(name));
+            Assert.IsFalse(b.PostBack(bottom, ExamSite.F("Hidden_HospitalID", "1002", "Hidden_StrCon", " ", "Hidden_ExamClass", "CT", "Btn_Search", "查找")).Text.Contains("二院的模板内容"));
+            Assert.AreEqual(JsonValueKind.Null, HisSite.Ajax(b, Bottom, "Get_Exam_Report_Templet", ExamSite.F("examClass", "CT", "examSubClass", "头部",
+                "reportSection", "检查印象", "templetName", "二院模板", "hospitalID", "1002")).ValueKind);
             // Changing it, then deleting it.
             var changed = new Dictionary<string, string>(args) { ["templetDescription"] = "颅脑CT平扫：脑实质密度均匀。", ["oldExamClass"] = "CT", ["oldExamSubClass"] = "头部",
                 ["olderReportSection"] = "检查印象", ["olderTempletName"] = name };

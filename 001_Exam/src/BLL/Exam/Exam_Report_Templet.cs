@@ -53,10 +53,10 @@ namespace BLL.Exam
             return CBase.myDataTable(List + " order by examClass, examSubClass, reportSection, templetName", HospitalID);
         }
 
-        /// <summary>The hospital's templates that the screen's condition (" and ...") picks.</summary>
-        public static DataTable Get_Exam_Report_Templet(string HospitalID, string condition)
+        /// <summary>The hospital's templates that the screen's condition (" and ...", its values as @p1, @p2, ...) picks.</summary>
+        public static DataTable Get_Exam_Report_Templet(string HospitalID, string condition, params object[] args)
         {
-            return CBase.myDataTable(List + " " + condition + " order by examClass, examSubClass, reportSection, templetName", HospitalID);
+            return CBase.myDataTable(List + " " + condition + " order by examClass, examSubClass, reportSection, templetName", new object[] { HospitalID }.Concat(args).ToArray());
         }
 
         public static DataTable Get_Exam_Report_Templet(string ExamClass, string ExamSubClass, string ReportSection, string TempletName, string HospitalID)

@@ -39,13 +39,12 @@
             done(bottom().Web.Exam.Exam_Report_Templet_Bottom.Delete_Exam_Report_Templet(v('Hidden_ExamClass'), v('Hidden_ExamSubClass'), v('Hidden_ReportSection'),
                 v('Hidden_TempletName'), v('Hidden_HospitalID')), '删除');
         }
+        // The bottom frame finds the templates by the class, subclass, part of the name and start of the phonetic code given.
         function find() {
-            var q = function (s) { return s.replace(/'/g, "''"); }, c = '';
-            if (v('DDL_ExamClass') != '-1') c += " and examClass = '" + q(v('DDL_ExamClass')) + "'";
-            if (v('DDL_ExamSubClass') != '') c += " and examSubClass = '" + q(v('DDL_ExamSubClass')) + "'";
-            if (v('Txt_TempletName') != '') c += " and templetName like '%" + q(v('Txt_TempletName')) + "%'";
-            if (v('Txt_PhoneticCode') != '') c += " and phoneticCode like '" + q(v('Txt_PhoneticCode')) + "%'";
-            var d = bottom().document; d.getElementById('Hidden_StrCon').value = c || ' '; d.getElementById('Btn_Search').click();
+            var d = bottom().document, f = { Hidden_ExamClass: v('DDL_ExamClass') == '-1' ? '' : v('DDL_ExamClass'), Hidden_ExamSubClass: v('DDL_ExamSubClass'),
+                Hidden_TempletName: v('Txt_TempletName'), Hidden_PhoneticCode: v('Txt_PhoneticCode') };
+            for (var k in f) d.getElementById(k).value = f[k];
+            d.getElementById('Btn_Search').click();
         }
     </script>
 </head>

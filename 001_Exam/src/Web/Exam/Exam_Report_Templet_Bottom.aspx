@@ -15,7 +15,9 @@
 </head>
 <body>
 <form id="form1" runat="server">
-    <asp:HiddenField ID="Hidden_HospitalID" runat="server" /><asp:HiddenField ID="Hidden_StrCon" runat="server" />
+    <asp:HiddenField ID="Hidden_HospitalID" runat="server" />
+    <asp:HiddenField ID="Hidden_ExamClass" runat="server" /><asp:HiddenField ID="Hidden_ExamSubClass" runat="server" />
+    <asp:HiddenField ID="Hidden_TempletName" runat="server" /><asp:HiddenField ID="Hidden_PhoneticCode" runat="server" />
     <asp:Button ID="Btn_Search" runat="server" Text="查找" OnClick="Btn_Search_Click" style="display:none" />
     <yyc:SmartGridView ID="sgv1" runat="server" AutoGenerateColumns="true" AllowPaging="true" PageSize="15" OnRowDataBound="sgv1_RowDataBound"
         OnPageIndexChanging="sgv1_PageIndexChanging" />

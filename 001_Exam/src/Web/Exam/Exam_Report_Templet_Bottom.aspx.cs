@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using BLL;
 using System.Data;
 namespace Web.Exam
@@ -69,19 +70,29 @@ namespace Web.Exam
         /// <param name="examSubClass">检查项目subClass</param>
         /// <param name="reportSection">模版内容段落</param>
         /// <param name="templetName">检查报告模版</param>
-        /// <param name="hospitalID">his医院唯一标识</param>
-        /// <returns>报告模版内容</returns>
-        [AjaxPro.AjaxMethod]
+        /// <param name="hospitalID">his医院唯一标识（须为登录的医院）</param>
+        /// <returns>报告模版内容；非登录的医院时为null</returns>
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static DataTable Get_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string hospitalID)
         {
+            if (!HisControl.HisLogin.IsSessionHospital(hospitalID))
+            {
+                return null;
+            }
             return BLL.Exam.Exam_Report_Templet.Get_Exam_Report_Templet(examClass, examSubClass, reportSection, templetName, hospitalID);
         }
 
         protected void Btn_Search_Click(object sender, EventArgs e)
         {
-            if (Hidden_StrCon.Value != "")
+            if (null != Session["HospitalID"])
             {
-                sgv1.DataSource = BLL.Exam.Exam_Report_Templet.Get_Exam_Report_Templet(Hidden_HospitalID.Value, Hidden_StrCon.Value);
+                string condition = "";
+                ArrayList values = new ArrayList();
+                if (Hidden_ExamClass.Value != "") { values.Add(Hidden_ExamClass.Value); condition += " and examClass = @p" + values.Count; }
+                if (Hidden_ExamSubClass.Value != "") { values.Add(Hidden_ExamSubClass.Value); condition += " and examSubClass = @p" + values.Count; }
+                if (Hidden_TempletName.Value != "") { values.Add("%" + Hidden_TempletName.Value + "%"); condition += " and templetName like @p" + values.Count; }
+                if (Hidden_PhoneticCode.Value != "") { values.Add(Hidden_PhoneticCode.Value + "%"); condition += " and phoneticCode like @p" + values.Count; }
+                sgv1.DataSource = BLL.Exam.Exam_Report_Templet.Get_Exam_Report_Templet(Session["HospitalID"].ToString(), condition, values.ToArray());
                 sgv1.DataBind();
             }
         }

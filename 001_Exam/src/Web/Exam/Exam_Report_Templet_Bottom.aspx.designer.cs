@@ -4,7 +4,10 @@ namespace Web.Exam
     {
         protected global::System.Web.UI.HtmlControls.HtmlForm form1;
         protected global::System.Web.UI.WebControls.HiddenField Hidden_HospitalID;
-        protected global::System.Web.UI.WebControls.HiddenField Hidden_StrCon;
+        protected global::System.Web.UI.WebControls.HiddenField Hidden_ExamClass;
+        protected global::System.Web.UI.WebControls.HiddenField Hidden_ExamSubClass;
+        protected global::System.Web.UI.WebControls.HiddenField Hidden_TempletName;
+        protected global::System.Web.UI.WebControls.HiddenField Hidden_PhoneticCode;
         protected global::System.Web.UI.WebControls.Button Btn_Search;
         protected global::YYControls.SmartGridView sgv1;
     }
