@@ -102,6 +102,8 @@ namespace AuthTest
             const string place = Web + "Exam_Interface_SpecimenPlace";
             Assert.IsTrue(HisSite.Ajax(b, place, "SaveBilingualSpecimenPlace", new { strPlaceID = "01", strPlaceName = "静脉", strOldPlaceNameLis = "", strPlaceNameLis = "静脉血", strFlag = "Insert", strHospitalID = "1001" }).GetBoolean());
             Assert.IsFalse(HisSite.Ajax(b, place, "IsExistBilingualSpecimenPlace", new { strPlaceName = "静脉", strPlaceNameLis = "静脉血", strHospitalID = "1001" }).GetBoolean());
+            // The list of the places' mappings is the signed-in hospital's.
+            Assert.AreEqual("静脉血", HisSite.Ajax(b, place, "dtSpecimenPlaceTable", new { }).GetProperty("Rows").EnumerateArray().Single().GetProperty("PlaceNameLis").GetString());
             Assert.IsTrue(HisSite.Ajax(b, place, "SaveBilingualSpecimenPlace", new { strPlaceID = "01", strPlaceName = "静脉", strOldPlaceNameLis = "静脉血", strPlaceNameLis = "VEIN", strFlag = "Update", strHospitalID = "1001" }).GetBoolean());
             page = b.Get(HisSite.Exam + "SpecimenPlace.aspx");
             StringAssert.Contains(page.Html, "<td>静脉</td><td>VEIN</td>");

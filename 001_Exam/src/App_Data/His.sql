@@ -482,7 +482,7 @@ INSERT INTO Lab_Bill_Item (LisNo, TestNo, ItemNo, FeeItemNo, PriceClass, PriceCo
 INSERT INTO G_B_Account_Rights (AccountID, SysName, Rights, HospitalID) VALUES ('tech', 'Lab', N',申请处理,', '1001');
 INSERT INTO G_B_Worker (WorkerID, Name, DeptIDServe, job, HospitalID) VALUES ('N001', N'周护士', '0101', 'hs', '1001');
 INSERT INTO G_B_Account (AccountID, Password, WorkerID, DeptID, HospitalID) VALUES ('nurse', '123456', 'N001', '0101', '1001');
--- Another hospital's rows (its hospital mapping, a class mapping, a written report, a report template): the screens of
+-- Another hospital's rows (its hospital mapping, a class mapping, a specimen place mapping, a written report, a report template): the screens of
 -- hospital 1001 show none of them.
 INSERT INTO ExamLis_Interface_Hospital (HospitalID, HospitalName, HospitalIDPacs, HospitalIDList) VALUES ('1002', N'第二人民医院', N'PACS二院', N'LIS二院');
 INSERT INTO ExamLis_Interface_Class (ExamClass, ExamLisFlag, Modality, HospitalID) VALUES (N'CT', '0', N'CT-二院', '1002');
@@ -490,3 +490,4 @@ INSERT INTO Exam_Apply (ExamNo, HospitalID, PatientID, Name, Sex, ExamClass, Exa
     VALUES ('10020113202601050001', '1002', 'P0001', N'钱二院', N'男', N'CT', N'头部', '0401', '2026-01-05 09:00:00', '0101', 'D001', 6, '2026-01-05 11:00:00', 'T001');
 INSERT INTO Exam_Report (ExamNo, ExamImpression, HospitalID) VALUES ('10020113202601050001', N'二院的检查印象', '1002');
 INSERT INTO Exam_Report_Templet (examClass, examSubClass, reportSection, templetName, templetDescription, hospitalID) VALUES (N'CT', N'头部', N'检查印象', N'二院模板', N'二院的模板内容', '1002');
+INSERT INTO ExamLis_Interface_SpecimenPlace (PlaceID, PlaceName, PlaceNameLis, HospitalID) VALUES ('01', N'静脉', N'二院静脉血', '1002');

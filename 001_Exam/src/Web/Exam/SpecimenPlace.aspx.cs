@@ -84,14 +84,18 @@ namespace Web.Exam
         }
 
         /// <summary>
-        /// 查询采集部位信息表
+        /// 查询采集部位信息表（登录医院的）
         /// </summary>
-        /// <param name="strCondition">查询条件</param>
         /// <returns></returns>
-        [AjaxPro.AjaxMethod]
-        public DataTable dtSpecimenPlaceTable(string strCondition)
+        [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
+        public DataTable dtSpecimenPlaceTable()
         {
-            return BLL.Exam.Exam_Report.GetSpecimenPlaceTable(strCondition);
+            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
+            if (session == null || session["HospitalID"] == null)
+            {
+                return null;
+            }
+            return BLL.Exam.Exam_Report.GetSpecimenPlaceTable(" where a.HospitalID = @p0", session["HospitalID"].ToString());
         }
 
         /// <summary>
