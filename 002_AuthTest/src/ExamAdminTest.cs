@@ -197,6 +197,11 @@ namespace AuthTest
             string copy = Regex.Match(list.Html, @"<tr>\s*<td>(\d+)</td><td>满意度问卷</td><td>" + count + "</td>").Groups[1].Value;
             Assert.IsTrue(int.Parse(copy) > int.Parse(survey));
             StringAssert.Contains(RowOf(list, copy), "act('fz', " + copy + ")");
+            // a student can neither copy nor delete it
+            using (var s = Staff("student1"))
+                foreach (string t in new[] { "fz", "del" }) Assert.AreEqual("-1", s.Get("/Exam/Admin/ajax/paper_action.aspx?t=" + t + "&activeid=" + copy).Html);
+            string Ids(WebPage p) => string.Join(",", Regex.Matches(p.Html, @"<tr>\s*<td>(\d+)</td>").Select(m => m.Groups[1].Value));
+            Assert.AreEqual(Ids(list), Ids(b.Get("/Exam/tech/Paper_mgr.aspx")));
 
             // unpublished again: its questions can be removed, and it can be deleted
             string no = Regex.Match(RowOf(list, copy), @"name=""([^""]+btn_no)""").Groups[1].Value;

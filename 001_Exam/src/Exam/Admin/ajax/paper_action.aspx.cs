@@ -11,6 +11,11 @@ namespace exam.admin.ajax
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!R.IsTeacher)
+            {
+                Response.Write("-1");
+                return;
+            }
             string t = Request["t"];
 
             if (t == "fz")
