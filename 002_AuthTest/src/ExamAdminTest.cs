@@ -65,12 +65,24 @@ namespace AuthTest
             var page = b.Get("/Exam/Admin/Exam_Setting.aspx");
             string mul = Selected(page, "ddl_mul"), other = mul == "1" ? "0" : "1";
             string src = page.FormFields()[Browser.Name(page, "txt_source")].TrimStart('\r', '\n');
+            // the data page is for staff: signed in again where writing web.config (a restart) ended the session
+            WebPage Data(string query, Func<WebPage, bool> done) => Settled(b, "/Exam/Admin/Exam_Setting.2.aspx" + query, p =>
+            {
+                if (p.Url.AbsolutePath != NewLogon) return done(p);
+                NewSignIn(b, "teacher", NewPwd);
+                return false;
+            });
             try
             {
+                // a student cannot switch it, and staff switch it only to a value the page offers
+                using (var s = Staff("student1"))
+                    Assert.AreEqual(NewLogon, s.Get("/Exam/Admin/Exam_Setting.2.aspx?t=setting&value=" + other).Url.AbsolutePath);
+                b.Get("/Exam/Admin/Exam_Setting.2.aspx?t=setting&value=2");
+                StringAssert.Contains(File.ReadAllText(Path.Combine(TestEnv.RepoRoot, "001_Exam", "src", "web.config")), "key=\"multi_sub_answer_type\" value=\"" + mul + "\"");
                 StringAssert.Contains(Press(b, page, "btn_save", "保存", "ddl_mul", other, "txt_source", src.TrimEnd() + "\n竞赛题\n").Html, "更新成功");
                 StringAssert.Contains(Settled(b, "/Exam/tech/Pop_question.aspx?activeid=1", p => p.Html.Contains("竞赛题")).SelectOptions("ddl_source").Last().Text, "竞赛题");
                 string on = "value=\"" + other + "\" checked=\"checked\"";
-                StringAssert.Contains(Settled(b, "/Exam/Admin/Exam_Setting.2.aspx", p => p.Html.Contains(on)).Html, on);
+                StringAssert.Contains(Data("", p => p.Html.Contains(on)).Html, on);
                 // The switch decides the objective score: a right subset of a multiple choice earns half (1) or nothing (0).
                 using (var s = Staff("student2"))
                     Assert.AreEqual(other == "0" ? "2" : "4", NewExamTest.Score(s, NewExamTest.TakePaper(s, 1, (1, "b"), (2, "a"), (3, "B"))));
@@ -78,7 +90,7 @@ namespace AuthTest
             finally
             {
                 // the other version's switch puts it back
-                Settled(b, "/Exam/Admin/Exam_Setting.2.aspx?t=setting&value=" + mul, p => p.Html.Contains("btn_backup"));
+                Data("?t=setting&value=" + mul, p => p.Html.Contains("btn_backup"));
                 File.WriteAllBytes(file, sources);
             }
             Assert.AreEqual(mul, Selected(Settled(b, "/Exam/Admin/Exam_Setting.aspx", p => p.Html.Contains("ddl_mul") && Selected(p, "ddl_mul") == mul), "ddl_mul"));

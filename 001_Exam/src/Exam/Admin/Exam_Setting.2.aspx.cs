@@ -15,13 +15,18 @@ namespace exam.admin
         
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!R.IsTeacher)
+            {
+                Response.Redirect("~/Worklog/login.aspx");
+            }
             if (!Page.IsPostBack)
             {
                 if (Request["t"] == "setting")
                 {
                     string value = Request["value"];
 
-                    Helper.UpdateWebconfig("multi_sub_answer_type", value);
+                    if (value == "0" || value == "1")
+                        Helper.UpdateWebconfig("multi_sub_answer_type", value);
 
                 }
                 else
