@@ -173,8 +173,18 @@ namespace AuthTest
             Assert.IsFalse(text.Contains("彩色多普勒超声"));
             StringAssert.Contains(text, "总数量： 3 应收总计： 190 实收总计： 190");
             // The export writes the list as tab-separated GB2312 text and answers the file's address.
-            string file = Handler(b, "/Exam/Exam_Disponse.ashx", "Flag", "1", "Url", page.InputValue("hid_Url"), "Sql", Hidden(page, "hid_Sql"), "TableName", "门诊费用查询");
+            string file = Handler(b, "/Exam/Exam_Disponse.ashx", "Flag", "1", "TableName", "门诊费用查询");
             Assert.AreEqual("../QueryExcel/门诊费用查询.xls", file);
+            // It runs no query text of the client's (the doctor has searched nothing) and writes only into the site's folder.
+            string site = Path.Combine(TestEnv.RepoRoot, "001_Exam", "src") + "/", sql = Hidden(page, "hid_Sql");
+            using (var d = new Browser())
+            {
+                HisSite.SignIn(d, HisSite.Doctor);
+                Assert.AreEqual("0", Handler(d, "/Exam/Exam_Disponse.ashx", "Flag", "1", "Url", site, "Sql", sql, "TableName", "门诊费用查询"));
+            }
+            string elsewhere = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            Assert.AreEqual("../QueryExcel/费用.xls", Handler(b, "/Exam/Exam_Disponse.ashx", "Flag", "1", "Url", elsewhere, "Sql", sql, "TableName", "门诊/费用"));
+            Assert.IsFalse(Directory.Exists(elsewhere));
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             using var http = new HttpClient();
             var lines = System.Text.Encoding.GetEncoding("GB2312").GetString(http.GetByteArrayAsync(TestEnv.SiteUrl + "/QueryExcel/门诊费用查询.xls").Result).Split("\r\n");

@@ -8,7 +8,7 @@
         // Writes the listed bills to a file through the handler and downloads it.
         function exportExcel() {
             if ($id('hid_Sql').value == '') { alert('请先查询！'); return; }
-            var r = postHandler('Exam_Disponse.ashx', { Flag: 1, Url: $id('hid_Url').value, Sql: $id('hid_Sql').value, TableName: '门诊费用查询' });
+            var r = postHandler('Exam_Disponse.ashx', { Flag: 1, TableName: '门诊费用查询' });
             if (r == '0') alert('导出失败！'); else location.href = r;
         }
     </script>

@@ -107,6 +107,7 @@ namespace Exam
             DataTable dt;
             dt = DAL.CBase.myDataTable(sql);
             hid_Sql.Value = sql;
+            Session["ExportSql"] = sql; //导出Excel（Exam_Disponse.ashx）所用的查询
             double num = 0, yingshourmb = 0, shishourmb = 0;
             for (int i = 0; i < dt.Rows.Count; i++)
             {

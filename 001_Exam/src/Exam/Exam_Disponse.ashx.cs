@@ -33,8 +33,8 @@ namespace Exam
 
             if (flag == "1") //导出Excel
             {
-                string url = context.Request.Form["Url"].ToString().Trim();
-                string strSql = context.Request.Form["Sql"].ToString().Trim();
+                string url = context.Server.MapPath(context.Request.ApplicationPath);
+                string strSql = (string)context.Session["ExportSql"]; //本会话最后一次查询（费用查询页所存）
                 string tablename = "";
                 if (context.Request.Form["TableName"] != null)
                 {
@@ -440,7 +440,7 @@ namespace Exam
             {
                 if (tablename != "")
                 {
-                    filename = tablename;
+                    filename = Path.GetFileName(tablename);
                 }
                 else
                 {
