@@ -25,12 +25,12 @@ namespace Exam
             strExamLisFlag = context.Request.Form["ExamLisFlag"].ToString();
             strDeptCode = context.Request.Form["DeptCode"].ToString();
             //只改登录会话所在医院的设置
-            if (context.Session == null || context.Session["HospitalID"] == null || context.Session["WorkerID"] == null)
+            strHospital = HisControl.HisLogin.SessionHospitalID();
+            if (strHospital == null)
             {
                 context.Response.Write("你长时间没有登录，请重新登录！");
                 return;
             }
-            strHospital = context.Session["HospitalID"].ToString();
             strActMothed = context.Request.Form["ActMothed"].ToString();
             if (context.Request.Form["ActMothed"] != null && context.Request.Form["ActMothed"].ToString() == "Update")
             {

@@ -10,16 +10,22 @@ namespace HisControl
         /// <summary>Sends a visitor without a session to the sign-in page (flag: "" for the screens, "1" for those a third party opens).</summary>
         public static void ChkSession(string flag)
         {
-            var context = HttpContext.Current;
-            if (context.Session == null || context.Session["HospitalID"] == null || context.Session["WorkerID"] == null)
-                context.Response.Redirect(LoginPage, true);
+            if (SessionHospitalID() == null)
+                HttpContext.Current.Response.Redirect(LoginPage, true);
+        }
+
+        /// <summary>The signed-in session's hospital, or null without a signed-in session: the ajax methods and handlers answer only for it.</summary>
+        public static string SessionHospitalID()
+        {
+            var session = HttpContext.Current == null ? null : HttpContext.Current.Session;
+            return session == null || session["HospitalID"] == null || session["WorkerID"] == null ? null : session["HospitalID"].ToString();
         }
 
         /// <summary>Whether the session is signed in to the given hospital: the patient-data ajax methods answer only for it.</summary>
         public static bool IsSessionHospital(string hospitalID)
         {
-            var session = HttpContext.Current.Session;
-            return session != null && session["HospitalID"] != null && session["HospitalID"].ToString() == hospitalID;
+            string sessionHospitalID = SessionHospitalID();
+            return sessionHospitalID != null && sessionHospitalID == hospitalID;
         }
 
         public static void SetHeaderNoCache()

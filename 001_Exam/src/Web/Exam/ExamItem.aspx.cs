@@ -217,11 +217,11 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualExamItem(string strClinicCode, string strExamLisFlag, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            strHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strHospitalID == null)
             {
                 return false;
             }
-            strHospitalID = HttpContext.Current.Session["HospitalID"].ToString();
             return BLL.Exam.Exam_Report.DelBilingualExamItem(strClinicCode, strExamLisFlag, strHospitalID);
         }
 

@@ -125,11 +125,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable dtExamLisClassTable(string strExamLisFlag)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return null;
             }
-            return BLL.Exam.Exam_Report.GetInterfaceExamLisClassList("where a.ExamLisFlag = @p0 and a.HospitalID = @p1", strExamLisFlag, HttpContext.Current.Session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.GetInterfaceExamLisClassList("where a.ExamLisFlag = @p0 and a.HospitalID = @p1", strExamLisFlag, strSessionHospitalID);
         }
 
         [AjaxPro.AjaxMethod]
@@ -148,11 +149,11 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualExamLisClass(string strExamClass, string strExamLisFlag, string strHospitalID)
         {
-            if (HttpContext.Current.Session == null || HttpContext.Current.Session["HospitalID"] == null)
+            strHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strHospitalID == null)
             {
                 return false;
             }
-            strHospitalID = HttpContext.Current.Session["HospitalID"].ToString();
             return BLL.Exam.Exam_Report.DelBilingualExamLisClass(strExamClass, strExamLisFlag, strHospitalID);
         }
         [AjaxPro.AjaxMethod]

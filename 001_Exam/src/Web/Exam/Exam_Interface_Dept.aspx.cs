@@ -149,12 +149,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public bool DelBilingualDept(string strDeptID, string strHospitalID)
         {
-            HttpContext ctx = HttpContext.Current;
-            if (ctx == null || ctx.Session == null || ctx.Session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return false;
             }
-            return BLL.Exam.Exam_Report.DelBilingualDept(strDeptID, ctx.Session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.DelBilingualDept(strDeptID, strSessionHospitalID);
         }
         /// <summary>
         /// 判断该科室是否已被对照过

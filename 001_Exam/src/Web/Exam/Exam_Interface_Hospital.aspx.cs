@@ -106,12 +106,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable dtHospitalTable()
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return null;
             }
-            return BLL.Exam.Exam_Report.GetInterfaceHospitalList(" where a.HospitalID = @p0", session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.GetInterfaceHospitalList(" where a.HospitalID = @p0", strSessionHospitalID);
         }
 
         #endregion
@@ -145,12 +145,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public Boolean DelBilingualHospital(string strHospitalID)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return false;
             }
-            return BLL.Exam.Exam_Report.DelBilingualHospital(session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.DelBilingualHospital(strSessionHospitalID);
         }
         #endregion
 

@@ -219,12 +219,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public Boolean DelBilingualWorker(string strWorkerID, string strHospitalID)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return false;
             }
-            return BLL.Exam.Exam_Report.DelBilingualWorker(strWorkerID, session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.DelBilingualWorker(strWorkerID, strSessionHospitalID);
         }
         #endregion
 

@@ -63,7 +63,7 @@ namespace Web.Exam
         [AjaxMethod(HttpSessionStateRequirement.Read)]
         public bool Affirm(string strExamNo, string strHospitalID)
         {
-            string strSessionHospitalID = GetSessionHospitalID();
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
             if (strSessionHospitalID == null)
             {
                 return false;
@@ -259,7 +259,7 @@ namespace Web.Exam
         [AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetPatDetailInfo(string PatientID, string strHospitalID)
         {
-            string strSessionHospitalID = GetSessionHospitalID();
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
             if (strSessionHospitalID == null)
             {
                 return null;
@@ -275,24 +275,12 @@ namespace Web.Exam
         [AjaxMethod(HttpSessionStateRequirement.Read)]
         public DataTable GetExamLisPatInfo(string PatientID, string strHospitalID)
         {
-            string strSessionHospitalID = GetSessionHospitalID();
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
             if (strSessionHospitalID == null)
             {
                 return null;
             }
             return BLL.Exam.Exam_Report.GetExamLisPatInfo(PatientID, strSessionHospitalID);
-        }
-        /// <summary>
-        /// 获取当前登录会话的医院ID，未登录时返回null
-        /// </summary>
-        private static string GetSessionHospitalID()
-        {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.Session;
-            if (session == null || session["WorkerID"] == null || session["HospitalID"] == null)
-            {
-                return null;
-            }
-            return session["HospitalID"].ToString();
         }
         /// <summary>
         /// 费用类别

@@ -52,12 +52,11 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public static bool Insert_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string templetDescription, string templetCode, string phoneticCode, string wangCode, string hospitalID)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            hospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (hospitalID == null)
             {
                 return false;
             }
-            hospitalID = session["HospitalID"].ToString();
             Hashtable ht = new Hashtable();
             ht.Add("examClass", examClass);
             ht.Add("examSubClass", examSubClass);
@@ -80,12 +79,11 @@ namespace Web.Exam
         public static bool Update_Exam_Report_Templet(string examClass, string examSubClass, string reportSection, string templetName, string templetDescription, string templetCode, string phoneticCode, string wangCode, string hospitalID,
             string oldExamClass, string oldExamSubClass, string olderReportSection, string olderTempletName)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            hospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (hospitalID == null)
             {
                 return false;
             }
-            hospitalID = session["HospitalID"].ToString();
             string[] where = new string[] { "examClass='" + SqlText(oldExamClass) + "'", "examSubClass='" + SqlText(oldExamSubClass) + "'", "reportSection='" + SqlText(olderReportSection) + "'", "templetName='" + SqlText(olderTempletName) + "'", "hospitalID='" + SqlText(hospitalID) + "'" };
 
             Hashtable ht = new Hashtable();

@@ -109,12 +109,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable GetPatientMasterInfo(string strPatientID, string strHospitalID)
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return null;
             }
-            return BLL.Exam.Exam_Report.GetPatientMasterInfo(strPatientID, session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.GetPatientMasterInfo(strPatientID, strSessionHospitalID);
         }
     }
 }

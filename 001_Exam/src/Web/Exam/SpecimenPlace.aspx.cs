@@ -90,12 +90,12 @@ namespace Web.Exam
         [AjaxPro.AjaxMethod(AjaxPro.HttpSessionStateRequirement.Read)]
         public DataTable dtSpecimenPlaceTable()
         {
-            System.Web.SessionState.HttpSessionState session = System.Web.HttpContext.Current.Session;
-            if (session == null || session["HospitalID"] == null)
+            string strSessionHospitalID = HisControl.HisLogin.SessionHospitalID();
+            if (strSessionHospitalID == null)
             {
                 return null;
             }
-            return BLL.Exam.Exam_Report.GetSpecimenPlaceTable(" where a.HospitalID = @p0", session["HospitalID"].ToString());
+            return BLL.Exam.Exam_Report.GetPlaceNameTable(strSessionHospitalID);
         }
 
         /// <summary>
