@@ -43,6 +43,8 @@ namespace AuthTest
 
             using var s = new Browser();
             var q = s.Get("/Exam/" + Href(Login(s, "S001", "123456"), name));
+            // The paper's scores are the teacher's: a student at their address goes to the sign-in.
+            Assert.AreEqual("/Exam/Login.aspx", s.Get(page.Url.PathAndQuery).Url.AbsolutePath);
             Assert.AreEqual(20, Regex.Matches(q.Html, @"name=""([^""]+\$(X|CheckBox1|TextBox1|CheckBox5))""").Select(m => m.Groups[1].Value).Distinct().Count());
         }
 

@@ -42,6 +42,9 @@ namespace AuthTest
             Assert.AreEqual("/Exam/Modules/Sys/StuExam_Score.aspx", page.Url.AbsolutePath);
             StringAssert.Contains(page.Url.Query, "Show=3");
             StringAssert.Contains(page.Html, "当前,没有你要参加的考试");
+            // The score page shows only the signed-in student's own scores: another visitor at its address goes to the sign-in.
+            using (var other = new Browser())
+                Assert.AreEqual(ExamSite.Logon, other.Get(page.Url.PathAndQuery).Url.AbsolutePath, true);
 
             // A student may not sign in as staff, nor with the user name as password.
             StringAssert.Contains(ExamSite.SignIn(b, "2", user, "pw" + user).Html, "用户名或者密码有误");

@@ -42,10 +42,10 @@ namespace Exam
 			return new SqlParameter(name, (object)value ?? DBNull.Value);
 		}
 
-		/// <summary>select count(*) from 参数（"表 where 条件"）。</summary>
-		public int GetRsCount(string fromWhere)
+		/// <summary>select count(*) from 参数（"表 where 条件"，条件中的值可由 prams 给出）。</summary>
+		public int GetRsCount(string fromWhere, params SqlParameter[] prams)
 		{
-			return Convert.ToInt32(SqlHelper.ExecuteScalar(ConnStr, CommandType.Text, "select count(*) from " + fromWhere));
+			return Convert.ToInt32(SqlHelper.ExecuteScalar(ConnStr, CommandType.Text, "select count(*) from " + fromWhere, prams));
 		}
 
 		private static DataTable Table(string sql, params SqlParameter[] prams)

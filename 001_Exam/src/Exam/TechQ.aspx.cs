@@ -23,6 +23,8 @@ namespace Exam
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			string nm = Request.Cookies["Nm"] == null ? null : Request.Cookies["Nm"].Value;
+			if (!new UserCK("导师", nm, Session["Pwd"] as string).LogCK()) Response.Redirect("Login.aspx");
 			if(!IsPostBack)
 			{
 				String msg0=Request["Id"];

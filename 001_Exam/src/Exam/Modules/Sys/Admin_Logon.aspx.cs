@@ -37,13 +37,13 @@ namespace Exam.Modules.Sys
                 string password = this.sqlVer.ReplaceBadChar(this.Pwd.Text);
                 if (this.Limit_Id.SelectedValue != "3")
                 {
-                    if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "'" })) == 0)
+                    if (this.conn.GetRsCount("Person where User_Id=@User_Id and Pwd=@Pwd", this.conn.MakeParam("@User_Id", userId), this.conn.MakeParam("@Pwd", password)) == 0)
                     {
                         this.conn.Alert("用户名或者密码有误,请重输!", this.Page);
                     }
                     else
                     {
-                        int num = this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) }));
+                        int num = this.conn.GetRsCount("Person where User_Id=@User_Id and Pwd=@Pwd and Limit_Id=" + Convert.ToInt32(this.Limit_Id.SelectedItem.Value), this.conn.MakeParam("@User_Id", userId), this.conn.MakeParam("@Pwd", password));
                         if (num == 0)
                         {
                             this.conn.Alert("用户名或者密码有误,请重输!", this.Page);
@@ -63,11 +63,11 @@ namespace Exam.Modules.Sys
                         }
                     }
                 }
-                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "' and Limit_Id=", Convert.ToInt32(this.Limit_Id.SelectedItem.Value) })) == 0)
+                else if (this.conn.GetRsCount("Person where User_Id=@User_Id and Pwd=@Pwd and Limit_Id=" + Convert.ToInt32(this.Limit_Id.SelectedItem.Value), this.conn.MakeParam("@User_Id", userId), this.conn.MakeParam("@Pwd", password)) == 0)
                 {
                     this.conn.Alert("登陆错误!请准确选择你的权限", this.Page);
                 }
-                else if (this.conn.GetRsCount(string.Concat(new object[] { "Person where User_Id='", userId, "' and Pwd='", password, "'" })) > 0)
+                else if (this.conn.GetRsCount("Person where User_Id=@User_Id and Pwd=@Pwd", this.conn.MakeParam("@User_Id", userId), this.conn.MakeParam("@Pwd", password)) > 0)
                 {
                     if (!this.conn.PaperInto(2))
                     {

@@ -24,6 +24,11 @@ namespace Exam.Modules.Sys
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{	
+			//只能查看登录学生自己的成绩
+			if(conn.GetPersonId(User.Identity.Name)!=Request["Person_id"])
+			{
+				Response.Redirect("Admin_Logon.aspx");
+			}
 			if(!IsPostBack)
 			{
 				ShowDialog();
