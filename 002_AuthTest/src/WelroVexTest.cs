@@ -38,6 +38,9 @@ namespace AuthTest
             // The editor's script reads and writes the hidden field by its id.
             var field = Regex.Match(page.Html, @"<input[^>]*name=""editor\$RichTextBox""[^>]*>").Value;
             StringAssert.Contains(page.Html, "getElementById('" + WebPage.Attr(field, "id") + "')");
+            // Only source mode copies the frame's text into it (preview would drop the markup), and a wma file gets one player.
+            StringAssert.Matches(page.Html, new Regex(@"else if\(EditMode==""SOURCE""\)\s*\{\s*document\.getElementById\('\w+'\)\.value = idEdit\.document\.body\.innerText"));
+            StringAssert.Matches(page.Html, new Regex(@"case ""wma"":\s*inserObject\('mp',url\);\s*break;"));
             page = b.PostBack(page, new Dictionary<string, string> { ["editor$RichTextBox"] = "<p>Hello <b>world</b></p>", ["show"] = "Show" });
             Assert.AreEqual("<p>Hello <b>world</b></p>", Span(page, "richText"));
         }

@@ -18,8 +18,9 @@ namespace WelroVex
         /// EditBorderColor and TextBox. A placeholder that is not replaced is emitted as literal
         /// text. The script puts the iframe EditContent into designMode, fills it with the hidden
         /// field's value, and copies the frame body back to that field on blur. It copies innerHTML
-        /// while bMode is true and innerText otherwise. So the posted value is whatever the frame
-        /// held at its last blur. The ids EditContent, htmlOnly and status1 to status3, and the
+        /// while bMode is true and innerText in source mode; in preview, which shows the field's
+        /// value, it copies nothing. So the posted value is whatever the frame held at its last blur.
+        /// The ids EditContent, htmlOnly and status1 to status3, and the
         /// script's global function names, are fixed text, not derived from the control id. setMode
         /// disables the children of htmlOnly whenever the mode is not edit.
         /// </summary>
@@ -184,7 +185,7 @@ namespace WelroVex
 		{
 		document.getElementById('{TextBox}').value = idEdit.document.body.innerHTML;
 		}
-		else
+		else if(EditMode==""SOURCE"")
 		{
 		document.getElementById('{TextBox}').value = idEdit.document.body.innerText;
 		}
@@ -596,8 +597,10 @@ namespace WelroVex
 		break;
 		case ""wma"":
 		inserObject('mp',url);
+		break;
 		case ""wmf"":
 		inserObject('mp',url);
+		break;
 		case ""avi"":
 		inserObject('video',url);
 		break;
