@@ -219,6 +219,12 @@ namespace AuthTest
             StringAssert.Contains(sheet.Text, "参考答案：AC");
             b.Get("/Exam/Exam/ajax/update_score2.aspx?aid=" + id + "&score2=2");
             StringAssert.Matches(b.Get("/Exam/Exam/ViewPaper.aspx?activeid=1&id=" + id).Text, new Regex(@"得分：\s*8\s"));
+
+            // Survey 2 may be taken once: it is handed in, then refused.
+            using var t = SignedIn("teacher");
+            page = t.Get("/Exam/my/Doing.aspx?activeid=2");
+            Assert.AreEqual("/Exam/my/auto_setscore.aspx", t.PostBack(page, new Dictionary<string, string> { ["truename"] = "王老师", ["Button1"] = "交卷" }).Url.AbsolutePath);
+            StringAssert.Contains(t.Get("/Exam/my/Doing.aspx?activeid=2").Html, "您已经参加过考试");
         }
     }
 }

@@ -106,7 +106,7 @@ namespace exam.my
             {
 
                 int cur = int.Parse(DBHelper.Instance.ExeScalar(" select count(*) from exam_answer where uid=" + ProfileHelper.GetStaffId + " and activeid=" + activeid).ToString());
-                if (cur > times && isview == false)
+                if ((Page.IsPostBack ? cur > times : cur >= times) && isview == false)    //回发时本次打开所记的一次已在其中
                 {
                     Button1.Enabled = false;
                     Button1.Text = "您已经参加过考试";
