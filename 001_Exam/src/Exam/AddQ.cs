@@ -221,9 +221,10 @@ namespace Exam
 				myConnection.Open();
 				try
 				{
-				SqlS = "INSERT INTO 考卷表 (试卷ID,试卷名,课程,说明,组卷人,组卷日期,选择题组,多选题组,填空题组,判断题组) VALUES ('" + Tn + "',@Name,'计算机',@Note,@Teacher,'" + dtNow + "','" + Tn + "Sl','" + Tn + "Ms','" + Tn + "Ip','" + Tn + "Tf')";
+				SqlS = "INSERT INTO 考卷表 (试卷ID,试卷名,课程,说明,组卷人,组卷日期,选择题组,多选题组,填空题组,判断题组) VALUES ('" + Tn + "',@Name,@Course,@Note,@Teacher,'" + dtNow + "','" + Tn + "Sl','" + Tn + "Ms','" + Tn + "Ip','" + Tn + "Tf')";
 				MyComm = new SqlCommand(SqlS , myConnection);
 				MyComm.Parameters.Add(new SqlParameter("@Name", TextBox1.Text));
+				MyComm.Parameters.Add(new SqlParameter("@Course", DropDownList9.SelectedValue));
 				MyComm.Parameters.Add(new SqlParameter("@Note", TextBox3.Text));
 				MyComm.Parameters.Add(new SqlParameter("@Teacher", Convert.ToString(Session["导师名"])));
 				MyComm.ExecuteNonQuery();
