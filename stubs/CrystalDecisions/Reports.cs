@@ -69,6 +69,17 @@ namespace CrystalDecisions.CrystalReports.Engine
             }
             File.WriteAllText(dest.DiskFileName, sb.ToString(), Encoding.UTF8);
         }
+
+        /// <summary>Ends the report's job: this stand-in lets go of its rows.</summary>
+        public void Close()
+        {
+            DataSource = null;
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
     }
 }
 

@@ -30,6 +30,12 @@ namespace Exam.Modules.DAL
 			GetDataTable();
 		}
 
+		private void Page_Unload(object sender, System.EventArgs e)
+		{
+			rep.Close();
+			rep.Dispose();
+		}
+
 		
 
 		public void GetDataTable() 
@@ -70,13 +76,14 @@ namespace Exam.Modules.DAL
 		{    
 			this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
 		}
 		#endregion
 		#region 导出报表
 		private void btnExport_Click(object sender, System.EventArgs e)
 		{
 			string tempPath;
-			tempPath = Server.MapPath(ConfigurationSettings.AppSettings["FileupLoadPath"]);
+			tempPath = Server.MapPath(ConfigurationSettings.AppSettings["FileupLoadPath"]) + Guid.NewGuid().ToString("N");
 			DiskFileDestinationOptions myDiskFileDestinationOptions = new DiskFileDestinationOptions();
 			rep.ExportOptions.ExportDestinationType = ExportDestinationType.DiskFile;
 			switch (ddlFormat.SelectedItem.Text)
@@ -112,21 +119,22 @@ namespace Exam.Modules.DAL
 			{
 				case ".xls":
 					Response.AppendHeader("Content-Disposition", "attachment;filename=FileFlow.xls");
-					this.exDal.DownLoadFile("Output.xls", this.Page);
+					this.exDal.DownLoadFile(System.IO.Path.GetFileName(diskFileName), this.Page);
 					break;
 				case ".rtf":
 					Response.AppendHeader("Content-Disposition", "attachment;filename=FileFlow.rtf");
-					this.exDal.DownLoadFile("Output.rtf", this.Page);
+					this.exDal.DownLoadFile(System.IO.Path.GetFileName(diskFileName), this.Page);
 					break;
 				case ".doc":
 					Response.AppendHeader("Content-Disposition", "attachment;filename=FileFlow.doc");
-					this.exDal.DownLoadFile("Output.doc", this.Page);
+					this.exDal.DownLoadFile(System.IO.Path.GetFileName(diskFileName), this.Page);
 					break;
 				case ".pdf":
 					Response.AppendHeader("Content-Disposition", "attachment;filename=FileFlow.pdf");
-					this.exDal.DownLoadFile("Output.pdf", this.Page);
+					this.exDal.DownLoadFile(System.IO.Path.GetFileName(diskFileName), this.Page);
 					break;
 			}
+			System.IO.File.Delete(diskFileName);
 			Response.End();
 		}	
 		#endregion
