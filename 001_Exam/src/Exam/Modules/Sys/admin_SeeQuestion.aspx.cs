@@ -42,10 +42,10 @@ namespace Exam.Modules.Sys
 				{
 					CorrectAnswer=CorrectAnswer+ArrSign[j]+";";
 				}
-				if (CorrectAnswer=="")
-				{
-					CorrectAnswer=qInfo.Answer;
-				}
+			}
+			if (CorrectAnswer=="")
+			{
+				CorrectAnswer=qInfo.Answer;
 			}
 			ShowAnswer="<br>正确答案:"+CorrectAnswer+ShowAnswer;
 			
