@@ -50,12 +50,13 @@ namespace AuthTest
             // Multiple choice with six options, E among the answers.
             ed = b.PostBack(b.PostBack(bank, F("Subject_Id", s, "DropQuestion", t[1], "ButAdd", "添加试题")), F("DropAnswer", "6"), "DropAnswer");
             list = b.PostBack(ed, F("Content", "多" + tag, "SelA", "甲", "SelB", "乙", "SelC", "丙", "SelD", "丁", "SelE", "戊", "SelF", "己",
-                "AnswerA", "on", "AnswerE", "on", "txtScore", "6", "btn_Save", "保存"));
+                "AnswerA", "on", "AnswerE", "on", "txtScore", "6", "DropDif", "3", "btn_Save", "保存"));
             var see = b.Follow(list, Href(Row(list, "多" + tag), "admin_SeeQuestion")).Text;
             StringAssert.Contains(see, "正确答案:A;E;");
             StringAssert.Contains(see, "F: 己");
-            // Edited so that E alone is right, it saves.
+            // Edited so that E alone is right, it saves (the stored difficulty is preselected).
             ed = b.Follow(list, Href(Row(list, "多" + tag), "admin_ExamPaper_Select_Edit"));
+            Assert.AreEqual("3", ed.SelectOptions("DropDif").Single(o => o.Selected).Value);
             StringAssert.Contains(b.PostBack(ed, F("AnswerA", null, "btn_Save", "保存")).Html, "returnValue='1'");
             StringAssert.Contains(b.Follow(list, Href(Row(list, "多" + tag), "admin_SeeQuestion")).Text, "正确答案:E;");
 

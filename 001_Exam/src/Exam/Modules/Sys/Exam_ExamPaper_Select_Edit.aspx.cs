@@ -104,11 +104,11 @@ namespace Exam.Modules.Sys
                      
                     // These three arrays and strArr line up by position. The code below reads
                     // strArr[0] as the subject id and strArr[1] to strArr[12] as the answer flags
-                    // A, B, C, D, E, F, G, H, I, J, K, O, in that order.
+                    // A, B, C, D, E, F, G, H, I, J, K, O, in that order, and strArr[14] as the difficulty.
                     Control[] aEdit = new Control[] { Content, SelA, SelB, SelC, SelD, SelE, SelF, SelG, SelH, SelI, SelJ, SelK, SelO,txtScore };
                      string[] _fieldname = new string[] { "Content", "SelA", "SelB", "SelC", "SelD", "SelE", "SelF", "SelG", "SelH", "SelI", "SelJ", "SelK", "SelO","Score" };
-                    string[] _fieldkey = new string[] { "Subject_Id", "AnswerA", "AnswerB", "AnswerC", "AnswerD", "AnswerE", "AnswerF", "AnswerG", "AnswerH", "AnswerI", "AnswerJ", "AnswerK", "AnswerO","ExamTest_Id" };
-                    string[] strArr = new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "","" };
+                    string[] _fieldkey = new string[] { "Subject_Id", "AnswerA", "AnswerB", "AnswerC", "AnswerD", "AnswerE", "AnswerF", "AnswerG", "AnswerH", "AnswerI", "AnswerJ", "AnswerK", "AnswerO","ExamTest_Id","difficulty" };
+                    string[] strArr = new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "","","" };
                     int questionId;
                     // A missing or non-numeric id leaves questionId at 0, so the query runs with 0
                     // rather than with the raw text.
@@ -130,6 +130,8 @@ namespace Exam.Modules.Sys
                     SettCheckBox(strArr[10], AnswerJ);
                     SettCheckBox(strArr[11], AnswerK);
                     SettCheckBox(strArr[12], AnswerO);
+                    if (DropDif.Items.FindByValue(strArr[14]) != null)
+                        DropDif.SelectedValue = strArr[14];
 
                     // The stored answer count is selected in the dropdown first. GetAnswerCount
                     // then reads that selection to decide which option rows to show, so the order
