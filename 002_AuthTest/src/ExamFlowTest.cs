@@ -315,6 +315,9 @@ namespace AuthTest
             StringAssert.Contains(Row(p, Users[2]), "已交卷");
             p = b.PostBack(b.PostBack(p, F("ButKey", "按学号设置")), F("ExamId2", R.Value.Exam, "StuId2", Users[2], "RedExamKey2", "0", "Button3", "保存"));
             StringAssert.Contains(Row(p, Users[2]), "未交卷");
+            // An exam name typed where its id belongs saves nothing; the form stays up.
+            p = b.PostBack(b.PostBack(p, F("ButKey", "按学号设置")), F("ExamId2", e2, "StuId2", Users[2], "RedExamKey2", "1", "Button3", "保存"));
+            Assert.AreEqual(e2, p.InputValue("ExamId2"), p.Text);
         }
     }
 }

@@ -152,11 +152,12 @@ namespace Exam.Modules.Sys
         private void Button3_Click(object sender, EventArgs e)
         {
             ExamstuInfo model = new ExamstuInfo();
-            if ((this.ExamId2.Text == "") || (this.StuId2.Text == ""))
+            int examId;
+            if ((this.ExamId2.Text == "") || (this.StuId2.Text == "") || !int.TryParse(this.ExamId2.Text, out examId))
             {
                 return;
             }
-            model.Exam_id = Convert.ToInt32(this.ExamId2.Text);
+            model.Exam_id = examId;
             model.User_id = this.StuId2.Text;
             model.Exam_key = this.RedExamKey2.SelectedValue;
             this.exDal.UpdateExamKeyStu(model);
