@@ -267,7 +267,7 @@ namespace Exam.Modules.Sys
 					{
 						ExamstuInfo es=new ExamstuInfo();
 						// int.Parse throws when no exam has been saved yet, and the catch below
-						// swallows it, so nothing is enrolled.
+						// reports it, so nothing is enrolled.
 						es.Exam_id=int.Parse(ExamIdtxt.Text);
 						es.Person_id=li.Value;
                         // A false result means the student is already in this exam. An alert is
@@ -284,6 +284,8 @@ namespace Exam.Modules.Sys
 			}
 			catch(Exception)
 			{
+				Response.Write("<script>alert('添加考生失败!');</script>");
+				BindGrid();
 			}
 		}
 
