@@ -188,8 +188,8 @@ namespace Exam.Modules.DAL
                 ssi.Score = "0";
                 if (basictypeid == "1")
                 {
-                    // The reference answer from GetAnswer is not lower-cased here, so an
-                    // upper-case reference never matches.
+                    // GetAnswer gives the reference answer in lower case, as the student's
+                    // answer is read above.
                     if (ssi.Answer == ssi.AnswerS)
                     {
                         ssi.Score = GetScoreByExamAndQuestion(Examid, sdr["Question_id"].ToString().Trim());
