@@ -44,7 +44,7 @@ namespace AuthTest
             string[][] q = {
                 new[] { "SelA", "一", "SelB", "二", "SelC", "三", "SelD", "四", "Type_Id", "B", "txtScore", "2" },
                 new[] { "SelA", "甲", "SelB", "乙", "SelD", "丁", "AnswerB", "on", "AnswerD", "on", "txtScore", "4" }, // C left empty
-                new[] { "Answer", "北京", "txtScore", "3" }, new[] { "Answer", "略", "txtScore", "10" } };
+                new[] { "Answer", "北京", "txtScore", "3" }, new[] { "Answer", "略", "txtScore", "60" } };
             for (int k = 0; k < 4; k++)
             {
                 qt = b.PostBack(b.PostBack(qt, F("btuAddType", "添加题型")), F("txtTypeName", Kinds[k] + Stamp, "DropTypeAdd", (k + 1).ToString(), "btn_Save", "保存"));
@@ -285,6 +285,13 @@ namespace AuthTest
             var stat = b.PostBack(p, F("Button1", "统计"));
             Assert.AreEqual("3", stat.InputValue("txtStuCount"));
             Assert.AreEqual("2", stat.InputValue("txtNoPassCount"));
+            // s4's essay marked in full: a score of exactly 60 passes.
+            var r = b.PostBack(b.PostBack(b.Get(Sys + "Read_Exam.aspx"), F("Subject_Id", W.Value.Subject), "Subject_Id"), F("ddlExam", S.Value.Exam), "ddlExam");
+            r = b.PostBack(b.PostBack(r, null, Cmd(r, Users[3], "阅卷")), F("ddlTypeID", W.Value.Types[3]), "ddlTypeID");
+            StringAssert.Contains(Row(b.PostBack(r, F(Browser.Name(r, "txtDiscuss"), "60", "btnSave", "保存成绩")), Users[3]), ">60.0<");
+            stat = b.PostBack(p, F("Button1", "统计"));
+            Assert.AreEqual("1", stat.InputValue("txtPassCount"));
+            Assert.AreEqual("1", stat.InputValue("txtNoPassCount"));
             var rep = b.PostBack(p, F("Button3", "报表"));
             StringAssert.Contains(Row(rep, Users[0]), ">17");
             var file = b.PostBack(rep, F("ddlFormat", "MS Excel (XLS)", "btnExport", "导出"));

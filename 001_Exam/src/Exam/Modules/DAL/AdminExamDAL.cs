@@ -1063,11 +1063,10 @@ namespace Exam.Modules.DAL
                   "exam.Subject_id=Subject.Subject_id and Examstu.Person_id=Person.Person_id and Exam.Exam_id=ExamStu.exam_id " +
                   "and Exam.Exam_id=@ExamId";
             string sqlExamName = "select Exam_name from Exam where Exam_id=@ExamId";
-            // Pass means a score strictly above 60 and fail strictly below, so a score of exactly
-            // 60 is in neither count. Example: scores 59, 60 and 61 give Pass 1, NoPass 1,
-            // StuCount 3.
+            // Pass means a score of 60 or more and fail a score below 60. Example: scores 59, 60
+            // and 61 give Pass 2, NoPass 1, StuCount 3.
             string sqlpassStu = "select Count(*) as PassStuCount from Exam,Person,Subject,Examstu where exam.Subject_id=Subject.Subject_id " +
-                "and Examstu.Person_id=Person.Person_id and Exam.Exam_id=ExamStu.exam_id and Exam.Exam_id=@ExamId and exam_score>'60'";
+                "and Examstu.Person_id=Person.Person_id and Exam.Exam_id=ExamStu.exam_id and Exam.Exam_id=@ExamId and exam_score>='60'";
             string sqlNopassStu = "select Count(*) as NoPassStuCount from Exam,Person,Subject,Examstu where exam.Subject_id=Subject.Subject_id " +
                 "and Examstu.Person_id=Person.Person_id and Exam.Exam_id=ExamStu.exam_id and Exam.Exam_id=@ExamId and exam_score<'60'";
             // The same filters go on all three queries so that the counts describe the same group
