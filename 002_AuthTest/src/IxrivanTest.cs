@@ -105,7 +105,10 @@ namespace AuthTest
             var page = Post(b, "Teacher.aspx", F("_title", "代数" + s, "insert", "添加"));
             int algebra = Id(page, "代数" + s);
             page = Post(b, "Teacher.aspx", F("_title", "几何" + s, "insert", "添加"));
-            page = Post(b, "Teacher.aspx", F("id", Id(page, "几何" + s).ToString(), "delete", "删除"));
+            string geometry = Id(page, "几何" + s).ToString();
+            page = Post(b, "Teacher.aspx", F("id", geometry, "delete", "删除"));
+            // A paper of the deleted course still opens.
+            StringAssert.Contains(Post(b, "Paper.aspx", F("_title", "卷" + s, "_courseid", geometry, "insert", "添加")).Html, @"<h3 id=""title"">卷" + s + "</h3>");
             page = Post(b, "Teacher.aspx", F("id", algebra.ToString(), "_title", "线性代数" + s, "_xorder", "3", "update", "修改"));
             StringAssert.Contains(Row(page, "线性代数" + s), "<td>3</td>");
             Assert.IsFalse(page.Html.Contains("几何" + s));

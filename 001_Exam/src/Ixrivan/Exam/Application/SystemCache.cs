@@ -277,8 +277,11 @@ namespace Ixrivan.Exam.Application
 
 			Ixrivan.DB.Database database=DatabaseFactory.GetDatabase(DatabaseFactory.MainHRID);
 			DataView dataView=database.Query("select * from Exam_Course where id="+course.ID);
-			course.Title=(string)TypeFactoryFacade.GetTypeString().ToObject(dataView[0]["title"]);
-            course.XOrder = (int)TypeFactoryFacade.GetTypeInt().ToObject(dataView[0]["xorder"]);
+			if(dataView.Count>0)
+			{
+				course.Title=(string)TypeFactoryFacade.GetTypeString().ToObject(dataView[0]["title"]);
+				course.XOrder = (int)TypeFactoryFacade.GetTypeInt().ToObject(dataView[0]["xorder"]);
+			}
 			return course;
 		}//End CourseLoad
 
@@ -295,8 +298,11 @@ namespace Ixrivan.Exam.Application
 
 			Ixrivan.DB.Database database=DatabaseFactory.GetDatabase(DatabaseFactory.MainHRID);
             DataView dataView = database.Query("select * from Exam_CourseLocation where id=" + courseLocation.ID);
-            courseLocation.Title = (string)TypeFactoryFacade.GetTypeString().ToObject(dataView[0]["title"]);
-            courseLocation.XOrder = (int)TypeFactoryFacade.GetTypeInt().ToObject(dataView[0]["xorder"]);
+            if (dataView.Count > 0)
+            {
+                courseLocation.Title = (string)TypeFactoryFacade.GetTypeString().ToObject(dataView[0]["title"]);
+                courseLocation.XOrder = (int)TypeFactoryFacade.GetTypeInt().ToObject(dataView[0]["xorder"]);
+            }
 			return courseLocation;
 		}//End CourseLocationLoad
         
