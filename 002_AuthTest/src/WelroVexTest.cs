@@ -43,6 +43,9 @@ namespace AuthTest
             StringAssert.Matches(page.Html, new Regex(@"case ""wma"":\s*inserObject\('mp',url\);\s*break;"));
             page = b.PostBack(page, new Dictionary<string, string> { ["editor$RichTextBox"] = "<p>Hello <b>world</b></p>", ["show"] = "Show" });
             Assert.AreEqual("<p>Hello <b>world</b></p>", Span(page, "richText"));
+            // The first text, set by the server, cleared by the user.
+            Assert.AreEqual("First", WebPage.Attr(field, "value"));
+            Assert.AreEqual("", Span(b.PostBack(b.Get(Example), new Dictionary<string, string> { ["editor$RichTextBox"] = "", ["show"] = "Show" }), "richText"));
         }
 
         static bool CanUpload(WebPage page) =>

@@ -1,9 +1,9 @@
 <%@ Page Language="C#" %>
 <script runat="server">
-    // One of each control: the pager over the numbers 1..95, the rich text box and the upload box.
+    // One of each control: the pager over the numbers 1..95, the rich text box (with a first text) and the upload box.
     void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack) ShowNumbers();
+        if (!IsPostBack) { ShowNumbers(); editor.Text = "First"; }
     }
 
     void pager_PageChanged(object sender, WelroVex.PageChangedEventArgs e)

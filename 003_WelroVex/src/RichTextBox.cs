@@ -808,13 +808,10 @@ namespace WelroVex
         {
             get
             {
-                // EnsureChildControls makes Controls[0] the hidden TextBox. The ViewState copy fills
-                // the TextBox only while it is empty, so a non-empty value such as posted content
-                // wins. A posted empty value is replaced by the last value assigned through this
-                // property.
+                // EnsureChildControls makes Controls[0] the hidden TextBox. CreateChildControls fills
+                // it from the ViewState copy, and posted content, an empty value included, then
+                // replaces that.
                 EnsureChildControls();
-                if (ViewState["text"] != null && ((TextBox)Controls[0]).Text == "")
-                    ((TextBox)Controls[0]).Text = ViewState["text"].ToString();
                 return ((TextBox)Controls[0]).Text;
 
             }
@@ -1004,12 +1001,9 @@ namespace WelroVex
             t_Ctl.Attributes.Add("style", "display:none");
             this.Controls.Add(t_Ctl);
             string HtmlOutput = str_HtmlOutput;
-            // This read goes through the Text getter, which casts Controls[0], so it must stay
-            // after the new TextBox is added at index 0. The fresh TextBox starts empty, so the
-            // getter first copies the ViewState value into it, and the assignment below writes
-            // that same value back.
-            if (this.Text != null)
-                t_Ctl.Text = this.Text;
+            // The value last assigned through Text, kept in ViewState, fills the fresh TextBox.
+            if (ViewState["text"] != null)
+                t_Ctl.Text = ViewState["text"].ToString();
             // SysFolder is joined to relative names with no separator, so it must end in '/'. For
             // example, "../RichTextBox/sys/" gives "../RichTextBox/sys/img/bold.gif". The status
             // bar and shadow fragments are inserted later and carry their own {SysFolder}, which
