@@ -1546,9 +1546,9 @@ namespace Exam.Modules.DAL
             // "%20" is decoded first, and then all whitespace is removed. For example "se lect"
             // and "se%20lect" both become "select" and are caught.
             str = reg.Replace(str.Replace("%20", " "), "");
-            // The match ignores case and matches inside words. Any "or", as in "word", and
-            // any colon cause a rejection.
-            string pattern = @"select|insert|delete from|count\(|drop table |update |truncate |asc\(|mid\(|char\(|xp_cmdshell |exec master|net localgroup administrators|:|net user|or";
+            // The match ignores case and matches inside words, except "or", which counts only
+            // where no letter, digit or underscore touches it, as in "'or'". "word" and "10:30" pass.
+            string pattern = @"select|insert|delete from|count\(|drop table |update |truncate |asc\(|mid\(|char\(|xp_cmdshell |exec master|net localgroup administrators|net user|\bor\b";
             bool blnResult = System.Text.RegularExpressions.Regex.IsMatch(str, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             if (blnResult)
             {
