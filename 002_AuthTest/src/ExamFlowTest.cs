@@ -275,7 +275,7 @@ namespace AuthTest
         [TestMethod]
         public void Scores()
         {
-            M.Value.ToString();
+            var m = M.Value;
             StringAssert.Contains(Row(SignIn(Users[0]), "考一" + Stamp), ">17");
             var b = Staff;
             var p = b.PostBack(Open("admin_ExamScore.aspx"), F("Subject_Id", W.Value.Subject), "Subject_Id");
@@ -286,8 +286,7 @@ namespace AuthTest
             Assert.AreEqual("3", stat.InputValue("txtStuCount"));
             Assert.AreEqual("2", stat.InputValue("txtNoPassCount"));
             // s4's essay marked in full: a score of exactly 60 passes.
-            var r = b.PostBack(b.PostBack(b.Get(Sys + "Read_Exam.aspx"), F("Subject_Id", W.Value.Subject), "Subject_Id"), F("ddlExam", S.Value.Exam), "ddlExam");
-            r = b.PostBack(b.PostBack(r, null, Cmd(r, Users[3], "阅卷")), F("ddlTypeID", W.Value.Types[3]), "ddlTypeID");
+            var r = b.PostBack(b.PostBack(m.Blank, null, Cmd(m.Blank, Users[3], "阅卷")), F("ddlTypeID", W.Value.Types[3]), "ddlTypeID");
             StringAssert.Contains(Row(b.PostBack(r, F(Browser.Name(r, "txtDiscuss"), "60", "btnSave", "保存成绩")), Users[3]), ">60.0<");
             stat = b.PostBack(p, F("Button1", "统计"));
             Assert.AreEqual("1", stat.InputValue("txtPassCount"));
